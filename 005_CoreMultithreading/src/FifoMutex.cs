@@ -1,0 +1,124 @@
+namespace Core.Multithreading
+{
+  using System.Collections.Generic;
+  using System.Diagnostics;
+  using System.Threading;
+
+  /// <summary>
+  /// Mutex that admits waiting threads in arrival order and lets the owning thread re-enter. Each
+  /// Enter must be matched by a Leave on the same thread.
+  /// </summary>
+  public class FifoMutex
+  {
+    private readonly Queue<ManualResetEvent> activeMREs = new Queue<ManualResetEvent>();
+    private readonly Queue<ManualResetEvent> freeMREs = new Queue<ManualResetEvent>();
+    private readonly object syncRoot = new object();
+
+    private bool blockIncomingRequests;
+    private Thread threadInSection;
+
+    // in case that thread entered section 2 times, count must be coherent
+    private int threadEnterCount;
+
+    #region EnterCriticalSection
+
+    public void EnterCriticalSection()
+    {
+      ManualResetEvent mre = null;
+      // Every waiter gets its own event queued in arrival order, so Leave wakes exactly the oldest
+      // one.
+      lock (this.syncRoot)
+      {
+        // block if needed
+        if (this.blockIncomingRequests && this.threadInSection != Thread.CurrentThread)
+        {
+          mre = this.PrepareMRE();
+        }
+        else
+        {
+          // Taken directly when free or already owned by this thread, the re-entrant case.
+          this.blockIncomingRequests = true;
+
+          this.threadInSection = Thread.CurrentThread;
+          this.threadEnterCount++;
+        }
+      }
+
+      if (mre != null)
+      {
+        // wait for critical section
+
+        mre.WaitOne();
+
+        // re-entering critical section
+        lock (this.syncRoot)
+        {
+          // Reset before pooling so the event can be handed to a later waiter unsignalled.
+          mre.Reset();
+          this.freeMREs.Enqueue(mre);
+
+          // first in queue: Enter critical section
+          this.threadInSection = Thread.CurrentThread;
+          this.threadEnterCount++;
+        }
+      }
+    }
+
+    #endregion EnterCriticalSection
+
+    #region LeaveCriticalSection
+
+    public void LeaveCriticalSection()
+    {
+      lock (this.syncRoot)
+      {
+        Debug.Assert(this.threadInSection == Thread.CurrentThread, "FifoMutex.LeaveCriticalSection: Leaving thread different than entering thread!");
+
+        // Extra Leave calls are clamped at zero instead of going negative.
+        if (this.threadEnterCount > 0)
+        {
+          this.threadEnterCount--;
+        }
+
+        Debug.Assert(this.threadEnterCount >= 0, "FifoMutex.LeaveCriticalSection: threadEnterCount < 0.");
+
+        if (this.threadEnterCount == 0)
+        {
+          this.threadInSection = null;
+
+          // activate first from queue and wait for it to enter critical section
+          if (this.activeMREs.Count > 0)
+          {
+            ManualResetEvent mre = this.activeMREs.Dequeue();
+
+            // signal next waiting thread to enter (enter line in specified order)
+            mre.Set();
+          }
+          else
+          {
+            // Cleared only when nobody waits; otherwise ownership passes straight to the next
+            // waiter.
+            this.blockIncomingRequests = false;
+          }
+        }
+      }
+    }
+
+    #endregion LeaveCriticalSection
+
+    #region PrepareMRE
+
+    /// <summary>
+    /// Caller must hold syncRoot. Reuses pooled events to avoid creating one per contended entry.
+    /// </summary>
+    private ManualResetEvent PrepareMRE()
+    {
+      ManualResetEvent mre = this.freeMREs.Count == 0 ? new ManualResetEvent(false) : this.freeMREs.Dequeue();
+      this.activeMREs.Enqueue(mre);
+
+      return mre;
+    }
+
+    #endregion PrepareMRE
+  }
+}

@@ -1,0 +1,49 @@
+using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
+
+namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
+{
+	public class IfcAddSimpleVoucherReturn: BasicReturn
+	{
+		private IfcErrorDetails errorDetails;
+
+		private IfcPOSStatus posStatus;
+
+		private IfcResult result;
+
+		public IfcErrorDetails ErrorDetails
+		{
+			get
+			{
+				return this.errorDetails;
+			}
+			set
+			{
+				this.errorDetails = value;
+			}
+		}
+
+		public IfcPOSStatus PosStatus
+		{
+			get
+			{
+				return this.posStatus;
+			}
+			set
+			{
+				this.posStatus = value;
+			}
+		}
+
+		public IfcResult Result
+		{
+			get
+			{
+				return this.result;
+			}
+			set
+			{
+				this.result = value;
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
+
+namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
+{
+  [System.Reflection.Obfuscation(ApplyToMembers=false)]
+  public class IfcCancelReturn : BasicReturn {
+    private IfcResult result;
+
+    public IfcResult Result
+    {
+      get { return result; }
+      set { result = value; }
+    }
+  }
+}

@@ -1,0 +1,23 @@
+using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
+using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
+
+namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
+{
+	public class IfcCheckErrorReturn : POSAdapterLibrary.Results.BasicReturn
+	{
+		private IfcPOSStatus posStatus;
+		private IfcResult result;
+		
+		public IfcPOSStatus PosStatus
+		{
+			get { return this.posStatus; }
+			set { this.posStatus = value; }
+		}
+		
+		public IfcResult Result
+		{
+			get { return this.result; }
+			set { this.result = value; }
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
+
+namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
+{
+    /// <summary>
+    /// Represents method's return value for PrinterNearEndOfPaper method.
+    /// </summary>
+    public class IfcPrinterNearEndOfPaperReturn : BasicReturn
+    {
+        private IfcResult result;
+
+        /// <summary>
+        /// Result of the function call.
+        /// </summary>
+        public IfcResult Result
+        {
+            get
+            {
+                return this.result;
+            }
+            set
+            {
+                this.result = value;
+            }
+        }
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public IfcPrinterNearEndOfPaperReturn()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace SelfCheckout.Drivers.Interfaces
+{
+    public class BeamException : Exception
+    {
+        public BeamException(string message) : base(message)
+        { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CashRegister.DradaRix.SelsaFen.Contract.Dto
+{
+    public class PaymentRequest
+    {
+        public Receipt Receipt { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CashRegister.DradaRix.SelsaFen.Contract.Dto
+{
+    public class PaymentResponse : ResponseBase
+    {
+        public decimal? TransactionValue { get; set; }
+    }
+}

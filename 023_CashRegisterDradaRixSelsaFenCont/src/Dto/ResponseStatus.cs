@@ -1,0 +1,9 @@
+namespace CashRegister.DradaRix.SelsaFen.Contract.Dto
+{
+    public enum ResponseStatus
+    {
+        Ok,
+        Failed,
+        Timeout
+    }
+}

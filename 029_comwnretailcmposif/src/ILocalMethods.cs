@@ -1,0 +1,22 @@
+using System;
+
+using j = IKVM.Attributes.ThrowsAttribute;
+using s = IKVM.Attributes.SignatureAttribute;
+
+namespace com.wn.retail.cm.posif
+{
+    public interface ILocalMethods
+    {
+        System.String getInterfaceVersion();
+
+        System.String getLibraryRevision();
+
+        [j(new string[] { "com.wn.retail.cm.posif.MethodException" })]
+        com.wn.retail.cm.posif.SystemInfo connect(System.String host, System.Int32 port, com.wn.retail.cm.posif.ClientId clientId);
+
+        [j(new string[] { "com.wn.retail.cm.posif.MethodException" })]
+        void disconnect();
+
+        com.wn.retail.cm.posif.ClientStatus getClientStatus();
+    }
+}

@@ -1,0 +1,12 @@
+namespace ScoInstaller.UpdatesManager.Entities
+{
+    public class UpdateContext
+    {
+        public ChainNameProvider ChainNameHelper { get; }
+
+        public UpdateContext(ChainNameProvider chainNameProvider)
+        {
+            ChainNameHelper = chainNameProvider;
+        }
+    }
+}

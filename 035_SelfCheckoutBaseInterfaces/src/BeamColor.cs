@@ -1,0 +1,12 @@
+namespace SelfCheckout.Base.Interfaces
+{
+    public enum BeamColor
+    {
+        All,
+        Green,
+        Red,
+        Orange,
+        Blue,
+        Yellow
+    }
+}

@@ -1,0 +1,12 @@
+namespace SelfCheckout.Base.Interfaces
+{
+    public enum BeamErrorCode
+    {
+        Ok,
+        TimeOut,
+        BadInputData,
+        UnsupportedColor,
+        UnknownError,
+        TransmissionError
+    }
+}

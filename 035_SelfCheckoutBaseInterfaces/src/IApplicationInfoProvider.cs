@@ -1,0 +1,7 @@
+namespace SelfCheckout.Base.Interfaces
+{
+    public interface IApplicationInfoProvider
+    {
+        string GetApplicationVersion();
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelfCheckout.Base.Interfaces
+{
+    public interface IApplicationStartupItem
+    {
+        void BeforeMainWindow(ApplicationStartupContext context);
+
+        void AfterMainWindow(ApplicationStartupContext context);
+    }
+}

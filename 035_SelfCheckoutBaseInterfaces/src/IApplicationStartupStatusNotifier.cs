@@ -1,0 +1,7 @@
+namespace SelfCheckout.Base.Interfaces
+{
+    public interface IApplicationStartupStatusNotifier
+    {
+        void Put(ApplicationStartupMessage applicationStartupMessage);
+    }
+}

@@ -1,0 +1,13 @@
+namespace SelfCheckout.Base.Interfaces
+{
+    public interface ITaskCount
+    {
+        void AddTask();
+
+        void RemoveTask();
+
+        bool IsExecuting { get; }
+
+        bool ShowIsBusy { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace SelfCheckout.CashRegister.Entities
+{
+    public enum BasicList
+    {
+        ListYesNo = 0,
+        ListOkCancel = 1,
+        ListOk = 2,
+        ListBack = 3,
+        ListEmpty = 4
+    }
+}

@@ -1,0 +1,11 @@
+namespace SelfCheckout.CashRegister.Entities
+{
+    public enum BasicOption
+    {
+        OptionYes = 0,
+        OptionNo = 1,
+        OptionOk = 2,
+        OptionCancel = 3,
+        OptionMore = 4
+    }
+}

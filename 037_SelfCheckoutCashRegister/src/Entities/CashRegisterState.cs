@@ -1,0 +1,15 @@
+namespace SelfCheckout.CashRegister.Entities
+{
+    public enum CashRegisterState
+    {
+        Unknown,
+
+        Closed,
+
+        Opened,
+
+        Receipt,
+
+        Payment
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelfCheckout.CashRegister.Entities.PosAction
+{
+    public enum GeneralOperationResult
+    {
+        Accepted,
+        Rejected,
+        PosAction
+    }
+}

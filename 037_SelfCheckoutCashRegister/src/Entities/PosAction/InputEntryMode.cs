@@ -1,0 +1,9 @@
+namespace SelfCheckout.CashRegister.Entities.PosAction
+{
+    public enum InputEntryMode
+    {
+        Manual,
+        Shortcut,
+        Scanner        
+    }
+}

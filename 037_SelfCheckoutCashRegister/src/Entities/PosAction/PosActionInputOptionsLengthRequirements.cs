@@ -1,0 +1,10 @@
+namespace SelfCheckout.CashRegister.Entities.PosAction
+{
+    public enum PosActionInputOptionsLengthRequirements
+    {
+        Exact,
+        ExactOrEmpty,
+        LessOrEqual,
+        NotEmptyLessOrEqual
+    }
+}

@@ -1,0 +1,41 @@
+namespace SelfCheckout.CashRegister.Entities
+{
+    public enum ScoMessage
+    {
+        Other,
+        PrinterDoesNotAllowInvoice,
+        CancelCurrentTransactionToStartInvoice,
+        ResumeBackedReceipt,
+        ConfirmMobileCode,
+        InvalidNip,
+        CashierShiftClosed,
+        CashierShiftClosedPrintReport,
+        ConfirmEmployeeCard,
+        RepeatPrinterJobQuestion,
+        ConfirmExitOnCancelPrinterJob,
+        ConfirmCancelReceiptOnCancelPrinterJob,
+        OkNotExecuted,
+        PrinterErrorReceiptMustBeCancelled,
+        PrinterErrorJobCannotBeRepeated,
+        PrinterErrorJobWillBeRepeated,
+        ConfirmAutomaticTicketDisbursement,
+        LoyaltyCardConfirmation,
+        PeakInvoice,
+        CannotAddMultipleCards,
+        PrepaidAuthorizationError,
+        CashierShiftIsClosing,
+        InvoiceError,
+        CustomerPaymentConfirmation,
+        RepeatQuestionOnServerCommunicationError,
+        ConfirmInvoiceCancellation,
+        RepeatQuestionOnInoiceNumberRequestError,
+        OlcasReceiptEntryNotFound,
+        NoCashOnOlcasCard,
+        CardAlreadyAdded,
+        EnterLoyaltyCard,
+        ServerError,
+        CommunicationError,
+        ServerCommunicationError,
+        EnterNip
+    }
+}

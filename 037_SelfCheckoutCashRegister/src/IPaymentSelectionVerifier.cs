@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using Core.Types;
+
+namespace SelfCheckout.CashRegister
+{
+    public interface IPaymentSelectionVerifier
+    {
+        Task<bool> IsPaymentAllowed([NotNull] Entities.Payment payment, [NotNull] LorleRelRegisterStateProvider stateProvider);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SelfCheckout.CashRegister.Messages
+{
+    public enum Recipient
+    {
+        Customer = 0,
+        Attendant = 1
+    }
+}

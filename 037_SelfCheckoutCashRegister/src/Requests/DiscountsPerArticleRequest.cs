@@ -1,0 +1,8 @@
+namespace SelfCheckout.CashRegister.Requests
+{
+    public class DiscountsPerArticleRequest
+    {
+        public string MessageGuid { get; set; }
+
+    }
+}

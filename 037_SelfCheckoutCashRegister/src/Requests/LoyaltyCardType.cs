@@ -1,0 +1,9 @@
+namespace SelfCheckout.CashRegister.Requests
+{
+    public enum LoyaltyCardType
+    {
+        Default,
+        
+        Olcas
+    }
+}

@@ -1,0 +1,8 @@
+namespace SelfCheckout.CashRegister.Requests
+{
+    public enum TransactionType
+    {
+        Normal,
+        Invoice
+    }
+}

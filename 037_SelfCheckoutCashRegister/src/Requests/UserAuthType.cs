@@ -1,0 +1,10 @@
+namespace SelfCheckout.CashRegister.Requests
+{
+    public enum UserAuthType
+    { 
+        QRCode,
+        Mifare,
+        HCE,
+        Undefined
+    }
+}

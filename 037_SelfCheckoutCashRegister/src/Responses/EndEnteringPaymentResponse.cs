@@ -1,0 +1,9 @@
+using SelfCheckout.CashRegister.Entities;
+
+namespace SelfCheckout.CashRegister.Responses
+{
+    public class EndEnteringPaymentResponse : Response
+    {        
+        public ReceiptDto Receipt { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SelfCheckout.CashRegister.Responses
+{
+    public enum SpecialFunctionEffect
+    {
+        SignedOff,
+        TransactionClosed
+    }
+}

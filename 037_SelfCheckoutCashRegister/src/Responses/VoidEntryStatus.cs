@@ -1,0 +1,9 @@
+namespace SelfCheckout.CashRegister.Responses
+{
+    public enum VoidEntryStatus
+    {
+        Success,
+        ToManyPositions,
+        Error        
+    }
+}

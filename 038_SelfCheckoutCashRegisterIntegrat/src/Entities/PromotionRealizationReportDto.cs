@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace SelfCheckout.CashRegister.Integration.Entities
+{
+    internal class PromotionRealizationReportDto
+    {
+        public List<PromotionRealizationDto> Realizations { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SelfCheckout.CashRegister.Integration.Entities
+{
+    internal class ReceiptPaymentAsDiscountDto
+    {
+        public long Value { get; set; }
+        public string DiscountName { get; set; }
+    }
+}

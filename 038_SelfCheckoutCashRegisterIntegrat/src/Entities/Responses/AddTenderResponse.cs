@@ -1,0 +1,9 @@
+using SelfCheckout.CashRegister.Responses;
+
+namespace SelfCheckout.CashRegister.Integration.Entities.Responses
+{
+    internal class AddTenderResponse : Response
+    {
+        public ReceiptDto Receipt { get; set; }
+    }
+}

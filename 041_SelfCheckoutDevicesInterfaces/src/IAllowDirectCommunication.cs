@@ -1,0 +1,7 @@
+namespace SelfCheckout.Devices.Interfaces
+{
+    public interface IAllowDirectCommunication
+    {
+        void SendCommand(string command);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Devices.Interfaces
+{
+    public interface IPager
+    {
+        void SendSignal(Signal signal);
+    }
+}

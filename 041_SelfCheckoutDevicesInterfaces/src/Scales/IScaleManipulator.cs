@@ -1,0 +1,10 @@
+using CashRegister.Base.Interfaces;
+
+namespace SelfCheckout.Devices.Interfaces.Scales
+{
+    public interface IScaleManipulator
+    {
+        void IncrementWeight(int deltaWeight);
+        void SetErrorCode(ScaleErrorCode error);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SelfCheckout.Drivers.Beams.Wintec.Commands
+{
+    internal abstract class BeamCommandResultProvider
+    {
+        public abstract BeamCommandResult GetResult();
+        public abstract string GetStringResult();
+    }
+}

@@ -1,0 +1,30 @@
+namespace SelfCheckout.Engine.AttendantNotification.Patterns
+{
+    using System.Collections.Generic;
+
+    using SelfCheckout.Base.Interfaces;
+    using SelfCheckout.Devices.Interfaces;
+    using SelfCheckout.Engine.AttendantNotification.Interfaces;
+
+    public class LockedBeamPattern : IBeamPattern
+    {
+        public BeamPatternDescription Description { get; }
+
+        public void Start(IBeam beam)
+        {
+            beam.TurnOn(BeamColor.Red);
+        }
+
+        public void Stop()
+        {
+        }
+
+        public LockedBeamPattern()
+        {
+            Description = new BeamPatternDescription("locked", new List<BeamPatternDescription.BeamBulbDescription>
+            {
+                new BeamPatternDescription.BeamBulbDescription(BeamColor.Red)
+            });
+        }
+    }
+}

@@ -1,0 +1,18 @@
+/*
+ * Barcode scanner driver contract: open, read scanned codes, close, and optionally enable or
+ * disable according to SupportsEnablingAndDisabling.
+ */
+using System;
+
+namespace CashRegister.Devices
+{
+    public interface IBarCodeScannerDriver : IDriver, IDisposable
+    {
+        string GetScannedCode();
+        bool Open();
+        bool Close();
+        bool SupportsEnablingAndDisabling { get; }
+        void Enable();
+        void Disable();
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * PC speaker driver contract that beeps at a given pitch for a given length.
+ */
+using System;
+using CashRegister.Devices;
+
+namespace CashRegister.Drivers.Others.W32PcSpeaker
+{
+    public interface IPcSpeakerDriver : IDriver, IDisposable
+    {
+        void Beep(int pitch, int length);
+    }
+}

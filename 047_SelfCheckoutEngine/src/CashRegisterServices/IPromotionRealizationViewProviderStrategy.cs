@@ -1,0 +1,16 @@
+/*
+ * Strategy that decides where and how a promotion realization's profit appears on the printout,
+ * including where an article discount is placed.
+ */
+using SelfCheckout.CashRegister.Entities;
+
+namespace SelfCheckout.Engine.CashRegisterServices
+{
+    internal interface IPromotionRealizationViewProviderStrategy
+    {
+        PrintoutProperties GetPrintoutProperties(PromotionRealization realization,
+            PromotionRealizationProfit profit);
+
+        PrintoutProperties.Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit);
+    }
+}

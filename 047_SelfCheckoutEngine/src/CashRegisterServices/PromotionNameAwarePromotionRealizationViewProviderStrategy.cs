@@ -1,0 +1,21 @@
+using SelfCheckout.CashRegister.Entities;
+
+namespace SelfCheckout.Engine.CashRegisterServices
+{
+    /// <summary>
+    /// Thye legacy strategy designed for in-store applications.
+    /// Promotion names are used to group promotions and discount them.
+    /// </summary>
+    public class PromotionNameAwarePromotionRealizationViewProviderStrategy : IPromotionRealizationViewProviderStrategy
+    {
+        public PrintoutProperties GetPrintoutProperties(PromotionRealization realization, PromotionRealizationProfit profit)
+        {
+            return new PrintoutProperties(realization.PromotionName);
+        }
+
+        public PrintoutProperties.Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit)
+        {
+            return PrintoutProperties.Location.PadOrReceipt;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.Configuration
+{
+    public class ListenerConfiguration
+    {
+        public int Port { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using SelfCheckout.Engine.Interfaces;
+
+
+namespace SelfCheckout.Engine.Events
+{
+    public class NotifyAttendantEvent : IEvent
+    {
+        public NotifyAttendantEvent(AttendantNotificationReason notificationReason)
+        {
+            NotificationReason = notificationReason;
+        }
+
+        public AttendantNotificationReason NotificationReason { get; private set; }
+
+        public string EventName => "NotifyAttendantEvent";
+
+        public string AdditionalLogInfo => $"NotificationType: {NotificationReason}";
+    }
+}

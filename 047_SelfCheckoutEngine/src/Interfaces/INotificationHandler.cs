@@ -1,0 +1,10 @@
+using System;
+
+namespace SelfCheckout.Engine.Interfaces
+{
+	public interface INotificationHandler
+	{
+		void Handle(INotification notificationToHandle);
+		Type NotificationType { get; }
+	}
+}

@@ -1,0 +1,9 @@
+using Caliburn.Micro;
+
+namespace SelfCheckout.Engine.Interfaces
+{
+	public interface IPaymentScreenProvider
+	{
+		Screen ProvideScreen();		
+	}
+}

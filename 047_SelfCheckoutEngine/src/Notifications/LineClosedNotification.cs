@@ -1,0 +1,11 @@
+using SelfCheckout.Engine.Interfaces;
+
+namespace SelfCheckout.Engine.Notifications
+{
+	public class LineClosedNotification : INotification
+	{
+		public string NotificationName => nameof(LineClosedNotification);
+
+		public string AdditionalLogInfo => $"Close Line";
+	}
+}

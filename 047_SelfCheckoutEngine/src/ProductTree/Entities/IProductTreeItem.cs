@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace SelfCheckout.Engine.ProductTree.Entities
+{
+	public interface IProductTreeItem
+	{
+		string Name { get; }
+	    string Image { get; }
+		Visibility Visible { get; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace SelfCheckout.Engine.Services
+{
+	public enum AskForPaidBagsMode
+	{
+		Disabled = 0,
+		OnStartReceipt,
+		OnStartPaymentIfNoBagOnReceipt,
+		OnReceipt
+	}
+}

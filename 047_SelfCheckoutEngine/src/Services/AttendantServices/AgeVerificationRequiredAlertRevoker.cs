@@ -1,0 +1,54 @@
+using System;
+using System.Reactive.Concurrency;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using SelfCheckout.Engine.AttendantNotification.Alerts;
+using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.Engine.Services.Interfaces;
+
+namespace SelfCheckout.Engine.Services.AttendantServices
+{
+	internal class AgeVerificationRequiredAlertRevoker : AlertRevoker
+	{
+		private readonly IDisposable _subscription;
+
+		public AgeVerificationRequiredAlertRevoker(
+			Alert alert,
+			Action<IAlertRevoker> revoke,
+			IScoStateService scoStateService,
+			LorleRelRegisterService cashRegisterService)
+			: base(alert, revoke)
+		{
+			_subscription = cashRegisterService.AsObservable()
+				.CombineLatest(scoStateService.AsObservable(), (crService, ssc)
+					=>
+					{
+						if (crService.IsAnAdult.HasValue)
+						{
+							if (crService.IsAnAdult.Value) { return true; }
+						}
+
+						if (ssc is ScoStateActivation)
+						{
+							if (ssc.TransitionTrigger.Type == ScoStateTransitionTriggerType.TransactionClosed ||
+							    ssc.TransitionTrigger.Type == ScoStateTransitionTriggerType.TransactionVoided)
+							{
+								return true;
+							}
+						}
+
+						return false;
+					})
+				.DistinctUntilChanged()
+				.SubscribeOn(new TaskPoolScheduler(Task.Factory))
+				.Subscribe(canBeRevoked =>
+				{
+					if (canBeRevoked)
+					{
+						revoke(this);
+						_subscription?.Dispose();
+					}
+				});
+		}
+	}
+}

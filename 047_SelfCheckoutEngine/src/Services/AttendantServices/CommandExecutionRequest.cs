@@ -1,0 +1,15 @@
+using SelfCheckout.CashRegister.Entities.PosAction;
+
+namespace SelfCheckout.Engine.Services.AttendantServices
+{
+	public class CommandExecutionRequest
+	{
+		public Identity Identity { get; set; }
+
+		public Language Language { get; set; }
+
+		public string CommandId { get; set; }
+
+		public PosActionResponse PosActionResponse { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.Services.AttendantServices
+{
+	public interface ICommandExecutionService
+	{
+		CommandExecutionResult ExecuteCommand(CommandExecutionContext context);
+	}
+}

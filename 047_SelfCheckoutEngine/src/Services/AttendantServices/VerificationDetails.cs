@@ -1,0 +1,11 @@
+namespace SelfCheckout.Engine.Services.AttendantServices
+{
+	public class VerificationDetails
+	{
+		public PermissionContext Context { get; set; }
+		public bool CanCancel { get; set; }
+		public string AccessRight { get; set; }
+		public bool ShowAwaitingForAttendant { get; set; }
+		public string AdditionalMessage { get; set; }
+	}
+}

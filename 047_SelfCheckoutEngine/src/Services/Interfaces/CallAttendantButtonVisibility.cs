@@ -1,0 +1,8 @@
+namespace SelfCheckout.Engine.Services.Interfaces
+{
+	public enum CallAttendantButtonVisibility
+	{
+		CallAttendantButtonVisible,
+		CallAttendantButtonHidden
+	}
+}

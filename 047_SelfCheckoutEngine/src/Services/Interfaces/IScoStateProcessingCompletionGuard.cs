@@ -1,0 +1,10 @@
+/*
+ * Marks processing of a state complete for the given trigger.
+ */
+namespace SelfCheckout.Engine.Services.Interfaces
+{
+    public interface IScoStateProcessingCompletionGuard
+    {
+        void Complete(ScoStateTransitionTrigger transitionTrigger);
+    }
+}

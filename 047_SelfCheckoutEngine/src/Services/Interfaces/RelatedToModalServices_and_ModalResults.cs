@@ -1,0 +1,14 @@
+namespace SelfCheckout.Engine.Services.Interfaces
+{
+	public enum ConfirmType
+	{
+		OkCancel,
+		YesNo
+	}
+
+	public enum ConfirmResult
+	{
+		Confirmed,
+		Rejected
+	}
+}

@@ -1,0 +1,10 @@
+namespace SelfCheckout.Engine.ViewModels
+{
+	public interface ISelectionContentViewModel
+	{
+		string ContentSummary { get; }
+		object AdditionalData { get; set; }
+
+		void OnDisplayed();
+	}
+}

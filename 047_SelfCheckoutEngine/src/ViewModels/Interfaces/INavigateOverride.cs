@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.ViewModels.Interfaces
+{
+	public interface INavigateOverride
+	{
+		void Navigate(string target);
+	}
+}

@@ -1,0 +1,10 @@
+namespace SelfCheckout.Engine.ViewModels.Interfaces
+{
+	public interface ITaskCount
+	{
+		void AddTask();
+		void RemoveTask();
+		bool IsExecuting { get; }
+		bool ShowIsBusy { get; }
+	}
+}

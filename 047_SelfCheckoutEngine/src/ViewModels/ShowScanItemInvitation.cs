@@ -1,0 +1,9 @@
+namespace SelfCheckout.Engine.ViewModels
+{
+	public enum ShowScanItemInvitation
+	{
+		Never,
+		BeforeFirstItem,
+		Always
+	}
+}

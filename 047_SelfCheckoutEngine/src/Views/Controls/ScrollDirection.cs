@@ -1,0 +1,8 @@
+namespace SelfCheckout.Engine.Views.Controls
+{
+    public enum ScrollDirection
+    {
+        Up,
+        Down
+    }
+}

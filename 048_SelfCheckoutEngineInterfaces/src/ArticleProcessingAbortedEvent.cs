@@ -1,0 +1,6 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public class ArticleProcessingAbortedEvent : ArticleProcessingEvent
+   {
+   }
+}

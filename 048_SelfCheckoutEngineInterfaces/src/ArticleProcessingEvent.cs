@@ -1,0 +1,9 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public abstract class ArticleProcessingEvent
+   {
+      protected ArticleProcessingEvent()
+      {
+      }
+   }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.Interfaces.AttendantServices
+{
+	public interface IAttendantCredentialsProviderFactory
+	{
+		IAttendantCredentialsProvider Create();
+	}
+}

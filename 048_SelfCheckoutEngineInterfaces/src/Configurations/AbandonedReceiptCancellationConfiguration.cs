@@ -1,0 +1,15 @@
+namespace SelfCheckout.Engine.Interfaces.Configurations
+{
+   public sealed class AbandonedReceiptCancellationConfiguration
+   {
+      public enum ModeType
+      {
+         Disabled,
+         CustomerSingleConfirmation,
+         CustomerDoubleConfirmation,
+      };
+
+      public ModeType Mode { get; set; }
+      public bool SkipAttendantConfirmation { get; set; }
+   }
+}

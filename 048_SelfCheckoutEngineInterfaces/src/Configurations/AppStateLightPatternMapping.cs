@@ -1,0 +1,9 @@
+namespace SelfCheckout.Engine.Interfaces.Configurations
+{
+   public sealed class AppStateLightPatternMapping
+   {
+      public string AppState { get; set; }
+      public int Priority { get; set; }
+      public string LightPattern { get; set; }
+   }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.Interfaces.Configurations
+{
+   public sealed class ListenerConfiguration
+   {
+      public int Port { get; set; }
+   }
+}

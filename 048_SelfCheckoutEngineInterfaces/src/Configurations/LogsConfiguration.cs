@@ -1,0 +1,9 @@
+namespace SelfCheckout.Engine.Interfaces.Configurations
+{
+   public sealed class LogsConfiguration
+   {
+      public int DaysToArchiveLogs { get; set; }
+
+      public int DaysToDeleteLogs { get; set; }
+   }
+}

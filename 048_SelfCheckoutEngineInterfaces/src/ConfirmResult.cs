@@ -1,0 +1,8 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public enum ConfirmResult
+   {
+      Confirmed,
+      Rejected
+   }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public enum ConfirmType
+   {
+      OkCancel, YesNo
+   }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public interface ICustomerAuditoryInformationPlaybackHandle
+   {
+      void Stop();
+   }
+}

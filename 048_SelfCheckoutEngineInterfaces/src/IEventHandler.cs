@@ -1,0 +1,11 @@
+using System;
+using SelfCheckout.Engine.Interfaces.Events;
+
+namespace SelfCheckout.Engine.Interfaces
+{
+   public interface IEventHandler
+   {
+      void Handle(IEvent eventToHandle, Action setBusyAction, Action setIdleAction);
+      Type EventType { get; }
+   }
+}

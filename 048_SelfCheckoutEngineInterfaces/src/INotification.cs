@@ -1,0 +1,9 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public interface INotification
+   {
+      string NotificationName { get; }
+
+      string AdditionalLogInfo { get; }
+   }
+}

@@ -1,0 +1,11 @@
+using System;
+using Core.Plugins;
+
+namespace SelfCheckout.Engine.Interfaces
+{
+   public interface INotificationHandler
+   {
+      void Handle(INotification notificationToHandle);
+      Type NotificationType { get; }
+   }
+}

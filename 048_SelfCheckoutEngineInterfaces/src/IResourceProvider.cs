@@ -1,0 +1,8 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public interface IResourceProvider
+   {
+      string GetAwaitingForAttendantResource();
+      string GetFarewellResource();
+   }
+}

@@ -1,0 +1,9 @@
+namespace SelfCheckout.Engine.Interfaces
+{
+   public enum VoidRequester
+   {
+      System,
+      Customer, 
+      Attendant
+   }
+}

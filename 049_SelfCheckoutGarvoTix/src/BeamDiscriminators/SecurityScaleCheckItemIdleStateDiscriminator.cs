@@ -1,0 +1,60 @@
+namespace SelfCheckout.GarvoTix.BeamDiscriminators
+{
+    using System;
+    using System.Timers;
+
+    using SelfCheckout.Engine.AttendantNotification;
+    using SelfCheckout.GarvoTix.Configurations;
+    using SelfCheckout.SecurityScale.Interfaces;
+    using SelfCheckout.SecurityScale.Interfaces.Events;
+    using SelfCheckout.SecurityScale.Interfaces.Helpers;
+
+    internal class SecurityScaleCheckItemIdleStateDiscriminator : ActiveBeamStateDiscriminator
+    {
+        public SecurityScaleCheckItemIdleStateDiscriminator(
+            string discriminatorName,
+            int discriminatorPriority,
+            string lightPattern,
+            BeamManager beamManager,
+            ISecurityScaleService securityScaleService)
+        : base(
+            discriminatorName,
+            discriminatorPriority,
+            lightPattern,
+            beamManager)
+        {
+            var timer = new Timer();
+            timer.Elapsed += this.OnElapsedTime;
+            timer.Interval = GarvoTixConfiguration.Instance.Behaviors.CheckItem.IdleTimeToCallAttendant;
+
+            securityScaleService.Subscribe(
+                data =>
+                    {
+                        var stateVerifier = new InStateVerifier();
+                        data.Accept(stateVerifier);
+
+                        timer.Enabled = stateVerifier.IsTimerTriggeringEvent;
+
+                        if (!timer.Enabled)
+                        {
+                            this.IsInStateValue = false;
+                        }
+                    });
+        }
+
+        private void OnElapsedTime(object source, ElapsedEventArgs e)
+        {
+            this.IsInStateValue = true;
+        }
+
+        private class InStateVerifier : SecurityScaleEventNullVisitor
+        {
+            public bool IsTimerTriggeringEvent { get; private set; }
+
+            public override void Visit(SecurityScaleReceiptItemAddingEvent @event)
+            {
+                this.IsTimerTriggeringEvent = true;
+            }
+        }
+    }
+}

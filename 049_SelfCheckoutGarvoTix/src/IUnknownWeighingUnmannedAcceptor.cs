@@ -1,0 +1,9 @@
+namespace SelfCheckout.GarvoTix
+{
+    using SelfCheckout.GarvoTix.Entities;
+
+    public interface IUnknownWeighingUnmannedAcceptor
+    {
+        bool CanAcceptUnknownWeighing(UnknownWeighingContext context);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.GarvoTix
+{
+    public interface IWeightPersistingStrategy
+    {
+        void AddRequest(Request request);
+    }
+}

@@ -1,0 +1,90 @@
+using Caliburn.Micro;
+
+using Core.Types;
+
+using SelfCheckout.CashRegister;
+using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.GarvoTix.Helpers;
+using SelfCheckout.SecurityScale.Interfaces;
+using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
+using SelfCheckout.SecurityScale.Interfaces.Events;
+using SelfCheckout.SecurityScale.Interfaces.Interactions;
+
+namespace SelfCheckout.GarvoTix.States
+{
+    internal class ScaleNotEmptyMonitoringState : SecurityScaleState
+    {
+        private SecurityScaleNotEmptyEvent scaleNotEmptyEvent;
+
+        public ScaleNotEmptyMonitoringState(
+            [NotNull] ISecurityScaleDevice securityScaleDevice,
+            [NotNull] IEventAggregator eventAggregator,
+            [NotNull] LorleRelRegisterService cashRegisterService)
+            : base(securityScaleDevice, eventAggregator, cashRegisterService)
+        {
+        }
+
+        protected override void PublishCustomerEvent(ISecurityScaleContext context)
+        {
+            EventsHelper.PublishCustomerEvent(EventAggregator, scaleNotEmptyEvent);
+        }
+
+        protected override void OnCheckForWeightChange(ISecurityScaleContext context)
+        {
+            ZeroWeightResult result;
+            try
+            {
+                InProgress = true;
+                result = CheckForZeroWeight();
+            }
+            finally
+            {
+                InProgress = false;
+            }
+
+            switch (result.Status)
+            {
+                case OperationResult.OperationStatusType.Success:
+                    EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
+                    context.Fire(SecurityScaleStateTrigger.Resume, new SecurityScaleWeightReconciledEvent());
+                    break;
+                case OperationResult.OperationStatusType.Timeout:
+                    // just do nothing
+                    break;
+                case OperationResult.OperationStatusType.Fail:
+                    break;
+                default:
+                    throw new SecurityScaleDeviceError(result.Errors);
+            }
+        }
+
+        protected override void OnActivating(ISecurityScaleContext context, SecurityScaleEvent @event)
+        {
+            scaleNotEmptyEvent = @event as SecurityScaleNotEmptyEvent;
+        }
+
+        protected override void OnActivated(ISecurityScaleContext context, SecurityScaleEvent @event)
+        {
+            context.ScoStateAddTaskCompletionSignaler?.Dispose();
+        }
+
+        protected override void OnDeactivating(ISecurityScaleContext context, SecurityScaleEvent @event)
+        {
+        }
+
+        protected override void OnDeactivated(ISecurityScaleContext context, SecurityScaleEvent @event)
+        {
+        }
+
+        private ZeroWeightResult CheckForZeroWeight()
+        {
+            var device = SecurityScaleDevice.IsZero();
+            return new ZeroWeightResult
+                       {
+                           OperationState = device.OperationState,
+                           Errors = Converters.Convert(device.Errors),
+                           Status = device.Status
+                       };
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.SecurityCamera
+{
+	public class CustomerDetectionRequest
+	{
+		public string CashRegisterNumber { get; set; }
+	}
+}

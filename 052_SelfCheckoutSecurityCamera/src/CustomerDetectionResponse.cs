@@ -1,0 +1,7 @@
+namespace SelfCheckout.SecurityCamera
+{
+	public class CustomerDetectionResponse
+	{
+		public bool IsDetected { get; set; }
+	}
+}

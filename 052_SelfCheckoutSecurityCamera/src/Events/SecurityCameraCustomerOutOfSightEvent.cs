@@ -1,0 +1,12 @@
+using SelfCheckout.SecurityCamera.Interfaces;
+
+namespace SelfCheckout.SecurityCamera.Events
+{
+    internal class SecurityCameraCustomerOutOfSightEvent : SecurityCameraEvent
+    {
+        public override void Accept(ISecurityCameraEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace SelfCheckout.SecurityScale.Configurations
+{
+    internal enum ArticleVerificationMethod { None, Instant, OnPayment }
+}

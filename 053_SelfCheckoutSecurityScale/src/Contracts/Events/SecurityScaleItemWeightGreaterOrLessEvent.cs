@@ -1,0 +1,23 @@
+using JetBrains.Annotations;
+using SelfCheckout.SecurityScale.Interfaces.Entities;
+
+namespace SelfCheckout.SecurityScale.Contracts.Events
+{
+    public class SecurityScaleItemWeightGreaterOrLessEvent : SecurityScaleInvalidWeighingEvent
+    {
+        public int MostFrequentWeight { get; }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+
+        public SecurityScaleItemWeightGreaterOrLessEvent(int deltaWeight,
+                                                         int mostFrequentWeight,
+                                                         [NotNull] SignalItemAddRequest addRequest)
+            : base(deltaWeight, addRequest)
+        {
+            MostFrequentWeight = mostFrequentWeight;
+        }
+    }
+}

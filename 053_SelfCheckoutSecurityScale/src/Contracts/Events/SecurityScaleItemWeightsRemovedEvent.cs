@@ -1,0 +1,28 @@
+using Core.Types;
+using JetBrains.Annotations;
+
+namespace SelfCheckout.SecurityScale.Contracts.Events
+{
+    public class SecurityScaleItemWeightsRemovedEvent : SecurityScaleItemManipulatingEvent
+    {
+        public Decimal3? Quantity { get; }
+        public int? Weight { get; }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+
+        public SecurityScaleItemWeightsRemovedEvent([NotNull] string articlePlu, Decimal3? quantity, int? weight)
+            : base(articlePlu)
+        {
+            Quantity = quantity;
+            Weight = weight;
+        }
+
+        public SecurityScaleItemWeightsRemovedEvent([NotNull] string articlePlu)
+            : this(articlePlu, null, null)
+        {
+        }
+    }
+}

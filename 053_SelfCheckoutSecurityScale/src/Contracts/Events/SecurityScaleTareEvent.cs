@@ -1,0 +1,19 @@
+using SelfCheckout.SecurityScale.Contracts.Entities;
+
+namespace SelfCheckout.SecurityScale.Contracts.Events
+{
+    public class SecurityScaleTareEvent : SecurityScaleEvent
+    {
+        public int Weight { get; }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+
+        public SecurityScaleTareEvent(int weight)
+        {
+            Weight = weight;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using SelfCheckout.SecurityScale.Contracts.Entities;
+
+namespace SelfCheckout.SecurityScale.Contracts.Events
+{
+    public class SecurityScaleTransactionStartEvent : SecurityScaleEvent
+    {
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using SelfCheckout.SecurityScale.Contracts.Entities;
+
+namespace SelfCheckout.SecurityScale.Contracts.Events
+{
+    public class SecurityScaleWeightOverloadRiskEvent : SecurityScaleEvent
+    {
+        public int WeightToOverload { get; }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+
+        public SecurityScaleWeightOverloadRiskEvent(int weightToOverload)
+        {
+            WeightToOverload = weightToOverload;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelfCheckout.SecurityScale.Contracts
+{
+    using SelfCheckout.SecurityScale.Contracts.Entities;
+
+    public interface IEventHistoryUpdater
+    {
+        void UpdateHistory(SecurityScaleEvent @event);
+    }
+}

@@ -1,0 +1,25 @@
+namespace SelfCheckout.SecurityScale.Contracts
+{
+    public enum SecurityScaleStateTrigger
+    {
+        NoActivity,
+
+        ReceiptFinished,
+
+        NewReceiptItem,
+
+        VoidReceiptItems,
+
+        UnexpectedWeightDecrease,
+
+        UnexpectedWeightIncrease,
+
+        WeightReconciled,
+
+        AssistanceRequired,
+
+        ScalesNotEmpty,
+
+        InitialBasketAcceptanceRequired
+    }
+}

@@ -1,0 +1,14 @@
+using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities.OperationResult;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SelfCheckout.SecurityScale.Interactions
+{
+    internal class ErrorsHelper
+    {
+        public static string GetAsString(IEnumerable<OperationError> errors)
+        {
+            return string.Format(string.Join("\n", errors.Select(e => e.ErrorText)));
+        }
+    }
+}

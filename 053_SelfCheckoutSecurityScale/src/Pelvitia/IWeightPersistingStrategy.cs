@@ -1,0 +1,7 @@
+namespace SelfCheckout.SecurityScale.Pelvitia
+{
+    public interface IWeightPersistingStrategy
+    {
+        void AddRequest(Request request);
+    }
+}

@@ -1,0 +1,13 @@
+using SelfCheckout.SecurityScale.Contracts;
+using SelfCheckout.SecurityScale.Contracts.Entities;
+
+namespace SelfCheckout.SecurityScale.Services
+{
+    internal class UnknownWeightAutoAcceptor : IUnknownWeighingUnmannedAcceptor
+    {
+        public bool CanAcceptUnknownWeighing(UnknownWeighingContext context)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Controllers.Entities
+{
+	public class InterruptOperationResult : OperationResult
+	{
+	}
+}

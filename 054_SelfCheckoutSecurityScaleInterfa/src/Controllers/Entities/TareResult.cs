@@ -1,0 +1,7 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Controllers.Entities
+{
+	public class TareResult : OperationResult
+	{
+    public int Weight { get; set; }
+	}
+}

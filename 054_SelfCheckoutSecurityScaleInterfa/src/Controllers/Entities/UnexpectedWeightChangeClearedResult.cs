@@ -1,0 +1,11 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Controllers.Entities
+{
+	public class UnexpectedWeightChangeClearedResult : OperationResult
+	{
+		public OperationStatusType Status { get; set; }
+		public ScalesOverloadStatus OverloadStatus { get; set; }
+		public int StayToOverload { get; set; }
+		public int Weight { get; set; }
+		public int OriginalWeight { get; set; }
+	}
+}

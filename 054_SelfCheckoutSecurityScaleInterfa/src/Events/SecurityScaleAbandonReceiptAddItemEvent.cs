@@ -1,0 +1,24 @@
+using SelfCheckout.SecurityScale.Interfaces.Entities;
+using SelfCheckout.CashRegister.Entities;
+using Core.Types;
+
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+    public class SecurityScaleAbandonReceiptAddItemEvent : SecurityScaleEvent
+    {
+        public SignalItemAddRequest AddRequest { get; }
+        public Article Article => AddRequest.Article;
+        public string Plu => AddRequest.ArticlePlu;
+        public Decimal3 Quantity => AddRequest.Quantity;
+
+        public SecurityScaleAbandonReceiptAddItemEvent(SignalItemAddRequest addRequest)
+        {
+            AddRequest = addRequest;
+        }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+    }
+}

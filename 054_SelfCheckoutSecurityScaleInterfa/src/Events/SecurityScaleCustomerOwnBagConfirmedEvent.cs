@@ -1,0 +1,17 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+    public class SecurityScaleCustomerOwnBagConfirmedEvent : SecurityScaleEvent
+    {
+        public int OwnBagWeight { get; }
+
+        public SecurityScaleCustomerOwnBagConfirmedEvent(int ownBagWeight)
+        {
+            OwnBagWeight = ownBagWeight;
+        }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+    }
+}

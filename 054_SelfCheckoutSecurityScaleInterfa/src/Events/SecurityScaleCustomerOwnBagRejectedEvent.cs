@@ -1,0 +1,17 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+    public class SecurityScaleCustomerOwnBagRejectedEvent : SecurityScaleEvent
+    {
+        public int OwnBagWeight { get; }
+
+        public SecurityScaleCustomerOwnBagRejectedEvent(int ownBagWeight)
+        {
+            OwnBagWeight = ownBagWeight;
+        }
+
+        public override void Accept(ISecurityScaleEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+    }
+}

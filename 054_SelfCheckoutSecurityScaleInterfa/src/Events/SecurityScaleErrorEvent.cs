@@ -1,0 +1,6 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+    public abstract class SecurityScaleErrorEvent : SecurityScaleEvent
+    {
+    }
+}

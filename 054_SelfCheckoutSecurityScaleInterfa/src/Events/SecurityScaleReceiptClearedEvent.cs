@@ -1,0 +1,18 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+	public class SecurityScaleReceiptClearedEvent : SecurityScaleEvent
+	{
+		public int WeightOnExit { get; }
+
+		public override void Accept(ISecurityScaleEventVisitor visitor)
+		{
+			visitor.Visit(this);
+		}
+
+
+		public SecurityScaleReceiptClearedEvent(int weightOnExit)
+		{
+			WeightOnExit = weightOnExit;
+		}
+	}
+}

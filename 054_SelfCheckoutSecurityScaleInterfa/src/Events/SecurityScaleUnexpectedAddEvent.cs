@@ -1,0 +1,19 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+  public class SecurityScaleUnexpectedAddEvent : SecurityScaleEvent
+  {
+    public int DeltaWeight { get; }
+
+
+    public override void Accept(ISecurityScaleEventVisitor visitor)
+    {
+      visitor.Visit(this);
+    }
+
+
+    public SecurityScaleUnexpectedAddEvent(int deltaWeight)
+    {
+      DeltaWeight = deltaWeight;
+    }
+  }
+}

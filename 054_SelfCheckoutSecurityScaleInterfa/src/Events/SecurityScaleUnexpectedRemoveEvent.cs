@@ -1,0 +1,19 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+  public class SecurityScaleUnexpectedRemoveEvent : SecurityScaleEvent
+  {
+    public int DeltaWeight { get; }
+
+
+    public override void Accept(ISecurityScaleEventVisitor visitor)
+    {
+      visitor.Visit(this);
+    }
+
+
+    public SecurityScaleUnexpectedRemoveEvent(int deltaWeight)
+    {
+      DeltaWeight = deltaWeight;
+    }
+  }
+}

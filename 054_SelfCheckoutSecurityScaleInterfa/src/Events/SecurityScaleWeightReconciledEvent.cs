@@ -1,0 +1,11 @@
+namespace SelfCheckout.SecurityScale.Interfaces.Events
+{
+	public class SecurityScaleWeightReconciledEvent : SecurityScaleEvent
+	{
+
+		public override void Accept(ISecurityScaleEventVisitor visitor)
+		{ 
+			visitor.Visit(this);
+		}
+	}
+}

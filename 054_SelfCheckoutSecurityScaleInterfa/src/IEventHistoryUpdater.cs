@@ -1,0 +1,10 @@
+using SelfCheckout.SecurityScale.Interfaces.Events;
+
+
+namespace SelfCheckout.SecurityScale.Interfaces
+{
+	public interface IEventHistoryUpdater
+	{
+		void UpdateHistory(SecurityScaleEvent @event);
+	}
+}

@@ -1,0 +1,13 @@
+namespace SelfCheckout.SecurityScale.UniversalController.Entities
+{
+	public class WeightChangedEventArgs
+	{
+		public int CurrentWeight { get; }
+
+		public WeightChangedEventArgs(int currentWeight)
+		{
+			CurrentWeight = currentWeight;
+		}
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace SelfCheckout.SecurityScale.UniversalController.Services.Entities
+{
+    class CommitWeightResponse : WeightManagementResponse
+    {
+
+    }
+}

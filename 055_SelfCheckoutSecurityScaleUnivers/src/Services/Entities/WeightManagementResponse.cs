@@ -1,0 +1,8 @@
+using Newtonsoft.Json;
+
+namespace SelfCheckout.SecurityScale.UniversalController.Services.Entities
+{
+    public abstract class WeightManagementResponse
+    {
+    }
+}

@@ -1,0 +1,44 @@
+namespace SelfCheckout.SecurityScale.UniversalController.States
+{
+using CashRegister;
+using Caliburn.Micro;
+using Configurations;
+using Engine.Interfaces;
+using Interfaces;
+using Interfaces.Events;
+
+internal class InitialBasketAcceptanceMonitoringState : SecurityScaleState
+{
+    private SecurityScaleTransactionStartWithInitialBasketEvent scaleTransactionStartWithInitialBasketEvent;
+
+    public InitialBasketAcceptanceMonitoringState(UniversalWeighingControllerBehaviorsConfiguration configuration, IEventAggregator eventAggregator, LorleRelRegisterService cashRegisterService, ScaleMonitor scaleMonitor)
+        : base(configuration, eventAggregator, cashRegisterService, scaleMonitor)
+    {
+    }
+
+    protected override void PublishCustomerEvent(ISecurityScaleContext context)
+    {
+    }
+
+    protected override void OnCheckForWeightChange(ISecurityScaleContext context)
+    {
+    }
+
+    protected override void OnActivating(ISecurityScaleContext context, SecurityScaleEvent @event)
+    {
+        this.scaleTransactionStartWithInitialBasketEvent = @event as SecurityScaleTransactionStartWithInitialBasketEvent;
+    }
+
+    protected override void OnActivated(ISecurityScaleContext context, SecurityScaleEvent @event)
+    {
+    }
+
+    protected override void OnDeactivating(ISecurityScaleContext context, SecurityScaleEvent @event)
+    {
+    }
+
+    protected override void OnDeactivated(ISecurityScaleContext context, SecurityScaleEvent @event)
+    {
+    }
+}
+}

@@ -1,0 +1,13 @@
+namespace SelfCheckout.SecurityScale.UniversalController
+{
+	internal enum WeighingControllerStateTrigger
+	{
+		Monitor,
+		Restore,
+		Clear,
+		AddToBasket,
+		RemoveFromBasket,
+		StartTransaction,
+		EndTransaction
+	}
+}

@@ -1,0 +1,9 @@
+namespace SelfCheckout.SecurityScale.UniversalController
+{
+	internal class WeightStabilizationService
+	{
+		public WeightStabilizationService()
+		{
+		}
+	}
+}
