@@ -35,13 +35,13 @@ namespace Core.Containers
 
 
 
-        [MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.AggressiveOptimization)]
+        [MethodImpl(MethodImplOptions.AggressiveInlining | (MethodImplOptions)512 /* AggressiveOptimization, absent from net48 */)]
         public IEnumerator<T> GetEnumerator()
         {
             return _wrappedList.GetEnumerator();
         }
 
-        [MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.AggressiveOptimization)]
+        [MethodImpl(MethodImplOptions.AggressiveInlining | (MethodImplOptions)512 /* AggressiveOptimization, absent from net48 */)]
         IEnumerator IEnumerable.GetEnumerator()
         {
             // Casts to the non-generic interface so that the list's own non-generic enumerator is

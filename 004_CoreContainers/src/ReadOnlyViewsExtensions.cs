@@ -11,16 +11,16 @@ namespace Core.Containers
     {
         #region List -> ReadOnlyList
 
-        [MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.AggressiveOptimization)]
+        [MethodImpl(MethodImplOptions.AggressiveInlining | (MethodImplOptions)512 /* AggressiveOptimization, absent from net48 */)]
         public static ReadOnlyListView<T> AsReadOnlyListView<T>(this IList<T> list) 
             => new ReadOnlyListView<T>(list);
 
         
-        [MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.AggressiveOptimization)]
+        [MethodImpl(MethodImplOptions.AggressiveInlining | (MethodImplOptions)512 /* AggressiveOptimization, absent from net48 */)]
         public static ReadOnlyDictionaryView<TKey, TValue> AsReadOnlyDictionaryView<TKey, TValue>(this IDictionary<TKey, TValue> dictionary) 
             => new ReadOnlyDictionaryView<TKey, TValue>(dictionary);
 
-        [MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.AggressiveOptimization)]
+        [MethodImpl(MethodImplOptions.AggressiveInlining | (MethodImplOptions)512 /* AggressiveOptimization, absent from net48 */)]
         public static ReadOnlyHashSetView<T> AsReadOnlyHashSetView<T>(this HashSet<T> set)
             => new ReadOnlyHashSetView<T>(set);
 

@@ -61,7 +61,8 @@ public class IfcIScanConnector
         this.channelManager = new Internal.ChannelManager();
         Internal.ChannelSender sender;
         Internal.ChannelReceiver recv;
-        Internal.MainGroupChannelReceiver recvIfcVersionString = recv = new Internal.MainGroupChannelReceiver(ifcMainGroup, channelManager, hostNameMain, portNrMain);
+        Internal.MainGroupChannelReceiver recvIfcVersionString;
+        recv = recvIfcVersionString = new Internal.MainGroupChannelReceiver(ifcMainGroup, channelManager, hostNameMain, portNrMain);
         recv.InitSocket();
         channelManager.PutReceiver("mainGroup", recv);
 

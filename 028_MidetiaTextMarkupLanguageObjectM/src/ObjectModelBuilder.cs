@@ -6,6 +6,7 @@ using Midetia.TextMarkupLanguage.ObjectModel.StylesInfrastructure;
 using Midetia.TextMarkupLanguage.Parsing.Tokens;
 using JetBrains.Annotations;
 using Superpower.Parsers;
+using Token = Midetia.TextMarkupLanguage.Parsing.Tokens.Token;
 
 namespace Midetia.TextMarkupLanguage.ObjectModel
 {

@@ -40,7 +40,11 @@ namespace restartByPid
                 try
                 {
                     Process process = Process.GetProcessById(pid);
-                    process.WaitForExit(50000); // wait up to 50s
+                    // wait up to 50s; polled, as Mono's WaitForExit returns at once for a process that is not a child
+                    for (int waited = 0; !process.HasExited && waited < 50000; waited += 100)
+                    {
+                        Thread.Sleep(100);
+                    }
                     LogMessage($"Process exited [{process.HasExited}]");
 
                     // If still not ended abort

@@ -1,4 +1,3 @@
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 

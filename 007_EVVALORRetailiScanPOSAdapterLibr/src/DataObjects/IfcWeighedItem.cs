@@ -1,6 +1,4 @@
 using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Constants;
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Internal;
 

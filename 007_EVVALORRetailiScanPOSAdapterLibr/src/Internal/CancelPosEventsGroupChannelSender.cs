@@ -8,7 +8,6 @@ using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
 

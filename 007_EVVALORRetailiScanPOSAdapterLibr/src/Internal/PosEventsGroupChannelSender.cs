@@ -4,7 +4,6 @@ using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Methods;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Results;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Internal;
 

@@ -3,7 +3,6 @@ namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Methods
 	using StreamIO = EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
 	using IfcAbstractObject = EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts.IfcAbstractObject;
 	using IfcObject = EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts.IfcObject;
-	using BasicMethod = EVVALOR.Retail.iScan.POSAdapterLibrary.Methods.BasicMethod;
 	using IfcAuthenticationData = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcAuthenticationData;
 	using IfcErrorDetails = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcErrorDetails;
 	using IfcPOSStatus = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcPOSStatus;

@@ -3,7 +3,6 @@ using System;
 
 
 
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 

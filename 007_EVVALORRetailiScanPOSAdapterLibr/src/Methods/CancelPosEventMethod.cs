@@ -2,7 +2,6 @@ using System;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
-using EVVALOR.Retail.iScan.POSAdapterLibrary.CrossGen;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Results;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;

@@ -2,7 +2,6 @@ using EVVALOR.Retail.iScan.POSAdapterLibrary;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Constants;
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Results;
 
 namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Methods{

@@ -2,7 +2,6 @@ using EVVALOR.Retail.iScan.POSAdapterLibrary.Internal;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.StreamIO;
 
-using EVVALOR.Retail.iScan.POSAdapterLibrary.Exceptions;
 
 using EVVALOR.Retail.iScan.POSAdapterLibrary.Abstracts;
 

@@ -1,6 +1,5 @@
 namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
 {
-	using BasicReturn = EVVALOR.Retail.iScan.POSAdapterLibrary.Results.BasicReturn;
 	using IfcErrorDetails = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcErrorDetails;
 	using IfcPOSStatus = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcPOSStatus;
 	using IfcResult = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcResult;

@@ -2,7 +2,6 @@ namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
 {
 	using System.Collections;
 	
-	using BasicReturn = EVVALOR.Retail.iScan.POSAdapterLibrary.Results.BasicReturn;
 	using IfcErrorDetails = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcErrorDetails;
 	using IfcResult = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcResult;
 	

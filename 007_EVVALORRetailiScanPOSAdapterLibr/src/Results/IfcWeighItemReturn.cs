@@ -1,6 +1,5 @@
 namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
 {
-	using BasicReturn = EVVALOR.Retail.iScan.POSAdapterLibrary.Results.BasicReturn;
 	using IfcMessage = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcMessage;
 	using IfcPOSStatus = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcPOSStatus;
 	using IfcResult = EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects.IfcResult;

@@ -4,6 +4,8 @@ namespace CashRegister.DradaRix.SelsaFen.Contract.Dto
     {
         Ok,
         Failed,
-        Timeout
+        Timeout,
+        WrongCard,
+        Success = Ok
     }
 }

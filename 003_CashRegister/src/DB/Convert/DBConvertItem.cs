@@ -3,7 +3,7 @@
  */
 using System.Collections.Generic;
 
-namespace CashRegister.DB.Convert
+namespace CashRegister.DB.Setup.Convert
 {
     internal class DBConvertItem : System.IComparable<DBConvertItem>
     {

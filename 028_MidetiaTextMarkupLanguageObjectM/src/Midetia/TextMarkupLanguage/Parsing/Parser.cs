@@ -5,6 +5,7 @@ using Midetia.TextMarkupLanguage.Parsing.Tokens;
 using JetBrains.Annotations;
 using Superpower;
 using Superpower.Parsers;
+using Token = Midetia.TextMarkupLanguage.Parsing.Tokens.Token;
 using Superpower.Model;
 
 namespace Midetia.TextMarkupLanguage.Parsing

@@ -1,0 +1,32 @@
+using EVVALOR.Retail.iScan.POSAdapterLibrary.DataObjects;
+
+namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Results
+{
+    /// <summary>
+    /// Represents functions return value for AddItem call.
+    /// </summary>
+    public class IfcAddItemReturn : BasicReturn
+    {
+        private IfcPOSStatus posStatus;
+        private IfcResult result;
+        private IfcMessage failureReason;
+
+        public IfcPOSStatus PosStatus
+        {
+            get { return this.posStatus; }
+            set { this.posStatus = value; }
+        }
+
+        public IfcResult Result
+        {
+            get { return this.result; }
+            set { this.result = value; }
+        }
+
+        public IfcMessage FailureReason
+        {
+            get { return this.failureReason; }
+            set { this.failureReason = value; }
+        }
+    }
+}

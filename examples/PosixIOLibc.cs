@@ -1,0 +1,28 @@
+using System;
+using System.Text;
+using Posix.IO.Libc;
+
+namespace Examples
+{
+    // posixio-libc <path> [<ioctl request, e.g. 0x541B = FIONREAD>]: opens a device node (or file, pipe, pty)
+    // through libc, runs the ioctl with an int result if one is given and prints what it reads.
+    static class PosixIOLibc
+    {
+        public static int Run(string[] args)
+        {
+            using (IODevice device = IODevice.Open(args[0], OpenFlags.O_RDONLY | OpenFlags.O_NOCTTY))
+            {
+                if (args.Length > 1)
+                {
+                    int data = 0;
+                    int rc = device.IoCtl(Convert.ToInt32(args[1], 16), ref data);
+                    Console.WriteLine("ioctl: {0}, data: {1}", rc, data);
+                }
+                var text = new StringBuilder(1024);
+                int read = device.ReadString(text, text.Capacity);
+                Console.WriteLine("read {0}: {1}", read, text);
+            }
+            return 0;
+        }
+    }
+}
