@@ -17,6 +17,14 @@ namespace Examples
                 case "valvafen": return ValvaFenEvents.Run(rest);
                 case "selsafen": return SelsaFenPay.Run(rest);
                 case "pofp": return PofpSession.Run(rest);
+                case "textmarkup": return TextMarkup.Run(rest);
+                case "qrdecode": return QrDecode.Run(rest);
+                case "plu": return PluDecode.Run(rest);
+                case "import": return XmlImport.Run(rest);
+                case "export": return Export.Run(rest);
+                case "iscan": return IScan.Run(rest);
+                case "drawer": return OposDrawer.Run(rest);
+                case "msr": return OposMsr.Run(rest);
                 default:
                     Console.WriteLine("using: Examples.exe command arguments...");
                     return 2;

@@ -69,5 +69,11 @@ namespace MSRLib
 		[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
 		[DispId(-552)]
 		public virtual extern void AboutBox();
+
+		public virtual extern event _DOPOS_MSREvents_DataEventEventHandler DataEvent;
+		public virtual extern event _DOPOS_MSREvents_DirectIOEventEventHandler DirectIOEvent;
+		public virtual extern event _DOPOS_MSREvents_ErrorEventEventHandler ErrorEvent;
+		public virtual extern event _DOPOS_MSREvents_OutputCompleteEventEventHandler OutputCompleteEvent;
+		public virtual extern event _DOPOS_MSREvents_StatusUpdateEventEventHandler StatusUpdateEvent;
 	}
 }

@@ -55,6 +55,12 @@ namespace DRAWERLib
     
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(-552), PreserveSig]
     public virtual extern void AboutBox();
+
+    public virtual extern event _DOPOS_DrawerEvents_DataEventEventHandler DataEvent;
+    public virtual extern event _DOPOS_DrawerEvents_DirectIOEventEventHandler DirectIOEvent;
+    public virtual extern event _DOPOS_DrawerEvents_ErrorEventEventHandler ErrorEvent;
+    public virtual extern event _DOPOS_DrawerEvents_OutputCompleteEventEventHandler OutputCompleteEvent;
+    public virtual extern event _DOPOS_DrawerEvents_StatusUpdateEventEventHandler StatusUpdateEvent;
   }
 
 }

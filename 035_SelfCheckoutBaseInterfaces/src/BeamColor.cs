@@ -7,6 +7,10 @@ namespace SelfCheckout.Base.Interfaces
         Red,
         Orange,
         Blue,
-        Yellow
+        Yellow,
+        None,
+        RedAndGreen,
+        ORANGE = Orange,
+        YELLOW = Yellow
     }
 }

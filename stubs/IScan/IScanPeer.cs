@@ -1,7 +1,7 @@
 // Stand-in for the iScan self-scanning system at the other end of the iScan adapter library (007).
 // It connects to the adapter's four channels, reads the protocol version, calls the POS through the
 // main and cancel channels with the library's own method classes, and answers the POS events
-// (customer/attendant status text, cancel of a POS event) from its own display state.
+// (customer status text, cancel of a POS event) from its own display state.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +27,6 @@ namespace Stubs.IScan
 		private readonly List<Channel> channels = new List<Channel>();
 		private Channel main, cancel;
 		public readonly List<string> CustomerTexts = new List<string>();
-		public readonly List<string> AttendantTexts = new List<string>();
 		public int CancelledPosEvents;
 
 		public string Version { get; private set; }
@@ -104,13 +103,6 @@ namespace Stubs.IScan
 					lock (CustomerTexts) CustomerTexts.Add(customer.Message.UntranslatableText);
 					customer.Returned = new IfcCustomerStatusTextReturn { Result = ok };
 					method = customer;
-					break;
-				case "attendantStatusText":
-					var attendant = new AttendantStatusTextMethod();
-					attendant.ReadParametersFrom(channel.In);
-					lock (AttendantTexts) AttendantTexts.Add(attendant.Message.UntranslatableText);
-					attendant.Returned = new IfcAttendantStatusTextReturn { Result = ok };
-					method = attendant;
 					break;
 				case "cancelPosEvent":
 					method = new CancelPosEventMethod();

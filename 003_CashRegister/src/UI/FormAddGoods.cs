@@ -34,6 +34,7 @@ namespace CashRegister.UI
 
         private void RefreshList()
         {
+            bsGoods.Position = 0;
             bsGoods.DataSource = Store.GetGoods(tbFilter.Text).ToList();
         }
 

@@ -37,6 +37,8 @@ namespace CashRegister.UI
         private void RefreshList(int selectId)
         {
             var lst = Store.GetGoods(tbFilter.Text).ToList();
+            // Mono's grid reads the old position against the new list, so it is reset first.
+            bsGoods.Position = 0;
             bsGoods.DataSource = lst;
             int i = lst.FindIndex(g => g.DBId == selectId);
             if (i >= 0) bsGoods.Position = i;
@@ -78,7 +80,6 @@ namespace CashRegister.UI
 
         private void btSave_Click(object sender, EventArgs e)
         {
-            Validate();
             var item = Edited;
             if (string.IsNullOrWhiteSpace(item.Code) || string.IsNullOrWhiteSpace(item.Name))
             {

@@ -29,6 +29,7 @@ namespace CashRegister.UI
         {
             _Shift = shift;
             lblShift.Text = $"Зміна {shift.ShiftId}, відкрита {shift.DateBeg:g}" + (shift.DateEnd.HasValue ? $", закрита {shift.DateEnd:g}" : string.Empty) + $", оператор {shift.OperNAME}";
+            bsHeads.Position = 0;
             bsHeads.DataSource = Store.GetCheckHeads(shift.DBId).ToList();
             if (lastRec && bsHeads.Count > 0)
                 bsHeads.Position = bsHeads.Count - 1;

@@ -30,6 +30,7 @@ namespace CashRegister.UI
 
         public void RefreshView()
         {
+            bsShifts.Position = 0;
             bsShifts.DataSource = Store.GetShifts(dtFrom.Value, dtTo.Value).ToList();
             bool closed = _Main.State == null || _Main.State.State == CashRegisterState.Closed;
             btOpenShift.Enabled = closed;

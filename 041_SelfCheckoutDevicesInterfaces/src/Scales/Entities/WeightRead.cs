@@ -18,7 +18,16 @@ namespace SelfCheckout.Devices.Interfaces.Scales.Entities
             /// <summary>
             /// The pound unit.
             /// </summary>
-            Pound
+            Pound,
+
+            Kg = Kilogram,
+            Kilograms = Kilogram,
+            Pounds = Pound,
+            Grams,
+            Gram = Grams,
+            Metric,
+            Unknown,
+            NoData
         }
 
         /// <summary>
@@ -34,7 +43,15 @@ namespace SelfCheckout.Devices.Interfaces.Scales.Entities
             /// <summary>
             /// The unstable state.
             /// </summary>
-            Unstable
+            Unstable,
+
+            WeightStable = Stable,
+            Stability = Stable,
+            NotStableZero,
+            NotReady,
+            NotAvialable,
+            Idle,
+            None
         }
 
         /// <summary>

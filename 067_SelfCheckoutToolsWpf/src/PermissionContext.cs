@@ -1,7 +1,7 @@
 using System;
 using Caliburn.Micro;
 
-namespace SelfCheckout.Engine.Services.AttendantServices
+namespace SelfCheckout.Tools.Wpf
 {
 	public class PermissionContext
 	{

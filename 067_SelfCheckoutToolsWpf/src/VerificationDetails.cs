@@ -1,4 +1,4 @@
-namespace SelfCheckout.Engine.Services.AttendantServices
+namespace SelfCheckout.Tools.Wpf
 {
 	public class VerificationDetails
 	{
