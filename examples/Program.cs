@@ -25,6 +25,7 @@ namespace Examples
                 case "iscan": return IScan.Run(rest);
                 case "drawer": return OposDrawer.Run(rest);
                 case "msr": return OposMsr.Run(rest);
+                case "template": return CoreTemplate.Run(rest);
                 default:
                     Console.WriteLine("using: Examples.exe command arguments...");
                     return 2;

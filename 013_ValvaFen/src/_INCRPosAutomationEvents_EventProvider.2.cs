@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("Examples")]
-[assembly: InternalsVisibleTo("CashRegister.Tests")]
+[assembly: InternalsVisibleTo("CashRegister.Engine.Tests")]
 
 namespace ValvaFen
 {

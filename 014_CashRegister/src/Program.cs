@@ -13,7 +13,7 @@ using Core.Configuration.Memory;
 using Core.Multithreading;
 using Core.Tools;
 
-[assembly: InternalsVisibleTo("CashRegister.Tests")]
+[assembly: InternalsVisibleTo("CashRegister.Engine.Tests")]
 
 namespace CashRegister
 {
@@ -43,7 +43,6 @@ namespace CashRegister
 			application.Initialize(StateFactory.Instance.Create("LockedState"), new DefaultSecurityExceptionHandler());
 			ThreadManager.Instance.CreateAndStartThread(() => ReadEvents(application), null, "console input");
 			application.MainLoop();
-			ThreadManager.Instance.StopAllThreads(100);
 			return (int)application.ReturnCode;
 		}
 

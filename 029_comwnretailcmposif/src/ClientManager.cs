@@ -32,15 +32,15 @@ namespace com.wn.retail.cm.posif
 				{
 					while (true)
 					{
-						outerInstance.log(ILog.LogLevel.dp, "waiting for incoming event ...");
+						outerInstance.log(ILog.LogLevel.INFO, "waiting for incoming event ...");
 						string request = _channel.incomingCall();
-						outerInstance.log(ILog.LogLevel.dp, "... [%s]", request);
+						outerInstance.log(ILog.LogLevel.INFO, "... [%s]", request);
 						_target.deserialize(request);
 					}
 				}
 				catch (ChannelException e)
 				{
-					outerInstance.shutdown(ClientLocalError.EVENT_CHANNEL_DOWN);
+					outerInstance.shutdown(ClientLocalError.NETWORK_ERROR);
 				}
 			}
 		}
@@ -80,7 +80,7 @@ namespace com.wn.retail.cm.posif
 		private void setStatus(Status b)
 		{
 			_status = b;
-			log(ILog.LogLevel.dp, "status:=%s", b);
+			log(ILog.LogLevel.INFO, "status:=%s", b);
 		}
 
 		private Socket socketConnect(string hostname, int port)
@@ -95,35 +95,35 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (IOException e)
 			{
-				throw new MethodException(ClientLocalError.CONNECT_FAILED);
+				throw new MethodException(ClientLocalError.SERVER_NOT_REACHABLE);
 			}
 		}
 
 		private void shutdown(ClientLocalError b)
 		{
-			log(ILog.LogLevel.dp, "client-shutdown ...");
+			log(ILog.LogLevel.INFO, "client-shutdown ...");
 
 			lock (_shutdownMutex)
 			{
 				if (_status != Status.CONNECTED)
 				{
-					log(ILog.LogLevel.dp, "... return, status %s", _status.toString());
+					log(ILog.LogLevel.INFO, "... return, status %s", _status.toString());
 					return ;
 				}
 
 				setStatus(Status.DISCONNECT_IN_PROGRESS);
 			}
 
-						log(ILog.LogLevel.dp, "enter shutdown sequence ...");
+						log(ILog.LogLevel.INFO, "enter shutdown sequence ...");
 			try
 			{
 				_watchdog.disconnect();
 			}
 			catch (Exception e)
 			{
-				log(ILog.LogLevel.dp, "... error calling watchdog.disconnect()");
+				log(ILog.LogLevel.INFO, "... error calling watchdog.disconnect()");
 			}
-			log(ILog.LogLevel.dp, "... watchdog done");
+			log(ILog.LogLevel.INFO, "... watchdog done");
 
 			try
 			{
@@ -131,9 +131,9 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (Exception e)
 			{
-				log(ILog.LogLevel.dp, "... error calling events.close()");
+				log(ILog.LogLevel.INFO, "... error calling events.close()");
 			}
-			log(ILog.LogLevel.dp, "... events done");
+			log(ILog.LogLevel.INFO, "... events done");
 
 			try
 			{
@@ -141,23 +141,23 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (Exception e)
 			{
-				log(ILog.LogLevel.dp, "... error calling methods.close()");
+				log(ILog.LogLevel.INFO, "... error calling methods.close()");
 			}
-			log(ILog.LogLevel.dp, "... methods done");
+			log(ILog.LogLevel.INFO, "... methods done");
 
 			setStatus(Status.DISCONNECTED);
 
-			log(ILog.LogLevel.dp, "sending user event ...");
+			log(ILog.LogLevel.INFO, "sending user event ...");
 			try
 			{
 				_userEvents.disconnected();
 			}
 			catch (Exception e)
 			{
-				log(ILog.LogLevel.dp, "... error calling user.disconnected()");
+				log(ILog.LogLevel.INFO, "... error calling user.disconnected()");
 			}
 
-						log(ILog.LogLevel.dp, "... sync-shutdown done");
+						log(ILog.LogLevel.INFO, "... sync-shutdown done");
 		}
 
 		public virtual void beginUserMethod(bool local)
@@ -174,7 +174,7 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (InterruptedException e)
 			{
-				throw new MethodException(ClientLocalError.INTERRUPTED);
+				throw new MethodException(ClientLocalError.INTERRUPTED_CALL);
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (Exception e)
 			{
-				_logLevel = ILog.DEFAULT_LOG_LEVEL;
+				_logLevel = ILog.__Fields.DEFAULT_LOG_LEVEL;
 			}
 
 			INSTANCE_COUNT += 1;
@@ -234,7 +234,7 @@ namespace com.wn.retail.cm.posif
 
 		public virtual SystemInfo connect(string hostname, int port, ClientId clientId)
 		{
-			log(ILog.LogLevel.dp, "connect ...");
+			log(ILog.LogLevel.INFO, "connect ...");
 
 			lock (_connectMutex)
 			{
@@ -268,11 +268,11 @@ namespace com.wn.retail.cm.posif
 					try
 					{
 						setStatus(Status.CONNECT_IN_PROGRESS);
-						log(ILog.LogLevel.dp, "method channel ...");
+						log(ILog.LogLevel.INFO, "method channel ...");
 						var socket = socketConnect(hostname, port);
 						_methodChannel.open(socket);
 						completedMethodChannel = true;
-						log(ILog.LogLevel.dp, "...  connected");
+						log(ILog.LogLevel.INFO, "...  connected");
 					}
 					catch (ChannelException e)
 					{
@@ -281,19 +281,19 @@ namespace com.wn.retail.cm.posif
 
 					// handshake #1
 					RemoteConnectResponse response;
-					log(ILog.LogLevel.dp, "handshake #1 ...");
+					log(ILog.LogLevel.INFO, "handshake #1 ...");
 
 					response = _methodSerializer.remoteConnect(Version.INTERFACE_VERSION, clientId);
-					log(ILog.LogLevel.dp, "... successful, event-port=%d, watch-port=%d", java.lang.Integer.valueOf(response.eventPort), java.lang.Integer.valueOf(response.watchdogPort));
+					log(ILog.LogLevel.INFO, "... successful, event-port=%d, watch-port=%d", java.lang.Integer.valueOf(response.eventPort), java.lang.Integer.valueOf(response.watchdogPort));
 
 					// events
 					try
 					{
-						log(ILog.LogLevel.dp, "event channel ...");
+						log(ILog.LogLevel.INFO, "event channel ...");
 						var socket = socketConnect(hostname, response.eventPort);
 						_eventChannel.open(socket);
 						completedEventChannel = true;
-						log(ILog.LogLevel.dp, "... connected");
+						log(ILog.LogLevel.INFO, "... connected");
 					}
 					catch (ChannelException e)
 					{
@@ -303,10 +303,10 @@ namespace com.wn.retail.cm.posif
 					// watchdog (simple UDP packet)
 					try
 					{
-						log(ILog.LogLevel.dp, "watchdog client ...");
+						log(ILog.LogLevel.INFO, "watchdog client ...");
 						_watchdog = new WatchdogClient(serverAddress, response.watchdogPort, response.watchdogPeriodSeconds, response.watchdogTimeoutSeconds, this);
 						completedWatchdogChannel = true;
-						log(ILog.LogLevel.dp, "... connected");
+						log(ILog.LogLevel.INFO, "... connected");
 					}
 					catch (ChannelException e)
 					{
@@ -320,29 +320,29 @@ namespace com.wn.retail.cm.posif
 					// handshake #2
 					try
 					{
-						log(ILog.LogLevel.dp, "handshake #2 ...");
+						log(ILog.LogLevel.INFO, "handshake #2 ...");
 						setStatus(Status.WAIT_FOR_CONNECT_CONFIRMATION);
 						_connectMutex.wait(10 * 1000);
 					}
 					catch (InterruptedException notSureWhy)
 					{
-						throw new MethodException(ClientLocalError.CONNECT_TIMEOUT);
+						throw new MethodException(ClientLocalError.SERVER_NOT_REACHABLE);
 					}
 					if (_status == Status.CONNECTED)
 					{
-						log(ILog.LogLevel.dp, "... successful");
+						log(ILog.LogLevel.INFO, "... successful");
 						return _connectSystemInfo;
 					}
 
-					log(ILog.LogLevel.dp, "... timeout");
-					throw new MethodException(ClientLocalError.CONNECT_TIMEOUT);
+					log(ILog.LogLevel.INFO, "... timeout");
+					throw new MethodException(ClientLocalError.SERVER_NOT_REACHABLE);
 				}
 				finally
 				{
-					log(ILog.LogLevel.dp, "finally ...");
+					log(ILog.LogLevel.INFO, "finally ...");
 					if (_status != Status.CONNECTED)
 					{
-						log(ILog.LogLevel.dp, "cleanup ...");
+						log(ILog.LogLevel.INFO, "cleanup ...");
 						if (completedWatchdogChannel)
 						{
 							_watchdog.disconnect();
@@ -357,26 +357,26 @@ namespace com.wn.retail.cm.posif
 						}
 						setStatus(Status.DISCONNECTED);
 					}
-					log(ILog.LogLevel.dp, "... finally");
+					log(ILog.LogLevel.INFO, "... finally");
 				}
 			}
 		}
 
 		public virtual void disconnect()
 		{
-			log(ILog.LogLevel.dp, "disconnect ...");
+			log(ILog.LogLevel.INFO, "disconnect ...");
 
 			lock (_connectMutex)
 			{
 				if (_status != Status.CONNECTED)
 				{
-					log(ILog.LogLevel.dp, "... return");
+					log(ILog.LogLevel.INFO, "... return");
 					return;
 				}
 
-				log(ILog.LogLevel.dp, "calling shutdown ...");
+				log(ILog.LogLevel.INFO, "calling shutdown ...");
 				shutdown(null);
-				log(ILog.LogLevel.dp, "... shutdown returned");
+				log(ILog.LogLevel.INFO, "... shutdown returned");
 			}
 		}
 
@@ -384,7 +384,7 @@ namespace com.wn.retail.cm.posif
 		{
 			if (_status != Status.CONNECTED)
 			{
-				return ClientStatus.NOT_CONNECTED;
+				return ClientStatus.DISCONNECTED;
 			}
 
 			try
@@ -402,7 +402,7 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (MethodException e)
 			{
-				return ClientStatus.NOT_CONNECTED;
+				return ClientStatus.DISCONNECTED;
 			}
 			finally
 			{
@@ -412,13 +412,13 @@ namespace com.wn.retail.cm.posif
 
 		public virtual void remoteConnected(SystemInfo info)
 		{
-			log(ILog.LogLevel.dp, "remoteConnected(%s)", info);
+			log(ILog.LogLevel.INFO, "remoteConnected(%s)", info);
 
 			lock (_connectMutex)
 			{
 				if (_status != Status.WAIT_FOR_CONNECT_CONFIRMATION)
 				{
-					throw new EventException(EventError.UNEXPECTED_EVENT, "");
+					throw new EventException(EventError.INTERRUPTED_CALL, "");
 				}
 				_connectSystemInfo = info;
 				setStatus(Status.CONNECTED);
@@ -428,8 +428,8 @@ namespace com.wn.retail.cm.posif
 
 		public virtual void watchdogEvent(IWatchdogMonitor.Event @event)
 		{
-			log(ILog.LogLevel.dp, ">>> watchdogEvent");
-			if (@event != IWatchdogMonitor.Event.ALIVE)
+			log(ILog.LogLevel.INFO, ">>> watchdogEvent");
+			if (@event != IWatchdogMonitor.Event.CONNECTED)
 			{
 				shutdown(null);
 			}
@@ -437,7 +437,7 @@ namespace com.wn.retail.cm.posif
 
 		public virtual void channelDown(int id, ChannelException.Error reason)
 		{
-			log(ILog.LogLevel.dp, ">>> channel down %s %s", Channel.values()[id].toString(), reason.toString());
+			log(ILog.LogLevel.INFO, ">>> channel down %s %s", Channel.values()[id].toString(), reason.toString());
 		}
 
 		public virtual void beginUserEvent(bool special)

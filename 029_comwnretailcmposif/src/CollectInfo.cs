@@ -1,6 +1,5 @@
 using System;
 
-using ikvm.extensions;
 using ikvm.@internal;
 
 namespace com.wn.retail.cm.posif

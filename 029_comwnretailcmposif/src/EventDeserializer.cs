@@ -83,18 +83,18 @@ namespace com.wn.retail.cm.posif
 					{
 						throw (ChannelException)target;
 					}
-					throw new ChannelException(ChannelException.Error.PROTOCOL_ERROR);
+					throw new ChannelException(ChannelException.Error.SERIALIZATION_ERROR);
 				}
 				catch (IllegalAccessException)
 				{
-					throw new ChannelException(ChannelException.Error.PROTOCOL_ERROR);
+					throw new ChannelException(ChannelException.Error.SERIALIZATION_ERROR);
 				}
 				// endCall is reached only when the handler returns normally; every exception path
 				// skips it.
 				this.ch.endCall();
 				return;
 			}
-			throw new ChannelException(ChannelException.Error.PROTOCOL_ERROR);
+			throw new ChannelException(ChannelException.Error.SERIALIZATION_ERROR);
 		}
 
 		private void event__remoteConnected()

@@ -29,7 +29,7 @@ namespace com.wn.retail.cm.posif
 		{
 			this._isLocal = false;
 			this._remoteError = error;
-			this._localError = ServerLocalError.go;
+			this._localError = ServerLocalError.SUCCESS;
 		}
 		
 		[LineNumberTable(new byte[]
@@ -66,28 +66,28 @@ namespace com.wn.retail.cm.posif
 			int[] map = new int[ChannelException.Error.values().Length];
 			try
 			{
-				map[ChannelException.Error.ao.ordinal()] = 3;
+				map[ChannelException.Error.NETWORK_ERROR.ordinal()] = 3;
 			}
 			catch (java.lang.NoSuchFieldError)
 			{
 			}
 			try
 			{
-				map[ChannelException.Error.an.ordinal()] = 2;
+				map[ChannelException.Error.OUT_OF_RESOURCES.ordinal()] = 2;
 			}
 			catch (java.lang.NoSuchFieldError)
 			{
 			}
 			try
 			{
-				map[ChannelException.Error.am.ordinal()] = 1;
+				map[ChannelException.Error.SERIALIZATION_ERROR.ordinal()] = 1;
 			}
 			catch (java.lang.NoSuchFieldError)
 			{
 			}
 			try
 			{
-				map[ChannelException.Error.ap.ordinal()] = 4;
+				map[ChannelException.Error.WATCHDOG_ERROR.ordinal()] = 4;
 			}
 			catch (java.lang.NoSuchFieldError)
 			{
@@ -132,11 +132,11 @@ namespace com.wn.retail.cm.posif
 			case 1: 
 			case 3: 
 			case 4: 
-				this._localError = ServerLocalError.gx;
+				this._localError = ServerLocalError.NETWORK_ERROR;
 				break;
 			
 			case 2: 
-				this._localError = ServerLocalError.gr;
+				this._localError = ServerLocalError.OUT_OF_RESOURCES;
 				break;
 			}
 		}

@@ -86,7 +86,7 @@ namespace com.wn.retail.cm.posif
 		{
 			// Runs before any instance is built, so the constructor always compares against an
 			// assigned level.
-			EventStub.DEBUG_LEVEL = ILog.LogLevel.dq;
+			EventStub.DEBUG_LEVEL = ILog.LogLevel.DEBUG;
 		}
 		
 		

@@ -2,8 +2,8 @@
  * Declares the logging contract: callers ask getLevel for the current LogLevel and pass a level, a
  * message and extra arguments to log, or to logException along with an exception. LogLevel is a
  * Java-style enum of six constants, built once in its static constructor with ordinals from FATAL
- * at 0 to TRACE at 5 and exposed through read-only properties. __Fields repeats the interface's
- * constants as a static class and copies DEFAULT_LOG_LEVEL when it is first used.
+ * at 0 to TRACE at 5 and exposed through read-only properties. __Fields holds the interface's
+ * constants as a static class: the log property name and the default level, INFO.
  */
 using System;
 using ikvm.@internal;
@@ -12,13 +12,6 @@ namespace com.wn.retail.cm.posif
 {
 	public interface ILog
 	{
-		/// <summary>
-		/// The same text is repeated in __Fields.LOG_PROPERTY, so the two must be changed together.
-		/// </summary>
-		public const string LOG_PROPERTY = "lorlerel.posif.log";
-
-		public static readonly LogLevel DEFAULT_LOG_LEVEL;
-
 		LogLevel getLevel();
 
 		void log(LogLevel level, string message, params object[] args);
@@ -161,7 +154,7 @@ namespace com.wn.retail.cm.posif
 
 			static __Fields()
 			{
-				DEFAULT_LOG_LEVEL = ILog.DEFAULT_LOG_LEVEL;
+				DEFAULT_LOG_LEVEL = LogLevel.INFO;
 			}
 		}
 	}

@@ -55,15 +55,15 @@ namespace com.wn.retail.cm.posif
 		{
 			this._isLocal = true;
 			ChannelException.Error error = exc.getError();
-			if (error == ChannelException.Error.PROTOCOL)
+			if (error == ChannelException.Error.SERIALIZATION_ERROR)
 			{
-				this._localError = w.ClientLocalError.LOCAL_PROTOCOL_ERROR;
+				this._localError = w.ClientLocalError.NETWORK_ERROR;
 			}
-			else if (error == ChannelException.Error.TIMEOUT
-				|| error == ChannelException.Error.COMMUNICATION
-				|| error == ChannelException.Error.UNSPECIFIED)
+			else if (error == ChannelException.Error.WATCHDOG_ERROR
+				|| error == ChannelException.Error.NETWORK_ERROR
+				|| error == ChannelException.Error.OUT_OF_RESOURCES)
 			{
-				this._localError = w.ClientLocalError.LOCAL_COMMUNICATION_ERROR;
+				this._localError = w.ClientLocalError.NETWORK_ERROR;
 			}
 		}
 		

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using com.wn.retail.cm.util;
 using IKVM.Attributes;
 using ikvm.@internal;
 using java.io;

@@ -5,7 +5,6 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 
 using ikvm.@internal;
-using ikvm.lang;
 
 using java.io;
 using java.lang;

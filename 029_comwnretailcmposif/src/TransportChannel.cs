@@ -15,7 +15,7 @@ namespace com.wn.retail.cm.posif {
     /// </summary>
     [IKVM.Attributes.ImplementsAttribute(new string[] { "com.wn.retail.cm.posif.IChannel" })]
     public sealed class TransportChannel : java.lang.Object, IChannel {
-        // Set to dr in the static constructor. It is the threshold for turning tracing on and also
+        // Set to TRACE in the static constructor. It is the threshold for turning tracing on and also
         // the level every trace line is written at.
         [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Final)]
         private static ILog.LogLevel DEBUG_LOG_LEVEL;
@@ -73,7 +73,7 @@ namespace com.wn.retail.cm.posif {
             _monitor = monitor;
             _logger = logger;
             // Enum compareTo compares declaration order, so any logger level declared at or after
-            // dr turns tracing on. A level declared before it leaves tracing off for this
+            // TRACE turns tracing on. A level declared before it leaves tracing off for this
             // instance's whole lifetime.
             _debug = _logger.getLevel().compareTo((java.lang.Enum)DEBUG_LOG_LEVEL) >= 0;
         }
@@ -163,11 +163,11 @@ namespace com.wn.retail.cm.posif {
                     throw;
                 }
                 
-                // This failure path throws error am directly and skips errorOccurred, so the
+                // This failure path throws error SERIALIZATION_ERROR directly and skips errorOccurred, so the
                 // socket is not closed and the monitor is not told.
                 log("flushOutput (size=%d) failed", new object[]{
                             java.lang.Integer.valueOf(size)});
-                ChannelException.Error error = ChannelException.Error.am;
+                ChannelException.Error error = ChannelException.Error.SERIALIZATION_ERROR;
                 throw new ChannelException(error);
             }
             // Reached only after a successful send, because the empty case returned early and the
@@ -179,7 +179,7 @@ namespace com.wn.retail.cm.posif {
         }
         
         // Closes the input stream, the socket output stream and the socket, each in its own try,
-        // so one failing close does not stop the others. It then reports error ao to the monitor.
+        // so one failing close does not stop the others. It then reports error NETWORK_ERROR to the monitor.
         // It returns the exception instead of throwing it, which lets every caller write "throw
         // errorOccurred()" as the last statement of a catch. outputBuffer and @out are left as
         // they are; only open replaces them.
@@ -211,8 +211,8 @@ namespace com.wn.retail.cm.posif {
                 }
                 
             }
-            // ao is the same error that open throws when it cannot get the socket's streams.
-            ChannelException.Error error = ChannelException.Error.ao;
+            // NETWORK_ERROR is the same error that open throws when it cannot get the socket's streams.
+            ChannelException.Error error = ChannelException.Error.NETWORK_ERROR;
             _monitor.channelDown(_id, error);
             return new ChannelException(error);
         }
@@ -377,7 +377,7 @@ namespace com.wn.retail.cm.posif {
         // Key numbering starts from 0, so getNextKey hands out 1 first.
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { (byte)159, (byte)170, (byte)234, (byte)77, (byte)170, (byte)230, (byte)36 })]
         static TransportChannel() {
-            DEBUG_LOG_LEVEL = ILog.LogLevel.dr;
+            DEBUG_LOG_LEVEL = ILog.LogLevel.TRACE;
             _logMutex = new java.lang.Object();
             _nextKey = 0;
         }
@@ -402,8 +402,8 @@ namespace com.wn.retail.cm.posif {
                     throw;
                 }
                 
-                // Fails with error ao without notifying the monitor, unlike errorOccurred.
-                ChannelException.Error error = ChannelException.Error.ao;
+                // Fails with error NETWORK_ERROR without notifying the monitor, unlike errorOccurred.
+                ChannelException.Error error = ChannelException.Error.NETWORK_ERROR;
                 throw new ChannelException(error);
             }
         }

@@ -64,7 +64,7 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (IOException)
 			{
-				throw new ChannelException(ChannelException.Error.UNREACHABLE);
+				throw new ChannelException(ChannelException.Error.WATCHDOG_ERROR);
 			}
 			this.watchdog = new Thread(this);
 			this.watchdog.start();
@@ -119,7 +119,7 @@ namespace com.wn.retail.cm.posif
 		})]
 		private void log(string format, params object[] args)
 		{
-			this.listener.log(ILog.LogLevel.DEBUG_PROTOCOL, format, args);
+			this.listener.log(ILog.LogLevel.TRACE, format, args);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -169,7 +169,7 @@ namespace com.wn.retail.cm.posif
 					this.socket = null;
 				}
 				this.connected = false;
-				this.sendEvent(IWatchdogMonitor.Event.WATCHDOG_TIMEOUT);
+				this.sendEvent(IWatchdogMonitor.Event.DISCONNECTED);
 				this.log("... shutdown finished", new object[0]);
 			}
 		}

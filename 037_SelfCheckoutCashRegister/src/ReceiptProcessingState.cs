@@ -11,5 +11,12 @@ namespace SelfCheckout.CashRegister
         /// State in which a payment is added and waiting for completion.
         /// </summary>
         EnteringPayments,
+
+        /// <summary>
+        /// The receipt is being closed.
+        /// </summary>
+        Close,
+        SCO = Composing,
+        Payment = EnteringPayments
     }
 }

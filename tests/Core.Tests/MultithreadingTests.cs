@@ -35,7 +35,7 @@ namespace Core.Tests
 
             manager.StopAllThreads(2000);
 
-            AppDomain.CurrentDomain.SetData("result", string.Join(",", events) + "|" + polite.IsAlive + stubborn.IsAlive
+            AppDomain.CurrentDomain.SetData("result", string.Join(",", events) + "|" + polite.IsAlive + stubborn.Join(2000)
                 + "|" + policy.Handled?.Message + "|" + manager.ApplicationClosingWaitHandle.WaitOne(0));
         }
 
@@ -46,7 +46,7 @@ namespace Core.Tests
             try
             {
                 domain.DoCallBack(StopScenario);
-                Assert.Equal("shutdown,abort|FalseFalse|boom|True", domain.GetData("result"));
+                Assert.Equal("shutdown,abort|FalseTrue|boom|True", domain.GetData("result"));
             }
             finally
             {

@@ -77,7 +77,7 @@ namespace Devices.Tests
         }
     }
 
-    // WinForms under Mono needs an X display: start Xvfb once when none is set; it ends with its last client.
+    // WinForms under Mono needs an X display: start Xvfb once when none is set, ended when this process ends.
     static class XDisplay
     {
         private static Process xvfb;
@@ -87,7 +87,7 @@ namespace Devices.Tests
             lock (typeof(XDisplay))
             {
                 if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
-                xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -nolisten tcp -terminate") { UseShellExecute = false, RedirectStandardOutput = true });
+                xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"Xvfb -displayfd 1 -nolisten tcp & while kill -0 $PPID; do sleep 1; done; kill $!\"") { UseShellExecute = false, RedirectStandardOutput = true });
                 Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine());
             }
         }

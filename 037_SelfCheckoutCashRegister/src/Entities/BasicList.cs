@@ -6,6 +6,12 @@ namespace SelfCheckout.CashRegister.Entities
         ListOkCancel = 1,
         ListOk = 2,
         ListBack = 3,
-        ListEmpty = 4
+        ListEmpty = 4,
+        PaymentSelected,
+        YesNo = ListYesNo,
+        OkCancel = ListOkCancel,
+        Cancel = ListOkCancel,
+        OK = ListOk,
+        None = ListEmpty
     }
 }

@@ -6,6 +6,15 @@ namespace SelfCheckout.CashRegister.Entities
         OptionNo = 1,
         OptionOk = 2,
         OptionCancel = 3,
-        OptionMore = 4
+        OptionMore = 4,
+        Back,
+        Pay,
+        Accept,
+        Confirm,
+        Yes = OptionYes,
+        YES = OptionYes,
+        No = OptionNo,
+        Ok = OptionOk,
+        Cancel = OptionCancel
     }
 }

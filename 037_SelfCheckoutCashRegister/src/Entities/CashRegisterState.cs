@@ -10,6 +10,18 @@ namespace SelfCheckout.CashRegister.Entities
 
         Receipt,
 
-        Payment
+        Payment,
+
+        WaitingForInitialization,
+
+        WaitingForLogin,
+
+        Ready,
+
+        // The lane's vocabulary: no connection, no cashier logged in, ready for a transaction.
+        Disconnected = WaitingForInitialization,
+        Idle = WaitingForLogin,
+        IdleTransaction = Ready,
+        OpenTransaction = Receipt
     }
 }

@@ -23,6 +23,11 @@ namespace SelfCheckout.CashRegister.Entities
         Insurance = 19,
         EftPaymentCommission = 20,
         FinancialTransaction = 21,
-        FinancialTransactionCommission = 22
+        FinancialTransactionCommission = 22,
+        Food,
+        Liquid,
+        Weight,
+        Flowers,
+        Jewellery
     }
 }

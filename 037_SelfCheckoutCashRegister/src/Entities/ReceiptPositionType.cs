@@ -16,6 +16,31 @@ namespace SelfCheckout.CashRegister.Entities
 
         LoyaltyPayment = 8,
 
-        Label = 9        
+        Label = 9,
+
+        VoidPosition,
+
+        VoidReceipt,
+
+        CloseReceipt,
+
+        DiscountAdded,
+
+        DiscountCanceled,
+
+        DiscountAddedToPayment,
+
+        DiscountCanceledFromPayment,
+
+        LoyaltyCardAccount,
+
+        LoyaltyCardSchemaOrProcessing,
+
+        LoyaltyPoints,
+
+        UseLoyaltyCard,
+        Sale = Fiscal,
+        Article = Fiscal,
+        Default = Fiscal
     }
 }

@@ -8,6 +8,8 @@ namespace SelfCheckout.CashRegister.Entities
         None = 0,
         ArticlePositionValue,
         ArticlePositionValueWithPromoName,
-        SummaryPromoInfoBelowLastRelevantArticle
+        SummaryPromoInfoBelowLastRelevantArticle,
+        DisplayAndPrintoutAfterProducts,
+        DisplayAndPrintoutAfterPayments
     }
 }

@@ -26,6 +26,19 @@ namespace SelfCheckout.CashRegister.Responses
         TransactionInProgress,
         NoSuchPosition,
         DocumentAlreadyProcessing = 23,
-        ParallelProcessingNotAllowed = 999
+        ParallelProcessingNotAllowed = 999,
+        OUT_OF_PAPER,
+        InvalidArgument,
+        NullArgument,
+        InappropriateStateError,
+        ItemNotFoundOnPosImporter,
+        ReceiptTransformationCancelled,
+        ScoBusy,
+        ServerInternalError,
+        UserAlreadyLoggedOff,
+        ServiceException,
+        NoErrorCode = None,
+        SUCCESS = None,
+        UNKNOWN_PLU = ItemNotFound
     }
 }

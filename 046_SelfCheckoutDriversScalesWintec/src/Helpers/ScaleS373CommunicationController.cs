@@ -25,12 +25,12 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers {
         private readonly ScaleSettings settings;
         private readonly IDisposable loggingSubscription;
 
-        public ScaleS373CommunicationController([NotNull]IConcurrencyProvider concurrencyProvider, [NotNull]IScaleCommandProcessor commandProcessor, [NotNull]ScaleSettings settings, bool logIncomingScaleResponse) {
+        public ScaleS373CommunicationController([NotNull]IConcurrencyProvider concurrencyProvider, [NotNull]IScaleCommandProcessor commandProcessor, [NotNull]ScaleSettings settings, bool isCommandsProcessingSynchronous) {
             this.concurrencyProvider = concurrencyProvider;
             this.commandProcessor = commandProcessor;
             this.settings = settings;
 
-            if (logIncomingScaleResponse) {
+            if (isCommandsProcessingSynchronous) {
                 loggingSubscription = broadcaster.DistinctUntilChanged(rp => rp.ToString()).Subscribe(rp => LoggingHelper.GetLogger().Info($"Response packet: {rp}"));
             }
 

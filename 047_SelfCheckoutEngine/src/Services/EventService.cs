@@ -13,7 +13,7 @@ namespace SelfCheckout.Engine.Services
   using SelfCheckout.Engine.Interfaces.Events;
   using log4net;
 
-  public class EventService : IEventService
+  public class EventService : IEventService, IObservable<bool>, IHandle<IEvent>, IHandle<INotification>
   {
     private readonly ActionBlock<IEvent> eventDispatcher;
     private readonly ActionBlock<INotification> notificationDispatcher;

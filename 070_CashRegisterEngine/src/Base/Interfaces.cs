@@ -1,6 +1,5 @@
 using System.Threading;
 using Core.AccessRights;
-using Core.Multithreading;
 
 namespace CashRegister.Engine.Base
 {
@@ -25,7 +24,7 @@ namespace CashRegister.Engine.Base
 	}
 
 	/// <summary>
-	/// Blocks the caller until the delegate has run, or until the application closes.
+	/// Blocks the caller until the delegate has run.
 	/// </summary>
 	public class BlockingInvokeWaitingPolicy : IInvokeWaitingPolicy
 	{
@@ -33,7 +32,7 @@ namespace CashRegister.Engine.Base
 
 		public void WaitForEndOfExecution()
 		{
-			ThreadManagerWaitHandleHelper.WaitForSignal(executed);
+			executed.WaitOne();
 		}
 
 		public void NotifyEndOfExecution()

@@ -4,6 +4,8 @@ namespace SelfCheckout.CashRegister.Entities.PosAction
     {
         Accepted,
         Rejected,
-        PosAction
+        PosAction,
+        Ok = Accepted,
+        Continue = PosAction
     }
 }
