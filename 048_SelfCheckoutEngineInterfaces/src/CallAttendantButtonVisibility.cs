@@ -3,6 +3,10 @@ namespace SelfCheckout.Engine.Interfaces
    public enum CallAttendantButtonVisibility
    {
       CallAttendantButtonVisible, 
-      CallAttendantButtonHidden
+      CallAttendantButtonHidden,
+      Auto,
+      Collapsed,
+      Disabled,
+      Hidden = CallAttendantButtonHidden
    }
 }

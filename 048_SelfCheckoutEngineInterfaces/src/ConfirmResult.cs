@@ -3,6 +3,10 @@ namespace SelfCheckout.Engine.Interfaces
    public enum ConfirmResult
    {
       Confirmed,
-      Rejected
+      Rejected,
+      Yes = Confirmed,
+      ConfirmationAccepted = Confirmed,
+      No = Rejected,
+      Canceled = Rejected
    }
 }

@@ -2,6 +2,9 @@ namespace SelfCheckout.Engine.Interfaces
 {
    public enum ConfirmType
    {
-      OkCancel, YesNo
+      OkCancel, YesNo,
+      YesNoCancel,
+      Cancel = OkCancel,
+      AcceptOrCancel = OkCancel
    }
 }

@@ -4,6 +4,9 @@ namespace SelfCheckout.Engine.Interfaces
    {
       System,
       Customer, 
-      Attendant
+      Attendant,
+      CashService,
+      VoidReceiptCommand,
+      VoidReceiptPositionCommand
    }
 }

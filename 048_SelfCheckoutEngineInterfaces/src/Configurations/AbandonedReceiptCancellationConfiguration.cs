@@ -7,6 +7,7 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
          Disabled,
          CustomerSingleConfirmation,
          CustomerDoubleConfirmation,
+         SelfProductNonScannable
       };
 
       public ModeType Mode { get; set; }

@@ -8,7 +8,8 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
       {
          None,
          Transaction,
-         CashierShift
+         CashierShift,
+         CustomerTransaction = Transaction
       }
    }
 }

@@ -13,6 +13,7 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
       {
          WithoutDecimalPart,
          WithDecimalPart,
+         Decimal3 = WithDecimalPart
       }
 
       private List<ErrorType> errorsAllowedToBeConfirmedByCustomer;

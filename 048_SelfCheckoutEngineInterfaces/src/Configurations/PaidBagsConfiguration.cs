@@ -13,7 +13,11 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
          Disabled,
          OnStartReceipt,
          OnStartPaymentIfNoBagOnReceipt,
-         OnReceipt
+         OnReceipt,
+         InActive = Disabled,
+         OnOpen = OnStartReceipt,
+         BeforePayment = OnStartPaymentIfNoBagOnReceipt,
+         OnReceiptView = OnReceipt
       }
 
       public enum ButtonsLayoutType
@@ -21,7 +25,10 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
          Confirm,
          ConfirmSkip,
          ConfirmCancel,
-         ConfirmSkipCancel
+         ConfirmSkipCancel,
+         Skip = ConfirmSkip,
+         Cancel = ConfirmCancel,
+         SkipAndCancel = ConfirmSkipCancel
       }
 
       private List<string> paidBagCodeList;
