@@ -26,6 +26,8 @@ namespace Examples
                 case "drawer": return OposDrawer.Run(rest);
                 case "msr": return OposMsr.Run(rest);
                 case "template": return CoreTemplate.Run(rest);
+                case "posif": return CashManagement.Run(rest);
+                case "installer": return InstallerUpdates.Run(rest);
                 default:
                     Console.WriteLine("using: Examples.exe command arguments...");
                     return 2;

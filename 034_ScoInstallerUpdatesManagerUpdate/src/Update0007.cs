@@ -1,4 +1,5 @@
 using ScoInstaller.UpdatesManager.Entities;
+using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System.Xml;
 

@@ -1,5 +1,6 @@
 using ScoInstaller.UpdatesManager.Entities;
 using System;
+using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System.Xml;
 

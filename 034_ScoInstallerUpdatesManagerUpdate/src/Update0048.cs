@@ -2,6 +2,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using ScoInstaller.UpdatesManager.Entities;
+using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 
 namespace ScoInstaller.UpdatesManager.Updates

@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using System.Xml.XPath;
 using ScoInstaller.UpdatesManager.Entities;
+using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 
 namespace ScoInstaller.UpdatesManager.Updates

@@ -1,5 +1,6 @@
 namespace ScoInstaller.UpdatesManager.Updates
 {
+	using Core.Types;
 	using Helpers;
 	using System.Collections.Generic;
 	using System.Xml.Linq;

@@ -4,6 +4,7 @@ namespace ScoInstaller.UpdatesManager.Updates
 	using System.Linq;
 	using System.Xml.Linq;
 	using System.Xml.XPath;
+	using Core.Types;
 	using Helpers;
 	using Entities;
 

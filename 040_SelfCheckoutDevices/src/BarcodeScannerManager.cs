@@ -14,7 +14,7 @@ namespace SelfCheckout.Devices
 	public class BarcodeScannerManager : Singleton<BarcodeScannerManager>
 	{
 		#region fields
-		private readonly object _syncRoot = new object();
+		private readonly object syncRoot = new object();
 		private bool scannerTemporaryDisabled = false;
 		private int remainigBlockTimeInMs = 0;
 		private enum ScannerState
@@ -111,7 +111,7 @@ namespace SelfCheckout.Devices
 		/// <param name="blockTimeInMs">Czas blokowania w ms.</param>
 		public void TemporaryDisable(int blockTimeInMs)
 		{
-			lock (_syncRoot)
+			lock (syncRoot)
 			{
 				remainigBlockTimeInMs = Math.Max(remainigBlockTimeInMs, blockTimeInMs);
 				scannerTemporaryDisabled = true;

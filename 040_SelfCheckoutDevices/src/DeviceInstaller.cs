@@ -128,11 +128,11 @@ namespace SelfCheckout.Devices
 			device.Init(dev);
 			foreach (Node provides in dev.Nodes("Provides"))
 			{
-				CashRegister.Engine.Devices.Devices.Instance[((ValueNode)provides).GetString()] = device;
+				global::CashRegister.Engine.Devices.Devices.Instance[((ValueNode)provides).GetString()] = device;
 			}
 			if (dev.NodesCount("Provides") == 0)
 			{
-				CashRegister.Engine.Devices.Devices.Instance[device.GetType().FullName] = device;
+				global::CashRegister.Engine.Devices.Devices.Instance[device.GetType().FullName] = device;
 			}
 		}
 	}

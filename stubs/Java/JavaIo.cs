@@ -1,6 +1,6 @@
 // Stand-in for the java.io and java.net classes of the Java class library that the IKVM-converted
 // cash-management client (029) calls: Java's big-endian data streams with modified UTF-8, a byte buffer,
-// a print stream, and TCP sockets over .NET whose failures surface as java.io.IOException.
+// a print stream, and TCP sockets (client and server) over .NET whose failures surface as java.io.IOException.
 using System;
 using System.IO;
 using System.Net;
@@ -177,7 +177,7 @@ namespace java.net
         {
             IPAddress address;
             if (IPAddress.TryParse(host, out address)) return new InetAddress(address);
-            try { return new InetAddress(Dns.GetHostAddresses(host)[0]); }
+            try { return new InetAddress(Array.Find(Dns.GetHostAddresses(host), a => a.AddressFamily == AddressFamily.InterNetwork) ?? Dns.GetHostAddresses(host)[0]); }
             catch (Exception e) when (e is SocketException || e is IndexOutOfRangeException) { throw new UnknownHostException(host); }
         }
 
@@ -198,10 +198,12 @@ namespace java.net
 
     public class Socket : java.lang.Object
     {
-        private readonly System.Net.Sockets.Socket socket = new System.Net.Sockets.Socket(SocketType.Stream, ProtocolType.Tcp);
+        private readonly System.Net.Sockets.Socket socket = new System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         private bool closed;
 
         public Socket() { }
+
+        internal Socket(System.Net.Sockets.Socket accepted) { socket = accepted; }
 
         public Socket(string host, int port)
         {
@@ -277,5 +279,26 @@ namespace java.net
 
             public override void close() { owner.close(); }
         }
+    }
+
+    public class ServerSocket : java.lang.Object
+    {
+        private readonly TcpListener listener;
+
+        public ServerSocket(int port, int backlog, InetAddress bindAddr)
+        {
+            listener = new TcpListener(bindAddr.address, port);
+            listener.Start(backlog);
+        }
+
+        public int getLocalPort() { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+
+        public Socket accept()
+        {
+            try { return new Socket(listener.AcceptSocket()); }
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException) { throw new java.io.IOException(e.Message); }
+        }
+
+        public void close() { listener.Stop(); }
     }
 }

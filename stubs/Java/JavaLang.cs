@@ -241,33 +241,48 @@ namespace java.lang
         public static string getProperty(string key) { return global::System.Environment.GetEnvironmentVariable(key); }
     }
 
+    /// <summary>A Java thread: interrupt sets the flag and wakes sleep; an uncaught exception is printed and ends only this thread.</summary>
     public class Thread : Object
     {
+        [global::System.ThreadStatic]
+        private static Thread current;
         private readonly global::System.Threading.Thread thread;
+        private readonly ManualResetEvent interruptSignal = new ManualResetEvent(false);
         private volatile bool interrupted;
 
-        public Thread(Runnable target) { thread = new global::System.Threading.Thread(target.run); }
+        public Thread(Runnable target)
+        {
+            thread = new global::System.Threading.Thread(() =>
+            {
+                current = this;
+                try { target.run(); }
+                catch (global::System.Exception e) { System.err.println("Exception in thread: " + e); }
+            });
+        }
 
         public void start() { thread.Start(); }
 
         public void interrupt()
         {
             interrupted = true;
-            thread.Interrupt();
+            interruptSignal.Set();
         }
 
         public bool isInterrupted() { return interrupted; }
 
-        public void join()
-        {
-            try { thread.Join(); }
-            catch (ThreadInterruptedException) { throw new InterruptedException(); }
-        }
+        public void join() { thread.Join(); }
 
         public static void sleep(long millis)
         {
-            try { global::System.Threading.Thread.Sleep((int)millis); }
-            catch (ThreadInterruptedException) { throw new InterruptedException(); }
+            Thread self = current;
+            if (self == null)
+                global::System.Threading.Thread.Sleep((int)millis);
+            else if (self.interruptSignal.WaitOne((int)millis))
+            {
+                self.interrupted = false;
+                self.interruptSignal.Reset();
+                throw new InterruptedException();
+            }
         }
     }
 

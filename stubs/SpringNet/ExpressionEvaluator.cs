@@ -520,6 +520,9 @@ namespace Spring.Expressions
                 return 1 + to - from;
             if (target == typeof(decimal) && ImplicitToDecimal(argType) != null)
                 return 5;
+            if (target == typeof(decimal) && argType == typeof(double))
+                return 8; // a real literal such as 1.5 also fits a decimal parameter
+
             return int.MaxValue;
         }
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SelfCheckout.CashRegister.Entities;
+using CashRegister.Entities;
 
 namespace SelfCheckout.CashRegister.Requests
 {

@@ -8,6 +8,7 @@ using Core.Configuration.Memory;
 using Core.Plugins;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Devices.Interfaces;
+using SelfCheckout.Devices.Interfaces.Beams;
 using SelfCheckout.Drivers.Interfaces;
 using BeamExceptionDriver = SelfCheckout.Drivers.Interfaces.BeamException;
 

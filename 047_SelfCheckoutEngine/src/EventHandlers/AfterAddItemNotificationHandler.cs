@@ -5,6 +5,7 @@ using SelfCheckout.Engine.Notifications;
 using SelfCheckout.Engine.Services.Interfaces;
 using System;
 using System.Reflection;
+using SelfCheckout.CashRegister;
 
 public class AfterAddItemNotificationHandler : INotificationHandler
 {

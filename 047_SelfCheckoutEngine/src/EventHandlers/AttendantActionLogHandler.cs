@@ -12,6 +12,8 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reflection;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.AttendantServices;
 
 public class AttendantActionLogHandler : INotificationHandler
 {

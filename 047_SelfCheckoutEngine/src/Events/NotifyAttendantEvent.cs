@@ -1,4 +1,5 @@
 using SelfCheckout.Engine.Interfaces;
+using SelfCheckout.Engine.Interfaces.Events;
 
 
 namespace SelfCheckout.Engine.Events

@@ -6,8 +6,6 @@ using Autofac;
 using Autofac.Builder;
 using Autofac.Core;
 using Caliburn.Micro;
-using CashRegister.Base.Messages;
-using CashRegister.Base.Responses;
 using Core.Plugins;
 using Core.Types;
 using log4net;

@@ -10,6 +10,8 @@ using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.AttendantCommands;
 using SelfCheckout.Engine.ViewModels.Tools;
+using SelfCheckout.Engine.Interfaces.Events;
+using SelfCheckout.CashRegister;
 
 namespace SelfCheckout.Engine.Utils
 {

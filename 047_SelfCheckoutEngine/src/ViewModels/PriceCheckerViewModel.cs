@@ -5,7 +5,6 @@ using Core.Types;
 using SelfCheckout.Engine.Interfaces.Configurations;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Services.Interfaces;
-using SelfCheckout.Engine.Tools;
 using SelfCheckout.Engine.ViewModels.AbstractClasses;
 using SelfCheckout.Engine.ViewModels.Tools;
 

@@ -15,7 +15,6 @@ using SelfCheckout.Engine.ProductTrees;
 using SelfCheckout.Engine.ProductTrees.Entities;
 using SelfCheckout.Engine.ProductTrees.Interfaces;
 using SelfCheckout.Engine.Services.Interfaces;
-using SelfCheckout.Engine.Tools;
 using SelfCheckout.Engine.Utils;
 using SelfCheckout.Engine.ViewModels.CustomerCommands;
 using SelfCheckout.Engine.ViewModels.Tools;

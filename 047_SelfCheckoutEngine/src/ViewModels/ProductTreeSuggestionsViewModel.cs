@@ -10,7 +10,6 @@ using SelfCheckout.Engine.ProductTrees.Entities;
 using SelfCheckout.Engine.ProductTrees.Interfaces;
 using SelfCheckout.Engine.Services;
 using SelfCheckout.Engine.Services.Interfaces;
-using SelfCheckout.Engine.Tools;
 
 #endregion
 

@@ -9,9 +9,9 @@ namespace ScoInstaller.UpdatesManager
     {
         private static List<string> backupFiles = new List<string>
         {
-            "config.xml",
-            "devices.xml",
-            "databases\\updates.db"
+            "Config.xml",
+            "Devices.xml",
+            Path.Combine("Databases", "updates.db")
         };
 
         const string backupDirName = "backup";

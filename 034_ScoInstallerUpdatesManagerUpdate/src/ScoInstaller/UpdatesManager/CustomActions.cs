@@ -1,6 +1,7 @@
 using Finisar.SQLite;
 using Microsoft.Deployment.WindowsInstaller;
 using ScoInstaller.UpdatesManager.Entities;
+using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System;
 using System.Collections.Generic;
@@ -69,10 +70,13 @@ namespace ScoInstaller.UpdatesManager
         public static ActionResult InitiliazeUpdateProcess(Session session)
         {
             session.Log("Starting updates");
-            // load sqlite3.dll reference from resources
+            // load sqlite3.dll reference from resources (Windows; elsewhere the system's SQLite serves)
             try
             {
-                Load("ScoInstaller.UpdatesManager.sqlite3.dll", "sqlite3.dll");
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    Load("ScoInstaller.UpdatesManager.sqlite3.dll", "sqlite3.dll");
+                }
                 string installationDir = session["INSTALLDIR"];
                 string databasesDir = Path.Combine(installationDir, "Databases");
                 string pathToDatabase = Path.Combine(databasesDir, "updates.db");

@@ -5,6 +5,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
     using SelfCheckout.Base.Interfaces;
     using SelfCheckout.Devices.Interfaces;
     using SelfCheckout.Engine.AttendantNotification.Interfaces;
+    using SelfCheckout.Devices.Interfaces.Beams;
 
     public class BlinkingGreenBeamPattern : IBeamPattern
     {

@@ -6,6 +6,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
     using SelfCheckout.Base.Interfaces;
     using SelfCheckout.Devices.Interfaces;
     using SelfCheckout.Engine.AttendantNotification.Interfaces;
+    using SelfCheckout.Devices.Interfaces.Beams;
 
     internal class PulseBeamPattern : IBeamPattern
     {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Engine.AttendantNotification.Interfaces;
+using SelfCheckout.Devices.Interfaces.Beams;
 
 namespace SelfCheckout.Engine.AttendantNotification.Patterns
 {

@@ -2,8 +2,9 @@ using System;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
 
 namespace SelfCheckout.Engine.Services.AttendantServices
@@ -14,10 +15,10 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public AgeVerificationRequiredAlertRevoker(
 			Alert alert,
-			Action<IAlertRevoker> revoke,
+			IRevokedAlertDisposer revokedAlertDisposer,
 			IScoStateService scoStateService,
 			LorleRelRegisterService cashRegisterService)
-			: base(alert, revoke)
+			: base(alert, revokedAlertDisposer)
 		{
 			_subscription = cashRegisterService.AsObservable()
 				.CombineLatest(scoStateService.AsObservable(), (crService, ssc)
@@ -45,7 +46,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 				{
 					if (canBeRevoked)
 					{
-						revoke(this);
+						Revoke();
 						_subscription?.Dispose();
 					}
 				});

@@ -1,6 +1,7 @@
 using System;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
 
 namespace SelfCheckout.Engine.Services.AttendantServices
@@ -12,9 +13,9 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public string AlertId => "AgeVerificationRequired";
 
-		public IAlertRevoker Create(Alert alert, Action<IAlertRevoker> revoke)
+		public IAlertRevoker Create(Alert alert, IRevokedAlertDisposer revokedAlertDisposer)
 		{
-			return new AgeVerificationRequiredAlertRevoker(alert, revoke, scoStateService, cashRegisterService);
+			return new AgeVerificationRequiredAlertRevoker(alert, revokedAlertDisposer, scoStateService, cashRegisterService);
 		}
 
 		public AgeVerificationRequiredAlertRevokerFactory(

@@ -1,7 +1,8 @@
 using System;
 using System.Threading;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 
@@ -14,9 +15,9 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public AssistanceRequestedAlertRevoker(
 			Alert alert, 
-			Action<IAlertRevoker> revoke, 
+			IRevokedAlertDisposer revokedAlertDisposer, 
 			INavigationService navigationService)
-			: base(alert, revoke)
+			: base(alert, revokedAlertDisposer)
 		{
 			this.navigationService = navigationService;
 			revokeConditionVerifyTimer = new Timer(VerifyRevokeCondition, null, 2000, 2000);

@@ -1,6 +1,7 @@
 using System;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
 
 namespace SelfCheckout.Engine.Services.AttendantServices
@@ -11,9 +12,9 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public string AlertId => "AssistanceRequested";
 
-		public IAlertRevoker Create(Alert alert, Action<IAlertRevoker> revoke)
+		public IAlertRevoker Create(Alert alert, IRevokedAlertDisposer revokedAlertDisposer)
 		{
-			return new AssistanceRequestedAlertRevoker(alert, revoke, navigationService);
+			return new AssistanceRequestedAlertRevoker(alert, revokedAlertDisposer, navigationService);
 		}
 
 		public AssistanceRequestedAlertRevokerFactory(INavigationService navigationService)

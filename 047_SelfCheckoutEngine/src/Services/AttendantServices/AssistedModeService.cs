@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using Core.Multithreading;
-using Core.Multithreading.Reactive;
+using System.Reactive.Subjects;
 using Core.Types;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
 using SelfCheckout.Engine.Interfaces.Configurations;

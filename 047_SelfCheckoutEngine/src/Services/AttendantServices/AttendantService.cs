@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Multithreading.Reactive;
+using System.Reactive.Subjects;
 using Core.Types;
 using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Engine.Interfaces.AttendantServices;

@@ -1,7 +1,7 @@
 using System;
 using log4net;
 using Core.Multithreading;
-using Core.Multithreading.Reactive;
+using System.Reactive.Subjects;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
 using SelfCheckout.Engine.Interfaces.AttendantServices.Entities;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Reactive.Subjects;
 using log4net;
-using Core.Multithreading.Reactive;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
 using SelfCheckout.Engine.Services.Interfaces;
 

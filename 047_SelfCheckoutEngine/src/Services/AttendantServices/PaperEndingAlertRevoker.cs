@@ -1,6 +1,7 @@
 using System;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
 
 namespace SelfCheckout.Engine.Services.AttendantServices
@@ -11,15 +12,15 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public PaperEndingAlertRevoker(
 			Alert alert,
-			Action<IAlertRevoker> revoke,
+			IRevokedAlertDisposer revokedAlertDisposer,
 			LorleRelRegisterService cashRegisterService)
-			: base(alert, revoke)
+			: base(alert, revokedAlertDisposer)
 		{
 			subscription = cashRegisterService.Subscribe(service =>
 			{
 				if (!service.IsPaperEnding)
 				{
-					revoke(this);
+					Revoke();
 					subscription.Dispose();
 				}
 			});

@@ -1,5 +1,6 @@
 using System;
 using log4net;
+using SelfCheckout.Tools.Wpf;
 
 namespace SelfCheckout.Engine.Services.AttendantServices
 {

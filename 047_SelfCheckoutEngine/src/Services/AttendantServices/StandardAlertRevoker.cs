@@ -1,6 +1,7 @@
 using System;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Services.AttendantServices.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
 
 namespace SelfCheckout.Engine.Services.AttendantServices
@@ -11,9 +12,9 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public StandardAlertRevoker(
 			Alert alert,
-			Action<IAlertRevoker> revoke, 
+			IRevokedAlertDisposer revokedAlertDisposer, 
 			IScoStateService scoStateService)
-			: base(alert, revoke)
+			: base(alert, revokedAlertDisposer)
 		{
 			subscription = scoStateService.Subscribe(ssc =>
 			{
@@ -22,7 +23,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 				if (ssc.TransitionTrigger.Type == ScoStateTransitionTriggerType.TransactionClosed || 
 					ssc.TransitionTrigger.Type == ScoStateTransitionTriggerType.TransactionVoided)
 				{
-					revoke(this);
+					Revoke();
 					subscription?.Dispose();
 				}
 			});

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using Caliburn.Micro;
-using CashRegister.Base.Responses;
 using log4net;
 using SelfCheckout.CashRegister.Messages;
 using SelfCheckout.CashRegister.Responses;

@@ -1,3 +1,4 @@
+using Core.Types;
 using System.IO;
 using System.Xml.Linq;
 
