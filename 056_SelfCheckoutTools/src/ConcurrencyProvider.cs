@@ -8,13 +8,13 @@ namespace SelfCheckout.Tools
 
         public IScheduler LongPeriodOperationsScheduler { get; }
         
-        public IScheduler OnDispatcherOperationsScheduler { get; }
+        // Taken when asked for: a provider made off the UI thread (drivers build theirs while devices are installed) has no Dispatcher yet.
+        public IScheduler OnDispatcherOperationsScheduler => DispatcherScheduler.Current;
 
         public ConcurrencyProvider()
         {
             ShortPeriodOperationsScheduler = TaskPoolScheduler.Default;
             LongPeriodOperationsScheduler = NewThreadScheduler.Default;
-            OnDispatcherOperationsScheduler = DispatcherScheduler.Current;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace SelfCheckout.Base.Tests
             Assert.Equal(8085, configuration.MessageServer.Port);
             Assert.True(root.IsPathValid("PaidBags/BagBarcodes"));
             Assert.False(root.IsPathValid("PaidBags/Missing"));
-            Assert.Equal("2001;2002", root.GetPathNode("PaidBags/BagBarcodes").GetString());
+            Assert.Equal("2001;2002", ((Core.Configuration.ValueNode)root.GetPathNode("PaidBags/BagBarcodes")).GetString());
         }
     }
 }

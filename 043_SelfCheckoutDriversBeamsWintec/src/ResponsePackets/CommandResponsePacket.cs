@@ -23,6 +23,6 @@ namespace SelfCheckout.Drivers.Beams.Wintec.ResponsePackets
         public CommandResponsePacket(IList<byte> inputBuffer) : base(inputBuffer)
         {}
 
-        private static int ExpectedLength { get; } = 4;
+        private static int ExpectedLength { get; } = 8;
     }
 }

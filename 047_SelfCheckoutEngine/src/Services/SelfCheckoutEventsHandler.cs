@@ -6,7 +6,6 @@ using log4net;
 using log4net.Appender;
 using log4net.Core;
 using log4net.Layout;
-using SelfCheckout.CashRegister.Entities.Events;
 using SelfCheckout.Engine.Events;
 using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Interfaces.Events;

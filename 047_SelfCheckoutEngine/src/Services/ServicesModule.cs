@@ -14,26 +14,19 @@ using RestSharp;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Entities;
-using SelfCheckout.CashRegister.Factories.Specific;
 using SelfCheckout.CashRegister.Messages;
-using SelfCheckout.CashRegister.Responses.Info;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Engine.EventHandlers;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Alerts;
 using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Interfaces.Configurations;
-using SelfCheckout.Engine.Interfaces.Customers.Entities;
-using SelfCheckout.Engine.Interfaces.Data;
 using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Services.ErrorHandlers;
 using SelfCheckout.Engine.Services.Interfaces;
-using SelfCheckout.Engine.Services.Requests;
 using SelfCheckout.Engine.Services.Responses;
 using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.Interfaces;
-using SelfCheckout.Engine.ViewModels.Payment;
-using SelfCheckout.Engine.ViewModels.Payment.Implementations;
 
 namespace SelfCheckout.Engine.Services
 {

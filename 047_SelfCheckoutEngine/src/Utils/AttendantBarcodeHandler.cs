@@ -3,6 +3,7 @@ using log4net;
 using SelfCheckout.Engine.Events;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
+using SelfCheckout.Engine.Interfaces.Events;
 
 namespace SelfCheckout.Engine.Utils
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using SelfCheckout.CashRegister.Entities;
-using SelfCheckout.Engine.Extentions;
 using SelfCheckout.Engine.Localization;
 
 #endregion

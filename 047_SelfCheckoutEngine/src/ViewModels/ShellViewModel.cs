@@ -3,7 +3,6 @@ using System.Diagnostics.Contracts;
 using System.Reactive.Linq;
 using Caliburn.Micro;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
-using SelfCheckout.Engine.Plugins.Interfaces;
 using SelfCheckout.Engine.Services.AttendantServices;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels.Interfaces;

@@ -1,4 +1,3 @@
-using SelfCheckout.Base.Interfaces.Extensions;
 
 namespace SelfCheckout.Engine.Services.Interfaces
 {

@@ -6,7 +6,6 @@ using System.Reactive.Subjects;
 
 using log4net;
 
-using SelfCheckout.Base.Interfaces.Extensions;
 using SelfCheckout.Engine.Loggers;
 
 // ReSharper disable InconsistentlySynchronizedField
