@@ -23,6 +23,11 @@ namespace SelfCheckout.SecurityScale.Interfaces
         /// <summary>
         /// All scan operations result in a security check.
         /// </summary>
-        Full = 3
+        Full = 3,
+
+        /// <summary>
+        /// An attendant serves the lane (attended mode): the scale is not checked.
+        /// </summary>
+        Assisted = 4
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities.OperationResult;
+using static SelfCheckout.SecurityScale.Interfaces.Controllers.Entities.OperationResult;
 
 namespace SelfCheckout.SecurityScale.Interfaces
 {

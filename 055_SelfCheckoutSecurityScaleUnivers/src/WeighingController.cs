@@ -14,6 +14,7 @@ using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Events;
 using SelfCheckout.SecurityScale.UniversalController.Configurations;
 using SelfCheckout.SecurityScale.UniversalController.Contracts;
+using IWeighingController = SelfCheckout.SecurityScale.Interfaces.Controllers.IWeighingController;
 using SelfCheckout.SecurityScale.UniversalController.Services;
 
 namespace SelfCheckout.SecurityScale.UniversalController
@@ -70,7 +71,7 @@ namespace SelfCheckout.SecurityScale.UniversalController
 
         private void MoveToNoActivityState([NotNull] ISecurityScaleContext context)
         {
-            Fire(context, SecurityScaleStateTrigger.NoActivityMode, (SecurityScaleEvent)null);
+            Fire(context, SecurityScaleStateTrigger.NoActivity, (SecurityScaleEvent)null);
         }
 
         private void Fire([NotNull] ISecurityScaleContext context, SecurityScaleStateTrigger trigger, SecurityScaleEvent @event = null)
@@ -125,7 +126,7 @@ namespace SelfCheckout.SecurityScale.UniversalController
 
             return new TareResult()
             {
-                OperationState = OperationResult.OperationStateType.TechnicalError,
+                OperationState = OperationResult.OperationStateType.Failed,
                 Errors = new System.Collections.Generic.List<OperationResult.OperationError>()
                 {
                     tareError

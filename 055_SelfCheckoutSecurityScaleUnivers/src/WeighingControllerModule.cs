@@ -6,6 +6,7 @@ using SelfCheckout.SecurityScale.UniversalController;
 using SelfCheckout.SecurityScale.UniversalController.Configurations;
 using SelfCheckout.SecurityScale.UniversalController.Services;
 using SelfCheckout.SecurityScale.UniversalController.Contracts;
+using IWeighingController = SelfCheckout.SecurityScale.Interfaces.Controllers.IWeighingController;
 using SelfCheckout.SecurityScale.Interfaces.Controllers;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.CashRegister;

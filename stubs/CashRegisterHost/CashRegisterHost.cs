@@ -184,7 +184,7 @@ namespace CashRegisterHost
                     });
                 case "addItem":
                 case "addDocument":
-                    string code = (string)(r["Plu"] ?? r["DocumentPlu"]);
+                    string code = (string)(r["ItemCode"] ?? r["DocumentPlu"]);
                     if (code == null && r["Base64EncodedDocument"] != null)
                         code = items.Values.First(i => i.IsDocument).Code;
                     if (code == null || !items.TryGetValue(code, out item) || item.IsDocument != (verb == "addDocument"))

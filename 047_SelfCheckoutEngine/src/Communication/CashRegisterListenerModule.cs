@@ -155,7 +155,7 @@ namespace SelfCheckout.Engine.Communication
             OnError.AddItemToStartOfPipeline((context, exception) =>
                                              {
                                                  errorHandlerAggregate.Handle(exception);
-                                                 return new object();
+                                                 return null;
                                              });
         }
 

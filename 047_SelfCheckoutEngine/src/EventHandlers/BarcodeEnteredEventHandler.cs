@@ -52,7 +52,7 @@ namespace SelfCheckout.Engine.EventHandlers
             this.taskExecutor = taskExecutor;
             // The state service is observed as a stream; only entering ScoStateProcessing through
             // a transaction-opened trigger releases the parked barcode.
-            scoStateService.Where(
+            scoStateService.AsObservable().Where(
                     stateChange =>
                         stateChange is ScoStateProcessing && stateChange.TransitionTrigger.IsTransactionOpenedTrigger())
                 .Subscribe( stateChange =>

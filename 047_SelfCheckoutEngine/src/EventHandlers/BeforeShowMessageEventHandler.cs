@@ -74,7 +74,7 @@ namespace SelfCheckout.Engine.EventHandlers
                viewmodel.LocalizedMessageKey = $"ScoMessage.{showMessageEvent.Message.ScoMessage}";
             }
 
-            new TimeoutCloser(viewmodel, showMessageEvent.Message.Timeout);
+            new TimeoutCloser(viewmodel, showMessageEvent.Message.Timeout.GetValueOrDefault());
 
             navigationService.NavigateTo(viewmodel);
             // Task.Result blocks this thread until the customer picks an option on the screen, and

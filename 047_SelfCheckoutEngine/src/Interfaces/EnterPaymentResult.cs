@@ -7,6 +7,8 @@ namespace SelfCheckout.Engine.Interfaces
     public enum EnterPaymentResult
     {
         EnterConfirmed = 0,
-        EnterCancelled = 1
+        EnterCancelled = 1,
+        Proceed = EnterConfirmed,
+        Abort = EnterCancelled
     }
 }

@@ -5,6 +5,7 @@
  * publishes even when no measure was started; IsMeasureStarted lets callers check first.
  */
 using ca = Caliburn.Micro;
+using Caliburn.Micro;
 using SelfCheckout.Engine.Notifications;
 using System;
 

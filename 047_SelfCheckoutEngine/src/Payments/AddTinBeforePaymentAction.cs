@@ -33,7 +33,7 @@ namespace SelfCheckout.Engine.Payments
         {
             logger.Info("Executing");
 
-            var result = await dialogService.ConfirmMessage(MessageText.Resource("label.doYouWantTin"), Recipient.Customer);
+            var result = await dialogService.ConfirmMessage(MessageText.Resource("label.doYouWantTin"), Recipient.Customer, ConfirmType.YesNo);
 
             if (result == ConfirmResult.ConfirmationAccepted)
             {

@@ -49,7 +49,7 @@ namespace SelfCheckout.Engine.ProductTrees
 
             // The root gets a fresh GUID on every read, so its id differs each time a file is
             // reloaded.
-            var builder = new ProductTreeBuilder(Guid.NewGuid().ToString(), name);
+            var builder = new ProductTreeBuilder(Guid.NewGuid().ToString(), name, null);
             ReadChildren(root, builder);
 
             return builder.Build();

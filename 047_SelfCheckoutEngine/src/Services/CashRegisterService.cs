@@ -352,7 +352,7 @@ namespace SelfCheckout.Engine.Services
                 VoidEntryResult result = service.VoidEntry(voidEntryRequest);
                 if (result != null && result.Success)
                 {
-                    result.Removed = new ReadOnlyCollection<ReceiptPosition>(new[] { voidingPosition });
+                    result.Removed = new List<ReceiptPosition> { voidingPosition };
                     Receipt = result.Receipt;
                     logger.InfoFormat("Removed receipt entry <{0}, {1}>", voidingPosition.FullPlu, voidingPosition.Article.ArticleName);
                 }
@@ -373,7 +373,7 @@ namespace SelfCheckout.Engine.Services
         {
             var positionsToVoidWithIndex = Receipt.Positions
                 .Select((pos, index) => Tuple.Create(pos, index))
-                .Where(t => voidEntriesRequest.Filter(t.Item1))
+                .Where(t => voidEntriesRequest.PositionNumbers.Contains(t.Item2))
                 .Reverse()
                 .ToList();
 

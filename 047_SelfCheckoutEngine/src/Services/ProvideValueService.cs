@@ -8,6 +8,7 @@ using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.Interfaces;
+using SelfCheckout.CashRegister.Messages;
 
 namespace SelfCheckout.Engine.Services
 {
@@ -77,7 +78,7 @@ namespace SelfCheckout.Engine.Services
 
 				if (value > maxValue)
 				{
-					await dialogService.ShowInformation(MessageText.Resource("label.incorrectAmountEntered"));
+					await dialogService.ShowInformation(MessageText.Resource("label.incorrectAmountEntered"), Recipient.Customer);
 					continue;
 				}
 

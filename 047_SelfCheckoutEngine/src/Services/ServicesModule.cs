@@ -64,7 +64,7 @@ namespace SelfCheckout.Engine.Services
             builder.RegisterType<CashRegisterService>().OnActivated(args =>
             {
                 var cc = args.Context.Resolve<IComponentContext>();
-                args.Instance
+                args.Instance.AsObservable()
                     .Subscribe(service =>
                     {
                         var alertService = cc.Resolve<IAlertService>();

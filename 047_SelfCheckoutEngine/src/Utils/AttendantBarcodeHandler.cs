@@ -22,7 +22,7 @@ namespace SelfCheckout.Engine.Utils
 
         public bool HandleBarcode(BarcodeEnteredEvent barcodeEvent, Action setBusyAction, Action setIdleAction)
         {
-            if (ChechIfBarcodeIsAttendantBarcode(barcodeEvent.Barcode))
+            if (ChechIfBarcodeIsAttendantBarcode(barcodeEvent.Barcode.Code))
             {
                 logger.Debug("Attendant barcode used");
                 if (navigationService.CurrentItem is AwaitingForAttendantViewModel vm)

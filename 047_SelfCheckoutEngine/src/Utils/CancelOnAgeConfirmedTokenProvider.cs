@@ -13,7 +13,7 @@ namespace SelfCheckout.Engine.Utils
         public CancelOnAgeConfirmedTokenProvider([NotNull] LorleRelRegisterService cashRegisterService)
         {
             tokenSource = new CancellationTokenSource();
-            subscriptionDisposer = cashRegisterService.Subscribe(OnStateChange);
+            subscriptionDisposer = cashRegisterService.AsObservable().Subscribe(OnStateChange);
         }
         
         public CancellationToken Token => tokenSource.Token;

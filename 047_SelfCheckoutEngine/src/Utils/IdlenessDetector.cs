@@ -70,9 +70,9 @@ namespace SelfCheckout.Engine.Utils
 				new MouseButtonEventHandler((_, __) => NotifyAboutActivity()),
 				true);
 			
-			scoStateService
+			scoStateService.AsObservable()
 				.CombineLatest(
-					cashRegisterService,
+					cashRegisterService.AsObservable(),
 					(state, service) => CanResumeIdlenessDetection(state.StageProcessingRegistrator.ProcessingState, service))
 				.DistinctUntilChanged()
 				.Subscribe(

@@ -16,6 +16,7 @@ using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Utils;
 using SelfCheckout.Engine.ViewModels.Interfaces;
+using SelfCheckout.Engine.Views.Controls.Commands;
 
 #endregion Using Directives
 

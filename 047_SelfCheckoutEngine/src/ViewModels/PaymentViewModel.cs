@@ -19,6 +19,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.CashRegister.Events;
+using SelfCheckout.Engine.ViewModels.Tools;
 
 namespace SelfCheckout.Engine.ViewModels
 {
@@ -279,7 +281,7 @@ namespace SelfCheckout.Engine.ViewModels
                 .Select(p => paymentContentViewModelFactory.Create(p, this)).ToList();
 
             VoiceMessageHelper.PlayAndStopOnDeactivate(customerAuditoryInformation, this, AuditoryInformationType.PaymentMessage);
-            receiptObserver = cashRegisterService.Subscribe(r => Receipt = r.NewReceipt);
+            receiptObserver = cashRegisterService.Subscribe((CashRegisterReceiptChange r) => Receipt = r.NewReceipt);
         }
 
         protected override void OnDeactivate(bool close)
@@ -337,7 +339,7 @@ namespace SelfCheckout.Engine.ViewModels
                             Execute.BeginOnUIThread(async () =>
                             {
                                 string infoMessage = this.CannotTransformInvoiceMessage(transformResult);
-                                await dialogService.ShowInformation(MessageText.ResourceAndLiteral(infoMessage, transformResult.ErrorMessage));
+                                await dialogService.ShowInformation(MessageText.ResourceAndLiteral(infoMessage, transformResult.ErrorMessage), Recipient.Customer);
                                 await ProvideNip();
                             });
                         }
@@ -375,7 +377,7 @@ namespace SelfCheckout.Engine.ViewModels
 
         public async Task ProvideNip()
         {
-            var nipResult = await dialogService.ShowInputDialog<Tuple<BasicOption?, string>>(nameof(NumericInput), new NumericInputConfiguration.Builder()
+            var nipResult = await dialogService.ShowInputDialog<Tuple<BasicOption?, string>>(CommonNavigationTargets.NumericInput, new NumericInputConfiguration.Builder()
                 .WithMessage("label.insertTIN").Build());
             if (nipResult.Item1 == BasicOption.Back)
             {
@@ -408,7 +410,7 @@ namespace SelfCheckout.Engine.ViewModels
                             {
                                 Execute.BeginOnUIThread(async () =>
                                 {
-                                    await dialogService.ShowInformation(MessageText.Generated(() => this.CannotTransformInvoiceMessage(transformResult)));
+                                    await dialogService.ShowInformation(MessageText.Generated(() => this.CannotTransformInvoiceMessage(transformResult)), Recipient.Customer);
                                 });
                             }
                             if (string.IsNullOrWhiteSpace(SelectedNip))
@@ -543,7 +545,7 @@ namespace SelfCheckout.Engine.ViewModels
                             Execute.BeginOnUIThread(async () =>
                             {
                                 string infoMessage = this.CannotTransformInvoiceMessage(transformResult);
-                                await dialogService.ShowInformation(MessageText.ResourceAndLiteral(infoMessage, transformResult.ErrorMessage));
+                                await dialogService.ShowInformation(MessageText.ResourceAndLiteral(infoMessage, transformResult.ErrorMessage), Recipient.Customer);
                                 await ProvideNip();
                             });
                         }

@@ -26,7 +26,7 @@ namespace SelfCheckout.Engine.ViewModels
         public ProductTreeSuggestionsViewModel([NotNull] IProductTreeItem productTree,
             IProductTreeItemHandler itemHandler, IProductTreeSuggestionService productTreeSuggestionService)
         {
-            allProducts = productTree.GetAllProducts();
+            allProducts = productTree.GetAllProducts().ToList();
             this.visitor = new ProductTreeSuggestionsItemSelectingVisitor(itemHandler);
             this.productTreeSuggestionService = productTreeSuggestionService;
         }

@@ -19,7 +19,7 @@ namespace SelfCheckout.Engine.ViewModels
         {
             _conductor = conductor;
             _conductor.ConductWith(this);
-            scoStateService.Subscribe((stateChange) =>
+            scoStateService.AsObservable().Subscribe((stateChange) =>
             {
                 IsClosedOrLocked = stateChange.StageProcessingRegistrator.ProcessingState.WorkstationMode == ScoStateWorkstationMode.Locked 
                 || stateChange.StageProcessingRegistrator.ProcessingState.Type == ScoStateType.Shutdown

@@ -4,6 +4,10 @@ using SelfCheckout.SecurityCamera.Events;
 
 namespace SelfCheckout.SecurityCamera.Interfaces
 {
+    internal interface ICustomerDetectionService : System.IObservable<SecurityCameraEvent>
+    {
+    }
+
     internal interface ICustomerDetectionRestService
     {
         CustomerDetectionResponse RequestCustomerDetection(CustomerDetectionRequest customerDetectionRequest);

@@ -2,7 +2,7 @@ using System;
 
 namespace SelfCheckout.SecurityScale.Interfaces.Helpers
 {
-    public class WeighingHelpers
+    public static class WeighingHelpers
     {
         private const int WeighingsEqualityTolerancePermille = 30;
 
@@ -12,13 +12,13 @@ namespace SelfCheckout.SecurityScale.Interfaces.Helpers
             return Math.Abs(lhs - rhs) <= delta;
         }
 
-        public static bool IsWeighingForFixedToleranceAcceptable(int lhs, int rhs, int acceptableDeviationInGrams)
+        public static bool IsWeighingForFixedToleranceAcceptable(this int lhs, int rhs, int acceptableDeviationInGrams)
         {
             return Math.Abs(lhs - rhs) <= acceptableDeviationInGrams;
         }
 
         /// <summary>3% of lhs</summary>
-        public static bool AreWeighingsEqual(int lhs, int rhs)
+        public static bool AreWeighingsEqual(this int lhs, int rhs)
         {
             var delta = (lhs * WeighingsEqualityTolerancePermille) / 1000;
             return Math.Abs(lhs - rhs) <= delta;

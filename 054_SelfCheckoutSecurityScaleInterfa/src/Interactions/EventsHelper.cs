@@ -5,16 +5,16 @@ using Caliburn.Micro;
 
 namespace SelfCheckout.SecurityScale.Interfaces.Interactions
 {
-    public class EventsHelper
+    public static class EventsHelper
     {
-        public static void PublishCustomerEvent(IEventAggregator eventAggregator, string message, params object[] messageArgs)
+        public static void PublishCustomerEvent(this IEventAggregator eventAggregator, string message, params object[] messageArgs)
         {
             eventAggregator.PublishOnUIThread(new WeightReconcileBeginEventBuilder()
                 .WithMessage(message, messageArgs)
                 .Build());
         }
 
-        public static void PublishCustomerEvent(IEventAggregator eventAggregator, AuditoryInformationType auditoryMessage, string message, params object[] messageArgs)
+        public static void PublishCustomerEvent(this IEventAggregator eventAggregator, AuditoryInformationType auditoryMessage, string message, params object[] messageArgs)
         {
             eventAggregator.PublishOnUIThread(new WeightReconcileBeginEventBuilder()
                 .WithMessage(message, messageArgs)
@@ -22,14 +22,14 @@ namespace SelfCheckout.SecurityScale.Interfaces.Interactions
                 .Build());
         }
 
-        public static void PublishCustomerEvent(IEventAggregator eventAggregator, SecurityScaleEvent @event)
+        public static void PublishCustomerEvent(this IEventAggregator eventAggregator, SecurityScaleEvent @event)
         {
             eventAggregator.PublishOnUIThread(new WeightReconcileBeginEventBuilder()
                 .WithSourceDependentDefaultBehavior(@event)
                 .Build());
         }
 
-        public static void PublishCustomerEvent(IEventAggregator eventAggregator, WeightReconcileBeginEvent @event)
+        public static void PublishCustomerEvent(this IEventAggregator eventAggregator, WeightReconcileBeginEvent @event)
         {
             eventAggregator.PublishOnUIThread(@event);
         }

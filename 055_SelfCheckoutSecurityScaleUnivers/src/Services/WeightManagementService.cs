@@ -255,7 +255,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.Services
             var securityScaleItem = new SecurityScaleItem()
             {
                 ItemCode = key.ItemCode,
-                ItemClassification = SecurityScaleItemClassification.Normal,
+                ItemClassification = SecurityScaleItemClassification.Regular,
                 Weights = new List<SecurityScaleItemWeight>()
             };
 

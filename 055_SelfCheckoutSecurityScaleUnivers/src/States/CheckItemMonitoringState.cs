@@ -4,6 +4,8 @@ using System.Reactive.Linq;
 using CashRegister.Base.Interfaces;
 using Core.Types;
 using log4net;
+using ILog = log4net.ILog;
+using LogManager = log4net.LogManager;
 using SelfCheckout.CashRegister;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
@@ -180,14 +182,14 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
             switch (weightResult.Status)
             {
-                case OperationResult.OperationStatusType.Fail:
+                case OperationResult.OperationStatusType.GeneralError:
                     OnGeneralError(context, weightResult);
                     break;
                 case OperationResult.OperationStatusType.ItemNotFound:
                     OnItemWeightNotFound(context, weightResult);
                     break;
-                case OperationResult.OperationStatusType.ItemGreaterThan:
-                case OperationResult.OperationStatusType.ItemLessThan:
+                case OperationResult.OperationStatusType.ItemWeightGreater:
+                case OperationResult.OperationStatusType.ItemWeightLess:
                     OnItemWeightGreaterOrLess(context, weightResult);
                     break;
                 case OperationResult.OperationStatusType.Success:
@@ -290,17 +292,17 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                 else if
                 (deltaWeight > expectedWeight)
                 {
-                    bubbleScaleItemResult = OperationResult.OperationStatusType.ItemGreaterThan;
+                    bubbleScaleItemResult = OperationResult.OperationStatusType.ItemWeightGreater;
                 }
                 else
                 {
-                    bubbleScaleItemResult = OperationResult.OperationStatusType.ItemLessThan;
+                    bubbleScaleItemResult = OperationResult.OperationStatusType.ItemWeightLess;
                 }
                 weight = expectedWeight;
             }
             else if (IsNonWeighingItemInAcceptableIdleState(addRequest))
             {
-                bubbleScaleItemResult = OperationResult.OperationStatusType.Waiting;
+                bubbleScaleItemResult = OperationResult.OperationStatusType.Unknown;
             }
             else
             {
@@ -345,7 +347,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
             result = new NewWeightResult
             {
-                OperationState = OperationResult.OperationStateType.Completed,
+                OperationState = OperationResult.OperationStateType.Success,
                 Status = bubbleScaleItemResult,
                 Weight = weight,
                 DeltaWeight = deltaWeight
@@ -357,12 +359,12 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
         {
             return new NewWeightResult
             {
-                OperationState = OperationResult.OperationStateType.Error,
-                Status = OperationResult.OperationStatusType.Fail,
+                OperationState = OperationResult.OperationStateType.Failed,
+                Status = OperationResult.OperationStatusType.GeneralError,
                 OverloadStatus =
                     errorCode == ScaleErrorCode.ScaleOverloaded
-                        ? NewWeightResult.ScalesOverloadStatus.MaxCapacityExceed
-                        : NewWeightResult.ScalesOverloadStatus.Normal,
+                        ? NewWeightResult.ScalesOverloadStatus.OverloadedWeight
+                        : NewWeightResult.ScalesOverloadStatus.NoOverload,
                 Errors = new List<OperationResult.OperationError>
                         {
                             new OperationResult.OperationError
@@ -428,9 +430,9 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
         private void OnGeneralError(ISecurityScaleContext context, NewWeightResult result)
         {
-            if (result.OverloadStatus == NewWeightResult.ScalesOverloadStatus.MaxCapacityExceed)
+            if (result.OverloadStatus == NewWeightResult.ScalesOverloadStatus.OverloadedWeight)
             {
-                context.Fire(SecurityScaleStateTrigger.ScaleOverloaded,new SecurityScaleWeightOverloadedEvent());
+                context.Fire(SecurityScaleStateTrigger.UnexpectedWeightIncrease,new SecurityScaleWeightOverloadedEvent());
             }
         }
 

@@ -34,7 +34,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 		{
 			result.Status = Interfaces.Helpers.WeighingHelpers.IsWeighingForFixedToleranceAcceptable(args.CurrentWeight, 0, configuration.WeighingEqualityAcceptableDistance)
 					? ClearScaleResult.ClearScaleStatus.Success
-					: ClearScaleResult.ClearScaleStatus.Failure;
+					: ClearScaleResult.ClearScaleStatus.Fail;
 		}
 
 		protected override void HandleScaleError(ScaleErrorEventArgs args)

@@ -48,7 +48,7 @@ internal class ClearUnexpectedWeightChangeMonitoringState : SecurityScaleState
 
         switch (result.Status)
         {
-            case OperationResult.OperationStatusType.Failure:
+            case OperationResult.OperationStatusType.GeneralError:
                 this.OnTimeout(context);
                 break;
 
@@ -97,7 +97,7 @@ internal class ClearUnexpectedWeightChangeMonitoringState : SecurityScaleState
                         Status =
                             this.IsCurrentWeighingAcceptable(basket)
                                 ? OperationResult.OperationStatusType.Success
-                                : OperationResult.OperationStatusType.Failure
+                                : OperationResult.OperationStatusType.GeneralError
                     };
     }
 

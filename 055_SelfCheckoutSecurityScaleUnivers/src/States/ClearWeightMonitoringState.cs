@@ -66,7 +66,7 @@ internal class ClearWeightMonitoringState : SecurityScaleState
                 case OperationResult.OperationStatusType.Success:
                     this.OnSuccess(context);
                     break;
-                case OperationResult.OperationStatusType.Failure:
+                case OperationResult.OperationStatusType.GeneralError:
                     break;
                 default:
                     this.OnInterruptOrError(context);
@@ -113,7 +113,7 @@ internal class ClearWeightMonitoringState : SecurityScaleState
                                                                         0,
                                                                         this.Configuration.WeighingEqualityAcceptableDistance)
                                                                 ? OperationResult.OperationStatusType.Success
-                                                                : OperationResult.OperationStatusType.Failure;
+                                                                : OperationResult.OperationStatusType.GeneralError;
 
         return new ZeroWeightResult { Status = operationResult };
     }
@@ -123,7 +123,7 @@ internal class ClearWeightMonitoringState : SecurityScaleState
         context.UpdateWeightStatistics();
         this.ClearStates(context);
         this.EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
-        context.Fire(SecurityScaleStateTrigger.None, new SecurityScaleTransactionEndEvent());
+        context.Fire(SecurityScaleStateTrigger.NoActivity, new SecurityScaleTransactionEndEvent());
     }
 
     private void OnInterruptOrError(ISecurityScaleContext context)

@@ -47,9 +47,9 @@ internal class ScaleNotEmptyMonitoringState : SecurityScaleState
         {
             case OperationResult.OperationStatusType.Success:
                 this.EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
-                context.Fire(SecurityScaleStateTrigger.None, new SecurityScaleWeightReconciledEvent());
+                context.Fire(SecurityScaleStateTrigger.NoActivity, new SecurityScaleWeightReconciledEvent());
                 break;
-            case OperationResult.OperationStatusType.Failure:
+            case OperationResult.OperationStatusType.GeneralError:
                 break;
         }
     }
@@ -79,7 +79,7 @@ internal class ScaleNotEmptyMonitoringState : SecurityScaleState
                                                                         0,
                                                                         this.Configuration.WeighingEqualityAcceptableDistance)
                                                                 ? OperationResult.OperationStatusType.Success
-                                                                : OperationResult.OperationStatusType.Failure;
+                                                                : OperationResult.OperationStatusType.GeneralError;
 
         return new ZeroWeightResult { Status = operationResult };
     }

@@ -95,8 +95,8 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
         {
             EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
             SecurityScaleStateTrigger boundary = (cashRegisterService.Receipt != null && cashRegisterService.Receipt.Positions.Any() )
-                    ? SecurityScaleStateTrigger.AwaitingForReceiptClose
-                    : SecurityScaleStateTrigger.AwaitingReceiptOpen;
+                    ? SecurityScaleStateTrigger.WeightReconciled
+                    : SecurityScaleStateTrigger.NoActivity;
             context.Fire(boundary, new SecurityScaleWeightReconciledEvent());
         }
 

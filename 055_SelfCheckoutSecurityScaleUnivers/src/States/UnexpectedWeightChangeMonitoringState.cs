@@ -62,13 +62,13 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
             switch (result.Status)
             {
-                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedWeightRemove:
+                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedRemove:
                     OnUnexpectedRemove(context, result);
                     break;
-                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedWeightAdd:
+                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedAdd:
                     OnUnexpectedAdd(context, result);
                     break;
-                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.None:
+                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.Success:
                     break;
             }
         }
@@ -102,20 +102,20 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
         {
             var result = new UnexpectedWeightChangeResult
             {
-                Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.None
+                Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.Success
             };
 
             if (IsCurrentWeighingAcceptable(basket))
             {
-                result.Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.None;
+                result.Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.Success;
             }
             else if (LastScaleStateChangedEvent.Value.LastKnownWeight > basket.Weight)
             {
-                result.Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedWeightAdd;
+                result.Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedAdd;
             }
             else if (LastScaleStateChangedEvent.Value.LastKnownWeight < basket.Weight)
             {
-                result.Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedWeightRemove;
+                result.Status = UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.UnexpectedRemove;
             }
             result.DeltaWeight = Math.Abs(LastScaleStateChangedEvent.Value.LastKnownWeight - basket.Weight);
             return result;
@@ -133,7 +133,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
         {
             if (CanIgnoreWeightChange(result.DeltaWeight) == false)
             {
-                context.Fire(SecurityScaleStateTrigger.AwaitingForUnexpectedRemove, new SecurityScaleUnexpectedRemoveEvent(result.DeltaWeight));
+                context.Fire(SecurityScaleStateTrigger.UnexpectedWeightDecrease, new SecurityScaleUnexpectedRemoveEvent(result.DeltaWeight));
             }
         }
 
@@ -156,7 +156,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
             }
             else if (CanIgnoreWeightChange(result.DeltaWeight) == false)
             {
-                context.Fire(SecurityScaleStateTrigger.AwaitingForUnexpectedAdd, new SecurityScaleUnexpectedAddEvent(result.DeltaWeight));
+                context.Fire(SecurityScaleStateTrigger.UnexpectedWeightIncrease, new SecurityScaleUnexpectedAddEvent(result.DeltaWeight));
             } 
         }
 

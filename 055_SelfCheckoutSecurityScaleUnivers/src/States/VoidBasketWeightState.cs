@@ -22,15 +22,15 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 		{
 			var weightDif = Math.Abs(LastWeightChangedEventArgs.CurrentWeight - request.OriginalWeight);
 
-			var result = ExpectedWeightChangeResult.ExpectedWeightChangeStatus.Success;
+			var result = ExpectedWeightChangeResult.ExpectedWeightChangeStatus.ChangeExact;
 
 			if (weightDif > request.DeltaWeight)
 			{
-				result = ExpectedWeightChangeResult.ExpectedWeightChangeStatus.WeightGreater;
+				result = ExpectedWeightChangeResult.ExpectedWeightChangeStatus.ChangeGreater;
 			}
 			if (weightDif < request.DeltaWeight)
 			{
-				result = ExpectedWeightChangeResult.ExpectedWeightChangeStatus.WeightLess;
+				result = ExpectedWeightChangeResult.ExpectedWeightChangeStatus.ChangeLess;
 			}
 
 			var resultWrapped = new ExpectedWeightChangeResult

@@ -64,7 +64,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
             switch (result.Status)
             {
                 case OperationResult.OperationStatusType.Success:
-                case OperationResult.OperationStatusType.NotFound:
+                case OperationResult.OperationStatusType.ItemNotFound:
                     {
                         var deltaWeight = CalculateDeltaWeight(context, result);
 
@@ -116,7 +116,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
             if (deltaWeight < minDeltaWeight)
             {
-                status = OperationResult.OperationStatusType.NotFound;
+                status = OperationResult.OperationStatusType.ItemNotFound;
             }
 
             return new ExpectedWeightChangeResult

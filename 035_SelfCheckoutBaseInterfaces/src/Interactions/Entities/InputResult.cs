@@ -5,7 +5,10 @@ namespace SelfCheckout.Base.Interfaces.Interactions.Entities
     public enum InputResultType
     {
         Ok,
-        Cancel
+        Cancel,
+        Completed = Ok,
+        Proceed = Ok,
+        Cancelled = Cancel
     }
 
     public class InputResult<T>

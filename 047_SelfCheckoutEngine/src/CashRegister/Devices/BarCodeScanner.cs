@@ -24,7 +24,7 @@ namespace CashRegister.Devices
     /// </summary>
     internal class BarCodeScanner : IBarCodeScanner
     {
-        private static readonly ILog Log = LogManager.GetLogger(typeof(BarCodeScanner));
+        private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(BarCodeScanner));
         public IBarCodeScannerDriver Driver { get; set; }
         #region IDevice
 

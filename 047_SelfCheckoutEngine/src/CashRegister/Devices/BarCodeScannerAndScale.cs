@@ -29,7 +29,7 @@ namespace CashRegister.Devices
     /// </summary>
     internal class BarCodeScannerAndScale : IBarCodeScanner, IScale
     {
-        private readonly ILog logger = LogManager.GetLogger(typeof(BarCodeScannerAndScale));
+        private readonly log4net.ILog logger = log4net.LogManager.GetLogger(typeof(BarCodeScannerAndScale));
 
         public IDriver Driver { get;  set; }
 

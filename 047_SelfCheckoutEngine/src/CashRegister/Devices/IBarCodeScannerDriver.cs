@@ -3,6 +3,7 @@
  * disable according to SupportsEnablingAndDisabling.
  */
 using System;
+using CashRegister.Base.Interfaces;
 
 namespace CashRegister.Devices
 {

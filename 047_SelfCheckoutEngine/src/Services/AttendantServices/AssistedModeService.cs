@@ -38,12 +38,12 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 			switch (configuration.OperatingScope)
 			{
 				case AssistedModeConfiguration.OperatingScopeType.CustomerTransaction:
-					scoStateService
+					scoStateService.AsObservable()
 						.Where( sc => sc is ScoStateActivation && sc.TransitionTrigger.IsTransactionClosedTrigger())
 						.Subscribe(sc => StopAssistedMode());
 					break;
 				case AssistedModeConfiguration.OperatingScopeType.CashierShift:
-					scoStateService
+					scoStateService.AsObservable()
 						.Where( sc => sc is ScoStateActivation && sc.TransitionTrigger.Type == ScoStateTransitionTriggerType.WorkstationClosed)
 						.Subscribe(sc => StopAssistedMode());
 					break;

@@ -16,7 +16,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 			LorleRelRegisterService cashRegisterService)
 			: base(alert, revokedAlertDisposer)
 		{
-			subscription = cashRegisterService.Subscribe(service =>
+			subscription = cashRegisterService.AsObservable().Subscribe(service =>
 			{
 				if (!service.IsPaperEnding)
 				{

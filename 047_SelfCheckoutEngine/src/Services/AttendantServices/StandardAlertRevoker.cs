@@ -16,7 +16,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 			IScoStateService scoStateService)
 			: base(alert, revokedAlertDisposer)
 		{
-			subscription = scoStateService.Subscribe(ssc =>
+			subscription = scoStateService.AsObservable().Subscribe(ssc =>
 			{
 				if (!(ssc is ScoStateActivation)) { return; }
 

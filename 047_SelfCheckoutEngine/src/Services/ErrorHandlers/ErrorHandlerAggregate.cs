@@ -126,7 +126,7 @@ namespace SelfCheckout.Engine.Services.ErrorHandlers
         private static string GetAccessRight(Response response)
         {
             return response != null && response.ErrorType == ErrorType.UNKNOWN_PLU
-                ? AttendantCommands.AccessRightIds.ScoConfirmUnknownPluRight
+                ? ViewModels.AttendantCommands.AccessRightIds.ScoConfirmUnknownPluRight
                 : string.Empty;
         }
 

@@ -12,6 +12,9 @@ namespace SelfCheckout.Engine.Services.Interfaces
         ReceiptIdle = 3,
         ReceiptAddArticle = 4,
         ReceiptRemoveArticle = 5,
-        ReceiptPayment = 6
+        ReceiptPayment = 6,
+        Locked = 7,
+        Shutdown = 8,
+        None = 9
     }
 }

@@ -60,12 +60,12 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
             this.scoStateService = scoStateService;
             this.taskExecutor = taskExecutor;
 
-            cashRegisterServiceObserver = cashRegisterService.Subscribe(change =>
+            cashRegisterServiceObserver = cashRegisterService.AsObservable().Subscribe(change =>
             {
                 OnPropertyChanged(nameof(IsEnabled));
             });
 
-            scoStateServiceObserver = scoStateService.Subscribe(stateChange =>
+            scoStateServiceObserver = scoStateService.AsObservable().Subscribe(stateChange =>
             {
                 OnPropertyChanged(nameof(IsEnabled));
             });

@@ -32,7 +32,7 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
         )
             : base(taskExecutor, attendantService, AccessRightIds.VoidTransactionScoRight)
         {
-            scoStateService.Subscribe(x =>
+            scoStateService.AsObservable().Subscribe(x =>
             {   //on each sco state change
                 OnPropertyChanged(nameof(IsEnabled));
             });

@@ -2,7 +2,6 @@ namespace SelfCheckout.SecurityScale.UniversalController.Services.Entities
 {
     public class CheckWeightResponse : WeightManagementResponse
     {
-        public bool Success { get; set; }
         public WeightVerificationResult LocalWeightVerificationResult { get; set; }
         public WeightVerificationResult GlobalWeightVerificationResult { get; set; }
     }

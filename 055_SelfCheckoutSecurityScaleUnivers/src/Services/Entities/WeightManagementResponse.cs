@@ -4,5 +4,6 @@ namespace SelfCheckout.SecurityScale.UniversalController.Services.Entities
 {
     public abstract class WeightManagementResponse
     {
+        public bool Success { get; set; }
     }
 }

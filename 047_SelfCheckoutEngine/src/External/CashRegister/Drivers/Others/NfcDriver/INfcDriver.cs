@@ -3,7 +3,7 @@
  * command, each take a timeout. ExecuteCommand takes its send buffer by ref.
  */
 using SelfCheckout.Devices.Interfaces.CashRegister.Drivers.Others.NfcDriver.Enums;
-using CashRegister.Devices;
+using CashRegister.Base.Interfaces;
 using System;
 
 namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using CashRegister.Devices;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Devices.Interfaces.CashRegister.Drivers.Others.NfcDriver.Enums;
 using SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver.Enums;

@@ -7,7 +7,7 @@ using System;
 namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver.Enums
 {
     [Flags]
-    internal enum CardReaderState
+    internal enum CardReaderEvent
     {
         Unaware = 0,
         Ignore = 1,
