@@ -8,6 +8,15 @@ using SelfCheckout.CashRegister.Integration.Entities;
 using SelfCheckout.CashRegister.Integration.Entities.Comparators;
 using SelfCheckout.CashRegister.Integration.Entities.Responses;
 using SelfCheckout.CashRegister.Responses;
+// The wire DTOs of this client, not the older ones of the same names in SelfCheckout.CashRegister.
+using ArticleDto = SelfCheckout.CashRegister.Integration.Entities.ArticleDto;
+using ReceiptDto = SelfCheckout.CashRegister.Integration.Entities.ReceiptDto;
+using ReceiptEntryDto = SelfCheckout.CashRegister.Integration.Entities.ReceiptEntryDto;
+using ReceiptPositionDto = SelfCheckout.CashRegister.Integration.Entities.ReceiptPositionDto;
+using ReceiptPaymentDto = SelfCheckout.CashRegister.Integration.Entities.ReceiptPaymentDto;
+using ReceiptPaymentsDto = SelfCheckout.CashRegister.Integration.Entities.ReceiptPaymentsDto;
+using BeginEnteringPaymentResponse = SelfCheckout.CashRegister.Integration.Entities.Responses.BeginEnteringPaymentResponse;
+using EndEnteringPaymentResponse = SelfCheckout.CashRegister.Integration.Entities.Responses.EndEnteringPaymentResponse;
 
 namespace SelfCheckout.CashRegister.Integration
 {

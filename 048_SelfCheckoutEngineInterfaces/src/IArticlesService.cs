@@ -9,6 +9,7 @@ using SelfCheckout.Base.Interfaces.Entities;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
+using PluInputMode = global::CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.Interfaces
 {

@@ -1,21 +1,18 @@
 using System;
 using System.Collections.Generic;
+using SelfCheckout.CashRegister;
 using SelfCheckout.Engine.AttendantNotification;
-using SelfCheckout.Engine.AttendantNotification.Alerts;
-using SelfCheckout.Engine.Configuration;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
+using SelfCheckout.Engine.Interfaces.Configurations;
 using SelfCheckout.Engine.Services.Interfaces;
-using SelfCheckout.Engine.Services.AttendantServices;
+using SelfCheckout.RemoteManagement.Interfaces;
+using SelfCheckout.RemoteManagement.Interfaces.Events;
 using System.Linq;
-using SelfCheckout.Engine.ViewModels.AttendantCommands;
+using CashRegisterIdentity = SelfCheckout.CashRegister.Entities.CashRegisterIdentity;
 
 namespace SelfCheckout.RemoteManagement
 {
-    public interface IScoRemoteManagementService
-    {        
-        void RegisterUpdater(IObservable<Action<ScoStatusBuilder>> updater);
-        void Start(ListenerConfiguration configuration);
-    }
-
     public class ScoRemoteManagementRestService : IScoRemoteManagementService
     {
         private ScoStatusBuilder scoStatusBuilder;
@@ -25,20 +22,29 @@ namespace SelfCheckout.RemoteManagement
         private readonly List<IDisposable> observers = new List<IDisposable>();
 
         private readonly IScoStateService scoStateService;
-        private readonly IAttendantService attendantService;
+        private readonly IAlertService attendantService;
+        private readonly ICommandExecutionService commandExecutionService;
         private readonly IObservable<BeamPatternChange> beamService;
         private readonly LorleRelRegisterService cashRegisterService;
+        private readonly List<IObservable<Action<ScoStatusBuilder>>> pendingUpdaters = new List<IObservable<Action<ScoStatusBuilder>>>();
 
-        public ScoRemoteManagementRestService(IScoStateService scoStateService, IAttendantService attendantService, IObservable<BeamPatternChange> beamService, LorleRelRegisterService cashRegisterService)
+        public ScoRemoteManagementRestService(IScoStateService scoStateService, IAlertService attendantService, ICommandExecutionService commandExecutionService, IObservable<BeamPatternChange> beamService, LorleRelRegisterService cashRegisterService)
         {
             this.scoStateService = scoStateService;
             this.attendantService = attendantService;
+            this.commandExecutionService = commandExecutionService;
             this.beamService = beamService;
             this.cashRegisterService = cashRegisterService;
         }
 
         public void RegisterUpdater(IObservable<Action<ScoStatusBuilder>> updater)
         {
+            if (scoStatusBuilder == null)
+            {
+                pendingUpdaters.Add(updater);
+                return;
+            }
+
             var s = updater.Subscribe(update =>
               {
                   update.Invoke(scoStatusBuilder);
@@ -70,8 +76,9 @@ namespace SelfCheckout.RemoteManagement
         {
             scoStatusPublisher = new ScoStatusPublisher();
             scoStatusBuilder = new ScoStatusBuilder(configuration);
+            pendingUpdaters.ForEach(RegisterUpdater);
 
-            scoStateService.Subscribe(stateChange =>
+            scoStateService.Subscribe((ScoStateChange stateChange) =>
             {
                 if(stateChange is ScoStateDeactivation)
                     return;  //do not publish events when deactivated
@@ -82,7 +89,11 @@ namespace SelfCheckout.RemoteManagement
                     PublishStatus();
             });
 
-            cashRegisterService.Subscribe(service => TransactionalServiceIdentity = service.Identity);
+            cashRegisterService.Subscribe((LorleRelRegisterService service) =>
+            {
+                TransactionalServiceIdentity = service.Identity;
+                scoStatusBuilder.ScoId = service.Identity?.CashRegisterNumber;
+            });
             
             beamService.Subscribe(change =>
             {
@@ -97,9 +108,9 @@ namespace SelfCheckout.RemoteManagement
                 PublishStatus();
             });
 
-            ((IObservable<AttendantCommandChange>)attendantService).Subscribe(change =>
+            commandExecutionService.Subscribe((AttendantCommandChange change) =>
             {
-                scoStatusBuilder.StateCommands = change.AvailableCommands.Where(x => x is IRemotelyExecutableAttendantCommandCreator).ToList();
+                scoStatusBuilder.StateCommands = change.AvailableCommands.OfType<IRemotelyExecutableAttendantCommandCreator>().ToList();
                 PublishStatus();
             });
         }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using log4net;
+using ILog = log4net.ILog;
+using LogManager = log4net.LogManager;
 using Caliburn.Micro;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces;
@@ -157,7 +159,7 @@ namespace SelfCheckout.SecurityScale
         {
             return @event is SecurityScaleTransactionStartWithInitialBasketEvent &&
                    scoStateChange is ScoStateProcessing && 
-                   scoStateChange.TransitionTrigger.Type == ScoStateTransitionTriggerType.CustomerInitialBasket;
+                   scoStateChange.TransitionTrigger.Type == ScoStateTransitionTriggerType.TransactionOpenedWithNonEmptyReceipt;
         }
         
         private bool IsCustomerInteractionRequired(CustomerInitialBasketInvocationSequence sequence)

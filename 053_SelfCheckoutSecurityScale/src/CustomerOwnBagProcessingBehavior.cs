@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Caliburn.Micro;
 using log4net;
+using ILog = log4net.ILog;
+using LogManager = log4net.LogManager;
 using SelfCheckout.CashRegister;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.SecurityScale.Interactions;
@@ -95,7 +97,7 @@ namespace SelfCheckout.SecurityScale
             this.securityScaleService = securityScaleService;
             this.cashRegisterService = cashRegisterService;
 
-            unexpectedWeightIncreaseObserver = securityScaleService.Subscribe(data =>
+            unexpectedWeightIncreaseObserver = securityScaleService.Subscribe((SecurityScaleEvent data) =>
             {
                 if (!(data is SecurityScaleUnexpectedAddEvent))
                     return;
@@ -107,7 +109,7 @@ namespace SelfCheckout.SecurityScale
                 RequestProcessing(ProcessingType.Automatic);
             });
 
-            unexpectedWeightReconcileObserver = securityScaleService.Subscribe(data =>
+            unexpectedWeightReconcileObserver = securityScaleService.Subscribe((SecurityScaleEvent data) =>
             {
                 if (!(data is SecurityScaleWeightReconciledEvent))
                     return;

@@ -45,7 +45,7 @@ namespace SelfCheckout.SecurityScale
                     {
                         IAttendedModeDescriptor attendedModeDescriptor;
                         args.Instance.CurrentSecurityLevel = change.NewMode.IsAttendedModeEnabled(out attendedModeDescriptor)
-                                                            ? SecurityLevel.Off
+                                                            ? SecurityLevel.Assisted
                                                             : SecurityScaleConfiguration.Instance.SecurityLevel;
                     }
                 ))

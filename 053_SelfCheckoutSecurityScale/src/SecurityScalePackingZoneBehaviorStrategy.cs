@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Caliburn.Micro;
 using Core.Multithreading;
 using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Messages;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.SecurityScale.Configurations;
@@ -112,7 +113,7 @@ namespace SelfCheckout.SecurityScale
             {
                 QuickTare();
 
-                if (transitionTriggerType == ScoStateTransitionTriggerType.Retail)
+                if (transitionTriggerType == ScoStateTransitionTriggerType.TransactionOpenedWithNonEmptyReceipt)
                 {
                     securityScaleService.SignalNewTransactionWithInitialBasket();
                 }
@@ -189,7 +190,7 @@ namespace SelfCheckout.SecurityScale
                 }
 
                 securityScaleContext.Fire(
-                    SecurityScaleStateTrigger.ChangeState,
+                    SecurityScaleStateTrigger.ReceiptFinished,
                     new SecurityScaleReceiptClearEvent());
             }
         }
@@ -354,7 +355,8 @@ namespace SelfCheckout.SecurityScale
             {
                 return dialogService.ConfirmMessage(
                     MessageText.Resource("SecurityScaleMessage.ScalesTareBeforeOpenLineQuestion"),
-                    confirmType: ConfirmType.YesNo);
+                    Recipient.Attendant,
+                    ConfirmType.YesNo);
             }
         }
     }

@@ -111,7 +111,7 @@ namespace SelfCheckout.SecurityScale
             {
                 weighingController.StartTransaction();
                 
-                Fire(SecurityScaleStateTrigger.UserAsks, new SecurityScaleTransactionStartEvent());
+                Fire(SecurityScaleStateTrigger.WeightReconciled, new SecurityScaleTransactionStartEvent());
             });
         }
 
@@ -124,7 +124,7 @@ namespace SelfCheckout.SecurityScale
             {
                 weighingController.StartTransaction();
 
-                Fire(SecurityScaleStateTrigger.InitialBasketSet, new SecurityScaleTransactionStartWithInitialBasketEvent());
+                Fire(SecurityScaleStateTrigger.InitialBasketAcceptanceRequired, new SecurityScaleTransactionStartWithInitialBasketEvent());
             });
         }
 
@@ -223,7 +223,7 @@ namespace SelfCheckout.SecurityScale
             {
                 var tareResult = weighingController.Tare(1);
 
-                securityScaleContext.UpdateEventHistory(tareResult.OperationState != OperationResult.OperationStateType.Successfull
+                securityScaleContext.UpdateEventHistory(tareResult.OperationState != OperationResult.OperationStateType.Success
                     ? (SecurityScaleEvent) new SecurityScaleErrorGeneralEvent(
                         ErrorsHelper.GetAsString(tareResult.Errors))
                     : new SecurityScaleTareEvent(tareResult.Weight));
@@ -244,7 +244,7 @@ namespace SelfCheckout.SecurityScale
             {
                 var tareResult = weighingController.Tare(0);
 
-                securityScaleContext.UpdateEventHistory(tareResult.OperationState != OperationResult.OperationStateType.Successfull
+                securityScaleContext.UpdateEventHistory(tareResult.OperationState != OperationResult.OperationStateType.Success
                     ? (SecurityScaleEvent)new SecurityScaleErrorGeneralEvent(
                         ErrorsHelper.GetAsString(tareResult.Errors))
                     : new SecurityScaleTareEvent(tareResult.Weight));
@@ -295,7 +295,7 @@ namespace SelfCheckout.SecurityScale
         {
             ExecuteSecurityScaleRequestInSafeMode(() =>
             {
-                Fire(SecurityScaleStateTrigger.ItemAdded, new SecurityScaleReceiptItemAddingEvent(ScaleRealWeight, @event));
+                Fire(SecurityScaleStateTrigger.NewReceiptItem, new SecurityScaleReceiptItemAddingEvent(ScaleRealWeight, @event));
             });
         }
 
@@ -308,7 +308,7 @@ namespace SelfCheckout.SecurityScale
             SecurityScaleEvent @event = null;
             if (securityScaleContext.AbandonedAddItem)
             {
-                trigger = SecurityScaleStateTrigger.AbandonedAdd;
+                trigger = SecurityScaleStateTrigger.WeightReconciled;
             }
             else
             {
@@ -318,7 +318,7 @@ namespace SelfCheckout.SecurityScale
                             new SecurityScaleReceiptItemsRemovingEvent.Item(ri.Article, ri.Plu,
                                 ri.Quantity)).ToList(),
                     request.RemovalReason);
-                trigger = SecurityScaleStateTrigger.ItemsRemoving;
+                trigger = SecurityScaleStateTrigger.VoidReceiptItems;
             }
 
 

@@ -3,6 +3,7 @@ using SelfCheckout.SecurityScale.UniversalController;
 using SelfCheckout.SecurityScale.UniversalController.Entities;
 using SelfCheckout.Tools;
 using Core.Types;
+using SelfCheckout.SecurityScale.Interfaces;
 
 namespace SelfCheckout.SecurityScale.UniversalController
 {
@@ -17,6 +18,8 @@ namespace SelfCheckout.SecurityScale.UniversalController
         public WeighingContext.ScalesState Scales { get; }
 
         public ScaleMonitor Monitor { get; }
+
+        public ISecurityScaleBasket Basket { get; set; }
 
 
         public class ScalesState

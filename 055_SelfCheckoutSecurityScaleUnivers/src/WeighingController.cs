@@ -160,6 +160,19 @@ namespace SelfCheckout.SecurityScale.UniversalController
 
         private void ThrowDeviceErrorIfExists()
         {
+            var lastScaleStateEvent = weighingContext.Scales.LastScaleStateEvent.Value;
+            if (lastScaleStateEvent != null && lastScaleStateEvent.Error != ScaleErrorCode.NoError)
+            {
+                throw new SecurityScaleDeviceError(new List<OperationResult.OperationError>
+                {
+                    new OperationResult.OperationError()
+                    {
+                        ErrorCode = (int)lastScaleStateEvent.Error,
+                        ErrorText = lastScaleStateEvent.Error.ToString(),
+                        ExtendedError = string.Empty
+                    }
+                });
+            }
         }
     }
 }

@@ -18,6 +18,8 @@ using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
+using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Responses;
 
 namespace CashRegisterHost
 {
@@ -171,15 +173,15 @@ namespace CashRegisterHost
                     var rights = users.Where(u => u[0] == (string)r["Username"]).Select(u => u[3].Split(',')).FirstOrDefault() ?? new string[0];
                     return Ok(new JObject { ["IsGranted"] = rights.Contains("*") || rights.Contains((string)r["AccessRightId"]) });
                 case "openTransaction":
-                    if (receipt != null) return Fail("ReceiptAlreadyStarted", "receipt open", new JObject { ["Status"] = "ReceiptAlreadyOpen", ["CurrentReceipt"] = ReceiptJson() });
-                    if (!Open()) return Fail("CashierNotLoggedIn", "no user logged in", new JObject { ["Status"] = "Error" });
-                    return Ok(new JObject { ["Status"] = "Success", ["CurrentReceipt"] = ReceiptJson() });
+                    if (receipt != null) return Fail("ReceiptAlreadyStarted", "receipt open", new JObject { ["Status"] = (int)TransactionCreationStatus.ReceiptAlreadyOpen, ["CurrentReceipt"] = ReceiptJson() });
+                    if (!Open()) return Fail("CashierNotLoggedIn", "no user logged in", new JObject { ["Status"] = (int)TransactionCreationStatus.Error });
+                    return Ok(new JObject { ["Status"] = (int)TransactionCreationStatus.Success, ["CurrentReceipt"] = ReceiptJson() });
                 case "getItemDetails":
                     Item item;
                     if (!items.TryGetValue((string)r["ItemCode"] ?? "", out item)) return Fail("ItemNotFound", "unknown code " + r["ItemCode"]);
                     return Ok(new JObject
                     {
-                        ["ArticleDto"] = ArticleJson(item), ["PositionType"] = "Fiscal", ["Plu"] = item.Code, ["ReferencePricePerUnit"] = item.Price,
+                        ["ArticleDto"] = ArticleJson(item), ["PositionType"] = (int)ReceiptPositionType.Fiscal, ["Plu"] = item.Code, ["ReferencePricePerUnit"] = item.Price,
                         ["IsPayment"] = false, ["ItemPrice"] = item.Price, ["WeighingRequired"] = item.Weighed, ["SecurityWeight"] = 0, ["Quantity"] = 1000
                     });
                 case "addItem":
@@ -204,10 +206,10 @@ namespace CashRegisterHost
                 case "voidEntry":
                     if (receipt == null) return Fail("NoReceipt", "no receipt");
                     int index = (int?)r["PositionNumber"] ?? -1;
-                    if (index < 0 || index >= receipt.Positions.Count) return Fail("NoSuchPosition", "no position " + index, new JObject { ["Status"] = "Error" });
+                    if (index < 0 || index >= receipt.Positions.Count) return Fail("NoSuchPosition", "no position " + index, new JObject { ["Status"] = (int)TransactionCreationStatus.Error });
                     var removed = receipt.Positions[index];
                     receipt.Positions.RemoveAt(index);
-                    return Ok(new JObject { ["Receipt"] = ReceiptJson(), ["Removed"] = new JArray(PositionJson(removed)), ["Status"] = "Success" });
+                    return Ok(new JObject { ["Receipt"] = ReceiptJson(), ["Removed"] = new JArray(PositionJson(removed)), ["Status"] = (int)VoidEntryStatus.Success });
                 case "voidTransaction":
                     if (receipt == null) return Fail("NoReceipt", "no receipt");
                     Close("voided");
@@ -295,7 +297,7 @@ namespace CashRegisterHost
         private static JObject Ok(JObject answer)
         {
             answer["Success"] = true;
-            answer["ErrorType"] = "None";
+            answer["ErrorType"] = (int)ErrorType.None;
             return answer;
         }
 
@@ -303,7 +305,7 @@ namespace CashRegisterHost
         {
             answer = answer ?? new JObject();
             answer["Success"] = false;
-            answer["ErrorType"] = errorType;
+            answer["ErrorType"] = Number<ErrorType>(errorType);
             answer["ErrorMessage"] = message;
             return answer;
         }
@@ -317,7 +319,7 @@ namespace CashRegisterHost
                 ["TransactionNumber"] = receipt.TransactionNumber, ["TotalDiscountValue"] = 0, ["NativePaymentTotalValue"] = receipt.Total,
                 ["Payments"] = new JObject
                 {
-                    ["Payments"] = new JArray(receipt.Payments.Select(p => new JObject { ["Value"] = p.Item1, ["PaymentType"] = p.Item2, ["DisplayName"] = p.Item2 })),
+                    ["Payments"] = new JArray(receipt.Payments.Select(p => new JObject { ["Value"] = p.Item1, ["PaymentType"] = new JObject { ["Value"] = (int)TenderCode(p.Item2) }, ["DisplayName"] = p.Item2 })),
                     ["PaymentsAsDiscount"] = new JArray(),
                     ["NativePaymentChangeValue"] = Math.Max(0, receipt.Paid - receipt.Total), ["NativePaymentPaidValue"] = receipt.Paid
                 },
@@ -331,16 +333,22 @@ namespace CashRegisterHost
             return json;
         }
 
+        // Enums go over the wire as numbers: the client's deserializer cannot tell aliased names apart.
+        private static int Number<T>(string name) => Convert.ToInt32(Enum.Parse(typeof(T), name));
+
+        private static PaymentType.Code TenderCode(string tenderType) =>
+            Enum.TryParse(tenderType, true, out PaymentType.Code code) ? code : PaymentType.Code.Other;
+
         private static JObject PositionJson(Position p) => new JObject
         {
-            ["Plu"] = p.Plu, ["FullPlu"] = p.Plu, ["Type"] = p.Type, ["Article"] = ArticleJson(p.Item), ["Quantity"] = p.Quantity,
+            ["Plu"] = p.Plu, ["FullPlu"] = p.Plu, ["Type"] = Number<ReceiptPositionType>(p.Type), ["Article"] = ArticleJson(p.Item), ["Quantity"] = p.Quantity,
             ["UnitPrice"] = p.UnitPrice, ["PositionValue"] = p.Value, ["DiscountValue"] = 0, ["ManualDiscountValue"] = 0,
             ["IsWeightedOrValuePosition"] = p.Item.Weighed, ["Info"] = new JObject()
         };
 
         private static JObject ArticleJson(Item item) => new JObject
         {
-            ["ArticleId"] = item.Id, ["ArticleName"] = item.Name, ["ProductTypeCode"] = item.ProductType,
+            ["ArticleId"] = item.Id, ["ArticleName"] = item.Name, ["ProductTypeCode"] = Number<ProductTypeCode>(item.ProductType),
             ["SellMeasureUnitName"] = item.Weighed ? "kg" : "pcs", ["MinimumCustomerAge"] = item.MinimumAge, ["VisualVerify"] = item.VisualVerify,
             ["SellPrice"] = item.Price, ["IsDocument"] = item.IsDocument, ["RegularPrice"] = item.Price, ["WeightTolerancePermille"] = 0
         };

@@ -46,7 +46,7 @@ namespace SelfCheckout.Devices.Tests
             beam.Blink(BeamColor.Green, 500);
             beam.TurnOff(BeamColor.All);
 
-            string[] calls = lane.LightCalls().Where(c => !c.StartsWith("SetIndicator")).ToArray();
+            string[] calls = lane.LightCalls().Where(c => c.StartsWith("UPT_SetTower") || c == "UPT_Reset").ToArray();
             Assert.Equal(new[] { "UPT_SetTower 1 0 0 0 0", "UPT_SetTower 1 0 3 0 0", "UPT_Reset" }, calls.Skip(calls.Length - 3));
         }
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CashRegister.Entities;
+using SelfCheckout.CashRegister.Entities;
 
 namespace SelfCheckout.CashRegister.Requests
 {

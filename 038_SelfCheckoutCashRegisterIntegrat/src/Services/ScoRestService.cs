@@ -11,6 +11,8 @@ using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Services;
 using ILog = log4net.ILog;
 using LogManager = log4net.LogManager;
+using EndEnteringPaymentResponse = SelfCheckout.CashRegister.Integration.Entities.Responses.EndEnteringPaymentResponse;
+using BeginEnteringPaymentResponse = SelfCheckout.CashRegister.Integration.Entities.Responses.BeginEnteringPaymentResponse;
 
 namespace SelfCheckout.CashRegister.Integration.Services
 {

@@ -71,10 +71,10 @@ namespace SelfCheckout.DeveloperConsole.ViewModels {
 
       // The type pattern matches only an emulator instance, so a null or non-emulator registry
       // entry adds no panel.
-      if (CashRegister.Engine.Devices.Devices.Instance["CustomerScale"] is ScaleEmulator customerScale) {
+      if (global::CashRegister.Engine.Devices.Devices.Instance["CustomerScale"] is ScaleEmulator customerScale) {
         ScaleEmulators.Add(new ScaleEmulatorViewModel("CustomerScale", new CustomerScaleEmulatorAdapter(customerScale)));
       }
-      if (CashRegister.Engine.Devices.Devices.Instance["SecurityScale"] is SecurityScaleEmulator securityScale) {
+      if (global::CashRegister.Engine.Devices.Devices.Instance["SecurityScale"] is SecurityScaleEmulator securityScale) {
         ScaleEmulators.Add(new ScaleEmulatorViewModel("SecurityScale", new SecurityScaleEmulatorAdapter(securityScale)));
       }
 

@@ -4,6 +4,7 @@
  * per token, with any add-on stripped, or sent whole as a banner message. A dummy scanner device
  * pushes its on/off state into ScannerIsOn.
  */
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text.RegularExpressions;

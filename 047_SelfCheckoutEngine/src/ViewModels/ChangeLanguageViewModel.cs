@@ -64,9 +64,9 @@ namespace SelfCheckout.Engine.ViewModels
 
         public void ChangeLanguage(string language)
         {
-            if (Views.Controls.Commands.ChangeLanguage.CanExecute(language))
+            if (Engine.Views.Controls.Commands.ChangeLanguage.CanExecute(language))
             {
-                Views.Controls.Commands.ChangeLanguage.Execute(language);
+                Engine.Views.Controls.Commands.ChangeLanguage.Execute(language);
 
                 TaskCompletionSource.SetResult(language);
 

@@ -11,6 +11,7 @@ using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Notifications;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels.AbstractClasses;
+using PluInputMode = global::CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.ViewModels
 {

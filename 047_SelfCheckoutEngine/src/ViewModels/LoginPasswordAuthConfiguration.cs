@@ -4,12 +4,15 @@
 using System.Threading;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Tools.Wpf;
+using SelfCheckout.Engine.ViewModels.Interfaces;
 
 namespace SelfCheckout.Engine.ViewModels
 {
     public class LoginPasswordAuthConfiguration : DialogConfiguration
     {
         public bool IdScanningAllowed { get; private set; }
+
+        public IInputHostViewValidator Validator { get; private set; }
 
         private LoginPasswordAuthConfiguration(CancellationToken cancellationToken, VerificationDetails verificationDetails)
             : base(cancellationToken, verificationDetails)
@@ -21,6 +24,7 @@ namespace SelfCheckout.Engine.ViewModels
             private CancellationToken cancellationToken;
             private VerificationDetails verificationDetails;
             private bool idScanningAllowed;
+            private IInputHostViewValidator validator;
 
             public Builder WithCancellationToken(CancellationToken token) { cancellationToken = token; return this; }
 
@@ -28,9 +32,11 @@ namespace SelfCheckout.Engine.ViewModels
 
             public Builder WithIdScanningAllowed() { idScanningAllowed = true; return this; }
 
+            public Builder WithValidator(IInputHostViewValidator value) { validator = value; return this; }
+
             public LoginPasswordAuthConfiguration Build()
             {
-                return new LoginPasswordAuthConfiguration(cancellationToken, verificationDetails) { IdScanningAllowed = idScanningAllowed };
+                return new LoginPasswordAuthConfiguration(cancellationToken, verificationDetails) { IdScanningAllowed = idScanningAllowed, Validator = validator };
             }
         }
     }

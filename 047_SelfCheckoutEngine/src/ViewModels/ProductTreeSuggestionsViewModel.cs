@@ -10,6 +10,7 @@ using SelfCheckout.Engine.ProductTrees.Entities;
 using SelfCheckout.Engine.ProductTrees.Interfaces;
 using SelfCheckout.Engine.Services;
 using SelfCheckout.Engine.Services.Interfaces;
+using System.Linq;
 
 #endregion
 

@@ -31,12 +31,12 @@ namespace SelfCheckout.SecurityCamera.Interactions
 
 			scoStateService
 				.Where<ScoStateChange>(change => change is ScoStateProcessing)
-				.Where(change => change.TransitionTrigger.IsTransactionClosedTrigger() || change.TransitionTrigger.Type == ScoStateTransitionTriggerType.SupervisorCancelation)
+				.Where(change => change.TransitionTrigger.IsTransactionClosedTrigger() || change.TransitionTrigger.Type == ScoStateTransitionTriggerType.TransactionVoided)
 				.Subscribe(change => { StartCustomerOutOfSightMonitoring(); });
 
 			scoStateService
 				.Where<ScoStateChange>(change => change is ScoStateProcessing)
-				.Where(change => change.TransitionTrigger.Type == ScoStateTransitionTriggerType.CustomerPayment)
+				.Where(change => change.TransitionTrigger.Type == ScoStateTransitionTriggerType.PaymentRequested)
 				.Subscribe(change => { StopCustomerOutOfSightMonitoring(); });
 
 			scoStateService
@@ -78,14 +78,14 @@ namespace SelfCheckout.SecurityCamera.Interactions
 
 						if (scoStateChange is ScoStateProcessing processing)
 						{
-							if (scoStateChange.StageProcessingRegistrator.ProcessingState.Type != ScoStateType.Transaction)
+							if (scoStateChange.StageProcessingRegistrator.ProcessingState.Type != ScoStateType.AwaitingCustomer)
 							{
 								StopAutoOpenTransactionMonitoring();
 								return false;
 							}
 
-							return newSecurityCameraEvent is SecurityCameraCustomerInSightEvent && scoStateService.CurrentState.Type == ScoStateType.Transaction && 
-								scoStateService.CurrentState.ActivityPhase == ScoStateActivityPhase.Waiting && !scoStateService.CurrentState.IsAttendedModeEnabled(out _);
+							return newSecurityCameraEvent is SecurityCameraCustomerInSightEvent && scoStateService.CurrentState.Type == ScoStateType.AwaitingCustomer && 
+								scoStateService.CurrentState.ActivityPhase == ScoStateActivityPhase.Executing && !scoStateService.CurrentState.IsAttendedModeEnabled(out _);
 						}
 
 						return false;
@@ -103,7 +103,7 @@ namespace SelfCheckout.SecurityCamera.Interactions
 							{
 								timerDisposable.Dispose();
 								StopAutoOpenTransactionMonitoring();
-								scoStateService.RequestTransition(ScoStateTransitionTriggerType.OperatorOpensTransactionWithCamera);
+								scoStateService.RequestTransition(ScoStateTransitionTriggerType.TransactionOpened);
 							});
 						}
 					});

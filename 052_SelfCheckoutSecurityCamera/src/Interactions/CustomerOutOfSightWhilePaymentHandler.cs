@@ -56,7 +56,7 @@ namespace SelfCheckout.SecurityCamera.Interactions
 
             ((IObservable<ScoStateChange>)scoStateService).Where(change => change is ScoStateProcessing).Subscribe(change =>
             {
-                if (change.TransitionTrigger.Type == ScoStateTransitionTriggerType.AdminSupervisorGone)
+                if (change.TransitionTrigger.Type == ScoStateTransitionTriggerType.PaymentRequested)
                 {
                     StartMonitoring();
                 }

@@ -78,7 +78,7 @@ namespace SelfCheckout.SecurityCamera.Interactions
                 }
             });
 
-            cashRegisterService.Where(c => c.IsCurrentReceiptStarted())
+            cashRegisterService.Where((LorleRelRegisterService c) => c.IsCurrentReceiptStarted())
                 .Subscribe(service =>
                 {
                     if (service.Receipt?.Positions.Any() != true)

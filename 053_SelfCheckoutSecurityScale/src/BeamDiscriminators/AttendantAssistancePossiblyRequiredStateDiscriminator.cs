@@ -21,7 +21,7 @@ namespace SelfCheckout.SecurityScale.BeamDiscriminators
             CustomerOwnBagProcessingBehavior customerOwnBagProcessingBehavior) 
             : base(discriminatorName, discriminatorPriority, lightPattern, beamManager)
         {
-            securityScaleService.Subscribe(securityScaleEvent => this.ObserveSecurityScaleEvents(securityScaleEvent));
+            securityScaleService.Subscribe((SecurityScaleEvent securityScaleEvent) => this.ObserveSecurityScaleEvents(securityScaleEvent));
             customerOwnBagProcessingBehavior.Subscribe(data => this.ObserveCustomerOwnBagProcess(data));
         }
 

@@ -1,5 +1,6 @@
 namespace SelfCheckout.SecurityScale.BeamDiscriminators
 {
+    using System;
     using Engine.AttendantNotification;
     using Interfaces;
     using Interfaces.Events;
@@ -35,7 +36,7 @@ namespace SelfCheckout.SecurityScale.BeamDiscriminators
             ISecurityScaleService securityScaleService) 
             : base(discriminatorName, discriminatorPriority, lightPattern, beamManager)
         {
-            securityScaleService.Subscribe(data =>
+            securityScaleService.Subscribe((SecurityScaleEvent data) =>
                 {
                     var verifier = new InStateVerifier();
                     data.Accept(verifier);

@@ -68,7 +68,7 @@ namespace SelfCheckout.SecurityScale.Configurations
             CustomerOwnBag = new CustomerOwnBagConfiguration();
             HighRiskArticleVerification = ArticleVerificationMethod.Instant;
             NonWeighedArticleVerification = ArticleVerificationMethod.None;
-            SecurityLevel = SecurityLevel.StoreConfigurationControl;
+            SecurityLevel = SecurityLevel.Full;
             HandleNonWeightingItem = false;
         }
 

@@ -7,6 +7,8 @@ namespace SelfCheckout.SecurityScale.Entities
     using System.Reactive.Subjects;
     using Caliburn.Micro;
     using log4net;
+    using ILog = log4net.ILog;
+    using LogManager = log4net.LogManager;
     using Engine.Interfaces;
     using Interactions;
     using Interfaces;
@@ -248,7 +250,7 @@ namespace SelfCheckout.SecurityScale.Entities
             errorIndicator.StartMeasure();
             errorIndicator.EndMeasure();
 
-            this.Fire(trigger: SecurityScaleStateTrigger.DeviceError, @event: new SecurityScaleErrorGeneralEvent(errors.GetAsString()));
+            this.Fire(trigger: SecurityScaleStateTrigger.AssistanceRequired, @event: new SecurityScaleErrorGeneralEvent(errors.GetAsString()));
         }
 
         public void SignalWeightReconciled()

@@ -16,7 +16,7 @@ namespace SelfCheckout.SecurityScale.Interactions
         public CustomerOwnBagHandler(ISecurityScaleService securityScaleService, IAlertService alertService, IEventAggregator eventAggregator)
         {
 
-            subscription = securityScaleService.Subscribe(data =>
+            subscription = securityScaleService.Subscribe((SecurityScaleEvent data) =>
                 data.Accept(new CustomerOwnBagEventsGuard(alertService, eventAggregator)));
             eventAggregator.Subscribe(this);
         }

@@ -1,12 +1,12 @@
-using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities.OperationResult;
+using static SelfCheckout.SecurityScale.Interfaces.Controllers.Entities.OperationResult;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace SelfCheckout.SecurityScale.Interactions
 {
-    internal class ErrorsHelper
+    internal static class ErrorsHelper
     {
-        public static string GetAsString(IEnumerable<OperationError> errors)
+        public static string GetAsString(this IEnumerable<OperationError> errors)
         {
             return string.Format(string.Join("\n", errors.Select(e => e.ErrorText)));
         }

@@ -13,7 +13,7 @@ namespace SelfCheckout.SecurityScale.Interactions
 
         public MismatchedWeightHandler(ISecurityScaleService securityScaleService, IAlertService alertService)
         {
-            mismatchedWeightObserver = securityScaleService.Subscribe(data =>
+            mismatchedWeightObserver = securityScaleService.Subscribe((SecurityScaleEvent data) =>
             {
                 if (!IsTriggeringEvent(data))
                 {

@@ -1,7 +1,6 @@
 using Caliburn.Micro;
 using SelfCheckout.Engine.Interfaces.Alerts;
 using SelfCheckout.SecurityScale.Alerts;
-using SelfCheckout.SecurityScale.Events;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Events;
 using System;

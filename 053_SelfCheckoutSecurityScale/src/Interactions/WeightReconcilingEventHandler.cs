@@ -1,5 +1,7 @@
 using Caliburn.Micro;
 using log4net;
+using ILog = log4net.ILog;
+using LogManager = log4net.LogManager;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Services.Interfaces;
@@ -36,7 +38,7 @@ namespace SelfCheckout.SecurityScale.Interactions
                 .Where(change => change is ScoStateDeactivation)
                 .Subscribe(change =>
                 {
-                    if (change.TransitionTrigger.Type == ScoStateTransitionTriggerType.LoyaltyCardOccurs)
+                    if (change.TransitionTrigger.Type == ScoStateTransitionTriggerType.PaymentRequested)
                     {
                         DisableCustomerMessages();
                     }
@@ -46,7 +48,7 @@ namespace SelfCheckout.SecurityScale.Interactions
                 .Where(change => change is ScoStateDeactivation)
                 .Subscribe(change =>
                 {
-                    if(change.TransitionTrigger.Type == ScoStateTransitionTriggerType.LineCancel ||
+                    if(change.TransitionTrigger.Type == ScoStateTransitionTriggerType.PaymentCancelled ||
                         change.TransitionTrigger.IsTransactionClosedTrigger())
                     {
                         EnableCustomerMessages();

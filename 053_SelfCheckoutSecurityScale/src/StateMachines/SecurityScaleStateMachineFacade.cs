@@ -12,42 +12,42 @@ namespace SelfCheckout.SecurityScale.StateMachines
             var securityScaleStateMachine = new SecurityScaleStateMachine();
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateNoActivityState(lvl))
-                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.NoActivityDetected);
+                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.NoActivity);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateScaleNotEmptyMonitoringState(lvl))
-                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.NewItemAdded);
+                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.ScalesNotEmpty);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateUnexpectedWeightChangeMonitoringState(lvl))
-                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.UnexpectedWeightChangeObserved);
+                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.WeightReconciled);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateClearWeightMonitoringState(lvl))
-                .ThatIsTriggeredBy(SecurityScaleStateTrigger.ResetTriggered)
-                .ThatIgnores(SecurityScaleStateTrigger.UnexpectedWeightChangeIgnored)
-                .ThatIgnores(SecurityScaleStateTrigger.ItemWeightMatchDetected);
+                .ThatIsTriggeredBy(SecurityScaleStateTrigger.ReceiptFinished)
+                .ThatIgnores(SecurityScaleStateTrigger.UnexpectedWeightDecrease)
+                .ThatIgnores(SecurityScaleStateTrigger.UnexpectedWeightIncrease);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateCheckItemMonitoringState(lvl))
-                .ThatIsTriggeredBy(SecurityScaleStateTrigger.ItemWeightMismatchDetected);
+                .ThatIsTriggeredBy(SecurityScaleStateTrigger.NewReceiptItem);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateClearUnexpectedWeightChangeMonitoringState(lvl))
-                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.UnexpectedWeightChangeIgnored)
-                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.ItemWeightMatchDetected);
+                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.UnexpectedWeightDecrease)
+                    .ThatIsTriggeredBy(SecurityScaleStateTrigger.UnexpectedWeightIncrease);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateVoidItemsMonitoringState(lvl))
-                .ThatIsTriggeredBy(SecurityScaleStateTrigger.ItemRemovalTriggered);
+                .ThatIsTriggeredBy(SecurityScaleStateTrigger.VoidReceiptItems);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateInitialBasketAcceptanceMonitoringState(lvl))
-                .ThatIsTriggeredBy(SecurityScaleStateTrigger.InitialBasketAccepted);
+                .ThatIsTriggeredBy(SecurityScaleStateTrigger.InitialBasketAcceptanceRequired);
 
             securityScaleStateMachine
                 .AddState(lvl => stateFactory.CreateAttendantAssistanceActivityState(lvl))
-                .ThatIsTriggeredBy(SecurityScaleStateTrigger.WeightCheckTriggered);
+                .ThatIsTriggeredBy(SecurityScaleStateTrigger.AssistanceRequired);
             
             return securityScaleStateMachine;
         }

@@ -75,9 +75,9 @@ namespace SelfCheckout.SecurityScale.ViewModels
         {
             switch (executionReason)
             {
-                case CustomerOwnBagProcessingBehavior.ProcessingType.ConfirmOwnBagPlacement:
+                case CustomerOwnBagProcessingBehavior.ProcessingType.Automatic:
                     return CreateExecutionContextForConfirmOwnBagPlacement();
-                case CustomerOwnBagProcessingBehavior.ProcessingType.RequestOwnBagPlacement:
+                case CustomerOwnBagProcessingBehavior.ProcessingType.Manual:
                 default:
                     return CreateExecutionContextForRequestOwnBagPlacement();
             }

@@ -33,7 +33,7 @@ namespace SelfCheckout.SecurityScale.ViewModels
             SoftZeroCommand = availableCommands.OfType<SoftZeroCommand>().First();
             WeightManagementCommand = availableCommands.OfType<WeightManagementCommand>().First();
             ReadCurrentWeightCommand = availableCommands.OfType<ReadCurrentWeightCommand>().First();
-            subscriptionSecurityScaleService = securityScaleService.Subscribe(data =>
+            subscriptionSecurityScaleService = securityScaleService.Subscribe((SecurityScaleEvent data) =>
             {
                 NotifyOfPropertyChange(nameof(EventHistory));
                 NotifyOfPropertyChange(nameof(ScaleRealWeight));

@@ -4,6 +4,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Caliburn.Micro;
 using log4net;
+using ILog = log4net.ILog;
+using LogManager = log4net.LogManager;
 using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.CashRegister.Responses;
@@ -17,7 +19,6 @@ using SelfCheckout.SecurityScale.Interactions;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Events;
-using SelfCheckout.SecurityScale.Settings;
 using SelfCheckout.SecurityScale.ViewModels.Commands;
 
 namespace SelfCheckout.SecurityScale.ViewModels
@@ -174,7 +175,7 @@ namespace SelfCheckout.SecurityScale.ViewModels
         {
             get {
                 return (StoredItem != null) &&
-                       (StoredItem.ItemClassification == SecurityScaleItemClassification.UbwGlf) &&
+                       (StoredItem.ItemClassification == SecurityScaleItemClassification.Regular) &&
                        (ScannedItem != null) && UpdateLightItemFlagCommand.CanExecute(new UpdateLightItemFlagCommand.RequestArguments(ScannedItem.Plu, true));
             }
         }
@@ -189,7 +190,7 @@ namespace SelfCheckout.SecurityScale.ViewModels
             get
             {
                 return (StoredItem != null) &&
-                       (StoredItem.ItemClassification == SecurityScaleItemClassification.UbwLf) &&
+                       (StoredItem.ItemClassification == SecurityScaleItemClassification.Light) &&
                        (ScannedItem != null) && UpdateLightItemFlagCommand.CanExecute(new UpdateLightItemFlagCommand.RequestArguments(ScannedItem.Plu, false));
             }
         }
@@ -226,7 +227,7 @@ namespace SelfCheckout.SecurityScale.ViewModels
                                             Tolerance = StoredItem.Tolerance.ToString();
                                         }
 
-                                        if ((StoredItem != null) && (StoredItem.ItemClassification == SecurityScaleItemClassification.Undefined))
+                                        if ((StoredItem != null) && (StoredItem.ItemClassification == SecurityScaleItemClassification.Unknown))
                                         {
                                             WeightReconcilingMessage = TranslationSource.Instance["SecurityScale.WeightManagement.LocalItemNotFound"];
                                         }

@@ -5,6 +5,7 @@ using CashRegister.Entities;
 using Core.Types;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
+using PluInputMode = global::CashRegister.Entities.PluInputMode;
 
 
 namespace SelfCheckout.SecurityScale.Interfaces.Entities
@@ -26,6 +27,17 @@ namespace SelfCheckout.SecurityScale.Interfaces.Entities
     public bool IsLightItem => Article.IsLightArticle;
     public bool IsNonWeighedItem => Article.IsNonWeighedArticle;
     public PluInputMode PluInputMode { get; }
+
+    /// <summary>The weight the item was sold with (embedded in its code or weighed at the lane), 0 if none.</summary>
+    public int Weight
+    {
+      get
+      {
+        int weight;
+        IsWeighingItem(out weight);
+        return weight;
+      }
+    }
 
 
     public bool IsMultiQuantityItem()

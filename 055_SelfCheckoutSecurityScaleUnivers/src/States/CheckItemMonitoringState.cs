@@ -220,7 +220,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
         {
             customerEventPublisher.Activate(context);
 
-            subscription = context.Subscribe(data =>
+            subscription = context.Subscribe((SecurityScaleEvent data) =>
             {
                 var addItemAbandonedVerifier = new ReceiptAddItemAbandonedVerifier();
                 data.Accept(addItemAbandonedVerifier);

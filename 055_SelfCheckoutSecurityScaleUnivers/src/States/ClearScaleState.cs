@@ -40,7 +40,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 		protected override void HandleScaleError(ScaleErrorEventArgs args)
 		{
 			// Scales communication has been restored.
-			if (args.Error == CashRegister.Base.Interfaces.ScaleErrorCode.NoError)
+			if (args.Error == global::CashRegister.Base.Interfaces.ScaleErrorCode.NoError)
 			{
 				result.Status = ClearScaleResult.ClearScaleStatus.Success;
 			}

@@ -31,7 +31,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
         public void Activate([NotNull] ISecurityScaleContext context)
         {
-            addingEventSubscription = context.Subscribe(@event =>
+            addingEventSubscription = context.Subscribe((SecurityScaleEvent @event) =>
             {
                 if (@event is SecurityScaleReceiptItemAddingEvent)
                 {
@@ -43,7 +43,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                 }
             });
 
-            eventSubscription = context.Subscribe(@event =>
+            eventSubscription = context.Subscribe((SecurityScaleEvent @event) =>
             {
                 if (@event is SecurityScaleItemWeightGreaterOrLessEvent || @event is SecurityScaleItemWeightNotFoundEvent)
                 {

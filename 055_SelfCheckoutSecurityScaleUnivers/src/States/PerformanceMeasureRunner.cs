@@ -26,7 +26,7 @@ internal class PerformanceMeasureRunner
     public void Activate([NotNull] ISecurityScaleContext context)
     {
         this.performanceNotifier = new SecurityScaleMismatchedWeightPerformanceIndicatorNotifier(this.eventAggregator);
-        this.eventSubscription = context.Subscribe(@event =>
+        this.eventSubscription = context.Subscribe((SecurityScaleEvent @event) =>
             {
                 if (@event is SecurityScaleItemWeightNotFoundEvent)
                 {

@@ -63,7 +63,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 		protected override void HandleScaleError(ScaleErrorEventArgs args)
 		{
 			// Scales communication has been restored.
-			if (args.Error == CashRegister.Base.Interfaces.ScaleErrorCode.NoError)
+			if (args.Error == global::CashRegister.Base.Interfaces.ScaleErrorCode.NoError)
 			{
 				LastWeightChangedEventArgs = new WeightChangedEventArgs(0);
 			}

@@ -1,5 +1,7 @@
 using System;
+using System.Reactive.Linq;
 using System.Threading;
+using CashRegister.Base.Interfaces;
 using SelfCheckout.SecurityScale.UniversalController.Contracts;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers;
@@ -65,8 +67,8 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 		public void Activate(WeighingContext context)
 		{
 			Basket = context.Basket;
-			weightChangedObserver = context.Monitor.Subscribe(new WeightChangedObserver(HandleWeightChange));
-			scaleErrorObserver = context.Monitor.Subscribe(new ScaleErrorObserver(HandleScaleError));
+			weightChangedObserver = context.Monitor.Where(e => e.Error == ScaleErrorCode.NoError).Select(e => new WeightChangedEventArgs(e.LastKnownWeight)).Subscribe(new WeightChangedObserver(HandleWeightChange));
+			scaleErrorObserver = context.Monitor.Select(e => e.Error).DistinctUntilChanged().Select(e => new ScaleErrorEventArgs(e)).Subscribe(new ScaleErrorObserver(HandleScaleError));
 			OnActivate();
 		}
 

@@ -6,7 +6,7 @@ namespace SelfCheckout.CashRegister.Integration.Entities.Responses
     internal class VoidEntryResponse : Response
     {
         public ReceiptDto Receipt { get; set; }
-        public IReadOnlyList<ReceiptPositionDto> Removed { get; set; }
+        public List<ReceiptPositionDto> Removed { get; set; }
         public VoidEntryStatus Status { get; set; }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CashRegister.Entities;
 using Core.Types;
 using SelfCheckout.CashRegister.Entities;
+using PluInputMode = global::CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.Services.Interfaces
 {

@@ -37,7 +37,7 @@ namespace SelfCheckout.SecurityScale.ViewModels.CustomerCommands
                     }
                 );
 
-            securityScaleService.Subscribe(data =>
+            securityScaleService.Subscribe((SecurityScaleEvent data) =>
                                            {
                                                if (!IsOwnBagSecurityScaleEvent(data))
                                                {

@@ -16,7 +16,7 @@ namespace SelfCheckout.SecurityScale.Views.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var val = (SecurityScaleItemClassification?)value ?? SecurityScaleItemClassification.Normal;
+            var val = (SecurityScaleItemClassification?)value ?? SecurityScaleItemClassification.Regular;
             return TranslationSource.Instance[$"button.{(val == SecurityScaleItemClassification.Light ? "yes" : "no")}"];
         }
 

@@ -1,0 +1,10 @@
+namespace SelfCheckout.DeveloperConsole.Views
+{
+    public partial class DeveloperConsoleView
+    {
+        public DeveloperConsoleView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,86 @@
+/*
+ * Pays the receipt. Pay opens the payment on the cash register (begin entering payment) and moves
+ * the state machine to payment. A tender is added by its payment's strategy (by tender type,
+ * tender selector or barcode); while it runs HandlingPayment is set. When the tenders cover the
+ * total the cash register closes the receipt: the receipt is finalized and the transaction closed.
+ */
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using SelfCheckout.CashRegister;
+using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Requests;
+using SelfCheckout.CashRegister.Responses;
+using SelfCheckout.Engine.Events;
+using SelfCheckout.Engine.Notifications;
+using SelfCheckout.Engine.Services.Interfaces;
+
+namespace SelfCheckout.Engine.Services
+{
+    public class PaymentService : IPaymentService
+    {
+        private readonly LorleRelRegisterService cashRegisterService;
+        private readonly IScoStateService scoStateService;
+        private readonly IEventAggregator eventAggregator;
+        private readonly ILog logger = LogManager.GetLogger(typeof(PaymentService));
+
+        public PaymentService(LorleRelRegisterService cashRegisterService, IScoStateService scoStateService, IEventAggregator eventAggregator)
+        {
+            this.cashRegisterService = cashRegisterService;
+            this.scoStateService = scoStateService;
+            this.eventAggregator = eventAggregator;
+        }
+
+        public bool HandlingPayment { get; private set; }
+
+        public Task<AddTenderResult> AddPayment(Payment payment)
+        {
+            return payment.AddStrategy.AddPayment(this, payment.HideMessages);
+        }
+
+        public Task<AddTenderResult> AddPaymentByTenderType(string tenderType, bool hidePaymentMessages = false)
+        {
+            return AddTender(new PaymentRequest { TenderType = tenderType });
+        }
+
+        public Task<AddTenderResult> AddPaymentByTenderSelector(string tenderSelector, bool hidePaymentMessages = false)
+        {
+            return AddTender(new PaymentRequest { TenderSelector = tenderSelector });
+        }
+
+        public Task<AddTenderResult> AddPaymentByBarcode(string barcode, bool hidePaymentMessages = false)
+        {
+            return AddTender(new PaymentRequest { Barcode = barcode });
+        }
+
+        public async Task Pay()
+        {
+            var result = await Task.Run(() => cashRegisterService.BeginEnteringPayment(new BeginEnteringPaymentRequest()));
+            if (result != null && result.Success)
+            {
+                scoStateService.RequestTransition(ScoStateTransitionTriggerType.PaymentRequested);
+            }
+        }
+
+        private async Task<AddTenderResult> AddTender(PaymentRequest request)
+        {
+            HandlingPayment = true;
+            try
+            {
+                var receipt = cashRegisterService.Receipt;
+                AddTenderResult result = await Task.Run(() => cashRegisterService.AddTender(request));
+                logger.Info($"Tender {request.TenderType ?? request.TenderSelector ?? request.Barcode}: {result?.Success} {result?.ErrorType}");
+                if (result != null && result.Success && cashRegisterService.Receipt == null)
+                {
+                    SelfCheckoutEventsHandler.HandleEvent(new CloseTransactionEvent(receipt?.NativePaymentTotalValue ?? 0, receipt?.Positions.Count ?? 0));
+                    eventAggregator.PublishOnBackgroundThread(new AfterReceiptFinalization(AfterReceiptFinalization.ReceiptFinalization.Closed));
+                    scoStateService.RequestTransition(ScoStateTransitionTriggerType.TransactionClosed);
+                }
+                return result;
+            }
+            finally
+            {
+                HandlingPayment = false;
+            }
+        }
+    }
+}

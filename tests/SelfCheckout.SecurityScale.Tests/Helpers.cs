@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.SecurityScale.Interfaces.Entities;
+using PluInputMode = global::CashRegister.Entities.PluInputMode;
+
+namespace SelfCheckout.SecurityScale.Tests
+{
+    internal static class Scale
+    {
+        /// <summary>Waits up to 5 s for an item that matches, dropping the others.</summary>
+        public static bool WaitFor<T>(BlockingCollection<T> items, Func<T, bool> match)
+        {
+            T item;
+            while (items.TryTake(out item, 5000))
+            {
+                if (match(item))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+
+    internal static class Receipt
+    {
+        public static Article Article(string securityWeightClass = "", int securityWeight = 0)
+        {
+            return new Article(1, "Beans", default(ProductTypeCode), "pcs", false, securityWeightClass, 0, 0, 0,
+                false, false, securityWeight, false, 199, string.Empty, false, false, 199);
+        }
+
+        public static ReceiptPosition Position(string plu, long quantity, Article article = null)
+        {
+            return new ReceiptPosition(1, plu, plu, default(ReceiptPositionType), article ?? Article(), quantity, 199, 199 * quantity / 1000, 0, 0, false, null);
+        }
+
+        public static SignalItemAddRequest AddRequest(string plu, long quantity, Article article = null)
+        {
+            return new SignalItemAddRequest(new List<ReceiptPosition> { Position(plu, quantity, article) }, PluInputMode.Scanner, null);
+        }
+    }
+}
