@@ -22,6 +22,7 @@ namespace Examples
                 case "plu": return PluDecode.Run(rest);
                 case "import": return XmlImport.Run(rest);
                 case "export": return Export.Run(rest);
+                case "ixbetor": return Ixbetor.Run(rest);
                 case "iscan": return IScan.Run(rest);
                 case "drawer": return OposDrawer.Run(rest);
                 case "msr": return OposMsr.Run(rest);

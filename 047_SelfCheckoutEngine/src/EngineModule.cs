@@ -60,6 +60,10 @@ namespace SelfCheckout.Engine
                     .ToList().ForEach(a => args.Instance.RegisterAction(a)))
                 .SingleInstance();
 
+            builder.RegisterType<ShowWelcomeMessageAfterTransactionStartedAction>().As<IAfterTransactionStartedAction>().SingleInstance();
+            builder.RegisterType<ScanLoyaltyCardAfterTransactionStartedAction>().As<IAfterTransactionStartedAction>().SingleInstance();
+            builder.RegisterType<PaidBagsAfterTransactionStartedAction>().As<IAfterTransactionStartedAction>().SingleInstance();
+
             builder.RegisterType<BeforeEnterPaymentViewHelper>()
                 .OnActivated(args => args.Context.Resolve<IEnumerable<IBeforeEnterPaymentViewAction>>()
                     .ToList().ForEach(a => args.Instance.RegisterAction(a)))

@@ -19,6 +19,10 @@ namespace SelfCheckout.GarvoTix
 
     using log4net;
 
+    using ILog = log4net.ILog;
+    using LogManager = log4net.LogManager;
+    using Module = Autofac.Module;
+
     /// <summary>
     /// Pelvitia security scale module class.
     /// </summary>

@@ -13,8 +13,8 @@ namespace SelfCheckout.GarvoTix
     using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
 
     using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
-    using OperationResponse = SelfCheckout.GarvoTix.Devices.SecurityScale.OperationResponse;
-    using SoftZeroResult = SelfCheckout.GarvoTix.Devices.SecurityScale.SoftZeroResult;
+    using OperationResponse = SelfCheckout.Devices.SecurityScales.OperationResponse;
+    using SoftZeroResult = SelfCheckout.Devices.SecurityScales.SoftZeroResult;
 
     /// <summary>
     /// Pelvitia weighing controller.
@@ -100,7 +100,7 @@ namespace SelfCheckout.GarvoTix
 
             var result = new StartTransactionResult
             {
-                OperationState = rs.OperationState,
+                OperationState = (OperationResult.OperationStateType)rs.OperationState,
                 Errors = Converters.Convert(rs.Errors)
             };
 
@@ -117,7 +117,7 @@ namespace SelfCheckout.GarvoTix
 
             var result = new EndTransactionResult
             {
-                OperationState = rs.OperationState,
+                OperationState = (OperationResult.OperationStateType)rs.OperationState,
                 Errors = Converters.Convert(rs.Errors)
             };
 
@@ -159,7 +159,7 @@ namespace SelfCheckout.GarvoTix
 
             var result = new TareResult
             {
-                OperationState = rs.OperationState,
+                OperationState = (OperationResult.OperationStateType)rs.OperationState,
                 Errors = Converters.Convert(rs.Errors),
                 Weight = weightResult.Weight
             };
@@ -186,9 +186,9 @@ namespace SelfCheckout.GarvoTix
 
             var result = new ReadWeightResult
             {
-                OperationState = rs.OperationState,
+                OperationState = (OperationResult.OperationStateType)rs.OperationState,
                 Errors = Converters.Convert(rs.Errors),
-                OverloadStatus = rs.OverloadStatus,
+                OverloadStatus = (OperationResult.ScalesOverloadStatus)rs.OverloadStatus,
                 StayToOverload = rs.StayToOverload,
                 Weight = rs.Weight
             };
@@ -207,9 +207,9 @@ namespace SelfCheckout.GarvoTix
 
             var result = new ReadWeightResult
             {
-                OperationState = rs.OperationState,
+                OperationState = (OperationResult.OperationStateType)rs.OperationState,
                 Errors = Converters.Convert(rs.Errors),
-                OverloadStatus = rs.OverloadStatus,
+                OverloadStatus = (OperationResult.ScalesOverloadStatus)rs.OverloadStatus,
                 StayToOverload = rs.StayToOverload,
                 Weight = rs.Weight
             };
@@ -225,7 +225,7 @@ namespace SelfCheckout.GarvoTix
         /// <param name="context">Security scale context. Must not be null.</param>
         private void MoveToNoActivityState([NotNull] ISecurityScaleContext context)
         {
-            this.Fire(context, SecurityScaleStateTrigger.Nothing);
+            this.Fire(context, SecurityScaleStateTrigger.NoActivity);
         }
 
         /// <summary>

@@ -6,6 +6,8 @@
  * tenders with change, loyalty card, boarding pass and document positions, the receipt kind (invoice,
  * receipt with NIP), the cash drawer and the paper-ending flag. Every answer is worked out from what
  * came before; verbs this stand-in does not model (NFC, gift cards, payment orders) answer NotExecuted.
+ * It also stands in for the price checker server (PriceChecker/ServerUri = http://{address}:{port}/PriceChecker/):
+ * GET PriceChecker/{ean} answers the item's name, unit and price from the same item list ([] if unknown).
  *   mono CashRegisterHost.exe [Config.xml] [version]   serves on Config's CashRegisterConnection Address:Port
  */
 using System;
@@ -81,6 +83,7 @@ namespace CashRegisterHost
             }
             users.AddRange(Lines(Path.Combine(dataDirectory, "Users.txt")));
             listener.Prefixes.Add($"http://{address}:{port}/Sco/v1/");
+            listener.Prefixes.Add($"http://{address}:{port}/PriceChecker/");
         }
 
         private static IEnumerable<string[]> Lines(string path) =>
@@ -120,7 +123,8 @@ namespace CashRegisterHost
 
         private void Serve(HttpListenerContext context)
         {
-            string verb = context.Request.Url.AbsolutePath.Substring(context.Request.Url.AbsolutePath.IndexOf("/Sco/v1/", StringComparison.Ordinal) + 8);
+            string path = context.Request.Url.AbsolutePath;
+            string verb = path.StartsWith("/PriceChecker/") ? path.Substring(1) : path.Substring(path.IndexOf("/Sco/v1/", StringComparison.Ordinal) + 8);
             string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
             JObject request = body.Trim().StartsWith("{") ? JObject.Parse(body) : new JObject();
             foreach (string key in context.Request.QueryString.AllKeys) request[key] = context.Request.QueryString[key];
@@ -145,6 +149,14 @@ namespace CashRegisterHost
 
         private JToken Answer(string verb, JObject r)
         {
+            if (verb.StartsWith("PriceChecker/"))
+            {
+                Item priced;
+                return items.TryGetValue(verb.Substring(13), out priced)
+                    ? new JArray(new JObject { ["ProductName"] = priced.Name, ["SaleMeasureUnitName"] = priced.Weighed ? "kg" : "pcs", ["RegularPrice"] = priced.Price / 100m })
+                    : new JArray();
+            }
+
             switch (verb)
             {
                 case "getInfo":
@@ -252,10 +264,7 @@ namespace CashRegisterHost
                 case "transformToStandardReceiptWithNip":
                 case "transformToStandardReceipt":
                     if (receipt == null) return Fail("NoReceipt", "no receipt");
-                    string nip = (string)r["Nip"];
-                    if (verb != "transformToStandardReceipt" && verb != "transformToSimplifiedInvoice" && string.IsNullOrEmpty(nip))
-                        return Fail("InvalidArgument", "NIP needed");
-                    receipt.Nip = verb == "transformToStandardReceipt" ? null : nip;
+                    receipt.Nip = verb == "transformToStandardReceipt" ? null : (string)r["Nip"] ?? receipt.Nip;
                     receipt.Kind = verb == "transformToInvoice" ? "IsFullInvoice" : "Is" + verb.Substring("transformTo".Length);
                     return Ok(new JObject { ["Receipt"] = ReceiptJson() });
                 case "getNfcCardData":

@@ -1,7 +1,7 @@
 /*
  * Stand-ins for the serial devices of the SCO device layer (light towers, LED pole, pager, scales), each
  * answering on the far end of a socat pty pair as its driver expects. A device reads the pty with a plain
- * FileStream (socat sets raw mode) on its own thread until the pty closes; every line or request it gets
+ * FileStream each way (socat sets raw mode) on its own thread until the pty closes; every line or request it gets
  * is kept in Received.
  */
 using System;
@@ -15,7 +15,8 @@ namespace Stubs.DevicesSim
     public abstract class Device
     {
         private readonly List<string> received = new List<string>();
-        private Stream port;
+        private Stream input;
+        private Stream output;
 
         public string[] Received
         {
@@ -24,7 +25,9 @@ namespace Stubs.DevicesSim
 
         public Device Start(string ptyPath)
         {
-            port = new FileStream(ptyPath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            // One stream each way: a read-write FileStream drops read-ahead bytes when it writes on a pty.
+            input = new FileStream(ptyPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            output = new FileStream(ptyPath, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
             new Thread(() =>
             {
                 try
@@ -46,7 +49,7 @@ namespace Stubs.DevicesSim
 
         protected int ReadByte()
         {
-            int b = port.ReadByte();
+            int b = input.ReadByte();
             if (b < 0)
             {
                 throw new IOException("pty closed");
@@ -71,10 +74,10 @@ namespace Stubs.DevicesSim
 
         protected void Write(byte[] bytes)
         {
-            lock (port)
+            lock (output)
             {
-                port.Write(bytes, 0, bytes.Length);
-                port.Flush();
+                output.Write(bytes, 0, bytes.Length);
+                output.Flush();
             }
         }
 

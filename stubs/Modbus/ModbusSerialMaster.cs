@@ -3,7 +3,7 @@
  * calls the ZOT8 scale driver makes, read holding registers (function 3) and write single register
  * (function 6), framed as Modbus RTU (slave address, function, data, CRC-16 low byte first) on a serial port.
  * A reply that does not come within the port's ReadTimeout throws TimeoutException; an exception reply or a
- * bad CRC throws IOException.
+ * bad CRC throws IOException. Calls from several threads take turns, one transaction at a time.
  */
 using System;
 using System.IO;
@@ -21,6 +21,7 @@ namespace Modbus.Device
     public class ModbusSerialMaster : IModbusSerialMaster
     {
         private readonly SerialPort port;
+        private readonly object sync = new object();
 
         private ModbusSerialMaster(SerialPort port)
         {
@@ -53,6 +54,15 @@ namespace Modbus.Device
         }
 
         private byte[] Transact(byte slave, byte function, ushort first, ushort second, int replyLength)
+        {
+            // One request and its reply at a time, whichever thread asks.
+            lock (sync)
+            {
+                return TransactLocked(slave, function, first, second, replyLength);
+            }
+        }
+
+        private byte[] TransactLocked(byte slave, byte function, ushort first, ushort second, int replyLength)
         {
             byte[] request = WithCrc(new[] { slave, function, (byte)(first >> 8), (byte)first, (byte)(second >> 8), (byte)second });
             port.DiscardInBuffer();

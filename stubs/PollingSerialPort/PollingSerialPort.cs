@@ -68,7 +68,7 @@ namespace Stubs.SerialPorts
 
         private void Raise(string eventKeyField, object[] argsValues, Type argsType)
         {
-            object key = typeof(SerialPort).GetField(eventKeyField, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object key = typeof(SerialPort).GetField(eventKeyField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
             Delegate handler = Events[key];
             if (handler != null)
             {

@@ -1,79 +1,14 @@
 /*
- * Stand-ins for the serial scanners and scales of 047's device adapters (CashRegister.Devices), each
- * answering on the far end of a socat pty pair (socat sets raw mode) as its driver expects. A device reads
- * the pty on its own thread until it closes, and writes through a second stream, so that what it read is
- * never written back; every request it gets is kept in Received.
+ * Stand-ins for the serial scanners and scales of 047's device adapters (CashRegister.Devices), each on
+ * the far end of a socat pty pair as the devices of stubs/DevicesSim (whose CAS scale also stands in for
+ * the Medesa Basic SP scale, which speaks the same protocol).
  */
-using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Text;
-using System.Threading;
+using Stubs.DevicesSim;
 
 namespace Stubs.ScannerScales
 {
-    public abstract class Device
-    {
-        private readonly List<string> received = new List<string>();
-        private Stream input;
-        private Stream output;
-
-        public string[] Received
-        {
-            get { lock (received) return received.ToArray(); }
-        }
-
-        public Device Start(string ptyPath)
-        {
-            input = new FileStream(ptyPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
-            output = new FileStream(ptyPath, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
-            new Thread(() =>
-            {
-                try
-                {
-                    Run();
-                }
-                catch (IOException)
-                {
-                    // The pty closed.
-                }
-            }) { IsBackground = true, Name = GetType().Name }.Start();
-            return this;
-        }
-
-        protected abstract void Run();
-
-        protected int ReadByte()
-        {
-            int b = input.ReadByte();
-            if (b < 0)
-            {
-                throw new IOException("pty closed");
-            }
-            return b;
-        }
-
-        protected void Write(string text)
-        {
-            Write(Encoding.ASCII.GetBytes(text));
-        }
-
-        protected void Write(byte[] bytes)
-        {
-            lock (output)
-            {
-                output.Write(bytes, 0, bytes.Length);
-                output.Flush();
-            }
-        }
-
-        protected void Record(string request)
-        {
-            lock (received) received.Add(request);
-        }
-    }
-
     /// <summary>A serial barcode scanner: sends each scanned code followed by the terminator; records the commands it gets.</summary>
     public class SerialScanner : Device
     {
@@ -89,42 +24,6 @@ namespace Stubs.ScannerScales
             while (true)
             {
                 Record(((char)ReadByte()).ToString());
-            }
-        }
-    }
-
-    /// <summary>
-    /// Medesa Basic SP scale: ENQ is answered with ACK, DC1 with the frame SOH STX, 'S' (stable), ' ' (or 'F' when
-    /// overloaded), the weight in kg (6 characters), "kg", the XOR of those 10 bytes, ETX EOT.
-    /// </summary>
-    public class MedesaScale : Device
-    {
-        public decimal WeightKg { get; set; }
-
-        public bool Overload { get; set; }
-
-        protected override void Run()
-        {
-            while (true)
-            {
-                int request = ReadByte();
-                if (request == 0x05)
-                {
-                    Write(new byte[] { 0x06 });
-                }
-                else if (request == 0x11)
-                {
-                    byte[] body = Encoding.ASCII.GetBytes("S" + (Overload ? "F" : " ") + WeightKg.ToString("00.000", CultureInfo.InvariantCulture) + "kg");
-                    byte bcc = 0;
-                    foreach (byte b in body)
-                    {
-                        bcc ^= b;
-                    }
-                    var frame = new List<byte> { 0x01, 0x02 };
-                    frame.AddRange(body);
-                    frame.AddRange(new byte[] { bcc, 0x03, 0x04 });
-                    Write(frame.ToArray());
-                }
             }
         }
     }

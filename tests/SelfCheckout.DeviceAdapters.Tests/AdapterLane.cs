@@ -13,6 +13,7 @@ using Core.Configuration.Memory;
 using SelfCheckout.Devices;
 using SelfCheckout.Devices.Interfaces.Scales;
 using SelfCheckout.Engine.Interfaces.Events;
+using Stubs.DevicesSim;
 using Stubs.ScannerScales;
 using Xunit;
 
@@ -41,7 +42,7 @@ namespace SelfCheckout.DeviceAdapters.Tests
             WriteWav("error.wav", ErrorSamples);
 
             Ds980 = Pair("ds980", new Ds980Scale());
-            Medesa = Pair("medesa", new MedesaScale());
+            Medesa = Pair("medesa", new CasScale());
             Scanner = Pair("scanner", new SerialScanner());
             DataLogic = Pair("datalogic", new DataLogicScannerScale());
 
@@ -65,7 +66,7 @@ namespace SelfCheckout.DeviceAdapters.Tests
 
         public Ds980Scale Ds980 { get; }
 
-        public MedesaScale Medesa { get; }
+        public CasScale Medesa { get; }
 
         public SerialScanner Scanner { get; }
 

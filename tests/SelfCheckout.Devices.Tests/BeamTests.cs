@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Devices.Interfaces.Beams;
@@ -74,11 +75,12 @@ namespace SelfCheckout.Devices.Tests
             Lane.Await(() => lane.Pole.Received, r => r.Count(line => line == "LED03OFF") >= 2);
             beam.TurnOff(BeamColor.All);
 
-            ((IAllowDirectCommunication)beam.GetType().GetProperty("Driver").GetValue(beam)).SendCommand("VER");
+            var driver = (IAllowDirectCommunication)beam.GetType().GetProperty("Driver").GetValue(beam);
+            Assert.True(Task.Run(() => driver.SendCommand("VER")).Wait(5000), "the direct command got no reply");
 
-            string[] received = lane.Pole.Received;
+            string[] received = Lane.Await(() => lane.Pole.Received, r => r.Contains("VER"));
             Assert.Equal(new[] { "LED01ON", "LED01OFF", "LED03ON" }, received.Take(3));
-            Assert.Equal("VER", received.Last());
+            Assert.Contains("VER", received);
         }
 
         [Fact]

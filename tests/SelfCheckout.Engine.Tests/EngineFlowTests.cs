@@ -27,6 +27,7 @@ namespace SelfCheckout.Engine.Tests
     [Collection("cash register")]
     public class EngineFlowTests : IDisposable
     {
+        private static readonly Devices.ScaleEmulator CustomerScale = new Devices.ScaleEmulator();
         private readonly CashRegisterFixture fixture;
         private readonly IContainer container;
         private readonly RecordingDialogs dialogs = new RecordingDialogs();
@@ -37,14 +38,15 @@ namespace SelfCheckout.Engine.Tests
             this.fixture = fixture;
             fixture.Host.Version = "3.1.0.0";
             fixture.Host.PaperEnding = false;
-            if (TranslationSource.ResManager == null)
-            {
-                TranslationSource.ResManager = new ResManager();
-            }
+            var resources = new ResManager();
+            resources.AddString("The cash register {1} is older than {0}", "label.incorrectCashRegister", new System.Globalization.CultureInfo("en-US"));
+            TranslationSource.ResManager = resources;
+            TranslationSource.Instance.CurrentCulture = new System.Globalization.CultureInfo("en-US");
 
             var builder = new ContainerBuilder();
             builder.RegisterType<EventAggregator>().As<IEventAggregator>().SingleInstance();
             builder.RegisterInstance(new Version(3, 0, 0, 0)).Named<Version>("MinimalCashRegisterVersionRequirement");
+            builder.RegisterType<PaymentErrorViewModel>();
             builder.RegisterModule<CashRegister.Integration.ServicesModule>();
             builder.RegisterModule<Services.ServicesModule>();
             builder.RegisterModule<EventHadlersModule>();
@@ -56,6 +58,9 @@ namespace SelfCheckout.Engine.Tests
             builder.RegisterInstance(dialogs).As<IModalDialogService>();
             container = builder.Build();
 
+            var sco = container.Resolve<Communication.Interfaces.IScoService>();
+            sco.VoidTransaction(new VoidTransactionRequest());
+            sco.LogOut(new LogoutRequest());
             states = container.Resolve<IScoStateService>();
             container.ResolveNamed<IObservable<bool>>("AddingArticle");
         }
@@ -121,6 +126,130 @@ namespace SelfCheckout.Engine.Tests
 
             fixture.Host.PaperEnding = false;
             WaitFor(() => !alerts.ActiveAlerts.Any());
+        }
+        private LorleRelRegisterService OpenReceiptWith(params string[] codes)
+        {
+            LogInOnTheCashRegister();
+            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
+            var cashRegister = container.Resolve<LorleRelRegisterService>();
+            for (int i = 0; i < codes.Length; i++)
+            {
+                Scan(codes[i]);
+                WaitFor(() => cashRegister.Receipt?.Positions.Count == i + 1 && states.CurrentState.Type == ScoStateType.ReceiptIdle);
+            }
+            return cashRegister;
+        }
+
+        [Fact]
+        public void VoidsAPositionAndThenTheWholeReceipt()
+        {
+            var cashRegister = OpenReceiptWith("5900000000017", "5900000000024");
+            var articles = container.Resolve<IArticlesService>();
+
+            articles.VoidReceiptPosition(VoidRequester.Customer, cashRegister.Receipt.Positions[0]).Wait();
+            Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
+
+            articles.VoidReceipt(VoidRequester.Customer, dialogs).Wait();
+            Assert.Null(cashRegister.Receipt);
+            Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
+            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
+        }
+
+        [Fact]
+        public void PaysWithATenderAndWaitsForTheNextCustomer()
+        {
+            var cashRegister = OpenReceiptWith("5900000000017");
+            var payment = container.Resolve<IPaymentService>();
+
+            payment.Pay().Wait();
+            WaitFor(() => states.CurrentState.Type == ScoStateType.ReceiptPayment);
+            Assert.True(payment.AddPaymentByTenderType("cash").Result.Success);
+
+            Assert.Null(cashRegister.Receipt);
+            Assert.Equal(349, fixture.Host.ClosedReceipts.Last().Item2["Payments"]["NativePaymentPaidValue"].ToObject<long>());
+            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
+        }
+
+        [Fact]
+        public void AgeArticlesAreRemovedWhenTheCustomersAgeIsNotConfirmed()
+        {
+            var cashRegister = OpenReceiptWith("5900000000031", "5900000000024");
+
+            container.Resolve<IArticlesService>().SignalCustomerAgeVerifiedNegatively().Wait();
+
+            Assert.False(cashRegister.IsAnAdult);
+            Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
+        }
+
+        [Fact]
+        public void AddsLoyaltyCardBoardingPassAndDocumentAndTakesTheNip()
+        {
+            var cashRegister = OpenReceiptWith("5900000000024");
+            var articles = container.Resolve<IArticlesService>();
+            var loyalty = new LoyaltyCardHelper(articles, container.Resolve<INavigationService>(), cashRegister);
+
+            Assert.True(loyalty.CanAddLoyaltyCard());
+            loyalty.AddLoyalty("LC-7", ScannedPluInputMode.Scanner).Wait();
+            Assert.True(cashRegister.IsAnyLoyaltyCardOnReceipt);
+            Assert.False(loyalty.CanAddLoyaltyCard());
+
+            Assert.True(articles.AddBoardingPass("LO1", "WAW", "BP-9").Result);
+            var events = container.Resolve<IEventAggregator>();
+            var document = new Events.DocumentScannedEvent("5900000000079");
+            events.PublishOnBackgroundThread(document);
+            WaitFor(() => cashRegister.Receipt.Positions.Count == 4);
+
+            events.PublishOnBackgroundThread(new Events.TransformReceiptNipEvent());
+            WaitFor(() => cashRegister.Receipt.IsStandardReceiptWithNip);
+        }
+        [Fact]
+        public void AgeAndVisualVerificationBeforePaymentAskTheAttendant()
+        {
+            var cashRegister = OpenReceiptWith("5900000000031", "5900000000055");
+            var alerts = container.Resolve<IAlertService>();
+            var age = new AgeVerificationBeforePaymentAction(cashRegister, alerts, container.Resolve<IArticlesService>(), dialogs);
+            var visual = new VisualVerificationBeforePaymentAction(cashRegister, alerts, dialogs);
+            dialogs.Answers["AgeVerification"] = Tuple.Create(CashRegister.Entities.BasicOption.YES, true);
+            dialogs.Answers["VisualVerifyItem"] = true;
+
+            Assert.True(age.ShouldExecute());
+            Assert.Equal(EnterPaymentResult.EnterConfirmed, age.ExecuteAsync().Result);
+            Assert.True(cashRegister.IsAnAdult);
+            Assert.False(age.ShouldExecute());
+            WaitFor(() => !alerts.ActiveAlerts.Any(a => a.Type == "AgeConfirmationRequired"));
+
+            Assert.True(visual.ShouldExecute());
+            Assert.Equal(EnterPaymentResult.EnterConfirmed, visual.ExecuteAsync().Result);
+        }
+        [Fact]
+        public void PaidBagsAreAddedInTheQuantityTheCustomerChose()
+        {
+            var cashRegister = OpenReceiptWith("5900000000024");
+            Core.Types.Singleton<Interfaces.Configurations.ApplicationConfiguration>.Instance.PaidBags.PaidBagBarcode = "5900000000062";
+
+            container.Resolve<IPaidBagsService>().AddPaidBagsToReceipt(3).Wait();
+
+            var bags = cashRegister.Receipt.Positions.Last();
+            Assert.Equal("Paid bag", bags.Article.ArticleName);
+            Assert.Equal(3000, bags.Quantity);
+            Assert.Equal(177, bags.PositionValue);
+        }
+        [Fact]
+        public void AWeighedArticleIsSoldByTheCustomerScalesWeight()
+        {
+            var holder = Core.Types.Singleton<Devices.ScaleHolder>.Instance;
+            if (!holder.HasScale())
+            {
+                holder.RegisterScale(CustomerScale);
+            }
+            var cashRegister = OpenReceiptWith("5900000000024");
+
+            CustomerScale.IncrementWeight(750 - CustomerScale.GetWeight());
+            Scan("5900000000048");
+
+            WaitFor(() => cashRegister.Receipt.Positions.Count == 2);
+            Assert.Equal(750, cashRegister.Receipt.Positions[1].Quantity);
+            Assert.Equal(524, cashRegister.Receipt.Positions[1].PositionValue);
         }
     }
 }

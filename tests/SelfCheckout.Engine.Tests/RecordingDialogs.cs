@@ -13,6 +13,8 @@ namespace SelfCheckout.Engine.Tests
     {
         public ConcurrentQueue<string> Shown { get; } = new ConcurrentQueue<string>();
 
+        public ConcurrentDictionary<string, object> Answers { get; } = new ConcurrentDictionary<string, object>();
+
         private Task Show(string text) { Shown.Enqueue(text); return Task.FromResult(0); }
         private static string Text(MessageText m) => m.TextResourceKey ?? m.LiteralText ?? m.GeneratedText?.Text;
 
@@ -25,7 +27,7 @@ namespace SelfCheckout.Engine.Tests
         public async Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType, ShowMessageOptions options) { await Show(Text(message)); return ConfirmResult.Confirmed; }
         public Task ShowAttendantPanel(IAttendantCredentialsProviderFactory credentialsProviderFactory) => Show("attendant panel");
         public Task<ConfirmResult?> ShowYesNoDialog(MessageText message, Recipient recipient, ShowMessageOptions options, CancellationToken cancellationToken) => ConfirmMessage(message, recipient, ConfirmType.YesNo);
-        public async Task<T> ShowInputDialog<T>(string dialogTypeId, DialogConfiguration configuration) { await Show(dialogTypeId); return default(T); }
+        public async Task<T> ShowInputDialog<T>(string dialogTypeId, DialogConfiguration configuration) { await Show(dialogTypeId); return Answers.TryGetValue(dialogTypeId, out object answer) ? (T)answer : default(T); }
         public void CloseAll() { }
         public void OpenAwaitingCustomerScreen() => Show("awaiting customer");
         public void OpenIdleScreen() => Show("idle");

@@ -5,7 +5,6 @@ using Core.Ixbetor.Providers;
 using Core.Ixbetor.SiteManagement.MessageUtils;
 using Core.Tools;
 using Core.Types;
-using Core.Types.Extensions;
 using System;
 using System.Net.Sockets;
 using System.Text;

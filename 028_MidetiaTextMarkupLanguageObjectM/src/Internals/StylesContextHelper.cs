@@ -27,6 +27,7 @@ namespace Midetia.TextMarkupLanguage.ObjectModel.Internals
                 switch (comparisonResult)
                 {
                     case Styles.StyleComparisonResult.EqualTo:
+                    case Styles.StyleComparisonResult.Duplicate:
                         return;
                     case Styles.StyleComparisonResult.OverridingStyle:
                         _activeStyles.RemoveAt(i);

@@ -14,7 +14,6 @@ using RestSharp.Serialization.Json;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Devices.Interfaces.Beams;
-using SelfCheckout.Drivers.Interfaces;
 using SelfCheckout.Tools.Communication;
 using SelfCheckout.Tools.ErrorHandlers;
 

@@ -9,8 +9,7 @@ using Core.Plugins;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Devices.Interfaces.Beams;
-using SelfCheckout.Drivers.Interfaces;
-using BeamExceptionDriver = SelfCheckout.Drivers.Interfaces.BeamException;
+using BeamExceptionDriver = SelfCheckout.Devices.Interfaces.Beams.BeamException;
 
 namespace SelfCheckout.Devices.Beams
 {

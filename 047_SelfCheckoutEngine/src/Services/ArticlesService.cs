@@ -1,6 +1,7 @@
 /*
  * The scan-item core. AddArticle asks the cash register for the code's details, takes the weight
- * of a weighed article from the customer scale, adds the item and moves the state machine to
+ * of a weighed article from the customer scale, opens the transaction on the cash register when
+ * none is open, adds the item (in the quantity set beforehand, if any) and moves the state machine to
  * ReceiptAddArticle with the added positions. A refused code or a failed call is published as an
  * ArticleProcessingErrorEvent; unless an observer handles it, the customer is shown the error's
  * message (ScoMessage.<ErrorType>). Voids go through the void controller of their requester (the
@@ -34,12 +35,15 @@ namespace SelfCheckout.Engine.Services
         private readonly IScoStateService scoStateService;
         private readonly IModalDialogService dialogService;
         private readonly IVoidReceiptControllerFactory voidReceiptControllerFactory;
+        private readonly IAddMultipleArticlesService addMultipleArticlesService;
         private readonly Subject<ArticleProcessingEvent> articleProcessing = new Subject<ArticleProcessingEvent>();
         private readonly ILog logger = LogManager.GetLogger(typeof(ArticlesService));
 
         public ArticlesService(LorleRelRegisterService cashRegisterService, IScoStateService scoStateService,
-            IModalDialogService dialogService, IVoidReceiptControllerFactory voidReceiptControllerFactory)
+            IModalDialogService dialogService, IVoidReceiptControllerFactory voidReceiptControllerFactory,
+            IAddMultipleArticlesService addMultipleArticlesService)
         {
+            this.addMultipleArticlesService = addMultipleArticlesService;
             this.cashRegisterService = cashRegisterService;
             this.scoStateService = scoStateService;
             this.dialogService = dialogService;
@@ -51,9 +55,16 @@ namespace SelfCheckout.Engine.Services
             return articleProcessing.Subscribe(observer);
         }
 
+        // A quantity set beforehand (several items, paid bags) applies to this one article.
         public Task AddArticle(Barcode barcode, Action setBusyAction, Action setIdleAction)
         {
-            return AddArticle(null, barcode, setBusyAction, setIdleAction);
+            Quantity quantity = null;
+            if (addMultipleArticlesService.IsCustomQuantitySet())
+            {
+                quantity = addMultipleArticlesService.GetQuantityOfArticle();
+                addMultipleArticlesService.ResetQuantity();
+            }
+            return AddArticle(quantity, barcode, setBusyAction, setIdleAction);
         }
 
         public async Task AddArticle(Quantity quantity, Barcode barcode, Action setBusyAction, Action setIdleAction)
@@ -79,6 +90,11 @@ namespace SelfCheckout.Engine.Services
                         return;
                     }
                     storedQuantity = (long)(weight.Weight * 1000);
+                }
+
+                if (cashRegisterService.Receipt == null)
+                {
+                    await Task.Run(() => cashRegisterService.OpenTransaction(new OpenTransactionRequest()));
                 }
 
                 AddItemResult result = await Task.Run(() => cashRegisterService.AddItem(new AddItemRequest

@@ -28,7 +28,7 @@ namespace SelfCheckout.GarvoTix.BeamDiscriminators
             timer.Interval = GarvoTixConfiguration.Instance.Behaviors.CheckItem.IdleTimeToCallAttendant;
 
             securityScaleService.Subscribe(
-                data =>
+                (SecurityScaleEvent data) =>
                     {
                         var stateVerifier = new InStateVerifier();
                         data.Accept(stateVerifier);

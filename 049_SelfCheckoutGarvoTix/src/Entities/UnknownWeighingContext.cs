@@ -1,4 +1,5 @@
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
 
 using SelfCheckout.SecurityScale.Interfaces.Entities;
 

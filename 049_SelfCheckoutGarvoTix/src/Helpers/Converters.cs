@@ -1,4 +1,5 @@
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
 using System.Collections.Generic;
 
@@ -7,14 +8,14 @@ namespace SelfCheckout.GarvoTix.Helpers
     /// <summary>
     /// Helper class for converting operation result from lower layer while passing up.
     /// </summary>
-    internal class Converters
+    internal static class Converters
     {
         /// <summary>
         /// Converts and copies result from lowe layer.
         /// </summary>
         /// <param name="errors">Result errors from lower layer.</param>
         /// <returns> Conveted errors</returns>
-        public static List<OperationResult.OperationError> Convert(List<OperationResponse.OperationError> errors)
+        public static List<OperationResult.OperationError> Convert(this List<OperationResponse.OperationError> errors)
         {
             if(errors == null)
             {

@@ -1,6 +1,7 @@
 using CashRegister.Entities;
 using SelfCheckout.GarvoTix.Configurations;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
 using SelfCheckout.SecurityScale.Interfaces.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Helpers;
 

@@ -11,6 +11,8 @@
 using Core.Containers;
 using Core.Types;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.GarvoTix.Helpers;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Entities;
@@ -234,6 +236,19 @@ namespace SelfCheckout.GarvoTix.Services
 			return localItem;
         }
 
+		public IsWeightAcceptableResult IsWeightAcceptable(SignalItemAddRequest addRequest, int weight)
+		{
+			var localItem = GetSecurityScaleItem(addRequest);
+			var storedWeights = localItem.Weights.Where(w => w.Quantity > 0).ToList();
+
+			// Each stored weight is scaled from its own quantity to the requested one.
+			var isAcceptable = storedWeights.Any(w => ToleranceVerifier.CanAcceptUnknownWeighing(weight,
+				(int)(w.Value * (decimal)addRequest.Quantity / w.Quantity), localItem, addRequest, securityScaleDevice.Settings.GlobalTolerance));
+			var mostFrequentWeight = storedWeights.OrderByDescending(w => w.FrequencyCounter).FirstOrDefault();
+
+			return new IsWeightAcceptableResult(isAcceptable, mostFrequentWeight == null ? 0 : (int)(mostFrequentWeight.Value / (decimal)mostFrequentWeight.Quantity));
+		}
+
 		public void SignalWeightAccepted(SignalItemAddRequest addRequest, int weight)
 		{
 			bool weighingExpectationIsDefined = IsWeighingExpectationDefined(addRequest, out int expectedWeight);
@@ -251,7 +266,7 @@ namespace SelfCheckout.GarvoTix.Services
 
 			// Known weighed article: only weights at or above the threshold are added to its
 			// learned list.
-			if (securityScaleItem.ItemClassification == SecurityScaleItemClassification.Weighing && weight >= initialThreshold)
+			if (securityScaleItem.ItemClassification == SecurityScaleItemClassification.Regular && weight >= initialThreshold)
 			{
 				var requestQuantity = addRequest.Quantity;
 				var patch = new SecurityScaleItemPatch(ssi => ssi.Weights.Add(new SecurityScaleItemWeight
@@ -289,7 +304,7 @@ namespace SelfCheckout.GarvoTix.Services
 					// which the view shows only after the callback invalidates the entry.
 					ssi.ItemClassification = weight < initialThreshold
 						? SecurityScaleItemClassification.Light
-						: SecurityScaleItemClassification.Weighing;
+						: SecurityScaleItemClassification.Regular;
 
 					ssi.Weights.Add(new SecurityScaleItemWeight
 					{
@@ -546,7 +561,7 @@ namespace SelfCheckout.GarvoTix.Services
 
 			if (!item.IsLightItem | isWeighingItem)
 			{
-				itemClassification = SecurityScaleItemClassification.Weighing;
+				itemClassification = SecurityScaleItemClassification.Regular;
 			}
 
 			return new SecurityScaleItem
@@ -557,7 +572,7 @@ namespace SelfCheckout.GarvoTix.Services
 				Weights = new List<SecurityScaleItemWeight>(item.Weights.Select(w => new SecurityScaleItemWeight
 				{
 					Value = w.Value,
-					Quantity = w.Quantity,
+					Quantity = (Decimal3)w.Quantity,
 					FrequencyCounter = w.FrequencyCounter,
 					UpdateTime = w.UpdateTime
 				}))

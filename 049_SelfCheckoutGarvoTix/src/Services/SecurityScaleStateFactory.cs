@@ -2,6 +2,8 @@ using Caliburn.Micro;
 using Core.Types;
 using SelfCheckout.CashRegister;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.GarvoTix.States;
 using SelfCheckout.SecurityScale.Interfaces;
 

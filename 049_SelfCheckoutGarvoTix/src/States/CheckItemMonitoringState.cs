@@ -11,6 +11,8 @@ namespace SelfCheckout.GarvoTix.States
     using log4net;
     using Configurations;
     using Devices.SecurityScale;
+    using global::SelfCheckout.Devices.SecurityScales;
+    using ISecurityScaleDevice = global::SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
     using Helpers;
     using SecurityScale.Interfaces;
     using SecurityScale.Interfaces.Controllers.Entities;
@@ -22,7 +24,7 @@ namespace SelfCheckout.GarvoTix.States
 
     internal class CheckItemMonitoringState : SecurityScaleState
     {
-        private Devices.SecurityScale.CheckItemResult lastResult;
+        private CheckItemResult lastResult;
 
         private int numberOfExecutedCheckItemCalls;
 
@@ -93,7 +95,7 @@ namespace SelfCheckout.GarvoTix.States
                 case OperationResult.OperationStatusType.Success:
                     OnItemSuccess(context, result.DeltaWeight);
                     break;
-                case OperationResult.OperationStatusType.Timeout:
+                case OperationResult.OperationStatusType.FinishedByTimeout:
                     OnTimeout(context);
                     break;
                 case OperationResult.OperationStatusType.ItemWeightGreater:
@@ -109,11 +111,11 @@ namespace SelfCheckout.GarvoTix.States
                 case OperationResult.OperationStatusType.GeneralError:
                     OnGeneralError(context, result);
                     break;
-                case OperationResult.OperationStatusType.NoLightItemRecognized:
-                    context.Fire(SecurityScaleStateTrigger.ErrorOccurred, new SecurityScaleErrorNoLightItemEvent(itemAddingEvent.Article));
+                case OperationResult.OperationStatusType.NoLightItemFlag:
+                    context.Fire(SecurityScaleStateTrigger.AssistanceRequired, new SecurityScaleErrorNoLightItemEvent(itemAddingEvent.Article));
                     break;
-                case OperationResult.OperationStatusType.Cancelled:
-                case OperationResult.OperationStatusType.CustomerInteractionRequired:
+                case OperationResult.OperationStatusType.OperationInterrupted:
+                case OperationResult.OperationStatusType.Unknown:
                     break;
                 default:
                     throw new SecurityScaleDeviceError(result.Errors);
@@ -147,7 +149,7 @@ namespace SelfCheckout.GarvoTix.States
 
         protected override void OnActivating(ISecurityScaleContext context, SecurityScaleEvent @event)
         {
-            subscription = context.Subscribe(data =>
+            subscription = context.Subscribe((SecurityScaleEvent data) =>
             {
                 var verifier = new ReceiptAddItemAbandonedVerifier();
                 data.Accept(verifier);
@@ -238,10 +240,10 @@ namespace SelfCheckout.GarvoTix.States
 
             return new NewWeightResult
             {
-                OperationState = result.OperationState,
+                OperationState = (OperationResult.OperationStateType)result.OperationState,
                 Errors = result.Errors.Convert(),
-                Status = result.Status,
-                OverloadStatus = result.OverloadStatus,
+                Status = (OperationResult.OperationStatusType)result.Status,
+                OverloadStatus = (OperationResult.ScalesOverloadStatus)result.OverloadStatus,
                 StayToOverload = result.StayToOverload,
                 Weight = scaleWeight,
                 DeltaWeight = deltaWeight
@@ -391,8 +393,8 @@ namespace SelfCheckout.GarvoTix.States
 
             context.Fire(
                 GarvoTixConfiguration.Instance.Behaviors.CheckItem.CallAttendantOnSecurityScaleNotEmptyEvent
-                    ? SecurityScaleStateTrigger.ErrorOccurred
-                    : SecurityScaleStateTrigger.InteractionRequired,
+                    ? SecurityScaleStateTrigger.AssistanceRequired
+                    : SecurityScaleStateTrigger.ScalesNotEmpty,
                 new SecurityScaleNotEmptyEvent());
         }
 
@@ -535,10 +537,10 @@ namespace SelfCheckout.GarvoTix.States
 
         private void OnGeneralError(ISecurityScaleContext context, NewWeightResult result)
         {
-            if (result.OverloadStatus == OperationResult.ScalesOverloadStatus.Overloaded)
+            if (result.OverloadStatus == OperationResult.ScalesOverloadStatus.OverloadedWeight)
             {
                 context.Fire(
-                        SecurityScaleStateTrigger.Overloaded,
+                        SecurityScaleStateTrigger.UnexpectedWeightIncrease,
                         new SecurityScaleWeightOverloadedEvent());
             }
             else
@@ -558,9 +560,9 @@ namespace SelfCheckout.GarvoTix.States
             var result = SecurityScaleDevice.GetCurrentBagScaleWeight();
             return new SecurityScale.Interfaces.Controllers.Entities.ReadWeightResult
             {
-                OperationState = result.OperationState,
+                OperationState = (OperationResult.OperationStateType)result.OperationState,
                 Errors = result.Errors.Convert(),
-                OverloadStatus = result.OverloadStatus,
+                OverloadStatus = (OperationResult.ScalesOverloadStatus)result.OverloadStatus,
                 StayToOverload = result.StayToOverload,
                 Weight = result.Weight,
             };
@@ -608,7 +610,7 @@ namespace SelfCheckout.GarvoTix.States
                 new SecurityScaleItemWeightAcceptedEvent(@event.AddRequest, @event.DeltaWeight));
             context.ScoStateTaskCompletionSignaler?.Dispose();
             var confirmScalesWeightResult = ConfirmScalesWeight();
-            if (confirmScalesWeightResult.OperationState == OperationResult.OperationStateType.CompletedCompleted)
+            if (confirmScalesWeightResult.OperationState == OperationResult.OperationStateType.Success)
             {
                 OnItemSuccess(context, @event.DeltaWeight);
             }
@@ -629,7 +631,7 @@ namespace SelfCheckout.GarvoTix.States
 
             SecurityScaleDevice.ConfirmCurrentBagScaleWeightOffset();
 
-            return new ConfirmScalesWeightResult { OperationState = OperationResult.OperationStateType.CompletedCompleted };
+            return new ConfirmScalesWeightResult { OperationState = OperationResult.OperationStateType.Success };
         }
 
         private static bool IsWeighingExpectationDefined(

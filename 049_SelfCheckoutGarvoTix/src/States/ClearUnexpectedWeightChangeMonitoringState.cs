@@ -8,6 +8,8 @@ using SelfCheckout.CashRegister;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Measures;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.GarvoTix.Helpers;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
@@ -52,13 +54,13 @@ namespace SelfCheckout.GarvoTix.States
 
             switch (result.Status)
             {
-                case OperationResult.OperationStatusType.Timeout:
+                case OperationResult.OperationStatusType.FinishedByTimeout:
                     OnTimeout(context);
                     return;
                 case OperationResult.OperationStatusType.Success:
                     context.SignalWeightReconciled();
                     return;
-                case OperationResult.OperationStatusType.Fail:
+                case OperationResult.OperationStatusType.GeneralError:
                     break;
                 default:
                     OnGeneralError(context, result);
@@ -96,10 +98,10 @@ namespace SelfCheckout.GarvoTix.States
             var device = SecurityScaleDevice.CheckForUnexpectedWeightChangeCleared();
             return new UnexpectedWeightChangeClearedResult
                        {
-                           OperationState = device.OperationState,
+                           OperationState = (OperationResult.OperationStateType)device.OperationState,
                            Errors = SelfCheckout.GarvoTix.Helpers.Converters.Convert(device.Errors),
-                           Status = device.Status,
-                           OverloadStatus = device.OverloadStatus,
+                           Status = (OperationResult.OperationStatusType)device.Status,
+                           OverloadStatus = (OperationResult.ScalesOverloadStatus)device.OverloadStatus,
                            StayToOverload = device.StayToOverload,
                            Weight = device.Weight,
                            OriginalWeight = device.OriginalWeight
@@ -130,7 +132,7 @@ namespace SelfCheckout.GarvoTix.States
 
         private void OnGeneralError(ISecurityScaleContext context, UnexpectedWeightChangeClearedResult result)
         {
-            if (result.OverloadStatus != OperationResult.ScalesOverloadStatus.Overloaded)
+            if (result.OverloadStatus != OperationResult.ScalesOverloadStatus.OverloadedWeight)
             {
                 throw new SecurityScaleDeviceError(result.Errors);
             }
@@ -156,9 +158,9 @@ namespace SelfCheckout.GarvoTix.States
             var device = SecurityScaleDevice.GetCurrentBagScaleWeight();
             result = new ReadWeightResult
                          {
-                             OperationState = device.OperationState,
+                             OperationState = (OperationResult.OperationStateType)device.OperationState,
                              Errors = Converters.Convert(device.Errors),
-                             OverloadStatus = device.OverloadStatus,
+                             OverloadStatus = (OperationResult.ScalesOverloadStatus)device.OverloadStatus,
                              StayToOverload = device.StayToOverload,
                              Weight = device.Weight
                          };

@@ -9,6 +9,8 @@ using Core.Types;
 using SelfCheckout.CashRegister;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.GarvoTix.Helpers;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
@@ -63,7 +65,7 @@ namespace SelfCheckout.GarvoTix.States
                     case OperationResult.OperationStatusType.Success:
                         OnSuccess(context);
                         break;
-                    case OperationResult.OperationStatusType.Timeout:
+                    case OperationResult.OperationStatusType.FinishedByTimeout:
                         // just do nothing
                         break;
                     default:
@@ -103,9 +105,9 @@ namespace SelfCheckout.GarvoTix.States
             var device = SecurityScaleDevice.IsZero();
             return new ZeroWeightResult
                        {
-                           OperationState = device.OperationState,
+                           OperationState = (OperationResult.OperationStateType)device.OperationState,
                            Errors = SelfCheckout.GarvoTix.Helpers.Converters.Convert(device.Errors),
-                           Status = device.Status
+                           Status = (OperationResult.OperationStatusType)device.Status
                        };
         }
 
@@ -126,7 +128,7 @@ namespace SelfCheckout.GarvoTix.States
             ClearStates(context);
 
             EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
-            context.Fire(SecurityScaleStateTrigger.Resume, new SecurityScaleTransactionEndEvent());
+            context.Fire(SecurityScaleStateTrigger.NoActivity, new SecurityScaleTransactionEndEvent());
         }
 
         private void OnInterruptOrError(ISecurityScaleContext context)

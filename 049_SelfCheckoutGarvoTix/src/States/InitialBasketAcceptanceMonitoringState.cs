@@ -4,6 +4,8 @@ using Core.Types;
 
 using SelfCheckout.CashRegister;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Events;
 

@@ -4,6 +4,8 @@ using Core.Types;
 
 using SelfCheckout.CashRegister;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.GarvoTix.Helpers;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
@@ -46,12 +48,12 @@ namespace SelfCheckout.GarvoTix.States
             {
                 case OperationResult.OperationStatusType.Success:
                     EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
-                    context.Fire(SecurityScaleStateTrigger.Resume, new SecurityScaleWeightReconciledEvent());
+                    context.Fire(SecurityScaleStateTrigger.NoActivity, new SecurityScaleWeightReconciledEvent());
                     break;
-                case OperationResult.OperationStatusType.Timeout:
+                case OperationResult.OperationStatusType.FinishedByTimeout:
                     // just do nothing
                     break;
-                case OperationResult.OperationStatusType.Fail:
+                case OperationResult.OperationStatusType.GeneralError:
                     break;
                 default:
                     throw new SecurityScaleDeviceError(result.Errors);
@@ -81,9 +83,9 @@ namespace SelfCheckout.GarvoTix.States
             var device = SecurityScaleDevice.IsZero();
             return new ZeroWeightResult
                        {
-                           OperationState = device.OperationState,
+                           OperationState = (OperationResult.OperationStateType)device.OperationState,
                            Errors = Converters.Convert(device.Errors),
-                           Status = device.Status
+                           Status = (OperationResult.OperationStatusType)device.Status
                        };
         }
     }

@@ -6,6 +6,8 @@ using Core.Types;
 
 using SelfCheckout.CashRegister;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Events;
 using SelfCheckout.SecurityScale.Interfaces.Interactions;
@@ -84,7 +86,7 @@ namespace SelfCheckout.GarvoTix.States
             SecurityScaleDevice.ConfirmCurrentBagScaleWeightOffset();
             EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
 
-            var stateTrigger = ((cashRegisterService.Receipt != null) && cashRegisterService.Receipt.Positions.Any()) ? SecurityScaleStateTrigger.HandleReceipt : SecurityScaleStateTrigger.Resume;
+            var stateTrigger = ((cashRegisterService.Receipt != null) && cashRegisterService.Receipt.Positions.Any()) ? SecurityScaleStateTrigger.WeightReconciled : SecurityScaleStateTrigger.NoActivity;
             context.Fire(stateTrigger, new SecurityScaleWeightReconciledEvent());
         }
 

@@ -4,16 +4,14 @@ using Core.Types;
 using log4net;
 using SelfCheckout.CashRegister;
 using SelfCheckout.GarvoTix.Configurations;
-using SelfCheckout.GarvoTix.Devices.Audible;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.SecurityScale.Interfaces;
-using SelfCheckout.SecurityScale.Interfaces.CashRegister;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Events;
 using SelfCheckout.SecurityScale.Interfaces.Interactions;
-using SelfCheckout.SecurityScale.Interfaces.States;
-using SelfCheckout.SecurityScale.Interfaces.States.Definitions.Data;
 using SCO = SelfCheckout.CashRegister;
 using UnexpectedWeightChangeResult = SelfCheckout.SecurityScale.Interfaces.Controllers.Entities.UnexpectedWeightChangeResult;
 
@@ -49,7 +47,7 @@ namespace SelfCheckout.GarvoTix.States
                     break;
                 default:
                     throw new SecurityScaleDeviceError(result.Errors);
-                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.Ok:
+                case UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus.Success:
                     break;
             }
         }
@@ -81,21 +79,21 @@ namespace SelfCheckout.GarvoTix.States
 
             return new UnexpectedWeightChangeResult
             {
-                OperationState = operationResult.OperationState,
+                OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
                 Errors = Helpers.Converters.Convert(operationResult.Errors),
-                Status = operationResult.Status,
+                Status = (UnexpectedWeightChangeResult.UnexpectedWeightChangeStatus)operationResult.Status,
                 DeltaWeight = operationResult.DeltaWeight
             };
         }
 
         private void OnUnexpectedRemove([NotNull] ISecurityScaleContext context, [NotNull] UnexpectedWeightChangeResult result)
         {
-            context.Fire(SecurityScaleStateTrigger.UnexpectedRemove, new SecurityScaleUnexpectedRemoveEvent(result.DeltaWeight));
+            context.Fire(SecurityScaleStateTrigger.UnexpectedWeightDecrease, new SecurityScaleUnexpectedRemoveEvent(result.DeltaWeight));
         }
 
         private void OnUnexpectedAdd([NotNull] ISecurityScaleContext context, [NotNull] UnexpectedWeightChangeResult result)
         {
-            context.Fire(SecurityScaleStateTrigger.UnexpectedAdd, new SecurityScaleUnexpectedAddEvent(result.DeltaWeight));
+            context.Fire(SecurityScaleStateTrigger.UnexpectedWeightIncrease, new SecurityScaleUnexpectedAddEvent(result.DeltaWeight));
         }
     }
 }

@@ -3,16 +3,15 @@ using Core.Types;
 using log4net;
 using SelfCheckout.CashRegister;
 using SelfCheckout.GarvoTix.Configurations;
-using SelfCheckout.GarvoTix.Devices.Audible;
 using SelfCheckout.GarvoTix.Devices.SecurityScale;
+using SelfCheckout.Devices.SecurityScales;
+using ISecurityScaleDevice = SelfCheckout.GarvoTix.Devices.SecurityScale.ISecurityScaleDevice;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Events;
 using SelfCheckout.SecurityScale.Interfaces.Helpers;
 using SelfCheckout.SecurityScale.Interfaces.Interactions;
-using SelfCheckout.SecurityScale.Interfaces.States;
-using SelfCheckout.SecurityScale.Interfaces.States.Definitions.Data;
 using System.Collections.Generic;
 using System.Linq;
 using SCO = SelfCheckout.CashRegister;
@@ -57,8 +56,7 @@ namespace SelfCheckout.GarvoTix.States
             
             switch (result.Status)
             {
-                case OperationResult.OperationStatusType.WeightDropped:
-                case OperationResult.OperationStatusType.WeightChanged:
+                case OperationResult.OperationStatusType.Success:
                     var deltaWeightOnComparedToBasketWeight = CalculateDeltaWeight(result);
                     if (IsExpectedWeightChange(deltaWeightOnComparedToBasketWeight, out var changedWeightsPermutation))
                     {
@@ -66,10 +64,8 @@ namespace SelfCheckout.GarvoTix.States
                     }
 
                     break;
-                case OperationResult.OperationStatusType.WeightNotChanged:
-                case OperationResult.OperationStatusType.Aborted:
-                case OperationResult.OperationStatusType.InterruptedByBarcode:
-                case OperationResult.OperationStatusType.InterruptedByPbCommand:
+                case OperationResult.OperationStatusType.FinishedByTimeout:
+                case OperationResult.OperationStatusType.OperationInterrupted:
                     break;
                 default:
                     throw new SecurityScaleDeviceError(result.Errors);
@@ -100,9 +96,9 @@ namespace SelfCheckout.GarvoTix.States
             var operationResult = SecurityScaleDevice.CheckForExpectedWeightChange(deltaWeight);
             return new ExpectedWeightChangeResult
             {
-                OperationState = operationResult.OperationState,
+                OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
                 Errors = Helpers.Converters.Convert(operationResult.Errors),
-                Status = operationResult.Status,
+                Status = (OperationResult.OperationStatusType)operationResult.Status,
                 Weight = operationResult.Weight,
                 OriginalWeight = operationResult.OriginalWeight
             };
@@ -119,9 +115,9 @@ namespace SelfCheckout.GarvoTix.States
             var operationResult = SecurityScaleDevice.GetCurrentBagScaleWeight();
             return new ReadWeightResult
             {
-                OperationState = operationResult.OperationState,
+                OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
                 Errors = Helpers.Converters.Convert(operationResult.Errors),
-                OverloadStatus = operationResult.OverloadStatus,
+                OverloadStatus = (OperationResult.ScalesOverloadStatus)operationResult.OverloadStatus,
                 StayToOverload = operationResult.StayToOverload,
                 Weight = operationResult.Weight
             };
@@ -223,7 +219,7 @@ namespace SelfCheckout.GarvoTix.States
 
         private bool IsLocalLightItem(string plu)
         {
-            return weightManagementService.GetSecurityScaleItem(plu).ItemClassification == SecurityScaleItemClassification.LightItem;
+            return weightManagementService.GetSecurityScaleItem(plu).ItemClassification == SecurityScaleItemClassification.Light;
         }
 
         private class ExpectedWeightChange

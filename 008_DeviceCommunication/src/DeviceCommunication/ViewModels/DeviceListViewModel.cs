@@ -12,8 +12,6 @@ namespace DeviceCommunication.ViewModels
     {
         public IReadOnlyList<DeviceViewModel> Devices { get; }
 
-        public DeviceViewModel SelectedDevice { get; set; }
-
         public DeviceListViewModel(IEnumerable<IDevice> devices)
         {
             Devices = devices.Select(d => new DeviceViewModel(d, d.GetType().GetProperty("Driver")?.GetValue(d) as IDriver)).ToList();

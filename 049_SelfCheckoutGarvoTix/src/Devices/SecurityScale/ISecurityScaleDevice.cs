@@ -1,3 +1,5 @@
+using SelfCheckout.Devices.SecurityScales;
+
 namespace SelfCheckout.GarvoTix.Devices.SecurityScale
 {
     using Core.Types;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SelfCheckout.Devices.SecurityScales;
 using Core.Configuration;
 using Core.Types;
 

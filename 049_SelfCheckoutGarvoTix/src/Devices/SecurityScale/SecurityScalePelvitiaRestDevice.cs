@@ -1,3 +1,5 @@
+using SelfCheckout.Devices.SecurityScales;
+
 namespace SelfCheckout.GarvoTix.Devices.SecurityScale
 {
     using System;
@@ -47,7 +49,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
                 var response = this.CheckItem(itemCode, quantity, itemWeight, this.TimeoutToCheckForNonWeighted);
                 response.Status = response.DeltaWeight == 0
                     ? response.Status
-                    : OperationResponse.OperationStatusType.OPERATION_STATUS_ERROR;
+                    : OperationResponse.OperationStatusType.InvalidOperationResult;
                 return response;
             }
 

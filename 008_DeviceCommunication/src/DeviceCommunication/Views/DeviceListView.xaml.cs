@@ -1,0 +1,10 @@
+namespace DeviceCommunication.Views
+{
+    public partial class DeviceListView
+    {
+        public DeviceListView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System.IO;
+using System.Threading;
+using CashRegister.Base.Interfaces;
+using Core.Configuration.Memory;
+using Core.Plugins;
+using SelfCheckout.Devices.Interfaces.Scales;
+using Stubs.DevicesSim;
+using Xunit;
+
+namespace SelfCheckout.Devices.Tests
+{
+    [Collection("Lane")]
+    public class ScaleTests
+    {
+        private readonly Lane lane;
+
+        public ScaleTests(Lane lane)
+        {
+            this.lane = lane;
+        }
+
+        [Fact]
+        public void Zot8ReadsTheModbusWeightTaresAndReportsOverload()
+        {
+            var scale = lane.Device<ISecurityScale>("Zot8Scale");
+            Assert.Equal(2350, scale.GetWeight());
+            Assert.Equal(2350, scale.Tare());
+            Assert.Contains("write 0B0=1", lane.Zot8.Received);
+            Assert.Equal(0, Lane.Await(scale.GetWeight, w => w == 0));
+
+            lane.Zot8.Overload = true;
+            try
+            {
+                Assert.Equal(ScaleErrorCode.Overload, Assert.Throws<ScaleException>(() => scale.GetWeight()).ErrorCode);
+            }
+            finally
+            {
+                lane.Zot8.Overload = false;
+            }
+        }
+
+        [Fact]
+        public void ShekelReadsTheWeightZeroesAndReportsAnOverloadedPlate()
+        {
+            var scale = lane.Device<ISecurityScale>("ShekelScale");
+            Assert.Equal(1250, scale.GetWeight());
+            Assert.Equal(1250, scale.Tare());
+            Assert.Contains("Z", lane.Shekel.Received);
+            Assert.Equal(0, scale.GetWeight());
+
+            lane.Shekel.Status = 1;
+            Assert.Equal(ScaleErrorCode.EnvironmentError, Assert.Throws<ScaleException>(() => scale.GetWeight()).ErrorCode);
+            lane.Shekel.Status = 0;
+        }
+
+        [Fact]
+        public void S373ReadsTheStreamedWeightTaresAndTimesOutOnUnstableWeight()
+        {
+            var scale = lane.Device<ISecurityScale>("S373Scale");
+            Assert.Equal(1250, scale.GetWeight());
+            Assert.Equal(1250, scale.Tare());
+            Assert.Contains("YTARE 1.250", lane.S373.Received);
+            Assert.Equal(0, scale.GetWeight());
+
+            lane.S373.Stable = false;
+            Thread.Sleep(300);
+            Assert.Equal(ScaleErrorCode.TimeoutStableRead, Assert.Throws<ScaleException>(() => scale.GetWeight()).ErrorCode);
+            lane.S373.Stable = true;
+        }
+
+        [Fact]
+        public void S373EmulatorGivesItsWeight()
+        {
+            Assert.Equal(380, lane.Device<ISecurityScale>("S373Emulator").GetWeight());
+        }
+
+        [Theory]
+        [InlineData("CasStandardSerialInterfaceCompliantScaleDriver", "cas")]
+        [InlineData("Cat7ScaleDriver", "cat7")]
+        [InlineData("BizerbaScaleDriver", "bizerba")]
+        public void CustomerScaleReadsAWeightAndRejectsOneOutOfRange(string driver, string name)
+        {
+            Device device = lane.Pair(name, name == "cas" ? new CasScale { WeightKg = 1.25m } : name == "cat7" ? (Device)new Cat7Scale { WeightGrams = 1250 } : new BizerbaScale { WeightGrams = 1250 });
+            File.WriteAllText(name + ".xml",
+                $"<Device><Driver classname='SelfCheckout.Drivers.Scales.{driver}' assembly='SelfCheckout.Drivers.Scales'><WeighingTimeout>1000</WeighingTimeout>" +
+                $"<Port classname='System.IO.Ports.SerialPort' assembly='System'><PortName>pty/{name}</PortName><ReadTimeout>1000</ReadTimeout></Port></Driver></Device>");
+            var slot = new ScaleSlot();
+            Autoconf.Assemble(slot, new XmlDocumentFileConfigSource(name + ".xml").Root);
+
+            Assert.True(Lane.Await(slot.Driver.BeginWeighing, ok => ok));
+            Assert.Equal(1250, slot.Driver.GetWeight());
+
+            if (device is CasScale cas) cas.Overload = true;
+            if (device is Cat7Scale cat7) cat7.WeightGrams = 50;
+            if (device is BizerbaScale bizerba) bizerba.WeightGrams = 10;
+            Thread.Sleep(300);
+            Assert.False(slot.Driver.BeginWeighing());
+            Assert.Equal(name == "cas" ? ScaleErrorCode.Overload : name == "cat7" ? ScaleErrorCode.WeightBelowMinimum : ScaleErrorCode.BelowMinValue, slot.Driver.GetErrorCode());
+        }
+
+        /// <summary>Stands in for the 047 Scale device that holds a customer scale driver.</summary>
+        public class ScaleSlot
+        {
+            public IScaleDriver Driver { get; set; }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Autofac;
+using DeviceCommunication;
+using DeviceCommunication.ViewModels;
+using SelfCheckout.Devices;
+using Stubs.DevicesSim;
+using Xunit;
+
+namespace SelfCheckout.Plugins.Tests
+{
+    public class DeviceCommunicationTests
+    {
+        private const string Devices = @"<Devices>
+  <Device classname='SelfCheckout.Devices.ScaleEmulator' assembly='SelfCheckout.Devices'><Provides>CustomerScale</Provides></Device>
+  <Device classname='DeviceCommunication.TestDevices.TestDevice' assembly='SelfCheckout.DeviceCommunicationConsole'>
+    <Provides>TestDevice</Provides>
+    <Driver classname='DeviceCommunication.TestDevices.TestDriver' assembly='SelfCheckout.DeviceCommunicationConsole'>
+      <Port classname='Stubs.SerialPorts.PollingSerialPort' assembly='PollingSerialPort'><PortName>pty/test</PortName></Port>
+    </Driver>
+  </Device>
+</Devices>";
+
+        [Fact]
+        public void ListsTheDevicesAndSendsACommandToOne()
+        {
+            Process socat = null;
+            var pole = new LedPole();
+            using (var kiosk = new Kiosk(builder =>
+            {
+                Directory.CreateDirectory("pty");
+                socat = Process.Start("socat", "pty,raw,echo=0,link=pty/test pty,raw,echo=0,link=pty/test.peer");
+                for (var i = 0; i < 50 && !File.Exists("pty/test.peer"); i++)
+                    Thread.Sleep(100);
+                pole.Start("pty/test.peer");
+                File.WriteAllText("Devices.xml", Devices);
+                builder.RegisterModule<DevicesModule>();
+                // The plug-in's module; its assembly scan for views needs WPF, which Mono lacks.
+                builder.RegisterModule<DeviceCommunicationModule>();
+            }))
+            {
+                try
+                {
+                    var console = kiosk.Container.Resolve<DeviceListViewModel>();
+                    Assert.Equal(new[] { "SelfCheckout.Devices.ScaleEmulator", "DeviceCommunication.TestDevices.TestDevice" }, console.Devices.Select(d => d.Name));
+
+                    var device = console.Devices[1].CommunicationViewModel;
+                    device.Send("PING\r\n");
+                    for (var i = 0; i < 50 && device.ResponseList.Count == 0; i++)
+                        Thread.Sleep(100);
+                    Assert.Equal(new[] { "PING" }, pole.Received);
+                    Assert.Equal("RET:OK\r", device.ResponseList[0].Text);
+                }
+                finally
+                {
+                    socat.Kill();
+                }
+            }
+        }
+    }
+}

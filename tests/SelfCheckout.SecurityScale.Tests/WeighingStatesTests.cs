@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using CashRegister.Base.Interfaces;
+using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.Devices.Interfaces.Scales;
+using SelfCheckout.SecurityScale.Interfaces;
+using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
+using SelfCheckout.SecurityScale.Interfaces.Events;
+using SelfCheckout.SecurityScale.UniversalController;
+using SelfCheckout.SecurityScale.UniversalController.Configurations;
+using Xunit;
+
+namespace SelfCheckout.SecurityScale.Tests
+{
+    /// <summary>The universal controller's states (055) as the state machine activates and probes them.</summary>
+    public class WeighingStatesTests
+    {
+        [Fact]
+        public void AnUnknownWeightIsConfirmedByTheAttendantLearnedAndThenAccepted()
+        {
+            using (var lane = new Lane())
+            {
+                var firstCan = Receipt.AddRequest("5900000000017", 1000);
+                var checkItem = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
+                checkItem.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(0, firstCan));
+                lane.Put(250);
+
+                Assert.True(SpinWait.SpinUntil(() => { checkItem.CheckForWeightChange(lane.Context); return lane.Context.History.OfType<SecurityScaleItemWeightNotFoundEvent>().Any(); }, 10000));
+                Assert.Empty(lane.Context.Fired);
+                Assert.True(Scale.WaitFor(lane.CustomerMessages, m => m.Message == "SecurityScaleMessage.CheckItemMonitoringState.WeightNotFound"));
+
+                checkItem.ConfirmWeight(lane.Context);
+                Assert.Equal(SecurityScaleStateTrigger.WeightReconciled, lane.ProbeUntilFired(checkItem).Item1);
+                Assert.Equal(250, lane.Context.History.OfType<SecurityScaleReceiptItemAddedEvent>().Single().Weight);
+                checkItem.Deactivate(lane.Context, null);
+                Assert.True(SpinWait.SpinUntil(() => lane.RestService.IsWeightAcceptable("5900000000017", 250).IsAcceptable, 5000));
+
+                lane.Context.Basket.Add("5900000000017", Core.Types.Decimal3.One, 250);
+                var secondCan = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
+                secondCan.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(250, Receipt.AddRequest("5900000000017", 1000)));
+                lane.Put(255);
+                Assert.Equal(SecurityScaleStateTrigger.WeightReconciled, lane.ProbeUntilFired(secondCan, 2).Item1);
+                Assert.Equal(255, lane.Context.History.OfType<SecurityScaleReceiptItemAddedEvent>().Last().Weight);
+            }
+        }
+
+        [Fact]
+        public void AnItemNotPutOnTheScaleAsksTheCustomerToPutItThere()
+        {
+            using (var lane = new Lane())
+            {
+                var checkItem = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
+                checkItem.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(0, Receipt.AddRequest("5900000000024", 1000)));
+                Thread.Sleep(400);
+                checkItem.CheckForWeightChange(lane.Context);
+
+                WeightReconcileBeginEvent message;
+                Assert.True(lane.CustomerMessages.TryTake(out message, 5000));
+                Assert.Equal("SecurityScaleMessage.CheckItemMonitoringState.Customer", message.Message.Substring(0, "SecurityScaleMessage.CheckItemMonitoringState.Customer".Length));
+                Assert.Empty(lane.Context.Fired);
+                Assert.Empty(lane.Context.History.OfType<SecurityScaleReceiptItemAddedEvent>());
+            }
+        }
+
+        [Fact]
+        public void AnOverloadedScaleDuringTheItemCheckIsAnUnexpectedIncrease()
+        {
+            using (var lane = new Lane())
+            {
+                var checkItem = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
+                checkItem.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(0, Receipt.AddRequest("5900000000031", 1000)));
+                lane.Scale.SetErrorCode(ScaleErrorCode.ScaleOverloaded);
+
+                var fired = lane.ProbeUntilFired(checkItem);
+                Assert.Equal(SecurityScaleStateTrigger.UnexpectedWeightIncrease, fired.Item1);
+                Assert.IsType<SecurityScaleWeightOverloadedEvent>(fired.Item2);
+            }
+        }
+
+        [Fact]
+        public void TheGuardReportsWeightChangesBeyondTheIgnoredOnes()
+        {
+            using (var lane = new Lane())
+            {
+                var guard = lane.Factory.CreateUnexpectedWeightChangeMonitoringState(SecurityLevel.Full);
+                guard.Activate(lane.Context, new SecurityScaleTransactionStartEvent());
+                lane.Put(8);
+                guard.CheckForWeightChange(lane.Context);
+                Assert.Empty(lane.Context.Fired);
+
+                lane.Put(300);
+                var added = lane.ProbeUntilFired(guard);
+                Assert.Equal(SecurityScaleStateTrigger.UnexpectedWeightIncrease, added.Item1);
+                Assert.Equal(308, ((SecurityScaleUnexpectedAddEvent)added.Item2).DeltaWeight);
+
+                lane.Context.AddUnrelatedWeight(308);
+                lane.Put(-200);
+                var removed = lane.ProbeUntilFired(guard, 2);
+                Assert.Equal(SecurityScaleStateTrigger.UnexpectedWeightDecrease, removed.Item1);
+                Assert.Equal(200, ((SecurityScaleUnexpectedRemoveEvent)removed.Item2).DeltaWeight);
+            }
+        }
+
+        [Fact]
+        public void AnEmptiedScaleEndsTheNotEmptyMonitoring()
+        {
+            using (var lane = new Lane())
+            {
+                lane.Put(200);
+                var notEmpty = lane.Factory.CreateScaleNotEmptyMonitoringState(SecurityLevel.Full);
+                notEmpty.Activate(lane.Context, new SecurityScaleNotEmptyEvent());
+                notEmpty.CheckForWeightChange(lane.Context);
+                Assert.Empty(lane.Context.Fired);
+
+                lane.Put(-200);
+                var fired = lane.ProbeUntilFired(notEmpty);
+                Assert.Equal(SecurityScaleStateTrigger.NoActivity, fired.Item1);
+                Assert.IsType<SecurityScaleWeightReconciledEvent>(fired.Item2);
+            }
+        }
+
+        [Fact]
+        public void TheAttendantsConfirmationGuardsAnOpenReceiptAndEndsOtherwise()
+        {
+            using (var lane = new Lane())
+            {
+                var assistance = lane.Factory.CreateAttendantAssistanceActivityState(SecurityLevel.Full);
+                assistance.Activate(lane.Context, new SecurityScaleErrorGeneralEvent("scale"));
+                assistance.ConfirmWeight(lane.Context);
+
+                lane.CashRegister.Values["Receipt"] = new SelfCheckout.CashRegister.Entities.Receipt(DateTime.Now,
+                    new List<ReceiptPosition> { Receipt.Position("5900000000017", 1000) }, 1, 0, 199,
+                    new ReceiptPayments(new List<ReceiptPayment>(), new List<ReceiptPaymentAsDiscount>(), 0, 0), DateTime.Now, 1, null,
+                    true, false, false, true, false, null, new PromotionRealizationReport(new List<PromotionRealization>()));
+                assistance.ConfirmWeight(lane.Context);
+
+                Assert.Equal(new[] { SecurityScaleStateTrigger.NoActivity, SecurityScaleStateTrigger.WeightReconciled }, lane.Context.Fired.Select(f => f.Item1).ToArray());
+            }
+        }
+
+        [Fact]
+        public void AttendedModeGivesTheAssistedStates()
+        {
+            using (var lane = new Lane())
+            {
+                Assert.Equal("AssistedState", lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Assisted).Name);
+                Assert.Equal("CheckItemMonitoringState", lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full).Name);
+            }
+        }
+
+        [Fact]
+        public void TareIsRepeatedAsOftenAsAskedAndReportsTheScaleError()
+        {
+            var scale = new FlakyScale { TareFailures = 1 };
+            var controller = new WeighingController(Fake.Of<ISecurityScaleStateMachine>(out _), new ScaleMonitor(new ScaleMonitorConfiguration { TimeToWaitBetweenTwoReads = 10 }, scale));
+
+            var failed = controller.Tare(0);
+            Assert.Equal(OperationResult.OperationStateType.Failed, failed.OperationState);
+            Assert.Equal((int)ScaleErrorCode.ScaleOverloaded, failed.Errors.Single().ErrorCode);
+
+            scale.TareFailures = 1;
+            var tared = controller.Tare(1);
+            Assert.Equal(OperationResult.OperationStateType.Success, tared.OperationState);
+            Assert.Equal(3, scale.Tares);
+        }
+
+        [Fact]
+        public void ReadingTheWeightOfAFailingScaleIsADeviceError()
+        {
+            using (var lane = new Lane())
+            {
+                var controller = new WeighingController(Fake.Of<ISecurityScaleStateMachine>(out _), lane.Monitor);
+                lane.Put(120);
+                Assert.Equal(120, controller.GetCurrentWeight().Weight);
+
+                lane.Scale.SetErrorCode(ScaleErrorCode.GeneralError);
+                Assert.True(SpinWait.SpinUntil(() => { try { controller.GetCurrentWeight(); return false; } catch (SecurityScaleDeviceError e) { return e.Errors.Single().ErrorCode == (int)ScaleErrorCode.GeneralError; } }, 5000));
+            }
+        }
+
+        private class FlakyScale : ISecurityScale
+        {
+            public int TareFailures { get; set; }
+            public int Tares { get; private set; }
+
+            public int GetWeight() => 0;
+
+            public int Tare()
+            {
+                Tares++;
+                if (TareFailures-- > 0)
+                    throw new ScaleException(ScaleErrorCode.ScaleOverloaded);
+                return 0;
+            }
+
+            public void Init(Core.Configuration.Node node) { }
+            public void Dispose() { }
+        }
+    }
+}
