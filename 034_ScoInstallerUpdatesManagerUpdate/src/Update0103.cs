@@ -77,10 +77,10 @@ namespace ScoInstaller.UpdatesManager.Updates
                     new XElement("Driver",
                         new XAttribute("classname", "SelfCheckout.Drivers.Others.Pagers.SolvonorPager"),
                         new XAttribute("assembly", "SelfCheckout.Drivers.Others"),
-                        portElement,
-                        signalsElement,
-                        signalEventMappingsElement
-                    )
+                        portElement
+                    ),
+                    signalsElement,
+                    signalEventMappingsElement
                 ));
             }
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using CashRegister.Base.Interfaces;
@@ -31,7 +32,9 @@ namespace SelfCheckout.Devices.Tests
             lane.Zot8.Overload = true;
             try
             {
-                Assert.Equal(ScaleErrorCode.Overload, Assert.Throws<ScaleException>(() => scale.GetWeight()).ErrorCode);
+                // A read whose state register came before the overload may still arrive stable: wait past it.
+                Exception error = Lane.Await(() => Record.Exception(() => scale.GetWeight()), e => e != null);
+                Assert.Equal(ScaleErrorCode.Overload, Assert.IsType<ScaleException>(error).ErrorCode);
             }
             finally
             {
