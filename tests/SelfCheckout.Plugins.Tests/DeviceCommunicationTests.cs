@@ -28,20 +28,20 @@ namespace SelfCheckout.Plugins.Tests
         {
             Process socat = null;
             var pole = new LedPole();
-            using (var kiosk = new Kiosk(builder =>
+            try
             {
-                Directory.CreateDirectory("pty");
-                socat = Process.Start("socat", "pty,raw,echo=0,link=pty/test pty,raw,echo=0,link=pty/test.peer");
-                for (var i = 0; i < 50 && !File.Exists("pty/test.peer"); i++)
-                    Thread.Sleep(100);
-                pole.Start("pty/test.peer");
-                File.WriteAllText("Devices.xml", Devices);
-                builder.RegisterModule<DevicesModule>();
-                // The plug-in's module; its assembly scan for views needs WPF, which Mono lacks.
-                builder.RegisterModule<DeviceCommunicationModule>();
-            }))
-            {
-                try
+                using (var kiosk = new Kiosk(builder =>
+                {
+                    Directory.CreateDirectory("pty");
+                    socat = Process.Start("socat", "pty,raw,echo=0,link=pty/test pty,raw,echo=0,link=pty/test.peer");
+                    for (var i = 0; i < 50 && !File.Exists("pty/test.peer"); i++)
+                        Thread.Sleep(100);
+                    pole.Start("pty/test.peer");
+                    File.WriteAllText("Devices.xml", Devices);
+                    builder.RegisterModule<DevicesModule>();
+                    // The plug-in's module; its assembly scan for views needs WPF, which Mono lacks.
+                    builder.RegisterModule<DeviceCommunicationModule>();
+                }))
                 {
                     var console = kiosk.Container.Resolve<DeviceListViewModel>();
                     Assert.Equal(new[] { "SelfCheckout.Devices.ScaleEmulator", "DeviceCommunication.TestDevices.TestDevice" }, console.Devices.Select(d => d.Name));
@@ -53,10 +53,10 @@ namespace SelfCheckout.Plugins.Tests
                     Assert.Equal(new[] { "PING" }, pole.Received);
                     Assert.Equal("RET:OK\r", device.ResponseList[0].Text);
                 }
-                finally
-                {
-                    socat.Kill();
-                }
+            }
+            finally
+            {
+                socat?.Kill();
             }
         }
     }
