@@ -10,6 +10,10 @@ namespace SelfCheckout.Bootstrapper
             builder
                 .RegisterType<PosCommunicationApplicationStartupItem>()
                 .As<IApplicationStartupItem>();
+
+            builder
+                .RegisterType<ScoBootstrapper.NancyBootstrapper>()
+                .As<Nancy.Bootstrapper.INancyBootstrapper>();
         }
     }
 }

@@ -13,6 +13,7 @@ using System.Reflection;
 using Autofac;
 using Core.Configuration;
 using SelfCheckout.Engine.Interfaces;
+using SelfCheckout.Engine.Utils;
 
 namespace Core.Plugins
 {
@@ -35,7 +36,7 @@ namespace Core.Plugins
                 }
 
                 Assembly assembly = AssemblyLoader.Load(pluginNode.Attribute("assembly").GetString());
-                foreach (Type type in assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && typeof(IScoPlugin).IsAssignableFrom(t)))
+                foreach (Type type in Registrations.LoadableTypes(assembly).Where(t => t.IsClass && !t.IsAbstract && typeof(IScoPlugin).IsAssignableFrom(t)))
                 {
                     var plugin = (IScoPlugin)Activator.CreateInstance(type);
                     plugin.OnCreate(pluginNode);

@@ -68,6 +68,7 @@ namespace CashRegisterHost
         public bool ShutdownRequested { get; private set; }
         public long DrawerCash { get; private set; }
         public List<string> SpecialOperations { get; } = new List<string>();
+        public List<string> Verbs { get; } = new List<string>();
         public List<Tuple<string, JObject>> ClosedReceipts { get; } = new List<Tuple<string, JObject>>();
 
         public CashRegisterHost(string address, int port, string dataDirectory = null)
@@ -149,6 +150,7 @@ namespace CashRegisterHost
 
         private JToken Answer(string verb, JObject r)
         {
+            Verbs.Add(verb);
             if (verb.StartsWith("PriceChecker/"))
             {
                 Item priced;

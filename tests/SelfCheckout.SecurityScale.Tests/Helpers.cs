@@ -27,15 +27,22 @@ namespace SelfCheckout.SecurityScale.Tests
 
     internal static class Receipt
     {
-        public static Article Article(string securityWeightClass = "", int securityWeight = 0)
+        public static Article Article(string securityWeightClass = "", int securityWeight = 0, ProductTypeCode type = default(ProductTypeCode))
         {
-            return new Article(1, "Beans", default(ProductTypeCode), "pcs", false, securityWeightClass, 0, 0, 0,
+            return new Article(1, "Beans", type, "pcs", false, securityWeightClass, 0, 0, 0,
                 false, false, securityWeight, false, 199, string.Empty, false, false, 199);
         }
 
         public static ReceiptPosition Position(string plu, long quantity, Article article = null)
         {
             return new ReceiptPosition(1, plu, plu, default(ReceiptPositionType), article ?? Article(), quantity, 199, 199 * quantity / 1000, 0, 0, false, null);
+        }
+
+        public static SelfCheckout.CashRegister.Entities.Receipt Of(params ReceiptPosition[] positions)
+        {
+            return new SelfCheckout.CashRegister.Entities.Receipt(DateTime.Now, positions, 1, 0, 199,
+                new ReceiptPayments(new List<ReceiptPayment>(), new List<ReceiptPaymentAsDiscount>(), 0, 0), DateTime.Now, 1, null,
+                true, false, false, true, false, null, new PromotionRealizationReport(new List<PromotionRealization>()));
         }
 
         public static SignalItemAddRequest AddRequest(string plu, long quantity, Article article = null)

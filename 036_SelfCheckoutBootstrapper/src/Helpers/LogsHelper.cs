@@ -23,7 +23,7 @@ namespace SelfCheckout.Bootstrapper.Helpers
                 return;
             }
 
-            var archivesDir = logDir + "\\archives";
+            var archivesDir = Path.Combine(logDir, "archives");
             Directory.CreateDirectory(archivesDir);
 
             deleteThreshold = Math.Max(deleteThreshold, 30);
@@ -72,7 +72,7 @@ namespace SelfCheckout.Bootstrapper.Helpers
                         {
                             if (!oldLog.EndsWith(".zip"))
                             {
-                                using (var zipFile = ZipFile.Open(logDir + "\\archives\\" + logName + "." + kvp.Key.ToString("yyyy-MM-dd")+".zip", ZipArchiveMode.Update))
+                                using (var zipFile = ZipFile.Open(Path.Combine(archivesDir, logName + "." + kvp.Key.ToString("yyyy-MM-dd")+".zip"), ZipArchiveMode.Update))
                                 {
                                     var entryName = oldLog.Substring(logDir.Length + 1);
                                     Logger.Debug("Archiving file: " + oldLog);

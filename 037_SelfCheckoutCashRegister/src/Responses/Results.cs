@@ -37,6 +37,11 @@ namespace SelfCheckout.CashRegister.Responses
         public int SecurityWeight { get; set; }
 
         public long Quantity { get; set; }
+
+        public bool IsEmpty()
+        {
+            return Article == null;
+        }
     }
 
     public class AddItemResult : Response

@@ -30,6 +30,10 @@ namespace SelfCheckout.Engine.AttendantNotification
                     beamPatternsFromConfig.Add((IBeamPattern)new BeamPattern(lightPattern));
                 }
             }
+            else
+            {
+                beamPatternsFromConfig.AddRange(new IBeamPattern[] { new DefaultBeamPattern(), new ClosedBeamPattern(), new LockedBeamPattern(), new BlinkingGreenBeamPattern(), new BlinkingRedBeamPattern(), new ContinuousGreenBeamPattern(), new ContinuousRedBeamPattern(), new SoftAlarmBeamPattern(), new HardAlarmBeamPattern(), new PulseBeamPattern() });
+            }
 
             builder.Register(c => new BeamManager(c.Resolve<IBeamStateProvider>(), beamPatternsFromConfig, c.Resolve<IEnumerable<IBeam>>(), c.Resolve<IBeamErrorHandler>())).AsSelf().As<IObservable<BeamPatternChange>>().SingleInstance();
 

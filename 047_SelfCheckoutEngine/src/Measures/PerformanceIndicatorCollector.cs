@@ -46,6 +46,7 @@ namespace SelfCheckout.Engine.Measures
             eventService.RegisterNotificationHandler(new PerformanceIndicatorNotificationHandler(this));
             timer.Elapsed += OnElapsedTime;
             timer.Interval = 3600000; // 60 * 60 * 1000 = 3600000 ms = 60 min
+            timer.Start();
         }
 
         public void Put(PerformanceIndicator pi)

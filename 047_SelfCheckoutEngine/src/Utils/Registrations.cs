@@ -17,7 +17,7 @@ namespace SelfCheckout.Engine.Utils
 	{
 		public static ContainerBuilder RegisterAssemblyViewModels(this ContainerBuilder builder, params Assembly[] assembly)
 		{
-			builder.RegisterAssemblyTypes(assembly)
+			builder.RegisterTypes(LoadableTypes(assembly))
 				.Where(type => type.Name.EndsWith("ViewModel"))
 				.Where(type => !string.IsNullOrWhiteSpace(type.Namespace) && type.Namespace.EndsWith("ViewModels"))
 				.As(type => GetViewModelRegistrations(type))
@@ -28,7 +28,7 @@ namespace SelfCheckout.Engine.Utils
 
 		public static ContainerBuilder RegisterAssemblyViews(this ContainerBuilder builder, params Assembly[] assembly)
 		{
-			builder.RegisterAssemblyTypes(assembly)
+			builder.RegisterTypes(LoadableTypes(assembly))
 				.Where(type => type.Name.EndsWith("View"))
 				.Where(type => !string.IsNullOrWhiteSpace(type.Namespace) && type.Namespace.EndsWith("Views"))
 				.AsSelf()
@@ -39,7 +39,7 @@ namespace SelfCheckout.Engine.Utils
 
 		public static ContainerBuilder RegisterAssemblyAttendantCommands(this ContainerBuilder builder, params Assembly[] assembly)
 		{
-			builder.RegisterAssemblyTypes(assembly)
+			builder.RegisterTypes(LoadableTypes(assembly))
 				.Where(type => type.Name.EndsWith("Command") && typeof(AttendantCommand).IsAssignableFrom(type))
 				.AsSelf()
 				.As<AttendantCommand>()
@@ -51,11 +51,24 @@ namespace SelfCheckout.Engine.Utils
 		public static ContainerBuilder RegisterAssemblyAttendantNotificationPatterns(this ContainerBuilder builder,
 			params Assembly[] assembly)
 		{
-			builder.RegisterAssemblyTypes(assembly)
+			builder.RegisterTypes(LoadableTypes(assembly))
 				.Where(type => !string.IsNullOrEmpty(type.Namespace) && type.Namespace.EndsWith("AttendantNotification.Patterns"))
 				.AsImplementedInterfaces();
 
 			return builder;
+		}
+
+		/// <summary>
+		/// The types of the assemblies that can be loaded: where some cannot (Mono has no PresentationFramework for
+		/// the views), the others are still registered.
+		/// </summary>
+		public static Type[] LoadableTypes(params Assembly[] assemblies)
+		{
+			return assemblies.SelectMany(a =>
+			{
+				try { return a.GetTypes(); }
+				catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
+			}).ToArray();
 		}
 
 		private static IEnumerable<Service> GetNavigationAttributeRegistrations(Type type)

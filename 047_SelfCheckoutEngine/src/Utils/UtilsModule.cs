@@ -12,6 +12,11 @@ namespace SelfCheckout.Engine.Utils
 				.SingleInstance()
 				.AutoActivate();
 
+			builder.RegisterType<AbandonedReceiptCanceller>()
+				.AsSelf()
+				.SingleInstance()
+				.AutoActivate();
+
 			builder.RegisterType<CustomerScaleMonitor>()
 				.As<ICustomerScaleMonitor>()
 				.SingleInstance();

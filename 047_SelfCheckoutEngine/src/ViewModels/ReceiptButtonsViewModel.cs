@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Core.Configuration;
@@ -18,7 +19,7 @@ namespace SelfCheckout.Engine.ViewModels
             var commands = new List<CustomerCommand>();
             var buttons = Singleton<LayoutConfiguration>.Instance.GetByXPath("Layout[@id=\"ReceiptView\"]/CustomerCommands");
 
-            buttons?.Elements().ForEach(c =>
+            buttons?.Elements().ToList().ForEach(c =>
             {
                 var bvm = CustomerCommandViewModelFactory.Create(c, customerCommands);
                 if (bvm != null)

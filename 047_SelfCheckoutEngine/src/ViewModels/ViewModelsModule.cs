@@ -29,6 +29,7 @@ namespace SelfCheckout.Engine.ViewModels
             builder.RegisterType<AttendantReceiptPanelViewModel>().AsSelf().As<IAttendantPanelPluginViewModel>().InstancePerDependency();
             builder.RegisterType<AttendantWorkstationPanelViewModel>().AsSelf().As<IAttendantPanelPluginViewModel>().InstancePerDependency();
             builder.RegisterType<PaymentSelectionProvider>().AsSelf().As<ISelectionProvider>().InstancePerDependency();
+            builder.RegisterGeneric(typeof(SelectionViewModel<>)).InstancePerDependency();
 
             builder.Register((c, p) => new ProductTreeSearchViewModel(p.ToList().TypedAs<IProductTreeItem>(), c.Resolve<IProductTreeSearchHandler>(), c.Resolve<IProductTreeItemHandler>())).InstancePerDependency();
             builder.Register(c =>

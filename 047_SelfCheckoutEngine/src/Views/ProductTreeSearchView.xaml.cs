@@ -84,3 +84,14 @@ namespace SelfCheckout.Engine.Views
 		}
 	}
 }
+
+namespace SelfCheckout.Engine.Views
+{
+	public partial class ProductTreeSearchView : UserControl
+	{
+		public ProductTreeSearchView()
+		{
+			InitializeComponent();
+		}
+	}
+}

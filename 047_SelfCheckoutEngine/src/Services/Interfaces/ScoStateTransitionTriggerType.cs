@@ -18,6 +18,7 @@ namespace SelfCheckout.Engine.Services.Interfaces
         TransactionVoided = 8,
         TransactionClosed = 9,
         PaymentRequested = 10,
-        PaymentCancelled = 11
+        PaymentCancelled = 11,
+        ChangePaymentLanguage = 12
     }
 }

@@ -40,6 +40,12 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        protected AttendantCommand(ITaskExecutor taskExecutor, IAttendantService attendantService, string displayName, string accessRight)
+            : this(taskExecutor, attendantService, accessRight)
+        {
+            this.displayName = displayName;
+        }
+
         protected AttendantCommand(ITaskExecutor taskExecutor, IAttendantService attendantService, string accessRight)
         {
             TaskExecutor = taskExecutor;

@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using Autofac;
+using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.Engine.ViewModels.AttendantCommands;
+using SelfCheckout.SecurityScale.Interfaces.Events;
+using SelfCheckout.SecurityScale.ViewModels.Commands;
+using Xunit;
+using PluInputMode = global::CashRegister.Entities.PluInputMode;
+
+namespace SelfCheckout.SecurityScale.Tests
+{
+    /// <summary>053's service, context and state machine on 055's controller, driven by the engine's packing-zone hooks.</summary>
+    public class SecurityScaleTests
+    {
+        private const string Beans = "5900000000048";
+
+        [Fact]
+        public void APlacedItemIsAddedToTheBasketAndARemovedOneTakenOut()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                Learn(kiosk, Beans, 410);
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
+                Assert.NotNull(kiosk.Last<SecurityScaleTransactionStartEvent>());
+
+                var beans = new List<ReceiptPosition> { Receipt.Position(Beans, 1000, Food()) };
+                kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(beans, PluInputMode.Scanner));
+                Assert.Equal("CheckItemMonitoringState", kiosk.State);
+                kiosk.Put(410);
+                Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"));
+                Assert.Equal(410, kiosk.Last<SecurityScaleReceiptItemAddedEvent>().Weight);
+                Assert.Equal(410, kiosk.Context.Transaction.Basket.Weight);
+
+                kiosk.Strategy.OnRemoveArticle(Guard(), new TransactionArticleRemovedScoStateTransitionTrigger(beans));
+                Assert.Equal("VoidItemsMonitoringState", kiosk.State);
+                kiosk.Put(-410);
+                Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"));
+                Assert.Equal(0, kiosk.Context.Transaction.Basket.Weight);
+
+                kiosk.Strategy.OnTransactionFinished(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionClosed));
+                Assert.Equal("ClearWeightMonitoringState", kiosk.State);
+                Assert.Equal("default", kiosk.Light);
+            }
+        }
+
+        [Fact]
+        public void AnItemNotPlacedAsksTheCustomerAndAnUnknownWeightCallsTheAttendantWhoConfirmsIt()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                var beans = Receipt.Position(Beans, 1000, Food());
+                kiosk.CashRegister.Values["Receipt"] = Receipt.Of(beans);
+                kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(new List<ReceiptPosition> { beans }, PluInputMode.Scanner));
+                System.Threading.Thread.Sleep(300);
+                kiosk.Service.ProbeForWeightChange();
+                Assert.Contains(kiosk.CustomerMessages, m => m.StartsWith("SecurityScaleMessage.CheckItemMonitoringState.Customer"));
+                Assert.Equal("CheckItemMonitoringState", kiosk.State);
+
+                kiosk.Put(250);
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => { kiosk.Service.ProbeForWeightChange(); return kiosk.Last<SecurityScaleItemWeightNotFoundEvent>() != null; }, 10000), kiosk.ToString());
+                Assert.Equal(new[] { "SecurityWeightMismatch" }, kiosk.AlertTypes);
+                Assert.Equal("red_blinking", kiosk.Light);
+
+                var commands = kiosk.Container.Resolve<SecurityScaleCommandFactory>();
+                commands.CreateConfirmBagScaleWeightCommand().Execute(null);
+                Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"));
+                Assert.Equal(250, kiosk.Context.Transaction.Basket.Weight);
+                Assert.Empty(kiosk.AlertTypes);
+                Assert.Equal("default", kiosk.Light);
+            }
+        }
+
+        [Fact]
+        public void AnUnexpectedWeightChangeAlertsUntilTheWeightIsRestored()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                kiosk.CashRegister.Values["Receipt"] = Receipt.Of(Receipt.Position(Beans, 1000, Food()));
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                kiosk.Put(300);
+                Assert.True(kiosk.ProbeUntil("ClearUnexpectedWeightChangeMonitoringState"), kiosk.ToString());
+                Assert.Equal(300, kiosk.Last<SecurityScaleUnexpectedAddEvent>().DeltaWeight);
+                Assert.Equal(new[] { "SecurityWeightUnexpectedChange" }, kiosk.AlertTypes);
+                Assert.Equal("softalarm", kiosk.Light);
+
+                kiosk.Put(-300);
+                Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"));
+                Assert.Empty(kiosk.AlertTypes);
+                Assert.Equal("default", kiosk.Light);
+            }
+        }
+
+        [Fact]
+        public void AnOwnBagIsTakenWhenLightEnoughAndATooHeavyOneIsLeftToTheAttendant()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                kiosk.Put(200);
+                kiosk.Service.SignalCustomerOwnBag();
+                Assert.Equal(200, kiosk.Service.CustomerOwnBagWeight);
+                Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
+
+                kiosk.Put(600);
+                kiosk.Service.SignalCustomerOwnBag();
+                Assert.True(kiosk.Last<SecurityScaleCustomerOwnBagEvent>().IsMaxBagWeightExceeded);
+                Assert.Equal(new[] { "CustomerOwnBagTooHeavy" }, kiosk.AlertTypes);
+                Assert.Equal("red_on", kiosk.Light);
+
+                var commands = kiosk.Container.Resolve<SecurityScaleCommandFactory>();
+                commands.CreateRejectCustomerOwnBagCommand().Execute(null);
+                Assert.Equal(800, kiosk.Last<SecurityScaleCustomerOwnBagRejectedEvent>().OwnBagWeight);
+                commands.CreateConfirmCustomerOwnBagCommand().Execute(null);
+                Assert.Equal(800, kiosk.Service.CustomerOwnBagWeight);
+                Assert.Empty(kiosk.AlertTypes);
+                Assert.Equal("default", kiosk.Light);
+            }
+        }
+
+        [Fact]
+        public void AnInitialBasketIsAcceptedBeforeTheScaleIsGuarded()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                kiosk.CashRegister.Values["Receipt"] = Receipt.Of(Receipt.Position(Beans, 1000, Food()));
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpenedWithNonEmptyReceipt));
+                Assert.Equal("InitialBasketAcceptanceMonitoringState", kiosk.State);
+                Assert.NotNull(kiosk.Last<SecurityScaleTransactionStartWithInitialBasketEvent>());
+
+                kiosk.Put(700);
+                kiosk.Service.ConfirmWeight();
+                Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
+                Assert.NotNull(kiosk.Last<SecurityScaleWeightReconciledEvent>());
+            }
+        }
+
+        [Fact]
+        public void TheAttendantsScaleCommandsRunWithoutTheScreens()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                var commands = kiosk.Container.Resolve<SecurityScaleCommandFactory>();
+                kiosk.Put(120);
+                commands.CreateSoftZeroCommand().Execute(null);
+                Assert.NotNull(kiosk.Last<SecurityScaleTareEvent>());
+                kiosk.Put(30);
+                kiosk.Container.Resolve<ReadCurrentWeightCommand>().Execute(null);
+                Assert.Equal(30, kiosk.Service.ScaleRealWeight);
+
+                kiosk.Put(-30);
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                var beans = new List<ReceiptPosition> { Receipt.Position(Beans, 1000, Food()) };
+                kiosk.CashRegister.Values["Receipt"] = Receipt.Of(beans.ToArray());
+                kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(beans, PluInputMode.Scanner));
+                var voided = new List<object>();
+                kiosk.Articles.Values["VoidReceiptPosition"] = (System.Func<object>)(() => { lock (voided) voided.Add(null); return System.Threading.Tasks.Task.FromResult(0); });
+                commands.CreateInterruptPendingOperationCommand().Execute(new SecurityScaleCommandContext { Event = kiosk.Last<SecurityScaleReceiptItemAddingEvent>(), ReceiptPositions = beans });
+                Assert.NotNull(kiosk.Last<SecurityScaleAbandonReceiptAddItemEvent>());
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (voided) return voided.Count == 1; }, 5000));
+
+                kiosk.Strategy.OnRemoveArticle(Guard(), new TransactionArticleRemovedScoStateTransitionTrigger(beans));
+                Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
+                Assert.Same(kiosk.Container.Resolve<VoidTransactionCommand>(), commands.CreateVoidTransactionCommand());
+            }
+        }
+
+        internal static void Learn(Kiosk kiosk, string plu, int weight)
+        {
+            new System.Net.WebClient().UploadString(kiosk.Learning.Url + "v1/weight/commit/" + plu + "/" + weight + "/1", "PUT", string.Empty);
+        }
+
+        internal static Article Food(int securityWeight = 0)
+        {
+            return Receipt.Article(securityWeight: securityWeight, type: ProductTypeCode.Food);
+        }
+
+        internal static IScoStateProcessingRegistrationGuard Guard()
+        {
+            Fake fake;
+            var guard = Fake.Of<IScoStateProcessingRegistrationGuard>(out fake);
+            Fake state;
+            fake.Values["ProcessingState"] = Fake.Of<IScoState>(out state);
+            return guard;
+        }
+    }
+}
