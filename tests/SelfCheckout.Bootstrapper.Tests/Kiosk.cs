@@ -80,7 +80,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             XDocument config = XDocument.Load(Path.Combine(bin, "Config.xml"));
             config.Root.Element("MessageServer").Element("Port").Value = ListenerPort.ToString();
             config.Root.Element("CashRegisterConnection").Element("Port").Value = cashRegisterPort.ToString();
-            // Plug-ins not built yet, and those holding WPF types (Mono cannot load them to look for the plug-in class), stay off.
+            // Plug-ins not built yet, and those whose types Mono cannot load (WPF) to look for the plug-in class, stay off.
             foreach (XElement plugin in config.Descendants("Plugin").Where(p => !Loadable(Path.Combine(bin, p.Attribute("assembly").Value + ".dll"))))
             {
                 plugin.SetAttributeValue("enabled", false);
@@ -146,8 +146,18 @@ namespace SelfCheckout.Bootstrapper.Tests
             progress.Completed();
         }
 
-        private static bool Loadable(string assembly) =>
-            File.Exists(assembly) && !Assembly.LoadFrom(assembly).GetReferencedAssemblies().Any(r => r.Name.StartsWith("Presentation"));
+        /// <summary>Whether PluginManager can look for the plug-in class among the assembly's types here.</summary>
+        private static bool Loadable(string assembly)
+        {
+            try
+            {
+                return Assembly.LoadFrom(assembly).GetTypes().Count(t => typeof(IScoPlugin).IsAssignableFrom(t)) > 0;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
 
         public static int FreePort()
         {

@@ -157,7 +157,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             }
             Assert.Contains($"RestartApp [Start] [{Process.GetCurrentProcess().Id}] [{System.Reflection.Assembly.GetEntryAssembly().Location}]", File.ReadAllText(log));
             // It waits for this process to end and would then start the entry exe again: it is stopped.
-            foreach (Process restart in Process.GetProcessesByName("restartByPid").Where(p => File.ReadAllText($"/proc/{p.Id}/cmdline").Contains(restartByPid)))
+            foreach (Process restart in Process.GetProcesses().Where(p => p.Id != Process.GetCurrentProcess().Id && File.Exists($"/proc/{p.Id}/cmdline") && File.ReadAllText($"/proc/{p.Id}/cmdline").Contains(restartByPid)))
             {
                 restart.Kill();
             }

@@ -25,7 +25,7 @@ namespace SelfCheckout.Engine.Tests
     // The engine's own services, as its modules register them, with 038's client on the stand-in
     // cash register; only the screens are replaced (RecordingDialogs, a main window without shell).
     [Collection("cash register")]
-    public class EngineFlowTests : IDisposable
+    public partial class EngineFlowTests : IDisposable
     {
         private static readonly Devices.ScaleEmulator CustomerScale = new Devices.ScaleEmulator();
         private readonly CashRegisterFixture fixture;
@@ -56,6 +56,8 @@ namespace SelfCheckout.Engine.Tests
             builder.RegisterType<TaskExecutor>().As<ITaskExecutor>();
             builder.Register(c => new MainViewModel(null)).SingleInstance();
             builder.RegisterInstance(dialogs).As<IModalDialogService>();
+            builder.RegisterType<Utils.AbandonedReceiptCanceller>().SingleInstance().AutoActivate();
+            builder.RegisterModule<Measures.MeasuresModule>();
             container = builder.Build();
 
             var sco = container.Resolve<Communication.Interfaces.IScoService>();

@@ -8,7 +8,7 @@ using SelfCheckout.Engine.Interfaces.AttendantServices;
 
 namespace SelfCheckout.Engine.Tests
 {
-    // The kiosk's screens for tests: records what would be shown and answers yes.
+    // The kiosk's screens for tests: records what would be shown and answers yes (or what Answers holds for it).
     public class RecordingDialogs : IModalDialogService
     {
         public ConcurrentQueue<string> Shown { get; } = new ConcurrentQueue<string>();
@@ -24,10 +24,11 @@ namespace SelfCheckout.Engine.Tests
         public Task ShowInformation(MessageText message, Recipient recipient, ShowMessageOptions options) => Show(Text(message));
         public Task ShowFarewellDialog(CancellationToken cancellationToken) => Show("farewell");
         public Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType) => ConfirmMessage(message, recipient, messageType, null);
-        public async Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType, ShowMessageOptions options) { await Show(Text(message)); return ConfirmResult.Confirmed; }
+        public async Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType, ShowMessageOptions options) { await Show(Text(message)); return Answers.TryGetValue(Text(message), out object answer) ? (ConfirmResult?)answer : ConfirmResult.Confirmed; }
         public Task ShowAttendantPanel(IAttendantCredentialsProviderFactory credentialsProviderFactory) => Show("attendant panel");
         public Task<ConfirmResult?> ShowYesNoDialog(MessageText message, Recipient recipient, ShowMessageOptions options, CancellationToken cancellationToken) => ConfirmMessage(message, recipient, ConfirmType.YesNo);
-        public async Task<T> ShowInputDialog<T>(string dialogTypeId, DialogConfiguration configuration) { await Show(dialogTypeId); return Answers.TryGetValue(dialogTypeId, out object answer) ? (T)answer : default(T); }
+        public Func<string, DialogConfiguration, Task<object>> Screens { get; set; }
+        public async Task<T> ShowInputDialog<T>(string dialogTypeId, DialogConfiguration configuration) { await Show(dialogTypeId); if (Screens != null) return (T)await Screens(dialogTypeId, configuration); return Answers.TryGetValue(dialogTypeId, out object answer) ? (T)answer : default(T); }
         public void CloseAll() { }
         public void OpenAwaitingCustomerScreen() => Show("awaiting customer");
         public void OpenIdleScreen() => Show("idle");
