@@ -151,7 +151,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             try
             {
-                return Assembly.LoadFrom(assembly).GetTypes().Count(t => typeof(IScoPlugin).IsAssignableFrom(t)) > 0;
+                return Engine.Utils.Registrations.LoadableTypes(Assembly.LoadFrom(assembly)).Count(t => typeof(IScoPlugin).IsAssignableFrom(t)) > 0;
             }
             catch (Exception)
             {
@@ -175,15 +175,15 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         /// <summary>
-        /// EngineModule's registrations as Mono can make them: its scans over the engine's types
-        /// that load here (the WPF views do not), and its modules but the product tree's (its image
-        /// cache holds WPF images) and the idleness detector (it listens to WPF mouse events).
+        /// EngineModule's registrations as Mono can make them: all but the product tree's (its image
+        /// cache holds WPF images) and the idleness detector's constructor (it hooks
+        /// WPF mouse events).
         /// </summary>
         private class EngineModuleOnMono : Autofac.Module
         {
             protected override void Load(ContainerBuilder builder)
             {
-                var engine = new LoadableTypes(typeof(EngineModule).Assembly);
+                Assembly engine = typeof(EngineModule).Assembly;
                 Engine.Utils.Registrations.RegisterAssemblyViewModels(builder, engine);
                 Engine.Utils.Registrations.RegisterAssemblyAttendantCommands(builder, engine);
                 Engine.Utils.Registrations.RegisterAssemblyAttendantNotificationPatterns(builder, engine);
@@ -198,6 +198,8 @@ namespace SelfCheckout.Bootstrapper.Tests
                 builder.RegisterModule<AttendantNotificationModule>();
                 builder.RegisterModule(Internal("SelfCheckout.Engine.Communication.CommunicationModule"));
                 builder.RegisterType<CustomerScaleMonitor>().As<SelfCheckout.Devices.Interfaces.ICustomerScaleMonitor>().SingleInstance();
+                builder.Register(c => (IdlenessDetector)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IdlenessDetector))).SingleInstance();
+                builder.RegisterType<AbandonedReceiptCanceller>().AsSelf().SingleInstance().AutoActivate();
                 builder.RegisterModule<MeasuresModule>();
                 builder.RegisterModule(Internal("SelfCheckout.Engine.Services.AttendantServices.AttendantModule"));
                 builder.RegisterModule<AlertsModule>();
@@ -218,34 +220,6 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             private static Autofac.Core.IModule Internal(string module) =>
                 (Autofac.Core.IModule)Activator.CreateInstance(typeof(EngineModule).Assembly.GetType(module), true);
-        }
-
-        private class LoadableTypes : Assembly
-        {
-            private readonly Assembly assembly;
-
-            public LoadableTypes(Assembly assembly)
-            {
-                this.assembly = assembly;
-            }
-
-            public override IEnumerable<TypeInfo> DefinedTypes => GetTypes().Select(t => t.GetTypeInfo());
-
-            public override Type[] GetTypes()
-            {
-                try
-                {
-                    return assembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    return e.Types.Where(t => t != null).ToArray();
-                }
-            }
-
-            public override string FullName => assembly.FullName;
-
-            public override AssemblyName GetName() => assembly.GetName();
         }
 
         /// <summary>ScoBootstrapper.NancyBootstrapper, with the kiosk's container in place of the bootstrapper's static one.</summary>

@@ -100,6 +100,13 @@ namespace SelfCheckout.Bootstrapper.Tests
             WaitFor(scanners, false);
             scale.Reads.OnNext(new WeightRead(0m, 0m, WeightRead.WeighingStatus.Stable, WeightRead.UnitOfWeight.Kilogram));
             WaitFor(scanners, true);
+            var receipt = kiosk.Container.Resolve<ReceiptViewModel>();
+            Singleton<ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled.Add(typeof(ReceiptViewModel));
+            conductor.ActivateItem(receipt);
+            states.OnNext(new ScoStateActivation(new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened), null));
+            WaitFor(scanners, false);
+            states.OnNext(new ScoStateActivation(new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionArticleAdded), null));
+            WaitFor(scanners, true);
             conductor.ActivateItem(new Conductor<IScreen>());
             WaitFor(scanners, false);
         }
