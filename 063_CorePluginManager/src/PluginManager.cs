@@ -36,7 +36,7 @@ namespace Core.Plugins
                 }
 
                 Assembly assembly = AssemblyLoader.Load(pluginNode.Attribute("assembly").GetString());
-                foreach (Type type in Registrations.LoadableTypes(assembly).Where(t => t.IsClass && !t.IsAbstract && typeof(IScoPlugin).IsAssignableFrom(t)))
+                foreach (Type type in Registrations.LoadableTypes(assembly).Where(t => t.IsClass && !t.IsAbstract && t.GetInterfaces().Contains(typeof(IScoPlugin))))
                 {
                     var plugin = (IScoPlugin)Activator.CreateInstance(type);
                     plugin.OnCreate(pluginNode);

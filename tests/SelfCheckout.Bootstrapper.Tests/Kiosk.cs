@@ -36,11 +36,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+[assembly: Xunit.TestFramework("SelfCheckout.Bootstrapper.Tests.Startup", "SelfCheckout.Bootstrapper.Tests")]
+
 namespace SelfCheckout.Bootstrapper.Tests
 {
     /// <summary>
     /// The kiosk started as ScoBootstrapper.OnStartup starts it, without its windows: the program's
-    /// shipped files in a working folder (ports of this machine filled in, plug-ins not built here
+    /// shipped files in a working folder (ports of this machine filled in, the developer console
     /// disabled), the stand-in cash register, the container from the same modules and plug-ins,
     /// the plug-ins started and the startup items run before the main window. Only the dialogs, the
     /// main view model's shell and the Nancy bootstrapper are the test's (ScoBootstrapper's static
@@ -80,11 +82,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             XDocument config = XDocument.Load(Path.Combine(bin, "Config.xml"));
             config.Root.Element("MessageServer").Element("Port").Value = ListenerPort.ToString();
             config.Root.Element("CashRegisterConnection").Element("Port").Value = cashRegisterPort.ToString();
-            // Plug-ins not built yet, and those whose types Mono cannot load (WPF) to look for the plug-in class, stay off.
-            foreach (XElement plugin in config.Descendants("Plugin").Where(p => !Loadable(Path.Combine(bin, p.Attribute("assembly").Value + ".dll"))))
-            {
-                plugin.SetAttributeValue("enabled", false);
-            }
+            // The developer console stays off: Mono cannot build its bulb view model (it holds a WPF Color)
+            // that the plug-in registers, nor show its window.
+            config.Descendants("Plugin").Single(p => p.Attribute("assembly").Value == "SelfCheckout.DeveloperConsole").SetAttributeValue("enabled", false);
             Plugins = config.Descendants("Plugin").Where(p => (bool)p.Attribute("enabled")).Select(p => p.Attribute("assembly").Value).ToArray();
             config.Save(Path.Combine(Folder, "Config.xml"));
             Directory.SetCurrentDirectory(Folder);
@@ -144,19 +144,6 @@ namespace SelfCheckout.Bootstrapper.Tests
             startupItems = Container.Resolve<IEnumerable<IApplicationStartupItem>>().ToList();
             startupItems.ForEach(item => item.BeforeMainWindow(new ApplicationStartupContext(progress)));
             progress.Completed();
-        }
-
-        /// <summary>Whether PluginManager can look for the plug-in class among the assembly's types here.</summary>
-        private static bool Loadable(string assembly)
-        {
-            try
-            {
-                return Engine.Utils.Registrations.LoadableTypes(Assembly.LoadFrom(assembly)).Count(t => typeof(IScoPlugin).IsAssignableFrom(t)) > 0;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
         }
 
         public static int FreePort()

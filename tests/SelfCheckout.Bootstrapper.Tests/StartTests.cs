@@ -38,8 +38,8 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             XDocument shipped = XDocument.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml"));
             Assert.All(shipped.Descendants("Plugin"), p => Assert.Equal("true", (string)p.Attribute("enabled")));
-            // Those Mono can load here; the others hold WPF types (see Kiosk).
-            Assert.Superset(new HashSet<string> { "SelfCheckout.Plugins.StatusReport", "SelfCheckout.RemoteManagement", "SelfCheckout.SecurityScale.UniversalController", "SelfCheckout.GarvoTix" }, new HashSet<string>(kiosk.Plugins));
+            // All but the developer console, whose WPF parts Mono cannot build (see Kiosk).
+            Assert.Equal(shipped.Descendants("Plugin").Select(p => (string)p.Attribute("assembly")).Where(a => a != "SelfCheckout.DeveloperConsole"), kiosk.Plugins);
 
             Assert.Contains(kiosk.Container.Resolve<IEnumerable<IApplicationStartupItem>>(), item => item is PosCommunicationApplicationStartupItem);
             Assert.Contains(kiosk.Container.Resolve<IEnumerable<Nancy.NancyModule>>(), module => module is CashRegisterListenerModule);

@@ -6,11 +6,10 @@ using Nancy.Bootstrapper;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
-[assembly: Xunit.TestFramework("SelfCheckout.Bootstrapper.Tests.Startup", "SelfCheckout.Bootstrapper.Tests")]
-
 namespace SelfCheckout.Bootstrapper.Tests
 {
     /// <summary>
+    /// Shared with SelfCheckout.Plugins.Tests; each test assembly names it in its TestFramework attribute.
     /// Before any test loads the engine, Nancy's type scanner is started and told to look only at
     /// assemblies whose types load here: left alone, it scans every assembly of the folder that
     /// references Nancy, the engine among them, whose WPF views Mono cannot load. (It skips loading

@@ -68,8 +68,9 @@ namespace SelfCheckout.Plugins.Tests
         [Fact]
         public void ScannerEmulatorPublishesScannedCodesAndABanner()
         {
-            // The view models as the plug-in registers them; the console's assembly holds WPF views, which Mono
-            // cannot load, so they are built here without the container.
+            // The view models as the plug-in registers them, built here without the container: PluginManager loads
+            // the plug-in, but under Mono the container cannot be built from its registrations (its bulb view model
+            // holds a WPF Color).
             File.WriteAllText(Path.Combine(Path.GetTempPath(), "Config.xml"), "<Config />");
             Core.Configuration.Config.InitConfig(new Core.Configuration.Memory.XmlDocumentFileConfigSource(Path.Combine(Path.GetTempPath(), "Config.xml")));
             var events = new EventAggregator();

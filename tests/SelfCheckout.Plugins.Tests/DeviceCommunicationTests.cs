@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Autofac;
-using DeviceCommunication;
 using DeviceCommunication.ViewModels;
 using SelfCheckout.Devices;
 using Stubs.DevicesSim;
@@ -39,9 +38,7 @@ namespace SelfCheckout.Plugins.Tests
                     pole.Start("pty/test.peer");
                     File.WriteAllText("Devices.xml", Devices);
                     builder.RegisterModule<DevicesModule>();
-                    // The plug-in's module; its assembly scan for views needs WPF, which Mono lacks.
-                    builder.RegisterModule<DeviceCommunicationModule>();
-                }))
+                }, "SelfCheckout.DeviceCommunicationConsole"))
                 {
                     var console = kiosk.Container.Resolve<DeviceListViewModel>();
                     Assert.Equal(new[] { "SelfCheckout.Devices.ScaleEmulator", "DeviceCommunication.TestDevices.TestDevice" }, console.Devices.Select(d => d.Name));

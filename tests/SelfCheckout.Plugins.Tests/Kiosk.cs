@@ -23,6 +23,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+[assembly: Xunit.TestFramework("SelfCheckout.Bootstrapper.Tests.Startup", "SelfCheckout.Plugins.Tests")]
+
 namespace SelfCheckout.Plugins.Tests
 {
     /// <summary>

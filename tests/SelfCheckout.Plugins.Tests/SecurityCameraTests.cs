@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Linq;
 using Autofac;
-using Core.Configuration;
-using SelfCheckout.SecurityCamera;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Alerts;
@@ -41,23 +39,14 @@ namespace SelfCheckout.Plugins.Tests
             Assert.True(condition());
         }
 
-        /// <summary>
-        /// The camera plug-in loaded and started as PluginManager does it, watching the stand-in detection server.
-        /// Its hooks are called here in PluginManager's order: under Mono PluginManager cannot list this assembly's
-        /// types (one closure holds a WPF key event).
-        /// </summary>
+        /// <summary>The camera plug-in loaded and started by PluginManager, watching the stand-in detection server.</summary>
         private static Kiosk Start(DetectionServerHolder server, List<bool> lights)
         {
-            var plugin = new SecurityCameraScoPlugin();
-            var kiosk = new Kiosk(builder =>
-            {
-                plugin.OnCreate(Config.Root["Plugins"].Nodes("Plugin").Cast<Node>().First(n => n.Attribute("assembly").GetString() == "SelfCheckout.SecurityCamera"));
-                plugin.OnConfigure(builder);
-            });
+            var kiosk = new Kiosk("SelfCheckout.SecurityCamera");
             server.Server = new DetectionServer(kiosk.DetectPort);
             kiosk.CashRegister.Values["Identity"] = new CashRegisterIdentity("3.0", "7", "12", "127.0.0.1");
             kiosk.Container.Resolve<ISecurityCameraBeamService>().Subscribe(e => { lock (lights) lights.Add(e.Active); });
-            plugin.OnStart(kiosk.Container);
+            kiosk.PluginManager.StartPlugins(kiosk.Container);
             return kiosk;
         }
 
