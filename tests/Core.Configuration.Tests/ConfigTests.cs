@@ -32,7 +32,7 @@ namespace Core.Configuration.Tests
                   </Modifications>");
             File.WriteAllText(Path.Combine(dir, "2.ModifyConfig"),
                 @"<Modifications>
-                    <Set xpath='/Config/CashRegisterConnection/Address'>10.0.0.1</Set>
+                    <Set xpath='/Config/CashRegisterConnection/Address'>127.0.0.9</Set>
                     <Remove xpath='/Config/Missing' />
                   </Modifications>");
 
