@@ -21,7 +21,6 @@ namespace WeightLearning
         private readonly HttpListener listener = new HttpListener();
         private readonly Dictionary<string, Dictionary<int, int>> hitsByBarcode = new Dictionary<string, Dictionary<int, int>>();
         private readonly int tolerancePermille;
-        private readonly Thread thread;
 
         public string Url { get; }
 
@@ -31,8 +30,7 @@ namespace WeightLearning
             Url = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
-            thread = new Thread(Serve) { IsBackground = true };
-            thread.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
         }
 
         public void Dispose()

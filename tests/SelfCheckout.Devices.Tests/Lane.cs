@@ -30,7 +30,7 @@ namespace SelfCheckout.Devices.Tests
             string bin = Path.GetDirectoryName(typeof(Lane).Assembly.Location);
             Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "pty")).Parent.FullName;
             Environment.CurrentDirectory = Dir;
-            File.WriteAllText("lines", "CD");
+            FlapSensor.Set("lines", true);
             Environment.SetEnvironmentVariable("PTYSHIM_LINES", Path.Combine(Dir, "lines"));
             Environment.SetEnvironmentVariable("LIGHTDLLS_LOG", Path.Combine(Dir, "lights.log"));
 

@@ -7,6 +7,7 @@ using Core.Resources;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Devices.Interfaces.Sensors;
 using SelfCheckout.Engine.Interfaces.Alerts.Entities;
+using Stubs.DevicesSim;
 using Xunit;
 
 namespace SelfCheckout.Devices.Tests
@@ -36,7 +37,7 @@ namespace SelfCheckout.Devices.Tests
             var sensor = lane.Device<ISensor<ServiceFlapState>>("ServiceFlapSensor");
             var change = sensor.FirstAsync().Timeout(TimeSpan.FromSeconds(5)).ToTask();
 
-            File.WriteAllText(Path.Combine(lane.Dir, "lines"), "");
+            FlapSensor.Set(Path.Combine(lane.Dir, "lines"), false);
 
             Assert.Equal(ServiceFlapState.Opened, change.Result.NewState);
             Assert.Equal(ServiceFlapState.Closed, change.Result.OldState);

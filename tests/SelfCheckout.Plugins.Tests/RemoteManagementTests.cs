@@ -32,15 +32,6 @@ namespace SelfCheckout.Plugins.Tests
             return JObject.Parse(receiver.Received.Last().Value);
         }
 
-        private static ScoStateChange StateChange(ScoStateType type, ScoStateTransitionTriggerType trigger)
-        {
-            var state = Fake.Of<IScoState>(out var fakeState);
-            fakeState.Values["Type"] = type;
-            var guard = Fake.Of<IScoStateProcessingRegistrationGuard>(out var fakeGuard);
-            fakeGuard.Values["ProcessingState"] = state;
-            return new ScoStateProcessing(new GenericScoStateTransitionTrigger(trigger), guard);
-        }
-
         [Fact]
         public void PushesTheStatusOnStateLightAlertAndReceiptChanges()
         {
@@ -48,12 +39,12 @@ namespace SelfCheckout.Plugins.Tests
             using (var receiver = new StatusReceiver(kiosk.StatusPort))
             {
                 kiosk.Container.Resolve<IScoRemoteManagementService>().Start(new ListenerConfiguration { Port = 8090 });
-                kiosk.StateService.Push(StateChange(ScoStateType.ReceiptIdle, ScoStateTransitionTriggerType.TransactionOpened));
+                kiosk.StateService.Push(SecurityCameraTests.StateChange(ScoStateType.ReceiptIdle, ScoStateTransitionTriggerType.TransactionOpened));
                 Assert.Empty(receiver.Received);
 
                 kiosk.CashRegister.Values["Identity"] = new CashRegisterIdentity("3.0", "7", "12", "127.0.0.1");
                 kiosk.CashRegister.Push(kiosk.CashRegisterService);
-                kiosk.StateService.Push(StateChange(ScoStateType.ReceiptIdle, ScoStateTransitionTriggerType.TransactionOpened));
+                kiosk.StateService.Push(SecurityCameraTests.StateChange(ScoStateType.ReceiptIdle, ScoStateTransitionTriggerType.TransactionOpened));
                 var status = Received(receiver, 1);
                 Assert.Equal("7", (string)status["ScoId"]);
                 Assert.Equal("ReceiptIdle", (string)status["State"]);
@@ -71,7 +62,7 @@ namespace SelfCheckout.Plugins.Tests
 
                 kiosk.CashRegister.Values["Receipt"] = new Receipt(DateTime.Now, new ReceiptPosition[0], 1, 250, 1000, ReceiptPaymentsFactory.Empty, DateTime.Now, 1, null,
                     true, false, false, true, false, null, new PromotionRealizationReport(new System.Collections.Generic.List<PromotionRealization>()));
-                kiosk.StateService.Push(StateChange(ScoStateType.ReceiptPayment, ScoStateTransitionTriggerType.PaymentRequested));
+                kiosk.StateService.Push(SecurityCameraTests.StateChange(ScoStateType.ReceiptPayment, ScoStateTransitionTriggerType.PaymentRequested));
                 status = Received(receiver, 5);
                 Assert.Equal("ReceiptPayment", (string)status["State"]);
                 Assert.Equal(1000, (long)status["Receipt"]["NativePaymentTotalValue"]);

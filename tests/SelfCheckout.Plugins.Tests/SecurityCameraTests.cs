@@ -25,7 +25,7 @@ namespace SelfCheckout.Plugins.Tests
             return state;
         }
 
-        private static ScoStateChange StateChange(ScoStateType type, ScoStateTransitionTriggerType trigger)
+        internal static ScoStateChange StateChange(ScoStateType type, ScoStateTransitionTriggerType trigger)
         {
             var guard = Fake.Of<IScoStateProcessingRegistrationGuard>(out var fakeGuard);
             fakeGuard.Values["ProcessingState"] = State(type);

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.Net;
-using System.Net.Sockets;
 using CashRegister.Base.Interfaces;
 using SelfCheckout.Devices;
 using SelfCheckout.Engine.ViewModels.Tools;
@@ -41,7 +39,7 @@ namespace SelfCheckout.SecurityScale.Tests
         [Fact]
         public void WeightLearningChecksWeightsAgainstTheCommittedOnes()
         {
-            using (var server = new WeightLearningServer(FreePort()))
+            using (var server = new WeightLearningServer(Lane.FreePort()))
             {
                 var restService = new WeightManagementRestService(new WebServiceConfig { Url = server.Url });
                 var service = new WeightManagementService(new TaskExecutor(), restService);
@@ -59,15 +57,6 @@ namespace SelfCheckout.SecurityScale.Tests
                 Assert.Equal(250, close.MostFrequentWeight);
                 Assert.False(service.IsWeightAcceptable(twoCans, 800).IsAcceptable);
             }
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

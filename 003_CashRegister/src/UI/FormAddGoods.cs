@@ -81,15 +81,8 @@ namespace CashRegister.UI
 
             bsGoods = new BindingSource { DataSource = typeof(DBGoodsItem) };
             bsGoods.CurrentChanged += bsGoods_CurrentChanged;
-            cGridView1 = new CGridView
-            {
-                Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                MultiSelect = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-            };
-            foreach (var c in new[] { new[] { "Code", "Артикул" }, new[] { "Name", "Найменування" }, new[] { "UnitName", "Од. виміру" }, new[] { "Price", "Ціна" } })
-                cGridView1.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c[0], HeaderText = c[1], ReadOnly = true });
-            cGridView1.DataSource = bsGoods;
+            cGridView1 = CGridView.ReadOnlyList(bsGoods, CGridView.Column("Code", "Артикул"), CGridView.Column("Name", "Найменування"), CGridView.Column("UnitName", "Од. виміру"),
+                CGridView.Column("Price", "Ціна"));
 
             var pnlBottom = new Panel { Dock = DockStyle.Bottom, Height = 80 };
             nudAmount = new NumericUpDown { Location = new Point(80, 8), Width = 100, DecimalPlaces = 3, Maximum = 1000000M, Value = 1M, TextAlign = HorizontalAlignment.Right };

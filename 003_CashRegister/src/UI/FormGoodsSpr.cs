@@ -138,16 +138,9 @@ namespace CashRegister.UI
             bsGoods = new BindingSource { DataSource = typeof(DBGoodsItem) };
             bsGoods.CurrentChanged += bsGoods_CurrentChanged;
             bsEdit = new BindingSource { DataSource = new DBGoodsItem() };
-            cGridView1 = new CGridView
-            {
-                Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                MultiSelect = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-            };
-            foreach (var c in new[] { new[] { "Code", "Артикул" }, new[] { "Name", "Найменування" }, new[] { "UnitName", "Од. виміру" },
-                new[] { "Price", "Ціна" }, new[] { "TaxCode", "ПДВ" }, new[] { "TaxPrc", "%" }, new[] { "ExciseCode", "Збір" }, new[] { "ExcisePrc", "%" } })
-                cGridView1.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c[0], HeaderText = c[1], ReadOnly = true });
-            cGridView1.DataSource = bsGoods;
+            cGridView1 = CGridView.ReadOnlyList(bsGoods, CGridView.Column("Code", "Артикул"), CGridView.Column("Name", "Найменування"), CGridView.Column("UnitName", "Од. виміру"),
+                CGridView.Column("Price", "Ціна"), CGridView.Column("TaxCode", "ПДВ"), CGridView.Column("TaxPrc", "%"), CGridView.Column("ExciseCode", "Збір"),
+                CGridView.Column("ExcisePrc", "%"));
 
             pnlEdit = new Panel { Dock = DockStyle.Bottom, Height = 250 };
             AddField("Артикул", "Code", 0);

@@ -49,27 +49,13 @@ namespace CashRegister.UI
             await _Main.CloseShift(_Shift.DBId);
         }
 
-        private DataGridViewTextBoxColumn Column(string prop, string header, string format = null)
-        {
-            var c = new DataGridViewTextBoxColumn { DataPropertyName = prop, HeaderText = header, ReadOnly = true };
-            if (format != null) c.DefaultCellStyle.Format = format;
-            return c;
-        }
-
         private void InitializeComponent()
         {
             lblShift = new Label { Dock = DockStyle.Top, Height = 32, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ButtonFace };
             var pnlBottom = new Panel { Dock = DockStyle.Bottom, Height = 48 };
             bsHeads = new BindingSource { DataSource = typeof(DBCheckHead) };
-            cGridView1 = new CGridView
-            {
-                Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                MultiSelect = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-            };
-            cGridView1.Columns.AddRange(Column("HeadTypeName", "Документ"), Column("OrderNum", "№"), Column("OrderTaxNum", "Фіскальний номер"),
-                Column("OrderDate", "Дата", "g"), Column("TotalSum", "Сума", "#0.00"), Column("Cashier", "Касир"));
-            cGridView1.DataSource = bsHeads;
+            cGridView1 = CGridView.ReadOnlyList(bsHeads, CGridView.Column("HeadTypeName", "Документ"), CGridView.Column("OrderNum", "№"), CGridView.Column("OrderTaxNum", "Фіскальний номер"),
+                CGridView.Column("OrderDate", "Дата", "g"), CGridView.Column("TotalSum", "Сума", "#0.00"), CGridView.Column("Cashier", "Касир"));
             cGridView1.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) btView_Click(s, e); };
 
             var btShifts = new Button { Text = "Перелік змін", Location = new Point(0, 24), Size = new Size(120, 23) };

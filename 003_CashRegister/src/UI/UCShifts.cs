@@ -53,13 +53,6 @@ namespace CashRegister.UI
                 _Main.ViewSelectedShift(shift);
         }
 
-        private DataGridViewTextBoxColumn Column(string prop, string header, string format = null)
-        {
-            var c = new DataGridViewTextBoxColumn { DataPropertyName = prop, HeaderText = header, ReadOnly = true };
-            if (format != null) c.DefaultCellStyle.Format = format;
-            return c;
-        }
-
         private void InitializeComponent()
         {
             var pnlTop = new Panel { Dock = DockStyle.Top, Height = 40 };
@@ -73,15 +66,8 @@ namespace CashRegister.UI
                 new Label { Text = "по", Location = new Point(228, 11), AutoSize = true }, dtTo, btRefresh });
 
             bsShifts = new BindingSource { DataSource = typeof(DBShift) };
-            cGridView1 = new CGridView
-            {
-                Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                MultiSelect = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-            };
-            cGridView1.Columns.AddRange(Column("ShiftId", "Зміна"), Column("DateBeg", "Відкрита", "g"), Column("DateEnd", "Закрита", "g"),
-                Column("OperNAME", "Оператор"), Column("RROFiscal", "Фіскальний номер РРО"));
-            cGridView1.DataSource = bsShifts;
+            cGridView1 = CGridView.ReadOnlyList(bsShifts, CGridView.Column("ShiftId", "Зміна"), CGridView.Column("DateBeg", "Відкрита", "g"), CGridView.Column("DateEnd", "Закрита", "g"),
+                CGridView.Column("OperNAME", "Оператор"), CGridView.Column("RROFiscal", "Фіскальний номер РРО"));
             cGridView1.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) btViewShift_Click(s, e); };
 
             btOpenShift = new Button { Text = "Відкрити зміну", Location = new Point(0, 24), Size = new Size(120, 23) };
