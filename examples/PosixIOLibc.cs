@@ -18,8 +18,10 @@ namespace Examples
                     int rc = device.IoCtl(Convert.ToInt32(args[1], 16), ref data);
                     Console.WriteLine("ioctl: {0}, data: {1}", rc, data);
                 }
-                var text = new StringBuilder(1024);
-                int read = device.ReadString(text, text.Capacity);
+                // libc read adds no closing NUL: the builder's text marks the buffer's end, cut at the bytes read
+                var text = new StringBuilder(new string(' ', 1024));
+                int read = device.ReadString(text, text.Length);
+                text.Length = Encoding.UTF8.GetCharCount(Encoding.UTF8.GetBytes(text.ToString()), 0, Math.Max(read, 0));
                 Console.WriteLine("read {0}: {1}", read, text);
             }
             return 0;
