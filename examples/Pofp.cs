@@ -6,7 +6,8 @@ using CashRegister.DradaRix.Pofp.Services;
 namespace Examples
 {
     // pofp python|mock <max items> commit|cancel|rollback|dispose: opens a fiscal session for a payment,
-    // reads its transaction within the item limit and acknowledges it (dispose: none, Dispose cancels).
+    // reads its transaction within the item limit and acknowledges it (dispose: none, Dispose cancels); a refused
+    // session or read is the result (exit code 1, Dispose cancels).
     static class PofpSession
     {
         public static int Run(string[] args)
@@ -17,10 +18,12 @@ namespace Examples
                 int limit = int.Parse(args[1]);
                 CreateFiscalSessionResponse created = pofp.CreateFiscalSession(new CreateFiscalSessionRequest { PaymentUuid = Guid.NewGuid(), MaxTotalReceiptItemCount = limit });
                 Console.WriteLine("session: {0} {1}", created.Status, created.Message);
+                if (created.Status != ResponseStatus.Ok) return 1;
                 using (IFiscalSession session = created.Session)
                 {
                     ReadTransactionResponse read = session.ReadTransaction(new ReadTransactionRequest { MaxTotalReceiptItemCount = limit });
                     Console.WriteLine("read: {0} {1}", read.Status, read.Message);
+                    if (read.Status != ResponseStatus.Ok) return 1;
                     if (read.Transaction != null)
                         foreach (Receipt receipt in read.Transaction.Receipts)
                         {

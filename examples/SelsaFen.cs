@@ -27,10 +27,16 @@ namespace Examples
                 {
                     PaymentResponse response = session.Pay(request);
                     Console.WriteLine("{0}: {1} (value {2})", response.Status, response.Message, response.TransactionValue);
+                    if (response.Status != ResponseStatus.Ok) return 1;
                 }
                 catch (DradaRix.PythonBinding.Exception e)
                 {
                     Console.WriteLine("{0}: {1}\n{2}", e.Type, e.Value, e.StackTrace);
+                    return 1;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
                     return 1;
                 }
             }
