@@ -4,6 +4,7 @@
  * registers listed in objects.json.
  *   POST <prefix>cmd: signed UTF-8 JSON {Command,...}. "Objects" answers the taxpayer objects with
  *     their registers; "CashRegisterState" {NumFiscal} answers {State,ShiftId,Name,NextLocalNum,...}.
+ *     Shifts are numbered across all registers, as documents are: a ShiftId names one register's shift.
  *   POST <prefix>doc: signed cp1251 XML, CHECK (DOCTYPE 1 open shift, 2 close shift, 0 receipts with
  *     DOCSUBTYPE 0 sale, 1 return, 2 cash-in, 3 cash-out) or ZFORM. It answers a signed TICKET with
  *     the next fiscal number, or ERRORCODE/ERRORTEXT when the document breaks a rule: wrong local
@@ -43,6 +44,7 @@ namespace FiscalServer
         private readonly JObject _Objects;
         private readonly Dictionary<long, Register> _Registers = new Dictionary<long, Register>();
         private long _LastFiscalNum = 1000000;
+        private int _LastShiftId;
 
         public FiscalServer(string prefix, string objectsFile)
         {
@@ -169,7 +171,7 @@ namespace FiscalServer
                 else if (Text(doc, "CHECKHEAD/DOCTYPE") == "1")
                 {
                     reg.Opened = true;
-                    reg.ShiftId++;
+                    reg.ShiftId = ++_LastShiftId;
                     reg.ZDone = false;
                     reg.Name = Text(doc, "CHECKHEAD/CASHIER");
                 }
