@@ -1,17 +1,25 @@
 """Stand-in for the Pofp Python module (the fiscal module called by 026's PofpSession and
 FiscalSession through DradaRix.PythonBinding). It opens fiscal sessions for a payment, hands out
-the payment's pending transaction (the receipts below, with VAT summaries computed from their
-items) unless its items exceed the request's limit, and records how each session ended; a session
-that has ended or that it never opened raises ValueError."""
+the payment's pending transaction (the receipts of the file POFP_RECEIPTS names, by default
+PofpReceipts.txt beside this module, with VAT summaries computed from their items) unless its items
+exceed the request's limit, and records how each session ended; a session that has ended or that it
+never opened raises ValueError."""
+import os
 import uuid
 from decimal import Decimal
 
-# The payment's pending receipts: (index, id, name, pkwiu, fiscal code, VAT %, price, quantity, unit, discount).
-RECEIPTS = [
-    ("HDS1/1/12345", [("000123", 123456, "Coca Cola", "12.34.56", "1", "23", "2.30", "2", "but", "0.01"),
-                      ("000124", 123457, "Chleb", "10.71.11", "2", "8", "3.50", "1", "szt", "0")]),
-    ("HDS1/2/12345", [("000456", 456789, "Mleko", "10.51.11", "2", "8", "2.90", "3", "szt", "0.10")]),
-]
+
+def _pending_receipts():
+    """The payment's pending receipts, one item a line: receipt id;index;product id;name;pkwiu;fiscal code;
+    VAT %;price;quantity;unit;discount ('#' starts a comment line); receipts in the order of their first line."""
+    path = os.environ.get("POFP_RECEIPTS") or os.path.join(os.path.dirname(os.path.abspath(__file__)), "PofpReceipts.txt")
+    receipts = {}
+    with open(path, encoding="utf-8") as f:
+        for line in f:
+            if line.strip() and not line.startswith("#"):
+                fields = line.rstrip("\r\n").split(";")
+                receipts.setdefault(fields[0], []).append((fields[1], int(fields[2])) + tuple(fields[3:]))
+    return list(receipts.items())
 
 
 def _items(rows):
@@ -51,7 +59,7 @@ def create_fiscal_session(session, request):
 
 def read_transaction(session, request):
     s = _session(session, request["SessionId"])
-    receipts = [_receipt(rid, rows) for rid, rows in RECEIPTS]
+    receipts = [_receipt(rid, rows) for rid, rows in _pending_receipts()]
     if sum(len(r["Items"]) for r in receipts) > request["MaxTotalReceiptItemCount"]:
         return {"Status": "RequestCanceledByOperator", "Message": "Przekroczona dostępna liczba pozycji na paragonie"}
     header = {"Uuid": s["payment"], "State": "Paid", "CardUuid": str(uuid.uuid5(uuid.NAMESPACE_OID, s["payment"]))}
