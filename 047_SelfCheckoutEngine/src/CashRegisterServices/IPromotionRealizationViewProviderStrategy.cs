@@ -3,6 +3,7 @@
  * including where an article discount is placed.
  */
 using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Entities.PrintoutProperties;
 
 namespace SelfCheckout.Engine.CashRegisterServices
 {
@@ -11,6 +12,6 @@ namespace SelfCheckout.Engine.CashRegisterServices
         PrintoutProperties GetPrintoutProperties(PromotionRealization realization,
             PromotionRealizationProfit profit);
 
-        PrintoutProperties.Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit);
+        Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit);
     }
 }

@@ -1,4 +1,5 @@
 using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Entities.PrintoutProperties;
 
 namespace SelfCheckout.Engine.CashRegisterServices
 {
@@ -12,7 +13,7 @@ namespace SelfCheckout.Engine.CashRegisterServices
             return profit.PrintoutProperties;
         }
 
-        public PrintoutProperties.Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit)
+        public Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit)
         {
             return profit.PrintoutLocation;
         }

@@ -1,4 +1,5 @@
 using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Entities.PrintoutProperties;
 
 namespace SelfCheckout.Engine.CashRegisterServices
 {
@@ -13,9 +14,9 @@ namespace SelfCheckout.Engine.CashRegisterServices
             return new PrintoutProperties(realization.PromotionName);
         }
 
-        public PrintoutProperties.Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit)
+        public Location ProvidePrintoutLocationForArticleDiscount(PromotionRealizationProfit profit)
         {
-            return PrintoutProperties.Location.PadOrReceipt;
+            return Location.Article;
         }
     }
 }

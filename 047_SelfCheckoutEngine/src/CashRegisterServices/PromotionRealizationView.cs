@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Types;
 using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.CashRegister.Entities.PrintoutProperties;
 
 namespace SelfCheckout.Engine.CashRegisterServices
 {
@@ -98,7 +99,7 @@ namespace SelfCheckout.Engine.CashRegisterServices
                             return b;
                         }
                     )
-                    .Where(rpl => rpl != null && !string.IsNullOrEmpty(rpl.Description));
+                    .Where(rpl => rpl != null && !string.IsNullOrEmpty(rpl.Name));
         }
 
         private readonly PerPrintoutTagPromotionsHolder receiptDiscounts = new PerPrintoutTagPromotionsHolder();
@@ -132,7 +133,7 @@ namespace SelfCheckout.Engine.CashRegisterServices
                         foreach (var articleDiscount in profit.ArticleDiscounts)
                         {
                             var location = viewProviderStrategy.ProvidePrintoutLocationForArticleDiscount(profit);
-                            if (location == PrintoutProperties.Location.Receipt)
+                            if (location == Location.Receipt)
                             {
                                 receiptDiscounts.Add(viewProviderStrategy.GetPrintoutProperties(realization, profit), articleDiscount.Value);
                             }

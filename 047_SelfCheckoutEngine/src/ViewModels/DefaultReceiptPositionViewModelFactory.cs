@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SelfCheckout.CashRegister.Entities;
+using SelfCheckout.Engine.CashRegisterServices;
 using SelfCheckout.Engine.ViewModels.AbstractClasses;
 using SelfCheckout.Engine.ViewModels.Interfaces;
 
@@ -14,12 +15,9 @@ namespace SelfCheckout.Engine.ViewModels
     {
         public IEnumerable<ReceiptPositionViewModel> BuildPositionViewModels(Receipt receipt)
         {
-            var realizations = receipt.PromotionRealizationReport?.Realizations ?? new List<PromotionRealization>();
+            var view = PromotionRealizationView.CreateWithPromotionNames(receipt.Payments.PaymentsAsDiscount, receipt.PromotionRealizationReport);
             return receipt.Positions.Select(position => new DefaultReceiptPositionViewModel(position,
-                realizations.SelectMany(r => r.Profits.SelectMany(p => p.ArticleDiscounts)
-                        .Where(d => d.ArticleId == position.Id)
-                        .Select(d => new Promotion(r.PromotionName, d.Value.ToDBStorageType())))
-                    .ToList())).ToList();
+                view.GetImmediatePromotions(position.Id).ToList())).ToList();
         }
     }
 }

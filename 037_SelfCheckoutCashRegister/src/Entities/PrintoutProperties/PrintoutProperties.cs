@@ -25,5 +25,9 @@ namespace SelfCheckout.CashRegister.Entities.PrintoutProperties
             PrintoutTag = printoutTag;
             PrintoutOrder = printoutOrder;
         }
+
+        public PrintoutProperties(string printoutTag) : this(printoutTag, 999999)
+        {
+        }
     }
 }
