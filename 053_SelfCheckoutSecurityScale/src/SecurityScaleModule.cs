@@ -23,6 +23,7 @@ using SelfCheckout.SecurityScale.ViewModels.CustomerCommands;
 using SelfCheckout.SecurityScale.ViewModels.Commands;
 using Module = Autofac.Module;
 using SelfCheckout.SecurityScale.StateMachines;
+using SelfCheckout.RemoteManagement.Services;
 
 namespace SelfCheckout.SecurityScale
 {
@@ -85,6 +86,7 @@ namespace SelfCheckout.SecurityScale
             {
                 builder.RegisterType<CustomerOwnBagCustomerCommand>().SingleInstance().As<CustomerCommand>();
             }
+            builder.RegisterType<ConfirmCustomerOwnBagRemotelyExecutableCommandProvider>().As<AttendantCommandProvider>().SingleInstance();
             builder.RegisterType<SecurityScalePackingZoneBehaviorStrategy>().As<IPackingZoneBehaviorStrategy>().SingleInstance();
         }
     }

@@ -16,6 +16,12 @@ namespace SelfCheckout.RemoteManagement.Services
 
         public string AccessRight { get; }
 
+        public string CommandId => Id;
+
+        public string CommandType => GetType().Name;
+
+        public string CommandDescription => Description;
+
         public event Action<AttendantCommandProvider> CanExecuteChanged
         {
             add { canExecuteChanged += value; }

@@ -1,4 +1,4 @@
-using SelfCheckout.Engine.Interfaces;
+using SelfCheckout.Engine.Interfaces.Events;
 
 namespace SelfCheckout.SecurityScale.Events 
 {

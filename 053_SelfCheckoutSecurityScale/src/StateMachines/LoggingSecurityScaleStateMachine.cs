@@ -2,8 +2,8 @@ using System;
 using Core.Multithreading;
 using log4net;
 using SelfCheckout.SecurityScale.Configurations;
-using SelfCheckout.SecurityScale.Contracts;
-using SelfCheckout.SecurityScale.Contracts.Entities;
+using SelfCheckout.SecurityScale.Interfaces;
+using SelfCheckout.SecurityScale.Interfaces.Events;
 
 namespace SelfCheckout.SecurityScale.StateMachines
 {
@@ -36,7 +36,7 @@ namespace SelfCheckout.SecurityScale.StateMachines
         public ISecurityScaleState CurrentState => this.decorated.CurrentState;
 
         public void Fire(
-            SecurityScaleContext context,
+            ISecurityScaleContext context,
             SecurityScaleStateTrigger trigger,
             SecurityScaleEvent @event)
         {

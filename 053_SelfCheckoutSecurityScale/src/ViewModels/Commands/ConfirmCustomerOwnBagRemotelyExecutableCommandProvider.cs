@@ -2,21 +2,23 @@ namespace SelfCheckout.SecurityScale.ViewModels.Commands
 {
     using System.Reactive.Linq;
 
-    using Contracts;
-    using Contracts.Entities;
+    using Interfaces;
+    using Interfaces.Entities;
 
     using Engine.ViewModels.AttendantCommands;
 
-    using Helpers;
+    using Interfaces.Helpers;
 
     using CashRegister.Entities.PosAction;
     using Events;
     using Engine.Localization;
-    using Engine.Services.AttendantServices;
-    using Contracts.Events;
+    using RemoteManagement.Interfaces;
+    using RemoteManagement.Interfaces.Entities;
+    using RemoteManagement.Services;
+    using Interfaces.Events;
     using System;
 
-    using IAttendantCommand = Engine.Services.AttendantServices.IAttendantCommand;
+    using IAttendantCommand = RemoteManagement.Interfaces.IAttendantCommand;
 
     internal class ConfirmCustomerOwnBagRemotelyExecutableCommandProvider : AttendantCommandProvider, IRemotelyExecutableAttendantCommandCreator
     {
