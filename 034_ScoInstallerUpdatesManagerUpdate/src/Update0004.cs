@@ -1,7 +1,6 @@
 using ScoInstaller.UpdatesManager.Entities;
 using System;
 using System.Collections.Generic;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System.Xml.Linq;
 using System.Xml.XPath;

@@ -1,6 +1,5 @@
 using ScoInstaller.UpdatesManager.Entities;
 using System.Xml.XPath;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 
 namespace ScoInstaller.UpdatesManager.Updates

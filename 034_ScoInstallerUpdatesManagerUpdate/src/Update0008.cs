@@ -1,6 +1,5 @@
 using ScoInstaller.UpdatesManager.Entities;
 using System;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System.Xml;
 

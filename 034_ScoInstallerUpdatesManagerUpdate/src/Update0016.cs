@@ -1,7 +1,6 @@
 using ScoInstaller.UpdatesManager.Entities;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 
 namespace ScoInstaller.UpdatesManager.Updates

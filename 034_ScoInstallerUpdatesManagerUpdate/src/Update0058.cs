@@ -1,7 +1,6 @@
 using System.Xml.Linq;
 using System.Xml.XPath;
 using ScoInstaller.UpdatesManager.Entities;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 
 namespace ScoInstaller.UpdatesManager.Updates

@@ -1,5 +1,4 @@
 using ScoInstaller.UpdatesManager.Entities;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System.Xml.Linq;
 using System.Xml.XPath;

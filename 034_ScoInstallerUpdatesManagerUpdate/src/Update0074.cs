@@ -1,6 +1,5 @@
 using ScoInstaller.UpdatesManager;
 using ScoInstaller.UpdatesManager.Entities;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using ScoInstaller.UpdatesManager.Updates;
 using System.Xml.XPath;

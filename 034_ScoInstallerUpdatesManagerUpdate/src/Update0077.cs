@@ -1,6 +1,5 @@
 namespace ScoInstaller.UpdatesManager.Updates
 {
-	using Core.Types;
 	using Helpers;
 	using System.Collections.Generic;
 	using System.Xml.Linq;

@@ -3,7 +3,6 @@ namespace ScoInstaller.UpdatesManager.Updates
 	using System.Xml.Linq;
 	using System.Xml.XPath;
 	using Entities;
-	using Core.Types;
 	using Helpers;
 
 	/// <summary>

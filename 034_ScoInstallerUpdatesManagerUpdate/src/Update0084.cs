@@ -2,7 +2,6 @@ namespace ScoInstaller.UpdatesManager.Updates
 {
 	using System.Xml.Linq;
 	using System.Xml.XPath;
-	using Core.Types;
 	using Helpers;
 	using Entities;
 

@@ -4,7 +4,6 @@ namespace ScoInstaller.UpdatesManager.Updates
 	using System.Linq;
 	using System.Xml.Linq;
 	using System.Xml.XPath;
-	using Core.Types;
 	using Helpers;
 	using Entities;
 

@@ -1,7 +1,6 @@
 using Finisar.SQLite;
 using Microsoft.Deployment.WindowsInstaller;
 using ScoInstaller.UpdatesManager.Entities;
-using Core.Types;
 using ScoInstaller.UpdatesManager.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Core.Types;
 using System.IO;
 using System.Xml.Linq;
 
