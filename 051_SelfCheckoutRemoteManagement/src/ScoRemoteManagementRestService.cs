@@ -26,7 +26,6 @@ namespace SelfCheckout.RemoteManagement
         private readonly ICommandExecutionService commandExecutionService;
         private readonly IObservable<BeamPatternChange> beamService;
         private readonly LorleRelRegisterService cashRegisterService;
-        private readonly List<IObservable<Action<ScoStatusBuilder>>> pendingUpdaters = new List<IObservable<Action<ScoStatusBuilder>>>();
 
         public ScoRemoteManagementRestService(IScoStateService scoStateService, IAlertService attendantService, ICommandExecutionService commandExecutionService, IObservable<BeamPatternChange> beamService, LorleRelRegisterService cashRegisterService)
         {
@@ -39,12 +38,6 @@ namespace SelfCheckout.RemoteManagement
 
         public void RegisterUpdater(IObservable<Action<ScoStatusBuilder>> updater)
         {
-            if (scoStatusBuilder == null)
-            {
-                pendingUpdaters.Add(updater);
-                return;
-            }
-
             var s = updater.Subscribe(update =>
               {
                   update.Invoke(scoStatusBuilder);
@@ -76,7 +69,6 @@ namespace SelfCheckout.RemoteManagement
         {
             scoStatusPublisher = new ScoStatusPublisher();
             scoStatusBuilder = new ScoStatusBuilder(configuration);
-            pendingUpdaters.ForEach(RegisterUpdater);
 
             scoStateService.Subscribe((ScoStateChange stateChange) =>
             {
@@ -108,7 +100,7 @@ namespace SelfCheckout.RemoteManagement
                 PublishStatus();
             });
 
-            commandExecutionService.Subscribe((AttendantCommandChange change) =>
+            commandExecutionService.Subscribe(change =>
             {
                 scoStatusBuilder.StateCommands = change.AvailableCommands.OfType<IRemotelyExecutableAttendantCommandCreator>().ToList();
                 PublishStatus();
