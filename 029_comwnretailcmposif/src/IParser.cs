@@ -12,7 +12,7 @@ namespace com.wn.retail.cm.posif
 
         [j(new string[] { "java.text.ParseException" })]
         [s("(Ljava/lang/Class<+Lcom/wn/retail/cm/posif/ISerialize;>;)[Lcom/wn/retail/cm/posif/ISerialize;")]
-        com.wn.retail.cm.posif.ISerialize[] parseArray(java.lang.Class c);
+        object parseArray(java.lang.Class c);
 
         [j(new string[] { "java.text.ParseException" })]
         [s("<T:Ljava/lang/Enum<TT;>;>(Ljava/lang/Class<TT;>;)TT;")]
@@ -26,7 +26,7 @@ namespace com.wn.retail.cm.posif
 
         [j(new string[] { "java.text.ParseException" })]
         [s("(Ljava/lang/Class<+Lcom/wn/retail/cm/posif/ISerialize;>;)Lcom/wn/retail/cm/posif/ISerialize;")]
-        com.wn.retail.cm.posif.ISerialize parseObject(java.lang.Class c);
+        object parseObject(java.lang.Class c);
 
         [j(new string[] { "java.text.ParseException" })]
         System.String parseString();

@@ -581,6 +581,19 @@ namespace com.wn.retail.cm.posif
 			return Parser.callerId;
 		}
 
+		/// <summary>
+		/// The interface versions return object; both forward to the typed methods.
+		/// </summary>
+		object IParser.parseObject(java.lang.Class clazz)
+		{
+			return (object)parseObject(clazz);
+		}
+
+		object IParser.parseArray(java.lang.Class elemClass)
+		{
+			return (object)parseArray(elemClass);
+		}
+
 		private sealed class ParserCallerID : CallerID
 		{
 			internal ParserCallerID()
