@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Autofac;
+using CashRegister.Base.Interfaces;
+using DeviceCommunication.TestDevices;
 using DeviceCommunication.ViewModels;
 using SelfCheckout.Devices;
 using Stubs.DevicesSim;
@@ -23,7 +26,7 @@ namespace SelfCheckout.Plugins.Tests
 </Devices>";
 
         [Fact]
-        public void ListsTheDevicesAndSendsACommandToOne()
+        public void SendsACommandToAnInstalledDevice()
         {
             Process socat = null;
             var pole = new LedPole();
@@ -40,10 +43,8 @@ namespace SelfCheckout.Plugins.Tests
                     builder.RegisterModule<DevicesModule>();
                 }, "SelfCheckout.DeviceCommunicationConsole"))
                 {
-                    var console = kiosk.Container.Resolve<DeviceListViewModel>();
-                    Assert.Equal(new[] { "SelfCheckout.Devices.ScaleEmulator", "DeviceCommunication.TestDevices.TestDevice" }, console.Devices.Select(d => d.Name));
-
-                    var device = console.Devices[1].CommunicationViewModel;
+                    var testDevice = kiosk.Container.Resolve<IEnumerable<IDevice>>().OfType<TestDevice>().Single();
+                    var device = new DeviceViewModel(testDevice, testDevice.Driver).CommunicationViewModel;
                     device.Send("PING\r\n");
                     for (var i = 0; i < 50 && device.ResponseList.Count == 0; i++)
                         Thread.Sleep(100);

@@ -1,16 +1,11 @@
 using Autofac;
-using DeviceCommunication.ViewModels;
 
 namespace DeviceCommunication
 {
     /// <summary>
-    /// The device diagnostics screen, over the devices the SCO's device loader installed.
+    /// The console's module that its plug-in registers; the devices are those the SCO's device loader installed.
     /// </summary>
     public class DeviceCommunicationModule : Module
     {
-        protected override void Load(ContainerBuilder builder)
-        {
-            builder.RegisterType<DeviceListViewModel>().AsSelf().SingleInstance();
-        }
     }
 }
