@@ -499,7 +499,151 @@ namespace SelfCheckout.Bootstrapper
             // invalid Id, Type or AddStrategy throws PaymentRegistrationException; that definition
             // is logged and skipped, and the rest still register. Exceptions of any other type
             // leave the loop and stop registration of the remaining definitions.
-            PaymentsRegistration.Register(registrator, this.GetPaymentRepository());
+            var repository = this.GetPaymentRepository();
+
+            if (repository == null)
+            {
+                return;
+            }
+
+            repository.Elements().ToList().ForEach(paymentDefinition =>
+            {
+                try
+                {
+                    string id = paymentDefinition.Element("Id")?.Value;
+
+                    if (string.IsNullOrEmpty(id))
+                    {
+                        throw new PaymentRegistrationException(paymentDefinition);
+                    }
+
+                    // Enum.TryParse is case-sensitive and also accepts numeric strings. A missing
+                    // Type element gives null, which fails to parse.
+                    if (!Enum.TryParse(paymentDefinition.Element("Type")?.Value, out PaymentType.Code type))
+                    {
+                        throw new PaymentRegistrationException(paymentDefinition);
+                    }
+
+                    IAddPaymentStrategy addStrategy = null;
+                    // Only the first child element of AddStrategy is read; any further children
+                    // are ignored.
+                    XElement addStrategyNode = paymentDefinition.Element("AddStrategy")?.Elements().FirstOrDefault();
+
+                    if (addStrategyNode != null)
+                    {
+                        // The element name picks the strategy, and each strategy needs its own
+                        // non-empty child: Barcode, Selector or Type. Any other name leaves
+                        // addStrategy null, and the check below rejects the definition.
+                        switch (addStrategyNode.Name.LocalName)
+                        {
+                            case "AddPaymentByBarcodeStrategy":
+                                {
+                                    var data = addStrategyNode.Element("Barcode")?.Value;
+
+                                    if (string.IsNullOrEmpty(data))
+                                    {
+                                        throw new PaymentRegistrationException(paymentDefinition);
+                                    }
+
+                                    addStrategy = new AddPaymentByBarcodeStrategy(data);
+                                    break;
+                                }
+
+                            case "AddPaymentByTenderSelectorStrategy":
+                                {
+                                    var data = addStrategyNode.Element("Selector")?.Value;
+
+                                    if (string.IsNullOrEmpty(data))
+                                    {
+                                        throw new PaymentRegistrationException(paymentDefinition);
+                                    }
+
+                                    addStrategy = new AddPaymentByTenderSelectorStrategy(data);
+                                    break;
+                                }
+
+                            case "AddPaymentByTenderTypeStrategy":
+                                {
+                                    var data = addStrategyNode.Element("Type")?.Value;
+
+                                    if (string.IsNullOrEmpty(data))
+                                    {
+                                        throw new PaymentRegistrationException(paymentDefinition);
+                                    }
+
+                                    addStrategy = new AddPaymentByTenderTypeStrategy(data);
+                                    break;
+                                }
+                        }
+                    }
+
+                    if (addStrategy == null)
+                    {
+                        throw new PaymentRegistrationException(paymentDefinition);
+                    }
+
+                    var builder = PaymentFactory.Payment(id, type, addStrategy);
+
+                    var resourceId = paymentDefinition.Element("NameResourceId")?.Value;
+
+                    if (!string.IsNullOrEmpty(resourceId))
+                    {
+                        // The same resource id is used to build both multi-language name
+                        // arguments.
+                        builder.WithCustomName(MultiLangStringFactory.Create(resourceId), MultiLangStringFactory.Create(resourceId));
+                    }
+
+                    var imageResourceId = paymentDefinition.Element("ImageResourceId")?.Value;
+
+                    if (!string.IsNullOrEmpty(imageResourceId))
+                    {
+                        builder.WithImage(imageResourceId);
+                    }
+
+                    var annotationsElement = paymentDefinition.Element("Annotations");
+
+                    if (annotationsElement != null)
+                    {
+                        // Split keeps empty entries. For example, "a;;b" passes the tags "a", "",
+                        // "b", and an empty Annotations element passes a single empty tag.
+                        annotationsElement.Value.Split(';').ToList().ForEach(tag =>
+                        {
+                            builder.ThatIsAnnotatedWith(tag);
+                        });
+                    }
+
+                    var suppressMessagesNode = paymentDefinition.Element("SuppressMessages");
+
+                    if (suppressMessagesNode != null)
+                    {
+                        // bool.TryParse ignores case and surrounding whitespace, so "True" or "
+                        // true " turns the flag on. Any other text, or "false", leaves it off
+                        // without an error.
+                        if (bool.TryParse(suppressMessagesNode.Value, out var suppressMessages) && suppressMessages)
+                        {
+                            builder.ThatForbidsVerboseCommunication();
+                        }
+                    }
+
+                    var delegationRequiredNode = paymentDefinition.Element("DelegationRequired");
+
+                    if (delegationRequiredNode != null)
+                    {
+                        if (bool.TryParse(delegationRequiredNode.Value, out var delegationRequired) && delegationRequired)
+                        {
+                            builder.ThatRequiresDelegation();
+                        }
+                    }
+
+                    registrator.Register(builder.Build());
+                }
+                catch (PaymentRegistrationException ex)
+                {
+                    // The XElement is written out as its XML text, so the log shows the whole
+                    // rejected definition.
+                    Logger.Error($"Error registering payment: {ex.PaymentDefinition}");
+                }
+            });
         }
 
         /// <summary>
@@ -663,7 +807,108 @@ namespace SelfCheckout.Bootstrapper
         {
             // This progress text is a fixed literal and does not come from TranslationSource.
             this.NotifyInitializationProgress("Obsługa blokowania skanera ... ");
-            ScannerActivation.Setup(componentContext);
+
+            var conductor = componentContext.Resolve<Conductor<IScreen>.Collection.OneActive>();
+
+            Singleton<BarcodeScannerManager>.Instance.DisableScanners();
+
+            var viewModelsWithScannerEnabled = Singleton<ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled;
+
+            // Starting with false gives the combination an initial "not adding an article" value,
+            // so it does not wait for the first event.
+            var screenActivatedStream = Observable.Concat(Observable.Return(false), componentContext.ResolveNamed<IObservable<bool>>("AddingArticle"));
+            var scoStateStream = componentContext.Resolve<IObservable<ScoStateChange>>();
+
+            // Only ActiveItem changes count. Nulls are dropped, and the same view model twice in a
+            // row emits once.
+            var activeViewModelStream = Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
+                    handler => conductor.PropertyChanged += handler,
+                    handler => conductor.PropertyChanged -= handler)
+                .Where(x => x.EventArgs.PropertyName == "ActiveItem")
+                .Select(_ => conductor.ActiveItem)
+                .Where(vm => vm != null)
+                .DistinctUntilChanged();
+
+            ICustomerScaleMonitor monitor = componentContext.Resolve<ICustomerScaleMonitor>();
+
+            // When these two view models are in the enabled list, they turn the scanner on even
+            // with weight on the scale or an article being added.
+            bool awaitingForAttendantOverride = viewModelsWithScannerEnabled.Contains(typeof(AwaitingForAttendantViewModel));
+            bool loginPasswordAuthViewModelOverride = viewModelsWithScannerEnabled.Contains(typeof(LoginPasswordAuthViewModel));
+
+            // The rules are checked in order. A listed override screen turns the scanner on.
+            // Otherwise, non-zero net weight turns it off when that option is enabled, and so does
+            // adding an article or a receipt state change triggered by an opened transaction or a
+            // payment language change. Anything else turns it on only for listed view model types.
+            // Scale readings that are not WeightRead count as zero weight. For example, on
+            // ReceiptViewModel with 0.150 on the scale and the option enabled, the scanner is
+            // turned off.
+            activeViewModelStream
+                .CombineLatest(
+                    screenActivatedStream,
+                    scoStateStream,
+                    monitor.AsObservable().Select(sr => (sr as WeightRead)?.NetWeight ?? decimal.Zero),
+                    (activeViewModel, isAdding, scoStateChange, customerScaleNetWeight) =>
+                    {
+                        if (awaitingForAttendantOverride && activeViewModel is AwaitingForAttendantViewModel)
+                        {
+                            return true;
+                        }
+
+                        if (loginPasswordAuthViewModelOverride && activeViewModel is LoginPasswordAuthViewModel)
+                        {
+                            return true;
+                        }
+
+                        if (monitor.IsScannerDeactivationOnNonZeroWeightEnabled() && customerScaleNetWeight > decimal.Zero)
+                        {
+                            return false;
+                        }
+
+                        if (isAdding)
+                        {
+                            return false;
+                        }
+
+                        if (activeViewModel is ReceiptViewModel)
+                        {
+                            if (scoStateChange is ScoStateDeactivation && scoStateChange.TransitionTrigger.IsTransactionOpenedTrigger()
+                                || scoStateChange is ScoStateActivation && scoStateChange.TransitionTrigger.IsTransactionOpenedTrigger())
+                            {
+                                return false;
+                            }
+                        }
+
+                        if (activeViewModel is ReceiptViewModel)
+                        {
+                            if (scoStateChange is ScoStateDeactivation && scoStateChange.TransitionTrigger.Type == ScoStateTransitionTriggerType.ChangePaymentLanguage
+                                || scoStateChange is ScoStateActivation && scoStateChange.TransitionTrigger.Type == ScoStateTransitionTriggerType.ChangePaymentLanguage)
+                            {
+                                return false;
+                            }
+                        }
+
+                        // Compares exact types, so a subclass of a listed view model does not
+                        // enable the scanner.
+                        return viewModelsWithScannerEnabled.Contains(activeViewModel.GetType());
+                    })
+                .DistinctUntilChanged()
+                .Throttle(TimeSpan.FromMilliseconds(10))
+                .SubscribeOn(new TaskPoolScheduler(Task.Factory))
+                .Subscribe(scannerEnabled =>
+                {
+                    // DistinctUntilChanged passes only real changes, and Throttle then keeps just
+                    // the last value of a burst within 10 ms. The handler runs on a scheduler
+                    // thread and the subscription is kept for the lifetime of the process.
+                    if (scannerEnabled)
+                    {
+                        Singleton<BarcodeScannerManager>.Instance.EnableScanners();
+                    }
+                    else
+                    {
+                        Singleton<BarcodeScannerManager>.Instance.DisableScanners();
+                    }
+                });
         }
 
         /// <summary>
@@ -796,276 +1041,6 @@ namespace SelfCheckout.Bootstrapper
         }
 
         #endregion Methods
-
-        /// <summary>
-        /// Registers the payments of the repository element; it touches nothing of the
-        /// bootstrapper itself, so it also runs where the WPF bootstrapper cannot be loaded.
-        /// </summary>
-        internal static class PaymentsRegistration
-        {
-            private static readonly ILog Logger = log4net.LogManager.GetLogger(typeof(PaymentsRegistration));
-
-            public static void Register(IPaymentRegistrator registrator, XElement repository)
-            {
-
-                if (repository == null)
-                {
-                    return;
-                }
-
-                repository.Elements().ToList().ForEach(paymentDefinition =>
-                {
-                    try
-                    {
-                        string id = paymentDefinition.Element("Id")?.Value;
-
-                        if (string.IsNullOrEmpty(id))
-                        {
-                            throw new PaymentRegistrationException(paymentDefinition);
-                        }
-
-                        // Enum.TryParse is case-sensitive and also accepts numeric strings. A missing
-                        // Type element gives null, which fails to parse.
-                        if (!Enum.TryParse(paymentDefinition.Element("Type")?.Value, out PaymentType.Code type))
-                        {
-                            throw new PaymentRegistrationException(paymentDefinition);
-                        }
-
-                        IAddPaymentStrategy addStrategy = null;
-                        // Only the first child element of AddStrategy is read; any further children
-                        // are ignored.
-                        XElement addStrategyNode = paymentDefinition.Element("AddStrategy")?.Elements().FirstOrDefault();
-
-                        if (addStrategyNode != null)
-                        {
-                            // The element name picks the strategy, and each strategy needs its own
-                            // non-empty child: Barcode, Selector or Type. Any other name leaves
-                            // addStrategy null, and the check below rejects the definition.
-                            switch (addStrategyNode.Name.LocalName)
-                            {
-                                case "AddPaymentByBarcodeStrategy":
-                                    {
-                                        var data = addStrategyNode.Element("Barcode")?.Value;
-
-                                        if (string.IsNullOrEmpty(data))
-                                        {
-                                            throw new PaymentRegistrationException(paymentDefinition);
-                                        }
-
-                                        addStrategy = new AddPaymentByBarcodeStrategy(data);
-                                        break;
-                                    }
-
-                                case "AddPaymentByTenderSelectorStrategy":
-                                    {
-                                        var data = addStrategyNode.Element("Selector")?.Value;
-
-                                        if (string.IsNullOrEmpty(data))
-                                        {
-                                            throw new PaymentRegistrationException(paymentDefinition);
-                                        }
-
-                                        addStrategy = new AddPaymentByTenderSelectorStrategy(data);
-                                        break;
-                                    }
-
-                                case "AddPaymentByTenderTypeStrategy":
-                                    {
-                                        var data = addStrategyNode.Element("Type")?.Value;
-
-                                        if (string.IsNullOrEmpty(data))
-                                        {
-                                            throw new PaymentRegistrationException(paymentDefinition);
-                                        }
-
-                                        addStrategy = new AddPaymentByTenderTypeStrategy(data);
-                                        break;
-                                    }
-                            }
-                        }
-
-                        if (addStrategy == null)
-                        {
-                            throw new PaymentRegistrationException(paymentDefinition);
-                        }
-
-                        var builder = PaymentFactory.Payment(id, type, addStrategy);
-
-                        var resourceId = paymentDefinition.Element("NameResourceId")?.Value;
-
-                        if (!string.IsNullOrEmpty(resourceId))
-                        {
-                            // The same resource id is used to build both multi-language name
-                            // arguments.
-                            builder.WithCustomName(MultiLangStringFactory.Create(resourceId), MultiLangStringFactory.Create(resourceId));
-                        }
-
-                        var imageResourceId = paymentDefinition.Element("ImageResourceId")?.Value;
-
-                        if (!string.IsNullOrEmpty(imageResourceId))
-                        {
-                            builder.WithImage(imageResourceId);
-                        }
-
-                        var annotationsElement = paymentDefinition.Element("Annotations");
-
-                        if (annotationsElement != null)
-                        {
-                            // Split keeps empty entries. For example, "a;;b" passes the tags "a", "",
-                            // "b", and an empty Annotations element passes a single empty tag.
-                            annotationsElement.Value.Split(';').ToList().ForEach(tag =>
-                            {
-                                builder.ThatIsAnnotatedWith(tag);
-                            });
-                        }
-
-                        var suppressMessagesNode = paymentDefinition.Element("SuppressMessages");
-
-                        if (suppressMessagesNode != null)
-                        {
-                            // bool.TryParse ignores case and surrounding whitespace, so "True" or "
-                            // true " turns the flag on. Any other text, or "false", leaves it off
-                            // without an error.
-                            if (bool.TryParse(suppressMessagesNode.Value, out var suppressMessages) && suppressMessages)
-                            {
-                                builder.ThatForbidsVerboseCommunication();
-                            }
-                        }
-
-                        var delegationRequiredNode = paymentDefinition.Element("DelegationRequired");
-
-                        if (delegationRequiredNode != null)
-                        {
-                            if (bool.TryParse(delegationRequiredNode.Value, out var delegationRequired) && delegationRequired)
-                            {
-                                builder.ThatRequiresDelegation();
-                            }
-                        }
-
-                        registrator.Register(builder.Build());
-                    }
-                    catch (PaymentRegistrationException ex)
-                    {
-                        // The XElement is written out as its XML text, so the log shows the whole
-                        // rejected definition.
-                        Logger.Error($"Error registering payment: {ex.PaymentDefinition}");
-                    }
-                });
-            }
-        }
-
-        /// <summary>
-        /// The scanner switching of SetupScannerActivation; it touches nothing of the
-        /// bootstrapper itself, so it also runs where the WPF bootstrapper cannot be loaded.
-        /// </summary>
-        internal static class ScannerActivation
-        {
-            public static void Setup(IComponentContext componentContext)
-            {
-
-                var conductor = componentContext.Resolve<Conductor<IScreen>.Collection.OneActive>();
-
-                Singleton<BarcodeScannerManager>.Instance.DisableScanners();
-
-                var viewModelsWithScannerEnabled = Singleton<ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled;
-
-                // Starting with false gives the combination an initial "not adding an article" value,
-                // so it does not wait for the first event.
-                var screenActivatedStream = Observable.Concat(Observable.Return(false), componentContext.ResolveNamed<IObservable<bool>>("AddingArticle"));
-                var scoStateStream = componentContext.Resolve<IObservable<ScoStateChange>>();
-
-                // Only ActiveItem changes count. Nulls are dropped, and the same view model twice in a
-                // row emits once.
-                var activeViewModelStream = Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
-                        handler => conductor.PropertyChanged += handler,
-                        handler => conductor.PropertyChanged -= handler)
-                    .Where(x => x.EventArgs.PropertyName == "ActiveItem")
-                    .Select(_ => conductor.ActiveItem)
-                    .Where(vm => vm != null)
-                    .DistinctUntilChanged();
-
-                ICustomerScaleMonitor monitor = componentContext.Resolve<ICustomerScaleMonitor>();
-
-                // When these two view models are in the enabled list, they turn the scanner on even
-                // with weight on the scale or an article being added.
-                bool awaitingForAttendantOverride = viewModelsWithScannerEnabled.Contains(typeof(AwaitingForAttendantViewModel));
-                bool loginPasswordAuthViewModelOverride = viewModelsWithScannerEnabled.Contains(typeof(LoginPasswordAuthViewModel));
-
-                // The rules are checked in order. A listed override screen turns the scanner on.
-                // Otherwise, non-zero net weight turns it off when that option is enabled, and so does
-                // adding an article or a receipt state change triggered by an opened transaction or a
-                // payment language change. Anything else turns it on only for listed view model types.
-                // Scale readings that are not WeightRead count as zero weight. For example, on
-                // ReceiptViewModel with 0.150 on the scale and the option enabled, the scanner is
-                // turned off.
-                activeViewModelStream
-                    .CombineLatest(
-                        screenActivatedStream,
-                        scoStateStream,
-                        monitor.AsObservable().Select(sr => (sr as WeightRead)?.NetWeight ?? decimal.Zero),
-                        (activeViewModel, isAdding, scoStateChange, customerScaleNetWeight) =>
-                        {
-                            if (awaitingForAttendantOverride && activeViewModel is AwaitingForAttendantViewModel)
-                            {
-                                return true;
-                            }
-
-                            if (loginPasswordAuthViewModelOverride && activeViewModel is LoginPasswordAuthViewModel)
-                            {
-                                return true;
-                            }
-
-                            if (monitor.IsScannerDeactivationOnNonZeroWeightEnabled() && customerScaleNetWeight > decimal.Zero)
-                            {
-                                return false;
-                            }
-
-                            if (isAdding)
-                            {
-                                return false;
-                            }
-
-                            if (activeViewModel is ReceiptViewModel)
-                            {
-                                if (scoStateChange is ScoStateDeactivation && scoStateChange.TransitionTrigger.IsTransactionOpenedTrigger()
-                                    || scoStateChange is ScoStateActivation && scoStateChange.TransitionTrigger.IsTransactionOpenedTrigger())
-                                {
-                                    return false;
-                                }
-                            }
-
-                            if (activeViewModel is ReceiptViewModel)
-                            {
-                                if (scoStateChange is ScoStateDeactivation && scoStateChange.TransitionTrigger.Type == ScoStateTransitionTriggerType.ChangePaymentLanguage
-                                    || scoStateChange is ScoStateActivation && scoStateChange.TransitionTrigger.Type == ScoStateTransitionTriggerType.ChangePaymentLanguage)
-                                {
-                                    return false;
-                                }
-                            }
-
-                            // Compares exact types, so a subclass of a listed view model does not
-                            // enable the scanner.
-                            return viewModelsWithScannerEnabled.Contains(activeViewModel.GetType());
-                        })
-                    .DistinctUntilChanged()
-                    .Throttle(TimeSpan.FromMilliseconds(10))
-                    .SubscribeOn(new TaskPoolScheduler(Task.Factory))
-                    .Subscribe(scannerEnabled =>
-                    {
-                        // DistinctUntilChanged passes only real changes, and Throttle then keeps just
-                        // the last value of a burst within 10 ms. The handler runs on a scheduler
-                        // thread and the subscription is kept for the lifetime of the process.
-                        if (scannerEnabled)
-                        {
-                            Singleton<BarcodeScannerManager>.Instance.EnableScanners();
-                        }
-                        else
-                        {
-                            Singleton<BarcodeScannerManager>.Instance.DisableScanners();
-                        }
-                    });
-            }
-        }
 
         /// <summary>
         /// Exception associated with payment registration.

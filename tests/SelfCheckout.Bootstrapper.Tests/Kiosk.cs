@@ -7,31 +7,26 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Xml.Linq;
 using Autofac;
+using Autofac.Builder;
+using Autofac.Core;
 using Caliburn.Micro;
+using Castle.DynamicProxy;
 using Core.Configuration;
 using Core.Configuration.Memory;
 using Core.Plugins;
 using Core.Types;
 using Nancy.Bootstrapper;
 using SelfCheckout.Base.Interfaces;
-using SelfCheckout.Bootstrapper.ViewModels;
 using SelfCheckout.Devices;
 using SelfCheckout.Engine;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Configurations;
 using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Payments;
-using SelfCheckout.Engine.AttendantNotification;
-using SelfCheckout.Engine.Commands;
-using SelfCheckout.Engine.EventHandlers;
-using SelfCheckout.Engine.Measures;
-using SelfCheckout.Engine.Services.Alerts;
-using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.Utils;
 using SelfCheckout.Engine.ViewModels;
-using SelfCheckout.Engine.ViewModels.CustomerCommands;
 using SelfCheckout.Engine.ViewModels.Interfaces;
-using SelfCheckout.Engine.ViewModels.Tools;
+using SelfCheckout.Engine.Views;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -41,21 +36,15 @@ using Xunit;
 namespace SelfCheckout.Bootstrapper.Tests
 {
     /// <summary>
-    /// The kiosk started as ScoBootstrapper.OnStartup starts it, without its windows: the program's
+    /// The kiosk started in ScoBootstrapper.OnStartup's order, without its windows: the program's
     /// shipped files in a working folder (ports of this machine filled in, the developer console
-    /// disabled), the stand-in cash register, the container from the same modules and plug-ins,
-    /// the plug-ins started and the startup items run before the main window. Only the dialogs, the
-    /// main view model's shell and the Nancy bootstrapper are the test's (ScoBootstrapper's static
-    /// scope cannot be loaded here).
+    /// disabled), the stand-in cash register, the container from GetContainerBuilder's modules and
+    /// the plug-ins, the plug-ins started, the startup items run and the main window's view model
+    /// activated as the window manager does when it shows the window. ScoBootstrapper itself (a WPF
+    /// BootstrapperBase) cannot be loaded under Mono; what it does of its own is swapped below, each named.
     /// </summary>
     public class Kiosk : IDisposable
     {
-        private readonly List<IApplicationStartupItem> startupItems;
-
-        public Screens Screens { get; } = new Screens();
-
-        internal InitializingViewModel ProgressScreen { get; }
-
         public ILifetimeScope Container { get; }
 
         public CashRegisterHost.CashRegisterHost CashRegister { get; }
@@ -93,17 +82,20 @@ namespace SelfCheckout.Bootstrapper.Tests
             CashRegister.Version = "3.0.0.0";
             CashRegister.Start();
 
+            // Swap: Caliburn's IoC, which the bootstrapper's Initialize points at its GetInstance.
+            IoC.GetInstance = (service, key) => string.IsNullOrWhiteSpace(key) ? Container.Resolve(service) : Container.ResolveNamed(key, service);
+            // Swap: Caliburn's platform provider, which the bootstrapper sets to its WPF one (see PlatformOnMono).
+            PlatformProvider.Current = new PlatformOnMono();
+            // Swap: DispatcherExecute runs on the WPF Application's dispatcher, which Mono lacks; here on the caller's thread.
+            DispatcherExecute.SetExectute(action => action());
+
             // Configure: translations, then the scope of the start-up window.
             LocalizationResourcesInitializer.Initialize();
             var initialization = new ContainerBuilder();
             initialization.RegisterModule<InitializationModule>();
-            ILifetimeScope initializationScope = initialization.Build().BeginLifetimeScope();
-            ProgressScreen = initializationScope.Resolve<InitializingViewModel>();
-            ScreenExtensions.TryActivate(ProgressScreen);
-            var progress = initializationScope.Resolve<InitializationStatePublisher>();
+            var progress = initialization.Build().BeginLifetimeScope().Resolve<InitializationStatePublisher>();
 
-            // OnStartup: configuration, repositories, layouts, resources, culture.
-            progress.Put(new ApplicationStartupMessage { Message = TranslationSource.Instance["Bootstrapper.ConfigurationLoading"] });
+            // OnStartup (InitializeConfig, InitializeRepositoryConfig, InitializeLayoutConfig, InitializeResources, InitializeCulture).
             var configSource = new XmlDocumentFileConfigSource("Config.xml");
             new ModifyConfig(configSource, productType: "*.ModifyConfig", badFileSuffix: ".ModifyConfig.Bad").FindAndExecuteModifications(".", SearchOption.TopDirectoryOnly);
             Config.InitConfig(configSource);
@@ -113,36 +105,49 @@ namespace SelfCheckout.Bootstrapper.Tests
             MediaFileLocatorInitializer.Initialize();
             TranslationSource.Instance.LoadInterfaceLanguage();
 
-            // GetContainerBuilder, the plug-ins, then this test's OnConfigure.
+            // GetContainerBuilder (without the WPF window manager), the plug-ins, KioskBootstrapper's empty OnConfigure.
             var builder = new ContainerBuilder();
             builder.Register(c => new EventAggregator()).As<IEventAggregator>().SingleInstance();
             builder.Register(c => new Version(3, 0, 0, 0)).Named<Version>("MinimalCashRegisterVersionRequirement").SingleInstance();
-            builder.RegisterModule(new EngineModuleOnMono());
+            builder.RegisterCallback(registry => RegisterOnMono(new EngineModule(), registry));
             builder.RegisterModule<DevicesModule>();
             builder.RegisterModule<CashRegister.Integration.ServicesModule>();
             builder.RegisterModule<ScoBootstrapperModule>();
-            builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance()
-                .OnActivated(x => ScoBootstrapper.PaymentsRegistration.Register(x.Instance, Singleton<RepositoryConfiguration>.Instance.GetByXPath("Repository[@id=\"Payments\"]")));
-            progress.Put(new ApplicationStartupMessage { Message = TranslationSource.Instance["Bootstrapper.PluginsLoading"] });
+            // Swap: the payments are registered by ScoBootstrapper's own RegisterPayments, which cannot be reached here.
+            builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance();
             var pluginManager = new PluginManager();
             // The bootstrapper's own view catalog (this assembly declares no engine type: see Startup).
             pluginManager.LoadPlugins(builder, (IViewCatalogPopulator)Activator.CreateInstance(typeof(ScoBootstrapper).GetNestedType("ViewCatalogPopulator", BindingFlags.NonPublic), true));
-            builder.RegisterInstance(Screens).As<IModalDialogService>();
-            builder.Register(c => Screens.Navigation(typeof(Engine.Services.Interfaces.INavigationService))).As<Engine.Services.Interfaces.INavigationService>();
-            // The main window's view model without its shell, whose streams observe on the WPF dispatcher.
-            builder.Register(c => new MainViewModel(null)).SingleInstance();
+            builder.Register(c => new ApplicationInfoProvider()).As<IApplicationInfoProvider>().SingleInstance();
+            // Swap: ShellViewModel's constructor observes the attendant on the WPF dispatcher (Mono's
+            // DispatcherSynchronizationContext is not implemented): a plain screen conducts the navigation in its place, as ShellViewModel does.
+            builder.Register(c =>
+            {
+                var shell = (IShellViewModel)new ProxyGenerator().CreateClassProxy(typeof(Screen), new[] { typeof(IShellViewModel) }, new ShellOnMono());
+                c.Resolve<Conductor<IScreen>.Collection.OneActive>().ConductWith(shell);
+                return shell;
+            }).As<IShellViewModel>().SingleInstance();
+            // Swap: ScoBootstrapper.NancyBootstrapper reads the bootstrapper's static Container.
             builder.Register(c => new ListenerBootstrapper(Container)).As<INancyBootstrapper>();
 
             // The program builds it on the UI thread, which has a dispatcher.
             System.Windows.Threading.Dispatcher.CurrentDispatcher.VerifyAccess();
-            Container = builder.Build().BeginLifetimeScope();
+            // Swap: IdlenessDetector's constructor hooks WPF windows' input; it stays unconstructed, the other parts the program starts with the container start.
+            builder.Register(c => (IdlenessDetector)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IdlenessDetector))).SingleInstance();
+            IContainer container = builder.Build(ContainerBuildOptions.IgnoreStartableComponents);
+            foreach (var part in container.ComponentRegistry.Registrations.Where(r => r.Services.Any(s => s.Description == "AutoActivate") && r.Activator.LimitType != typeof(IdlenessDetector)))
+            {
+                container.ResolveComponent(part, Enumerable.Empty<Autofac.Core.Parameter>());
+            }
+            Container = container.BeginLifetimeScope();
             Singleton<Engine.Services.ServiceLocator>.Instance.SetServiceSource(Container);
-            progress.Put(new ApplicationStartupMessage { Message = TranslationSource.Instance["Bootstrapper.PluginsStarting"] });
             pluginManager.StartPlugins(Container);
 
-            // DisplayMainView, up to the window.
-            startupItems = Container.Resolve<IEnumerable<IApplicationStartupItem>>().ToList();
+            // DisplayMainView: the startup items around the main window, whose view model the window manager activates.
+            var startupItems = Container.Resolve<IEnumerable<IApplicationStartupItem>>().ToList();
             startupItems.ForEach(item => item.BeforeMainWindow(new ApplicationStartupContext(progress)));
+            ScreenExtensions.TryActivate(Container.Resolve<MainViewModel>());
+            startupItems.ForEach(item => item.AfterMainWindow(new ApplicationStartupContext(progress)));
             progress.Completed();
         }
 
@@ -162,51 +167,71 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         /// <summary>
-        /// EngineModule's registrations as Mono can make them: all but the product tree's (its image
-        /// cache holds WPF images) and the idleness detector's constructor (it hooks
-        /// WPF mouse events).
+        /// Registers a module of the program as Autofac does (its Load, then each registration and inner
+        /// module in order), passing over a registration whose type Mono cannot load: swapped out is the
+        /// product tree's image cache (it holds WPF images); the rest of the module stays.
         /// </summary>
-        private class EngineModuleOnMono : Autofac.Module
+        private static void RegisterOnMono(Autofac.Module module, IComponentRegistry registry)
         {
-            protected override void Load(ContainerBuilder builder)
+            var moduleBuilder = new ContainerBuilder();
+            typeof(Autofac.Module).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(module, new object[] { moduleBuilder });
+            foreach (var registration in (IEnumerable<DeferredCallback>)typeof(ContainerBuilder).GetField("_configurationCallbacks", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(moduleBuilder))
             {
-                Assembly engine = typeof(EngineModule).Assembly;
-                Engine.Utils.Registrations.RegisterAssemblyViewModels(builder, engine);
-                Engine.Utils.Registrations.RegisterAssemblyAttendantCommands(builder, engine);
-                Engine.Utils.Registrations.RegisterAssemblyAttendantNotificationPatterns(builder, engine);
-                builder.RegisterType<ShellViewModel>().As<IShellViewModel>().SingleInstance();
-                builder.RegisterType<MainViewModel>().As<MainViewModel>().SingleInstance();
-                builder.RegisterType<ReceiptButtonsViewModel>().InstancePerDependency();
-                builder.Register(c => new VoidTransactionCustomerCommand(c.Resolve<IScoStateService>(), c.Resolve<SelfCheckout.CashRegister.IPaymentService>(), c.Resolve<IArticlesService>(), c.Resolve<IModalDialogService>(), c.Resolve<ITaskExecutor>())).AsSelf().SingleInstance();
-                builder.RegisterModule<EventHadlersModule>();
-                builder.RegisterModule<ViewModelsModule>();
-                builder.RegisterModule<Engine.Services.ServicesModule>();
-                builder.RegisterModule<CommandsModule>();
-                builder.RegisterModule<AttendantNotificationModule>();
-                builder.RegisterModule(Internal("SelfCheckout.Engine.Communication.CommunicationModule"));
-                builder.RegisterType<CustomerScaleMonitor>().As<SelfCheckout.Devices.Interfaces.ICustomerScaleMonitor>().SingleInstance();
-                builder.Register(c => (IdlenessDetector)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IdlenessDetector))).SingleInstance();
-                builder.RegisterType<AbandonedReceiptCanceller>().AsSelf().SingleInstance().AutoActivate();
-                builder.RegisterModule<MeasuresModule>();
-                builder.RegisterModule(Internal("SelfCheckout.Engine.Services.AttendantServices.AttendantModule"));
-                builder.RegisterModule<AlertsModule>();
-                builder.RegisterType<AfterTransactionStartedHelper>()
-                    .OnActivated(args => args.Context.Resolve<IEnumerable<IAfterTransactionStartedAction>>().ToList().ForEach(a => args.Instance.RegisterAction(a)))
-                    .SingleInstance();
-                builder.RegisterType<ShowWelcomeMessageAfterTransactionStartedAction>().As<IAfterTransactionStartedAction>().SingleInstance();
-                builder.RegisterType<ScanLoyaltyCardAfterTransactionStartedAction>().As<IAfterTransactionStartedAction>().SingleInstance();
-                builder.RegisterType<PaidBagsAfterTransactionStartedAction>().As<IAfterTransactionStartedAction>().SingleInstance();
-                builder.RegisterType<BeforeEnterPaymentViewHelper>()
-                    .OnActivated(args => args.Context.Resolve<IEnumerable<IBeforeEnterPaymentViewAction>>().ToList().ForEach(a => args.Instance.RegisterAction(a)))
-                    .SingleInstance();
-                builder.RegisterType<AgeVerificationBeforePaymentAction>().As<IBeforeEnterPaymentViewAction>().SingleInstance();
-                builder.RegisterType<VisualVerificationBeforePaymentAction>().As<IBeforeEnterPaymentViewAction>().SingleInstance();
-                builder.RegisterType<PaidBagsBeforePaymentAction>().As<IBeforeEnterPaymentViewAction>().SingleInstance();
-                builder.RegisterType<DefaultReceiptPositionViewModelFactory>().As<IReceiptPositionViewModelFactory>().SingleInstance();
+                if (registration.Callback.Target is Autofac.Module inner)
+                {
+                    RegisterOnMono(inner, registry);
+                    continue;
+                }
+                try
+                {
+                    registration.Callback(registry);
+                }
+                catch (TypeLoadException)
+                {
+                }
             }
+        }
 
-            private static Autofac.Core.IModule Internal(string module) =>
-                (Autofac.Core.IModule)Activator.CreateInstance(typeof(EngineModule).Assembly.GetType(module), true);
+        /// <summary>
+        /// Caliburn's WPF platform provider (XamlPlatformProvider, as the bootstrapper sets it: a screen closes through its
+        /// conductor), with the work it hands to the WPF dispatcher, which does not run here, run on the caller's thread.
+        /// </summary>
+        private class PlatformOnMono : IPlatformProvider
+        {
+            private readonly IPlatformProvider wpf = new XamlPlatformProvider();
+            private readonly IPlatformProvider here = new DefaultPlatformProvider();
+
+            public bool InDesignMode => false;
+
+            public void BeginOnUIThread(System.Action action) => here.BeginOnUIThread(action);
+
+            public System.Threading.Tasks.Task OnUIThreadAsync(System.Action action) => here.OnUIThreadAsync(action);
+
+            public void OnUIThread(System.Action action) => here.OnUIThread(action);
+
+            public object GetFirstNonGeneratedView(object view) => wpf.GetFirstNonGeneratedView(view);
+
+            public void ExecuteOnFirstLoad(object view, Action<object> handler) => wpf.ExecuteOnFirstLoad(view, handler);
+
+            public void ExecuteOnLayoutUpdated(object view, Action<object> handler) => wpf.ExecuteOnLayoutUpdated(view, handler);
+
+            public System.Action GetViewCloseAction(object viewModel, ICollection<object> views, bool? dialogResult) => wpf.GetViewCloseAction(viewModel, views, dialogResult);
+        }
+
+        /// <summary>The shell's own properties (the lane neither closed nor an attendant logged in); Screen does the rest.</summary>
+        private class ShellOnMono : IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.DeclaringType.IsInterface && invocation.Method.ReturnType == typeof(bool))
+                {
+                    invocation.ReturnValue = false;
+                }
+                else
+                {
+                    invocation.Proceed();
+                }
+            }
         }
 
         /// <summary>ScoBootstrapper.NancyBootstrapper, with the kiosk's container in place of the bootstrapper's static one.</summary>

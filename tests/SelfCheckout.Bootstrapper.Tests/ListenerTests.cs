@@ -42,52 +42,42 @@ namespace SelfCheckout.Bootstrapper.Tests
 
         private static string Text(Task<HttpResponseMessage> response) => response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
-        /// <summary>The next dialog shown for this request (others the engine shows meanwhile are passed over).</summary>
-        private string Shown(string expected)
-        {
-            while (kiosk.Screens.Shown.TryTake(out string shown, 10000))
-            {
-                if (shown == expected)
-                {
-                    return shown;
-                }
-            }
-            return null;
-        }
+        private MessageViewModel Message(string text) => StartTests.Active<MessageViewModel>(kiosk, m => m.Message == text);
 
         [Fact]
         public void MessageIsShownAnsweredAndRepeatedFromTheReplay()
         {
             var message = new { Message = "Karta lojalnościowa?", MessageGuid = Guid.NewGuid().ToString() };
             var reply = Post("message", message);
-            Assert.Equal("Message", Shown("Message"));
-            kiosk.Screens.Answer((BasicOption?)BasicOption.OptionYes);
+            var shown = Message(message.Message);
+            shown.Yes();
             Assert.Equal((int)BasicOption.OptionYes, (int)Json(reply)["res"]);
 
-            int shown = kiosk.Screens.Shown.Count;
             Assert.Equal((int)BasicOption.OptionYes, (int)Json(Post("message", message))["res"]);
-            Assert.Equal(shown, kiosk.Screens.Shown.Count);
+            Assert.NotEqual(message.Message, (kiosk.Container.Resolve<INavigationService>().CurrentItem as MessageViewModel)?.Message);
         }
 
         [Fact]
         public void MessageIsCancelled()
         {
             var reply = Post("message", new { Message = "Czekaj", MessageGuid = Guid.NewGuid().ToString() });
-            Assert.Equal("Message", Shown("Message"));
+            Message("Czekaj");
             Assert.Equal("", Text(Post("cancelMessage", new { MessageGuid = Guid.NewGuid().ToString() })));
-            Assert.Equal(JTokenType.Null, Json(reply)["res"].Type);
+            // A cancelled message answers as its only option was chosen.
+            Assert.Equal((int)BasicOption.Ok, (int)Json(reply)["res"]);
         }
 
         [Fact]
         public void DataIsAskedAndAnsweredOrCancelled()
         {
             var reply = Post("dataneeded", new { Message = "Kod PIN", MessageGuid = Guid.NewGuid().ToString() });
-            Assert.Equal("NumericInput", Shown("NumericInput"));
-            kiosk.Screens.Answer(Tuple.Create<BasicOption?, string>(BasicOption.OptionOk, "1234"));
+            var pin = StartTests.Active<NumericInputViewModel>(kiosk);
+            pin.TextValue = "1234";
+            pin.Accept();
             Assert.Equal("1234", (string)Json(reply)["review"]);
 
             reply = Post("dataneeded", new { Message = "Kod PIN", MessageGuid = Guid.NewGuid().ToString() });
-            Assert.Equal("NumericInput", Shown("NumericInput"));
+            StartTests.Active<NumericInputViewModel>(kiosk);
             Assert.Equal("", Text(Post("cancelInput", new { MessageGuid = Guid.NewGuid().ToString() })));
             Assert.Equal((int)BasicOption.Cancel, (int)Json(reply)["res"]);
             Assert.Equal("", (string)Json(reply)["review"]);
@@ -97,11 +87,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void CustomerIsEdited()
         {
             var reply = Post("EditCustomer", new { Customer = new { FiscalNumber = "5261040828" }, AdditionalData = new Dictionary<string, string> { ["Required"] = "true" }, MessageGuid = Guid.NewGuid().ToString() });
-            for (int i = 0; i < 100 && !(kiosk.Screens.Current is ProvideCustomerViewModel); i++)
-            {
-                Thread.Sleep(100);
-            }
-            ((ProvideCustomerViewModel)kiosk.Screens.Current).Confirm();
+            StartTests.Active<ProvideCustomerViewModel>(kiosk).Confirm();
             JObject answer = Json(reply);
             Assert.Equal((int)BasicOption.Accept, (int)answer["res"]);
             Assert.Equal("5261040828", (string)answer["customer"]["fiscalNumber"]);
@@ -111,7 +97,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void StatusMessageAndBannerAreShown()
         {
             Assert.Equal("", Text(Post("showStatusMessage", new { Message = "Proszę czekać", MessageGuid = Guid.NewGuid().ToString() })));
-            Assert.Equal("Proszę czekać", Shown("Proszę czekać"));
+            Message("Proszę czekać");
 
             var banner = new Banner();
             kiosk.Container.Resolve<IEventAggregator>().Subscribe(banner);
@@ -139,6 +125,7 @@ namespace SelfCheckout.Bootstrapper.Tests
                 AppDomain.CurrentDomain.ExecuteAssembly(restartByPid, new string[0]);
             }
             var ui = new UiThread();
+            var platform = PlatformProvider.Current;
             PlatformProvider.Current = ui;
             try
             {
@@ -147,7 +134,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             }
             finally
             {
-                PlatformProvider.Current = new DefaultPlatformProvider();
+                PlatformProvider.Current = platform;
             }
 
             string log = Path.Combine(kiosk.Folder, "tools", "RestartByPid.log");

@@ -1,5 +1,5 @@
 /*
- * The kiosk's main window: hosts the shell and counts the tasks that keep it busy (an article
+ * The kiosk's main window: hosts the shell, which it activates and deactivates with itself, and counts the tasks that keep it busy (an article
  * being added, a POS message being answered).
  */
 using Caliburn.Micro;
@@ -12,6 +12,7 @@ namespace SelfCheckout.Engine.ViewModels
         public MainViewModel(IShellViewModel shell)
         {
             Shell = shell;
+            Shell.ConductWith(this);
         }
 
         public IShellViewModel Shell { get; }
