@@ -7,10 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Xml.Linq;
 using Autofac;
-using Autofac.Builder;
-using Autofac.Core;
 using Caliburn.Micro;
-using Castle.DynamicProxy;
 using Core.Configuration;
 using Core.Configuration.Memory;
 using Core.Plugins;
@@ -23,10 +20,7 @@ using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Configurations;
 using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Payments;
-using SelfCheckout.Engine.Utils;
 using SelfCheckout.Engine.ViewModels;
-using SelfCheckout.Engine.ViewModels.Interfaces;
-using SelfCheckout.Engine.Views;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -84,10 +78,6 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             // Swap: Caliburn's IoC, which the bootstrapper's Initialize points at its GetInstance.
             IoC.GetInstance = (service, key) => string.IsNullOrWhiteSpace(key) ? Container.Resolve(service) : Container.ResolveNamed(key, service);
-            // Swap: Caliburn's platform provider, which the bootstrapper sets to its WPF one (see PlatformOnMono).
-            PlatformProvider.Current = new PlatformOnMono();
-            // Swap: DispatcherExecute runs on the WPF Application's dispatcher, which Mono lacks; here on the caller's thread.
-            DispatcherExecute.SetExectute(action => action());
 
             // Configure: translations, then the scope of the start-up window.
             LocalizationResourcesInitializer.Initialize();
@@ -109,7 +99,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             var builder = new ContainerBuilder();
             builder.Register(c => new EventAggregator()).As<IEventAggregator>().SingleInstance();
             builder.Register(c => new Version(3, 0, 0, 0)).Named<Version>("MinimalCashRegisterVersionRequirement").SingleInstance();
-            builder.RegisterCallback(registry => RegisterOnMono(new EngineModule(), registry));
+            EngineOnMono.Register(builder);
             builder.RegisterModule<DevicesModule>();
             builder.RegisterModule<CashRegister.Integration.ServicesModule>();
             builder.RegisterModule<ScoBootstrapperModule>();
@@ -119,27 +109,12 @@ namespace SelfCheckout.Bootstrapper.Tests
             // The bootstrapper's own view catalog (this assembly declares no engine type: see Startup).
             pluginManager.LoadPlugins(builder, (IViewCatalogPopulator)Activator.CreateInstance(typeof(ScoBootstrapper).GetNestedType("ViewCatalogPopulator", BindingFlags.NonPublic), true));
             builder.Register(c => new ApplicationInfoProvider()).As<IApplicationInfoProvider>().SingleInstance();
-            // Swap: ShellViewModel's constructor observes the attendant on the WPF dispatcher (Mono's
-            // DispatcherSynchronizationContext is not implemented): a plain screen conducts the navigation in its place, as ShellViewModel does.
-            builder.Register(c =>
-            {
-                var shell = (IShellViewModel)new ProxyGenerator().CreateClassProxy(typeof(Screen), new[] { typeof(IShellViewModel) }, new ShellOnMono());
-                c.Resolve<Conductor<IScreen>.Collection.OneActive>().ConductWith(shell);
-                return shell;
-            }).As<IShellViewModel>().SingleInstance();
             // Swap: ScoBootstrapper.NancyBootstrapper reads the bootstrapper's static Container.
             builder.Register(c => new ListenerBootstrapper(Container)).As<INancyBootstrapper>();
 
             // The program builds it on the UI thread, which has a dispatcher.
             System.Windows.Threading.Dispatcher.CurrentDispatcher.VerifyAccess();
-            // Swap: IdlenessDetector's constructor hooks WPF windows' input; it stays unconstructed, the other parts the program starts with the container start.
-            builder.Register(c => (IdlenessDetector)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IdlenessDetector))).SingleInstance();
-            IContainer container = builder.Build(ContainerBuildOptions.IgnoreStartableComponents);
-            foreach (var part in container.ComponentRegistry.Registrations.Where(r => r.Services.Any(s => s.Description == "AutoActivate") && r.Activator.LimitType != typeof(IdlenessDetector)))
-            {
-                container.ResolveComponent(part, Enumerable.Empty<Autofac.Core.Parameter>());
-            }
-            Container = container.BeginLifetimeScope();
+            Container = EngineOnMono.Build(builder).BeginLifetimeScope();
             Singleton<Engine.Services.ServiceLocator>.Instance.SetServiceSource(Container);
             pluginManager.StartPlugins(Container);
 
@@ -164,74 +139,6 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             Container.Dispose();
             CashRegister.Dispose();
-        }
-
-        /// <summary>
-        /// Registers a module of the program as Autofac does (its Load, then each registration and inner
-        /// module in order), passing over a registration whose type Mono cannot load: swapped out is the
-        /// product tree's image cache (it holds WPF images); the rest of the module stays.
-        /// </summary>
-        private static void RegisterOnMono(Autofac.Module module, IComponentRegistry registry)
-        {
-            var moduleBuilder = new ContainerBuilder();
-            typeof(Autofac.Module).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(module, new object[] { moduleBuilder });
-            foreach (var registration in (IEnumerable<DeferredCallback>)typeof(ContainerBuilder).GetField("_configurationCallbacks", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(moduleBuilder))
-            {
-                if (registration.Callback.Target is Autofac.Module inner)
-                {
-                    RegisterOnMono(inner, registry);
-                    continue;
-                }
-                try
-                {
-                    registration.Callback(registry);
-                }
-                catch (TypeLoadException)
-                {
-                }
-            }
-        }
-
-        /// <summary>
-        /// Caliburn's WPF platform provider (XamlPlatformProvider, as the bootstrapper sets it: a screen closes through its
-        /// conductor), with the work it hands to the WPF dispatcher, which does not run here, run on the caller's thread.
-        /// </summary>
-        private class PlatformOnMono : IPlatformProvider
-        {
-            private readonly IPlatformProvider wpf = new XamlPlatformProvider();
-            private readonly IPlatformProvider here = new DefaultPlatformProvider();
-
-            public bool InDesignMode => false;
-
-            public void BeginOnUIThread(System.Action action) => here.BeginOnUIThread(action);
-
-            public System.Threading.Tasks.Task OnUIThreadAsync(System.Action action) => here.OnUIThreadAsync(action);
-
-            public void OnUIThread(System.Action action) => here.OnUIThread(action);
-
-            public object GetFirstNonGeneratedView(object view) => wpf.GetFirstNonGeneratedView(view);
-
-            public void ExecuteOnFirstLoad(object view, Action<object> handler) => wpf.ExecuteOnFirstLoad(view, handler);
-
-            public void ExecuteOnLayoutUpdated(object view, Action<object> handler) => wpf.ExecuteOnLayoutUpdated(view, handler);
-
-            public System.Action GetViewCloseAction(object viewModel, ICollection<object> views, bool? dialogResult) => wpf.GetViewCloseAction(viewModel, views, dialogResult);
-        }
-
-        /// <summary>The shell's own properties (the lane neither closed nor an attendant logged in); Screen does the rest.</summary>
-        private class ShellOnMono : IInterceptor
-        {
-            public void Intercept(IInvocation invocation)
-            {
-                if (invocation.Method.DeclaringType.IsInterface && invocation.Method.ReturnType == typeof(bool))
-                {
-                    invocation.ReturnValue = false;
-                }
-                else
-                {
-                    invocation.Proceed();
-                }
-            }
         }
 
         /// <summary>ScoBootstrapper.NancyBootstrapper, with the kiosk's container in place of the bootstrapper's static one.</summary>
