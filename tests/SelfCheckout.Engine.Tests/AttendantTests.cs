@@ -36,8 +36,8 @@ using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.Tests
 {
-    // The attendant side as EngineModule joins it, on the stand-in cash register; screens, navigation,
-    // the number pad and the lane light are replaced by recorders.
+    // The attendant side as EngineModule joins it (with the kiosk tests' Mono swaps), on the stand-in cash register;
+    // screens, navigation, the number pad and the lane light are replaced by recorders.
     [Collection("cash register")]
     public class AttendantTests : IDisposable
     {
@@ -69,31 +69,14 @@ namespace SelfCheckout.Engine.Tests
             var builder = new ContainerBuilder();
             builder.RegisterType<EventAggregator>().As<IEventAggregator>().SingleInstance();
             builder.RegisterInstance(new Version(3, 0, 0, 0)).Named<Version>("MinimalCashRegisterVersionRequirement");
+            global::SelfCheckout.Bootstrapper.Tests.EngineOnMono.Register(builder);
             builder.RegisterModule<CashRegister.Integration.ServicesModule>();
-            // EngineModule's modules and registrations, without its assembly scans (they load the WPF views, which Mono lacks).
-            builder.RegisterModule<Services.ServicesModule>();
-            builder.RegisterModule<EventHandlers.EventHadlersModule>();
-            builder.RegisterModule<Services.Alerts.AlertsModule>();
-            builder.RegisterModule<Services.AttendantServices.AttendantModule>();
-            builder.RegisterModule<AttendantNotificationModule>();
-            builder.RegisterModule<ViewModelsModule>();
-            builder.RegisterModule<Commands.CommandsModule>();
-            builder.RegisterType<Payments.AfterTransactionStartedHelper>().SingleInstance();
             builder.RegisterType<Payments.PaymentProvider>().As<IPaymentProvider>().SingleInstance();
-            builder.Register(c => new VoidTransactionCustomerCommand(c.Resolve<IScoStateService>(), c.Resolve<IPaymentService>(), c.Resolve<IArticlesService>(), c.Resolve<IModalDialogService>(), c.Resolve<ITaskExecutor>())).AsSelf().SingleInstance();
-            builder.RegisterTypes(typeof(OpenLineCommand), typeof(CloseLineCommand), typeof(OpenLineInAssistedModeCommand), typeof(AssistModeCommand), typeof(BlockScoCommand),
-                    typeof(CashDepositCommand), typeof(CashWithdrawalCommand), typeof(UserTrainingCommand), typeof(ScanDocumentCommand), typeof(AgeVerificationCommand),
-                    typeof(AddMultipleItemsCommand), typeof(ChangePriceCommand), typeof(VoidEntryCommand), typeof(VoidTransactionCommand))
-                .AsSelf().As<AttendantCommand>().SingleInstance();
-            builder.RegisterTypes(typeof(ScoLockedViewModel), typeof(PaymentErrorViewModel), typeof(DocumentPluInputViewModel), typeof(AgeVerificationViewModel),
-                typeof(AlphaNumericInputViewModel), typeof(AskForLoyaltyCardViewModel), typeof(NumericInputViewModel), typeof(MessageViewModel), typeof(AwaitingForAttendantViewModel),
-                typeof(WeightArticleViewModel), typeof(VisualVerificationViewModel), typeof(WelcomeMessageViewModel), typeof(LoginPasswordAuthViewModel), typeof(PaymentStatusViewModel));
             builder.RegisterInstance(dialogs).As<IModalDialogService>();
             builder.RegisterInstance(navigation).As<INavigationService>();
             builder.RegisterInstance(numbers).As<IProvideValueService>();
             builder.RegisterInstance(beam).As<IBeam>();
-            builder.Register(c => new MainViewModel(null)).SingleInstance();
-            container = builder.Build();
+            container = global::SelfCheckout.Bootstrapper.Tests.EngineOnMono.Build(builder);
 
             var sco = container.Resolve<Communication.Interfaces.IScoService>();
             sco.VoidTransaction(new VoidTransactionRequest());
