@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace SelfCheckout.SecurityScale.Views
+{
+	public partial class SecurityScaleAttendantPanelPluginView : UserControl
+	{
+		public SecurityScaleAttendantPanelPluginView()
+		{
+			InitializeComponent();
+		}
+	}
+}
