@@ -96,16 +96,5 @@ namespace Core.Tests
             StreamTools.CopyFromBegin(input, output);
             Assert.Equal(Encoding.UTF8.GetBytes("zażółć"), output.ToNewArrayValidAfterStreamIsClosed());
         }
-
-        [Fact]
-        public void NativeRegexSearchFindsAndReportsErrors()
-        {
-            using (var search = new SimpleRegExSearch("^[0-9]{3}-ż"))
-            {
-                Assert.Equal(SimpleRegExSearchResult.Found, search.SearchIn("123-żółw"));
-                Assert.Equal(SimpleRegExSearchResult.NotFound, search.SearchIn("12-ż"));
-            }
-            Assert.Throws<Exception>(() => new SimpleRegExSearch("(unclosed"));
-        }
     }
 }

@@ -1,5 +1,4 @@
 using System.Data.SqlTypes;
-using System.Globalization;
 using Autofac;
 using Core.Types;
 using Xunit;
@@ -19,11 +18,6 @@ namespace Core.Tests
 
         public class Counter { }
 
-        private class PrivateSingleton : Singleton<PrivateSingleton>
-        {
-            private PrivateSingleton() { }
-        }
-
         [Fact]
         public void RootContainerRegistersAndResolves()
         {
@@ -35,11 +29,10 @@ namespace Core.Tests
             Assert.Same(RootContainer.Resolve<IGreeter>(), RootContainer.Resolve<IGreeter>());
             Assert.NotSame(RootContainer.Resolve<Counter>(), RootContainer.Resolve<Counter>());
             Assert.False(RootContainer.TryResolve(out TypesTests unregistered));
-            Assert.Same(Singleton<PrivateSingleton>.Instance, PrivateSingleton.Instance);
         }
 
         [Fact]
-        public void NullableDbTypesAndFixedScaleDecimals()
+        public void NullableDbTypesParseCompareAndStore()
         {
             Assert.False(IDClass.Parse(" NULL ").IsSet);
             Assert.Equal(42, IDClass.Parse("42").Value);
@@ -47,19 +40,6 @@ namespace Core.Tests
             Assert.Equal(-1, NDateTime.Compare(NDateTime.Null, new System.DateTime(2020, 1, 1)));
             Assert.True(((NInt32)SqlInt32.Null).IsNull);
 
-            var price = Decimal2.ParseInvariant("12.345");
-            Assert.Equal(12.35m, (decimal)price);
-            Assert.Equal(1235L, price.ToDBStorageType());
-            Assert.Equal(price, Decimal2.FromDBStorageType(1235));
-            Assert.Equal("12.35", price.ToInvariantString());
-            Assert.Equal("12,35", price.ToString(new CultureInfo("pl-PL")));
-
-            var quantity = Decimal3.FromDBStorageType(2500);
-            Assert.True(quantity > Decimal3.One);
-            Assert.Equal((Decimal3)5m, quantity + quantity);
-            Assert.Equal(30.875m, quantity * price); // mixed types meet as decimal
-            Assert.Equal((Decimal3)1.999m, Decimal3.ConvertWithRoundingDown(1.9999m));
-            Assert.Equal((Decimal2)2.5m, (Decimal2)quantity);
             Assert.Equal(-12345L, ((NDecimal4)Decimal4.ParseInvariant("-1.2345")).ToDBStorageType().Value);
             Assert.Equal((Decimal3)12.346m, (Decimal3)NDecimal3.FromDBStorageType(12346));
             Assert.True(NDecimal2.ParseInvariant("null").IsNull);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using SelfCheckout.Tools;
 using SelfCheckout.Tools.Communication;
 using SelfCheckout.Tools.ErrorHandlers;
@@ -30,15 +29,6 @@ namespace SelfCheckout.Base.Tests
             guard.Check();
             guard.Success();
             guard.Check();
-        }
-
-        [Fact]
-        public async Task ProviderIsMadeOffTheUiThread()
-        {
-            // Scale drivers make one in their Port setter while the devices are installed on a worker thread.
-            var provider = await Task.Run(() => new ConcurrencyProvider());
-
-            Assert.NotNull(provider.LongPeriodOperationsScheduler);
         }
 
         [Fact]

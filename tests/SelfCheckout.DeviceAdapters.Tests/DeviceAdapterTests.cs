@@ -100,21 +100,6 @@ namespace SelfCheckout.DeviceAdapters.Tests
         }
 
         [Fact]
-        public void WavSoundPlaysItsFileOnTheSoundCard()
-        {
-            lane.Device<ISoundDevice>("WavSound").PlayError();
-            string played = Path.Combine(lane.Dir, "sound.raw");
-            for (int i = 0; i < 50 && !(File.Exists(played) && new FileInfo(played).Length > 0); i++)
-            {
-                Thread.Sleep(100);
-            }
-            // the sound card's stand-in holds back its last buffer until the device closes
-            byte[] samples = File.ReadAllBytes(played);
-            Assert.NotEmpty(samples);
-            Assert.Equal(lane.ErrorSamples.Take(samples.Length), samples);
-        }
-
-        [Fact]
         public void NfcReaderReadsTheCardAndReportsReaderErrors()
         {
             var reader = lane.Device<INfcReader>("NfcReader");

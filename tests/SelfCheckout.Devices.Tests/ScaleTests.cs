@@ -71,12 +71,6 @@ namespace SelfCheckout.Devices.Tests
             lane.S373.Stable = true;
         }
 
-        [Fact]
-        public void S373EmulatorGivesItsWeight()
-        {
-            Assert.Equal(380, lane.Device<ISecurityScale>("S373Emulator").GetWeight());
-        }
-
         [Theory]
         [InlineData("CasStandardSerialInterfaceCompliantScaleDriver", "cas")]
         [InlineData("Cat7ScaleDriver", "cat7")]

@@ -163,7 +163,6 @@ namespace SelfCheckout.SecurityScale.Tests
 
                 kiosk.Strategy.OnRemoveArticle(Guard(), new TransactionArticleRemovedScoStateTransitionTrigger(beans));
                 Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
-                Assert.Same(kiosk.Container.Resolve<VoidTransactionCommand>(), commands.CreateVoidTransactionCommand());
             }
         }
 

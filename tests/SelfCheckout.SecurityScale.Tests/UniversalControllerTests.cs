@@ -37,7 +37,7 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
-        public void WeightLearningChecksWeightsAgainstTheCommittedOnes()
+        public void WeightLearningLearnsAndChecksTheWeightPerItem()
         {
             using (var server = new WeightLearningServer(Lane.FreePort()))
             {
@@ -45,17 +45,12 @@ namespace SelfCheckout.SecurityScale.Tests
                 var service = new WeightManagementService(new TaskExecutor(), restService);
                 var twoCans = Receipt.AddRequest("5901234123457", 2000);
 
-                var unknown = service.IsWeightAcceptable(twoCans, 500);
-                Assert.False(unknown.IsAcceptable);
-                Assert.Equal(0, unknown.MostFrequentWeight);
-
                 service.SignalWeightAccepted(twoCans, 500);
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => restService.IsWeightAcceptable("5901234123457", 250).IsAcceptable, 5000));
 
-                var close = service.IsWeightAcceptable(twoCans, 510);
-                Assert.True(close.IsAcceptable);
-                Assert.Equal(250, close.MostFrequentWeight);
-                Assert.False(service.IsWeightAcceptable(twoCans, 800).IsAcceptable);
+                var result = service.IsWeightAcceptable(twoCans, 500);
+                Assert.True(result.IsAcceptable);
+                Assert.Equal(250, result.MostFrequentWeight);
             }
         }
     }

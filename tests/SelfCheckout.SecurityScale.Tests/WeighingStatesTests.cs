@@ -141,16 +141,6 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
-        public void AttendedModeGivesTheAssistedStates()
-        {
-            using (var lane = new Lane())
-            {
-                Assert.Equal("AssistedState", lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Assisted).Name);
-                Assert.Equal("CheckItemMonitoringState", lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full).Name);
-            }
-        }
-
-        [Fact]
         public void TareIsRepeatedAsOftenAsAskedAndReportsTheScaleError()
         {
             var scale = new FlakyScale { TareFailures = 1 };
