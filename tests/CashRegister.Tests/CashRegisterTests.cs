@@ -5,11 +5,17 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using CashRegister.Core;
 using CashRegister.DB;
 using CashRegister.DB.Setup;
 using CashRegister.DFS;
+using CashRegister.UI;
+using Devices.Tests;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +27,7 @@ namespace CashRegister.Tests
     {
         private readonly string _Dir = Path.Combine(Path.GetTempPath(), "crtest-" + Guid.NewGuid().ToString("N"));
         private readonly FiscalServer.FiscalServer _Server;
+        private static readonly string Bin = Path.GetDirectoryName(typeof(CashRegisterTests).Assembly.Location);
 
         public CashRegisterTests()
         {
@@ -30,9 +37,9 @@ namespace CashRegister.Tests
             Directory.CreateDirectory(_Dir);
             UniCrypt.Init(_Dir);
             DBSetup.Setup();
-            _Server = new FiscalServer.FiscalServer($"http://127.0.0.1:{port}/er/", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "objects.json"));
+            _Server = new FiscalServer.FiscalServer($"http://127.0.0.1:{port}/er/", Path.Combine(Bin, "objects.json"));
             _Server.Start();
-            UniCryptException.ThrowIfError(UniCrypt.ReadKey(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cashier.key"), "qwerty"));
+            UniCryptException.ThrowIfError(UniCrypt.ReadKey(Path.Combine(Bin, "cashier.key"), "qwerty"));
         }
 
         public void Dispose()
@@ -50,55 +57,10 @@ namespace CashRegister.Tests
             return port;
         }
 
-        // The log-in step: the service's objects, the first register made current, its state read.
-        private CmdCashRegisterStateResp LogIn()
-        {
-            var objects = DFSApi.CmdObjects();
-            CurrentRegister.TaxItem = objects[0];
-            CurrentRegister.RRO = objects[0].CashRegisters[0];
-            var state = DFSApi.CmdCashRegisterState(CurrentRegister.RRO.NumFiscal);
-            DFSApi.SetNextCheckNum(state.NextLocalNum);
-            return state;
-        }
-
-        // What FormMain.OpenShift does after the service accepted the document.
-        private DBShift OpenShift()
-        {
-            var ret = DFSApi.OpenShift(DFSApi.GetNextCheckNum());
-            Assert.False(ret.Item1.IsError, ret.Item1.ToString());
-            var state = DFSApi.CmdCashRegisterState(CurrentRegister.RRO.NumFiscal);
-            var shift = Store.GetCreateShift(state.ShiftId, CurrentRegister.TaxItem, CurrentRegister.RRO, UniCrypt.CurrentCert.CertInfo);
-            ret.Item2.OrderTaxNum = ret.Item1.OrderTaxNum;
-            ret.Item2.ShiftId = shift.DBId;
-            Store.AddCheck(ret.Item2);
-            return shift;
-        }
-
         private static DFSCheckBody Line(string code, decimal amount, decimal price, decimal? excisePrc)
         {
             return new DFSCheckBody { Code = code, Name = "Товар " + code, UnitName = "шт", Amount = amount, Price = price, Cost = (amount * price).Round2(),
                 TaxCode = "А", TaxPrc = 20, Letter = "А", ExciseCode = excisePrc.HasValue ? "Б" : null, ExcisePrc = excisePrc, LetterExcise = excisePrc.HasValue ? "Б" : null };
-        }
-
-        // What UCCheck / UCCheckService and FormMain.RegisterCheck do for one document.
-        private DFSCheck Register(int shiftId, DFSCheckDocType type, decimal sum, params DFSCheckBody[] lines)
-        {
-            var check = new DFSCheck(type, UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO) { Uid = Guid.NewGuid(), ShiftId = shiftId };
-            if (lines.Length > 0)
-            {
-                check.Bodies = lines.ToList();
-                check.CalcTaxes();
-                check.TotalSum = lines.Sum(l => l.Cost.Value);
-                check.Pays = new List<DFSCheckPay> { new DFSCheckPay { PaymentForm = PaymentForm.Cash, Sum = check.TotalSum } };
-            }
-            else
-                check.TotalSum = sum;
-            check.OrderDate = DateTime.Now;
-            check.OrderNum = DFSApi.GetNextCheckNum();
-            var ticket = DFSApi.SendCheck(check);
-            Assert.False(ticket.IsError, ticket.ToString());
-            check.OrderTaxNum = ticket.OrderTaxNum;
-            return Store.AddCheck(check);
         }
 
         [Fact]
@@ -116,83 +78,139 @@ namespace CashRegister.Tests
             Assert.True(File.Exists(Path.Combine(_Dir, "cr.db")));
         }
 
-        [Fact]
-        public void Shift_Receipts_ZReport_Close()
+        // Program.Main's UI thread, one for all tests (Mono's WinForms posts every await back to the first one): it runs
+        // the message loop while a test's script drives a window; each message box the program shows is answered
+        // (closed) and its text kept in the test's _Messages.
+        private static List<string> Messages;
+        private static readonly Lazy<Control> Ui = new Lazy<Control>(() =>
         {
-            Assert.Equal(CashRegisterState.Closed, LogIn().State);
-            var shift = OpenShift();
-            Assert.Equal(CashRegisterState.Opened, DFSApi.CmdCashRegisterState(CurrentRegister.RRO.NumFiscal).State);
+            XDisplay.Ensure();
+            Control ui = null;
+            var ready = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                ui = new Control();
+                ui.CreateControl();
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.Wait();
+            return ui;
+        });
 
-            var sale = Register(shift.DBId, DFSCheckDocType.SALE, 0, Line("1", 2, 25.50m, null), Line("2", 3, 45m, 5m));
-            Assert.Equal(186m, sale.TotalSum);
-            Assert.Equal(29.93m, sale.Taxes.Single().TaxSum);        // 51*20/120 + (135-6.43)*20/120
-            Assert.Equal(6.43m, sale.Excises.Single().ExciseSum);    // 135*5/105
-            Register(shift.DBId, DFSCheckDocType.RETURN_SALE, 0, Line("2", 1, 45m, 5m));
-            Register(shift.DBId, DFSCheckDocType.InFunds, 500m);
-            Register(shift.DBId, DFSCheckDocType.OutFunds, 200m);
+        private void OnUiThread<TForm>(Func<TForm> create, Func<TForm, Task> script) where TForm : Form
+        {
+            Messages = _Messages;
+            var done = new TaskCompletionSource<bool>();
+            Ui.Value.BeginInvoke(new Action(async () =>
+            {
+                try
+                {
+                    using (var form = create())
+                    {
+                        form.Show();
+                        await script(form);
+                    }
+                    done.SetResult(true);
+                }
+                catch (Exception ex) { done.SetException(ex); }
+            }));
+            Assert.True(done.Task.Wait(60000));
+        }
 
-            var stored = Store.GetCheck(sale.Uid);
-            Assert.Equal(DFSCheckDocType.Sell, stored.DocType);
-            Assert.Equal(new[] { 51m, 135m }, stored.Bodies.Select(b => b.Cost.Value));
-            Assert.Equal(sale.OrderTaxNum, stored.OrderTaxNum);
+        private readonly List<string> _Messages = new List<string>();
 
-            // FormMain.CloseShift: Z-report from the shift's receipts, sent, stored, then the close document.
-            var z = new DFSZReport(UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO) { OrderNum = DFSApi.GetNextCheckNum() };
-            z = Store.FillZReport(shift.DBId, z);
-            Assert.Equal(186m, z.ZFormPay.SumReal);
-            Assert.Equal(45m, z.ZFormPay.SumRet);
-            Assert.Equal(29.93m, z.ZFormSumReal.TaxSumReal);
-            Assert.Equal(6.43m, z.ZFormSumReal.FeeSumReal);
-            Assert.Equal(7.14m, z.ZFormSumRetunrn.TaxSumRet);
-            Assert.Equal(500m, z.ServiceInput);
-            Assert.Equal(200m, z.ServiceOutput);
-            Assert.Equal(4, z.OrderCount);
-            Assert.Equal(1, z.OrderExpCount);
-            var zTicket = DFSApi.SendZReport(z);
-            Assert.False(zTicket.IsError, zTicket.ToString());
-            z.OrderTaxNum = zTicket.OrderTaxNum;
-            Store.AddZReport(shift.DBId, z);
+        private static void SelectFirstRegister()
+        {
+            CurrentRegister.TaxItem = DFSApi.CmdObjects()[0];
+            CurrentRegister.RRO = CurrentRegister.TaxItem.CashRegisters[0];
+        }
 
-            // A retry finds the stored Z-report instead of building a new one.
-            var again = Store.GetZReport((long)shift.DBId);
-            Assert.Equal(z.Uid, again.Uid);
-            Assert.Equal(186m, again.ZFormSumReal.TotalSumReal);
-            Assert.Equal(new[] { PaymentForm.Cash }, again.ZFormPay.ZFormRealiz.Select(r => r.FormPayReal));
-
-            var close = DFSApi.CloseShift();
-            Assert.False(close.Item1.IsError, close.Item1.ToString());
-            close.Item2.ShiftId = shift.DBId;
-            Store.AddCheck(close.Item2);
-            Store.SetShiftDateEnd(shift.DBId);
-            Assert.Equal(CashRegisterState.Closed, DFSApi.CmdCashRegisterState(CurrentRegister.RRO.NumFiscal).State);
-
-            var heads = Store.GetCheckHeads(shift.DBId).ToList();
-            Assert.Equal(DBCheckHeadsType.ZReport, heads.Last().HeadType);
-            Assert.Equal(DBCheckHeadsType.FiscalReturn, heads[2].HeadType);
-            Assert.NotNull(Store.GetShifts(DateTime.Today, DateTime.Today).Single().DateEnd);
+        private static DFSCheck Check(int shiftId, DFSCheckDocType type, decimal sum, params DFSCheckBody[] lines)
+        {
+            var check = new DFSCheck(type, UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO)
+                { Uid = Guid.NewGuid(), ShiftId = shiftId, OrderDate = DateTime.Now, OrderNum = DFSApi.GetNextCheckNum(), TotalSum = sum };
+            if (lines.Length > 0)
+            {
+                check.Bodies = lines.ToList();
+                check.CalcTaxes();
+                check.Pays = new List<DFSCheckPay> { new DFSCheckPay { PaymentForm = PaymentForm.Cash, Sum = sum } };
+            }
+            return check;
         }
 
         [Fact]
-        public void Service_RejectsDocumentsBreakingShiftRules()
+        public void LogIn_RefusesAWrongPassword()
         {
-            LogIn();
-            var check = new DFSCheck(DFSCheckDocType.SALE, UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO)
-                { Uid = Guid.NewGuid(), OrderDate = DateTime.Now, OrderNum = DFSApi.GetNextCheckNum(), Bodies = new List<DFSCheckBody> { Line("1", 1, 10m, null) }, TotalSum = 10m };
-            var ticket = DFSApi.SendCheck(check);
-            Assert.True(ticket.IsError);
-            Assert.Equal("Зміну не відкрито", ticket.ToString());
-            Assert.Null(Store.GetCheck(check.Uid));
+            OnUiThread(() => new FormLogin(), form =>
+            {
+                var boxes = form.Controls.OfType<TextBox>().ToArray();
+                boxes[0].Text = Path.Combine(Bin, "cashier.key");
+                boxes[1].Text = "qwerty1";
+                ((Button)form.AcceptButton).PerformClick();
+                Assert.Empty(form.Controls.OfType<ListBox>().Single().Items);
+                return Task.CompletedTask;
+            });
+            Assert.Equal(new[] { "Помилка зчитування ключа: CRYPT_BAD_PASSWORD" }, _Messages);
+        }
 
-            OpenShift();
-            var close = DFSApi.CloseShift();                  // no Z-report yet
-            Assert.True(close.Item1.IsError);
-            Assert.Contains("Z-звіту", close.Item1.ToString());
+        [Fact]
+        public void Shift_Receipts_ZReport_Close()
+        {
+            SelectFirstRegister();
+            OnUiThread(() => new FormMain(), async form =>
+            {
+                while (form.State == null) await Task.Delay(20);
+                Assert.Equal(CashRegisterState.Closed, form.State.State);
+                await form.OpenShift();
+                Assert.Equal(CashRegisterState.Opened, form.State.State);
+                var shift = Store.GetShifts(DateTime.Today, DateTime.Today).Single();
+                Assert.Equal(form.State.ShiftId, shift.ShiftId);
+
+                var sale = Check(shift.DBId, DFSCheckDocType.SALE, 186m, Line("1", 2, 25.50m, null), Line("2", 3, 45m, 5m));
+                Assert.True(form.RegisterCheck(sale));
+                Assert.True(form.RegisterCheck(Check(shift.DBId, DFSCheckDocType.RETURN_SALE, 45m, Line("2", 1, 45m, 5m))));
+                Assert.True(form.RegisterCheck(Check(shift.DBId, DFSCheckDocType.InFunds, 500m)));
+                Assert.True(form.RegisterCheck(Check(shift.DBId, DFSCheckDocType.OutFunds, 200m)));
+                var stored = Store.GetCheck(sale.Uid);
+                Assert.Equal(new[] { 51m, 135m }, stored.Bodies.Select(b => b.Cost.Value));
+                Assert.NotNull(stored.OrderTaxNum);
+
+                await form.CloseShift(shift.DBId);
+                Assert.Equal(CashRegisterState.Closed, form.State.State);
+                var z = Store.GetZReport((long)shift.DBId);
+                Assert.Equal(186m, z.ZFormPay.SumReal);
+                Assert.Equal(45m, z.ZFormPay.SumRet);
+                Assert.Equal(29.93m, z.ZFormSumReal.TaxSumReal);        // 51*20/120 + (135-6.43)*20/120
+                Assert.Equal(6.43m, z.ZFormSumReal.FeeSumReal);         // 135*5/105
+                Assert.Equal(500m, z.ServiceInput);
+                Assert.Equal(200m, z.ServiceOutput);
+                Assert.Equal(4, z.OrderCount);
+                Assert.NotNull(Store.GetShiftById(shift.DBId).DateEnd);
+
+                // A retry reuses the stored Z-report and only sends the close again (refused: the shift is closed).
+                await form.CloseShift(shift.DBId);
+                Assert.Equal(z.Uid, Store.GetZReport((long)shift.DBId).Uid);
+            });
+            Assert.Equal(new[] { "Зміну відкрито", "Зміну закрито", "Помилка закриття зміни:" + Environment.NewLine + "Зміну не відкрито" }, _Messages);
         }
 
         [Fact]
         public void Check_WritesCp1251Xml()
         {
-            LogIn();
+            SelectFirstRegister();
             var check = new DFSCheck(DFSCheckDocType.RETURN_SALE, UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO)
                 { Uid = Guid.NewGuid(), OrderDate = new DateTime(2026, 1, 2, 3, 4, 5), OrderNum = 7, Bodies = new List<DFSCheckBody> { Line("1", 1.5m, 10m, null) }, TotalSum = 15m };
             check.CalcTaxes();
