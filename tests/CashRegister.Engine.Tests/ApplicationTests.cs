@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -136,16 +137,16 @@ namespace CashRegister.Engine.Tests
         }
 
         [Fact]
-        public void ExceptionReachesRestartHandler()
+        public void ConsoleProgramShowsTheErrorScreenAndExitsWithTheRestartCode()
         {
-            ExceptionHandlersManager.Instance.Register(typeof(Exception), new ProgramTerminationExceptionHandler().OnProgramRestartException);
-            StateFactory.Instance.Register("ModalErrorState", (form, args) => new TestState(form + ":" + args[1], log, (s, e) => s.Return()));
-
-            var app = Run(new TestState("A", log, (s, e) => { if (e.Message == "fail") throw new InvalidOperationException("jam"); }), false, "fail", "ok");
-
-            Assert.Contains("ResTerminalErrorForm:jam ok", log);
-            Assert.Equal(BaseApplication.ReturnCodes.ApplicationRestart, app.ReturnCode);
-            Assert.False(ThreadManager.Instance.IsRunning);
+            string bin = Path.GetDirectoryName(typeof(ApplicationTests).Assembly.Location), output = Path.GetTempFileName();
+            // Output to a file: the emergency kill's shell would hold a pipe open for its 35 seconds.
+            var program = Process.Start(new ProcessStartInfo("sh", $"-c 'exec mono \"{bin}/CashRegisterWin.exe\" >\"{output}\" 2>/dev/null'") { UseShellExecute = false, RedirectStandardInput = true });
+            program.StandardInput.Write("login jk Jan\nfail jam\nok\n");
+            program.StandardInput.Close();
+            Assert.True(program.WaitForExit(30000));
+            Assert.Equal(2, program.ExitCode);
+            Assert.Contains("[ResTerminalErrorForm] ProgramTermination: jam", File.ReadAllText(output));
         }
 
         [Fact]
