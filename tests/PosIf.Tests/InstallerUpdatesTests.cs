@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Microsoft.Deployment.WindowsInstaller;
@@ -37,6 +38,19 @@ namespace PosIf.Tests
                     return command.ExecuteScalar();
                 }
             }
+        }
+
+        [Fact]
+        public void ChecksIfAnInstalledProgramIsUpdated()
+        {
+            Assert.Equal(ActionResult.Success, CustomActions.CheckIfUpdate(session));
+            Assert.Equal("0", session["ISUPDATE"]);
+
+            string program = typeof(CustomActions).Assembly.Location;
+            File.Copy(program, Path.Combine(dir, "SelfCheckout.vanilla.exe"));
+            Assert.Equal(ActionResult.Success, CustomActions.CheckIfUpdate(session));
+            Assert.Equal("1", session["ISUPDATE"]);
+            Assert.Equal(FileVersionInfo.GetVersionInfo(program).FileVersion, session["CURRENTVERSION"]);
         }
 
         [Fact]
