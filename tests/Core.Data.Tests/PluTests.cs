@@ -57,6 +57,20 @@ namespace Core.Data.Tests
         }
 
         [Fact]
+        public void PriceEmbeddedCodeGivesItsValueAndItsArticlesCode()
+        {
+            const string prices = @"<SavePluConfig><Masks><Mask><Id>c</Id><Value>29NNNNNCCCCCK</Value></Mask><Mask><Id>cdb</Id><Value>29NNNNN00000K</Value></Mask></Masks>
+  <MaskDefinitions><Mask><MaskId>c</MaskId><Priority>1</Priority><Features><Feature><Name>type</Name><Value>C</Value></Feature></Features>
+    <ExtendMasks><Mask><Type>db</Type><Id>cdb</Id></Mask></ExtendMasks></Mask></MaskDefinitions></SavePluConfig>";
+            new PluConfigurationReader().ReadConfigFromFile(new MemoryStream(Encoding.UTF8.GetBytes(prices)), true);
+
+            var plu = new global::Core.Plu.Plu("2912345019990");
+            Assert.True(plu.HasValue);
+            Assert.Equal(19.99m, (decimal)plu.GetValue());
+            Assert.Equal("2912345000004", plu.DBPlu);
+        }
+
+        [Fact]
         public void MasksWithTheSamePriorityAreRejected()
         {
             Assert.ThrowsAny<Exception>(() => Read(1, 1));
