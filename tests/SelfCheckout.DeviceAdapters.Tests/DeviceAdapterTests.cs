@@ -118,8 +118,8 @@ namespace SelfCheckout.DeviceAdapters.Tests
         public void NfcReaderReadsTheCardAndReportsReaderErrors()
         {
             var reader = lane.Device<INfcReader>("NfcReader");
-            File.WriteAllText(Path.Combine(lane.Dir, "card"), "UID=04123456\nATR=3B8F8001804F0CA000000306030001000000006A\n");
-            Assert.Equal("56341204", reader.EndRead(reader.BeginUidRead(2000, null, null)));
+            File.WriteAllText(Path.Combine(lane.Dir, "card"), "UID=04A1B2C3D4E5F6\nATR=3B8F8001804F0CA000000306030001000000006A\n");
+            Assert.Equal("F6E5D4C3B2A104", reader.EndRead(reader.BeginUidRead(2000, null, null)));
             Assert.Equal(CardType.MifareClassic1k, reader.CardType);
 
             // a command the card does not know is answered with an error status

@@ -37,10 +37,9 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
         {
             var command = new byte[]{0xFF, 0xCA, 0x00, 0x00, 0x00 };
             var response = ExecuteCommand(timeout, ref command);
-            // Only runs of two decimal digits in the hex reply are matched, and the pieces are
-            // joined in reverse order, e.g. reply "04123456" gives "04","12","34","56" and returns
-            // "56341204".
-            var matchCollection = System.Text.RegularExpressions.Regex.Matches(response, @"\d{2}");
+            // Each hex byte of the reply is matched, and the bytes are joined in reverse order,
+            // e.g. reply "04A1B2C3" gives "04","A1","B2","C3" and returns "C3B2A104".
+            var matchCollection = System.Text.RegularExpressions.Regex.Matches(response, @"[0-9A-F]{2}");
             var bytes = matchCollection.Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).ToArray();
             return string.Join("", bytes.Reverse());
         }
