@@ -103,6 +103,24 @@ namespace SelfCheckout.Plugins.Tests
         }
 
         [Fact]
+        public void RemoteVoidMovesTheLaneAsTheEnginesVoid()
+        {
+            using (var kiosk = new Kiosk("SelfCheckout.RemoteManagement"))
+            {
+                kiosk.StartListener();
+                kiosk.CashRegister.Values["VoidTransaction"] = new CashRegister.Responses.VoidTransactionResult { Success = true };
+                object trigger = null;
+                kiosk.StateService.Values["RequestTransition"] = (Func<object[], object>)(args => trigger = args[0]);
+                const string voidTransaction = "{2D9B7A64-51C8-4F0E-8B3A-E7149C6D0A25}";
+
+                var posActionId = (string)Put(kiosk, "command/" + voidTransaction, "{'Identity':{'PosOperatorId':'5'}}")["PosAction"]["PosActionId"];
+                var body = "{'Identity':{'PosOperatorId':'5'},'PosActionResponse':{'PosActionId':'" + posActionId + "','Result':0}}";
+                Assert.Equal("Accepted", (string)Put(kiosk, "command/" + voidTransaction + "/PosAction/" + posActionId, body)["Result"]);
+                Assert.Equal(ScoStateTransitionTriggerType.TransactionVoided, trigger);
+            }
+        }
+
+        [Fact]
         public void RejectsAnUnknownCommandAndASecondCommandWhileOneIsPending()
         {
             using (var kiosk = new Kiosk("SelfCheckout.RemoteManagement"))

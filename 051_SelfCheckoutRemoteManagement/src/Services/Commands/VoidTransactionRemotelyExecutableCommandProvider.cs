@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Entities.PosAction;
 using SelfCheckout.CashRegister.Requests;
+using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.RemoteManagement.Interfaces;
 using SelfCheckout.RemoteManagement.Interfaces.Entities;
 
@@ -14,12 +15,14 @@ namespace SelfCheckout.RemoteManagement.Services.Commands
     internal class VoidTransactionRemotelyExecutableCommandProvider : AttendantCommandProvider, IRemotelyExecutableAttendantCommandCreator
     {
         private readonly LorleRelRegisterService cashRegisterService;
+        private readonly IScoStateService scoStateService;
         private bool isInState;
 
-        public VoidTransactionRemotelyExecutableCommandProvider(LorleRelRegisterService cashRegisterService)
+        public VoidTransactionRemotelyExecutableCommandProvider(LorleRelRegisterService cashRegisterService, IScoStateService scoStateService)
             : base("{2D9B7A64-51C8-4F0E-8B3A-E7149C6D0A25}", "Anuluj transakcję", "VoidTransactionScoRight")
         {
             this.cashRegisterService = cashRegisterService;
+            this.scoStateService = scoStateService;
             cashRegisterService.Subscribe((LorleRelRegisterService service) =>
             {
                 var started = service.IsCurrentReceiptStarted();
@@ -44,20 +47,22 @@ namespace SelfCheckout.RemoteManagement.Services.Commands
 
         public override IAttendantCommand CreateCommand()
         {
-            return new VoidTransactionCommand(Id, cashRegisterService);
+            return new VoidTransactionCommand(Id, cashRegisterService, scoStateService);
         }
 
         private class VoidTransactionCommand : IAttendantCommand
         {
             private readonly LorleRelRegisterService cashRegisterService;
+            private readonly IScoStateService scoStateService;
             private readonly string posActionId = Guid.NewGuid().ToString();
 
             public string CommandId { get; }
 
-            public VoidTransactionCommand(string commandId, LorleRelRegisterService cashRegisterService)
+            public VoidTransactionCommand(string commandId, LorleRelRegisterService cashRegisterService, IScoStateService scoStateService)
             {
                 CommandId = commandId;
                 this.cashRegisterService = cashRegisterService;
+                this.scoStateService = scoStateService;
             }
 
             public Task<CommandExecutionResult> Start(CommandExecutionContext context)
@@ -78,6 +83,8 @@ namespace SelfCheckout.RemoteManagement.Services.Commands
                 return Task.Run(() =>
                 {
                     var result = cashRegisterService.VoidTransaction(new VoidTransactionRequest { MessageGuid = Guid.NewGuid().ToString() });
+                    if (result.Success)
+                        scoStateService.RequestTransition(ScoStateTransitionTriggerType.TransactionVoided);
                     return new CommandExecutionResult
                     {
                         CommandId = CommandId,
