@@ -37,9 +37,10 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void ContainerBuildsFromTheShippedConfigurationWithEveryPlugin()
         {
             XDocument shipped = XDocument.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml"));
-            Assert.All(shipped.Descendants("Plugin"), p => Assert.Equal("true", (string)p.Attribute("enabled")));
-            // All but the developer console, whose WPF parts Mono cannot build (see Kiosk).
-            Assert.Equal(shipped.Descendants("Plugin").Select(p => (string)p.Attribute("assembly")).Where(a => a != "SelfCheckout.DeveloperConsole"), kiosk.Plugins);
+            // Every plug-in but the second weighing controller (GarvoTix, present for a switch from 055).
+            Assert.Equal(new[] { "SelfCheckout.GarvoTix" }, shipped.Descendants("Plugin").Where(p => (string)p.Attribute("enabled") != "true").Select(p => (string)p.Attribute("assembly")));
+            // All of them but the developer console, whose WPF parts Mono cannot build (see Kiosk).
+            Assert.Equal(shipped.Descendants("Plugin").Select(p => (string)p.Attribute("assembly")).Where(a => a != "SelfCheckout.DeveloperConsole" && a != "SelfCheckout.GarvoTix"), kiosk.Plugins);
 
             Assert.Contains(kiosk.Container.Resolve<IEnumerable<IApplicationStartupItem>>(), item => item is PosCommunicationApplicationStartupItem);
             Assert.Contains(kiosk.Container.Resolve<IEnumerable<Nancy.NancyModule>>(), module => module is CashRegisterListenerModule);
