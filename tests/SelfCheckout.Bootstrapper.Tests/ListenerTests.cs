@@ -168,9 +168,20 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void PluginRoutesAreServedOnTheSameHost()
         {
             Assert.Contains("SelfCheckout.Plugins.StatusReport", kiosk.Plugins);
-            var request = new HttpRequestMessage(HttpMethod.Get, "sco-status-report/v1/");
-            request.Headers.Accept.ParseAdd("application/json");
-            Assert.NotNull(Json(http.SendAsync(request))["customerScale"]);
+            Func<long> netWeight = () =>
+            {
+                var request = new HttpRequestMessage(HttpMethod.Get, "sco-status-report/v1/");
+                request.Headers.Accept.ParseAdd("application/json");
+                return (long)Json(http.SendAsync(request))["customerScale"]["netWeight"];
+            };
+            // The shipped configuration has the customer scale monitored: the report follows its weight.
+            long before = netWeight();
+            ((Devices.Interfaces.Scales.IScaleManipulator)global::CashRegister.Engine.Devices.Devices.Instance["CustomerScale"]).IncrementWeight(250);
+            for (int i = 0; i < 50 && netWeight() == before; i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal(before + 250, netWeight());
         }
 
         /// <summary>Takes every event (naming the engine's event type here would load the engine before Startup).</summary>
