@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using SelfCheckout.CashRegister.Entities;
 
@@ -81,7 +82,8 @@ namespace SelfCheckout.CashRegister.Requests
     {
         public string MessageGuid { get; set; }
 
-        public List<int> PositionNumbers { get; set; }
+        /// <summary>Tells which of the receipt's positions are voided.</summary>
+        public Func<ReceiptPosition, bool> Filter { get; set; }
     }
 
     public class PaymentRequest

@@ -24,11 +24,13 @@ namespace SelfCheckout.Engine.EventHandlers
 
             // AsSelf also lets the barcode handler be resolved by its own type, which gives access
             // to RegisterCustomBarcodeHandler on the same singleton that handles the events.
-            builder.RegisterType<BarcodeEnteredEventHandler>().As<IEventHandler>().AsSelf().SingleInstance();
+            builder.RegisterType<BarcodeEnteredEventHandler>().As<IEventHandler>().AsSelf().SingleInstance()
+                .OnActivated(args => args.Instance.RegisterCustomBarcodeHandler(new Utils.AttendantBarcodeHandler(args.Context.Resolve<INavigationService>()).HandleBarcode, 0));
             builder.RegisterType<BeforeShowMessageEventHandler>().As<IEventHandler>().SingleInstance();
             builder.RegisterType<DocumentScannedEventHandler>().As<IEventHandler>().SingleInstance();
             builder.RegisterType<TransformReceiptEventHandler>().As<IEventHandler>().SingleInstance();
             builder.RegisterType<TransformReceiptNipEventHandler>().As<IEventHandler>().SingleInstance();
+            builder.RegisterType<ShowCustomerMessageRequestedEventHandler>().As<IEventHandler>().SingleInstance();
         }
     }
 }

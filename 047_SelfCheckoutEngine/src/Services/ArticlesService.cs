@@ -2,7 +2,7 @@
  * The scan-item core. AddArticle asks the cash register for the code's details, takes the weight
  * of a weighed article from the customer scale, opens the transaction on the cash register when
  * none is open, adds the item (in the quantity set beforehand, if any) and moves the state machine to
- * ReceiptAddArticle with the added positions. A refused code or a failed call is published as an
+ * ReceiptAddArticle with the added positions (and the weight of an article weighed at the lane). A refused code or a failed call is published as an
  * ArticleProcessingErrorEvent; unless an observer handles it, the customer is shown the error's
  * message (ScoMessage.<ErrorType>). Voids go through the void controller of their requester (the
  * attendant's commands use the attendant's), age articles are voided when the customer's age is
@@ -81,6 +81,7 @@ namespace SelfCheckout.Engine.Services
                 }
 
                 long? storedQuantity = quantity?.Value.ToDBStorageType();
+                WeighedArticleData weighedArticleData = null;
                 if (storedQuantity == null && details.WeighingRequired)
                 {
                     ScaleWeight weight = ScaleWeightHelper.Instance.UpdateWeight();
@@ -90,6 +91,7 @@ namespace SelfCheckout.Engine.Services
                         return;
                     }
                     storedQuantity = (long)(weight.Weight * 1000);
+                    weighedArticleData = new WeighedArticleData(0, (int)storedQuantity);
                 }
 
                 if (cashRegisterService.Receipt == null)
@@ -110,7 +112,7 @@ namespace SelfCheckout.Engine.Services
                 }
 
                 scoStateService.RequestTransition(new TransactionArticleAddedScoStateTransitionTrigger(
-                    result.Entry?.Positions ?? new List<ReceiptPosition>(), barcode.Source));
+                    result.Entry?.Positions ?? new List<ReceiptPosition>(), barcode.Source, weighedArticleData));
             }
             finally
             {
@@ -164,17 +166,13 @@ namespace SelfCheckout.Engine.Services
                 return;
             }
 
-            var ageArticles = receipt.Positions
-                .Select((position, index) => new { position, index })
-                .Where(p => p.position.Article != null && p.position.Article.MinimumCustomerAge > 0)
-                .Select(p => p.index)
-                .ToList();
-            if (ageArticles.Count == 0)
+            Func<ReceiptPosition, bool> ageArticle = p => p.Article != null && p.Article.MinimumCustomerAge > 0;
+            if (!receipt.Positions.Any(ageArticle))
             {
                 return;
             }
 
-            VoidEntryResult result = await Task.Run(() => cashRegisterService.VoidEntries(new VoidEntriesRequest { PositionNumbers = ageArticles }));
+            VoidEntryResult result = await Task.Run(() => cashRegisterService.VoidEntries(new VoidEntriesRequest { Filter = ageArticle }));
             if (result != null && result.Success)
             {
                 scoStateService.RequestTransition(new TransactionArticleRemovedScoStateTransitionTrigger(result.Removed));

@@ -373,7 +373,7 @@ namespace SelfCheckout.Engine.Services
         {
             var positionsToVoidWithIndex = Receipt.Positions
                 .Select((pos, index) => Tuple.Create(pos, index))
-                .Where(t => voidEntriesRequest.PositionNumbers.Contains(t.Item2))
+                .Where(t => voidEntriesRequest.Filter(t.Item1))
                 .Reverse()
                 .ToList();
 

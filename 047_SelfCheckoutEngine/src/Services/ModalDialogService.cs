@@ -82,7 +82,7 @@ namespace SelfCheckout.Engine.Services
 
         public Task ShowInformation(MessageText message, Recipient recipient) => ShowInformation(message, recipient, null);
 
-        public Task ShowInformation(MessageText message, Recipient recipient, ShowMessageOptions options) =>
+        public Task ShowInformation(MessageText message, Recipient recipient, Engine.Interfaces.ShowMessageOptions options) =>
             InternalShowMessage(message, recipient, BasicList.OK, options, CancellationToken.None);
 
         public async Task ShowFarewellDialog(CancellationToken cancellationToken)
@@ -106,7 +106,7 @@ namespace SelfCheckout.Engine.Services
         public Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType) =>
             ConfirmMessage(message, recipient, messageType, null);
 
-        public async Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType, ShowMessageOptions options)
+        public async Task<ConfirmResult?> ConfirmMessage(MessageText message, Recipient recipient, ConfirmType messageType, Engine.Interfaces.ShowMessageOptions options)
         {
             var confirmOptions = messageType == ConfirmType.Cancel ? BasicList.Cancel : BasicList.YesNo;
             var confirmResult = await InternalShowMessage(message, recipient, confirmOptions, options, CancellationToken.None);
@@ -149,7 +149,7 @@ namespace SelfCheckout.Engine.Services
             }
         }
 
-        public async Task<ConfirmResult?> ShowYesNoDialog(MessageText message, Recipient recipient, ShowMessageOptions options, CancellationToken cancellationToken)
+        public async Task<ConfirmResult?> ShowYesNoDialog(MessageText message, Recipient recipient, Engine.Interfaces.ShowMessageOptions options, CancellationToken cancellationToken)
         {
             var confirmOptions = BasicList.YesNo;
             var confirmResult = await InternalShowMessage(message, recipient, confirmOptions, options, cancellationToken);
@@ -241,7 +241,7 @@ namespace SelfCheckout.Engine.Services
             return await (inputScreen.TaskCompletionSource.Task);
         }
 
-        private async Task<BasicOption?> InternalShowMessage(MessageText message, Recipient recipient, BasicList confirmOptions, ShowMessageOptions options, CancellationToken cancellationToken)
+        private async Task<BasicOption?> InternalShowMessage(MessageText message, Recipient recipient, BasicList confirmOptions, Engine.Interfaces.ShowMessageOptions options, CancellationToken cancellationToken)
         {
             var builder = new MessageConfiguration.Builder()
                 .WithCancellationToken(cancellationToken)

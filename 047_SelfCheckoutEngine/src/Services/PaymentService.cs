@@ -1,9 +1,14 @@
 /*
- * Pays the receipt. Pay opens the payment on the cash register (begin entering payment) and moves
- * the state machine to payment. A tender is added by its payment's strategy (by tender type,
+ * Pays the receipt. Pay runs the actions before payment (age and visual verification, paid bags, ...);
+ * when they all confirm it opens the payment on the cash register (begin entering payment), moves
+ * the state machine to payment and shows the payment screen with the registered tenders until the
+ * receipt is paid or the customer goes back. A tender is added by its payment's strategy (by tender type,
  * tender selector or barcode); while it runs HandlingPayment is set. When the tenders cover the
  * total the cash register closes the receipt: the receipt is finalized and the transaction closed.
  */
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using SelfCheckout.CashRegister;
@@ -11,8 +16,11 @@ using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.CashRegister.Responses;
 using SelfCheckout.Engine.Events;
+using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Notifications;
+using SelfCheckout.Engine.Payments;
 using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.Engine.ViewModels.Interfaces;
 
 namespace SelfCheckout.Engine.Services
 {
@@ -21,13 +29,20 @@ namespace SelfCheckout.Engine.Services
         private readonly LorleRelRegisterService cashRegisterService;
         private readonly IScoStateService scoStateService;
         private readonly IEventAggregator eventAggregator;
+        private readonly Lazy<BeforeEnterPaymentViewHelper> beforeEnterPaymentViewHelper;
+        private readonly Lazy<IPaymentScreenProvider> paymentScreenProvider;
+        private readonly Lazy<INavigationService> navigationService;
         private readonly ILog logger = LogManager.GetLogger(typeof(PaymentService));
 
-        public PaymentService(LorleRelRegisterService cashRegisterService, IScoStateService scoStateService, IEventAggregator eventAggregator)
+        public PaymentService(LorleRelRegisterService cashRegisterService, IScoStateService scoStateService, IEventAggregator eventAggregator,
+            Lazy<BeforeEnterPaymentViewHelper> beforeEnterPaymentViewHelper, Lazy<IPaymentScreenProvider> paymentScreenProvider, Lazy<INavigationService> navigationService)
         {
             this.cashRegisterService = cashRegisterService;
             this.scoStateService = scoStateService;
             this.eventAggregator = eventAggregator;
+            this.beforeEnterPaymentViewHelper = beforeEnterPaymentViewHelper;
+            this.paymentScreenProvider = paymentScreenProvider;
+            this.navigationService = navigationService;
         }
 
         public bool HandlingPayment { get; private set; }
@@ -54,10 +69,29 @@ namespace SelfCheckout.Engine.Services
 
         public async Task Pay()
         {
-            var result = await Task.Run(() => cashRegisterService.BeginEnteringPayment(new BeginEnteringPaymentRequest()));
-            if (result != null && result.Success)
+            if (await beforeEnterPaymentViewHelper.Value.ExecuteAsync() != EnterPaymentResult.EnterConfirmed)
             {
-                scoStateService.RequestTransition(ScoStateTransitionTriggerType.PaymentRequested);
+                return;
+            }
+
+            var result = await Task.Run(() => cashRegisterService.BeginEnteringPayment(new BeginEnteringPaymentRequest()));
+            if (result == null || !result.Success)
+            {
+                return;
+            }
+            scoStateService.RequestTransition(ScoStateTransitionTriggerType.PaymentRequested);
+
+            while (cashRegisterService.Receipt != null)
+            {
+                List<Payment> payments = cashRegisterService.AvailablePayments.ToList();
+                var screen = (ISelectionInputHostScreen)paymentScreenProvider.Value.ProvideScreen();
+                navigationService.Value.NavigateTo(screen);
+                Tuple<BasicOption, int> selection = await screen.TaskCompletionSource.Task;
+                if (selection.Item2 < 0)
+                {
+                    return;
+                }
+                await AddPayment(payments[selection.Item2]);
             }
         }
 

@@ -50,6 +50,7 @@ namespace SelfCheckout.Engine.Services
             builder.RegisterType<PaymentContentViewModelFactoryLookup>().As<IPaymentContentViewModelFactory>().SingleInstance();
 
             builder.RegisterType<PaymentService>().As<CashRegister.IPaymentService>().SingleInstance();
+            builder.RegisterType<Payments.PaymentScreenProvider>().As<IPaymentScreenProvider>().SingleInstance();
             builder.RegisterType<Payments.PaymentAvailabilityVerifier>().As<IPaymentAvailabilityVerifier>().SingleInstance();
             builder.RegisterType<ProvideValueService>().As<IProvideValueService>();
 

@@ -43,6 +43,10 @@ namespace SelfCheckout.Engine.Services
                     eventService,
                     dialogService
             ));
+
+            this.factories.Add(
+                VoidRequester.System,
+                (dialogService, attendantInformation) => new ConfirmedVoidReceiptController(dialogService));
         }
 
         public void RegisterControllerFactory(VoidRequester requester, Func<IModalDialogService, AttendantInformation, IVoidReceiptController> factory) {
@@ -51,6 +55,20 @@ namespace SelfCheckout.Engine.Services
 
         public IVoidReceiptController Create(VoidRequester requester, IModalDialogService dialogService, AttendantInformation attendantInformation) {
             return this.factories[requester](dialogService, attendantInformation);
+        }
+
+        // A void the system decided (e.g. the abandoned receipt's, already confirmed): no more questions.
+        private class ConfirmedVoidReceiptController : IVoidReceiptController
+        {
+            private readonly IModalDialogService dialogService;
+
+            public ConfirmedVoidReceiptController(IModalDialogService dialogService) => this.dialogService = dialogService;
+
+            public async System.Threading.Tasks.Task<bool> VoidReceipt(Func<IModalDialogService, AttendantInformation, System.Threading.Tasks.Task> voidReceipt, VoidRequester requester)
+            {
+                await voidReceipt(dialogService, null);
+                return true;
+            }
         }
     }
 }

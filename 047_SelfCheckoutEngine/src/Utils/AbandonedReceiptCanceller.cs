@@ -1,10 +1,8 @@
 using System;
 using System.Reactive.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using log4net;
 using SelfCheckout.CashRegister.Messages;
-using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Engine.Events;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Alerts;
@@ -12,6 +10,8 @@ using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Services;
 using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.Engine.ViewModels;
+using SelfCheckout.Engine.ViewModels.AttendantCommands;
 using SelfCheckout.Engine.ViewModels.Tools;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.CashRegister;
@@ -20,8 +20,8 @@ namespace SelfCheckout.Engine.Utils
 {
     public class AbandonedReceiptCanceller : IEventHandler
     {
+        private readonly VoidTransactionCommand voidTransactionCommand;
         private readonly LorleRelRegisterService cashRegisterService;
-        private readonly IEventService eventService;
         private readonly IModalDialogService dialogService;
         private readonly IScoStateService scoStateService;
         private readonly bool skipAttendantConfirmation;
@@ -29,7 +29,7 @@ namespace SelfCheckout.Engine.Utils
         private bool handlingEvent;
         private readonly object syncRoot = new object();
 
-        public AbandonedReceiptCanceller(
+        public AbandonedReceiptCanceller(VoidTransactionCommand voidTransactionCommand,
             LorleRelRegisterService cashRegisterService,
             IEventService eventService,
             IModalDialogService dialogService,
@@ -37,15 +37,15 @@ namespace SelfCheckout.Engine.Utils
             IAlertService alertService
         )
         {
+            this.voidTransactionCommand = voidTransactionCommand;
             this.cashRegisterService = cashRegisterService;
-            this.eventService = eventService;
             this.dialogService = dialogService;
             this.scoStateService = scoStateService;
             this.skipAttendantConfirmation = ReadSkipAttendantConfirmationConfigValue();
             
             eventService.AddEventHandler(this);
 
-            // the idleness detector tells of an abandoned receipt by the MachineIdle alert
+            // IdlenessDetector tells of idleness by its MachineIdle alert
             alertService.OfType<AlertInvoked>()
                 .Where(change => change.Alert.Type == AttendantAlertRepository.MachineIdle)
                 .Subscribe(_ => Handle(new NotifyAttendantEvent(AttendantNotificationReason.MachineIdle), null, null));
@@ -112,7 +112,7 @@ namespace SelfCheckout.Engine.Utils
 
             if (cashRegisterService.Receipt == null || cashRegisterService.Receipt?.Positions?.Count == 0)
             {
-                await VoidTransaction();
+                await voidTransactionCommand.Execute();
                 return;
             }
 
@@ -169,7 +169,7 @@ namespace SelfCheckout.Engine.Utils
             }
 
             await dialogService.ShowInformation(MessageText.Resource("label.idleness.attendantMessage"), recipient, new ShowMessageOptions {TimeoutMs = timeout});
-            await VoidTransaction();
+            await voidTransactionCommand.Execute();
         }
 
         private async Task CancelWithConfirmation()
@@ -178,48 +178,40 @@ namespace SelfCheckout.Engine.Utils
 
             if (result == QuestionResult.Yes)
             {
-                await VoidTransaction();
+                await voidTransactionCommand.Execute();
             }
         }
 
         private async Task<QuestionResult> AskQuestion(string question, AuditoryInformationType? auditoryInformation, Recipient recipient)
         {
             var prolongedInactivityDetected = false;
-            ConfirmResult? result = null;
 
-            using (var tokenSource = new CancellationTokenSource())
+            Action<MessageViewModel> beforeNavigateAction = null;
+            
+            if (recipient == Recipient.Sco)
             {
-                var handler = new CustomizableEventHandler(typeof(ProlongedInactivityEvent), @event =>
+                beforeNavigateAction = (messageViewModel) =>
                 {
-                    prolongedInactivityDetected = true;
-                    tokenSource.Cancel();
-                });
+                    var handler = new CustomizableEventHandler(typeof(ProlongedInactivityEvent), @event =>
+                    {
+                        prolongedInactivityDetected = true;
+                        messageViewModel.No();
+                    });
 
-                if (recipient == Recipient.Sco)
-                {
-                    eventService.RegisterTemporaryEventHandler(handler);
-                }
-
-                try
-                {
-                    result = await dialogService.ShowYesNoDialog(
-                        MessageText.Resource(question),
-                        recipient,
-                        new ShowMessageOptions
-                        {
-                            AuditoryMessage = auditoryInformation
-                        },
-                        tokenSource.Token);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-                finally
-                {
-                    eventService.UnregisterTemporaryEventHandler(handler);
-                }
+                    messageViewModel.AddCustomizableEventHandler(handler);
+                };
             }
-
+            
+            var result = await dialogService.ConfirmMessage(
+                MessageText.Resource(question),
+                recipient,
+                ConfirmType.YesNo,
+                new ShowMessageOptions
+                {
+                    AuditoryMessage = auditoryInformation,
+                    BeforeNavigateAction = beforeNavigateAction
+                });
+            
             if (prolongedInactivityDetected)
             {
                 return QuestionResult.ProlongedInactivity;
@@ -231,16 +223,6 @@ namespace SelfCheckout.Engine.Utils
             }
 
             return QuestionResult.No;
-        }
-
-        private async Task VoidTransaction()
-        {
-            var result = await Task.Run(() => cashRegisterService.VoidTransaction(new VoidTransactionRequest()));
-            if (result != null && result.Success)
-            {
-                SelfCheckoutEventsHandler.HandleEvent(new VoidTransactionEvent(VoidRequester.CashService));
-                scoStateService.RequestTransition(ScoStateTransitionTriggerType.TransactionVoided);
-            }
         }
 
         public Type EventType => typeof(NotifyAttendantEvent);

@@ -1,5 +1,5 @@
 /*
- * Asks the attendant whether the customer is of age: completes with Ok and the answer, or Cancel.
+ * Asks the attendant whether the customer is of age: completes with YES and the answer, or Cancel.
  */
 using System;
 using System.Threading.Tasks;
@@ -22,9 +22,9 @@ namespace SelfCheckout.Engine.ViewModels
 
         public string LocalizationKey { get; set; }
 
-        public void Adult() => Complete(BasicOption.Ok, true);
+        public void Adult() => Complete(BasicOption.YES, true);
 
-        public void NotAdult() => Complete(BasicOption.Ok, false);
+        public void NotAdult() => Complete(BasicOption.YES, false);
 
         public void Cancel() => Complete(BasicOption.Cancel, false);
 

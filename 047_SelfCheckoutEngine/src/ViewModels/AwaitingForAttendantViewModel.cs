@@ -1,6 +1,6 @@
 /*
  * Shown while the customer waits for the attendant: completes true when the attendant takes over
- * (Navigate, e.g. on the attendant barcode) and false on Back.
+ * (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back.
  */
 using System.Threading.Tasks;
 using Caliburn.Micro;
@@ -18,7 +18,13 @@ namespace SelfCheckout.Engine.ViewModels
             this.navigationService = navigationService;
             Message = configuration.AdditionalMessage;
             BackOnly = configuration.BackOnly;
-            configuration.CancellationToken.Register(() => TaskCompletionSource.TrySetCanceled());
+            // Cancelled when the attendant arrives (or the dialog waiting for them is cancelled): the
+            // waiting is over, and whoever waits reads which from its own state.
+            configuration.CancellationToken.Register(() =>
+            {
+                TaskCompletionSource.TrySetResult(true);
+                TryClose();
+            });
         }
 
         public TaskCompletionSource<bool> TaskCompletionSource { get; } = new TaskCompletionSource<bool>();

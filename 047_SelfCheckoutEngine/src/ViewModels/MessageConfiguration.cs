@@ -20,7 +20,7 @@ namespace SelfCheckout.Engine.ViewModels
 
         public BasicList Options { get; private set; } = BasicList.OK;
 
-        public ShowMessageOptions ShowMessageOptions { get; private set; }
+        public Engine.Interfaces.ShowMessageOptions ShowMessageOptions { get; private set; }
 
         public CallAttendantButtonVisibility CallAttendantButtonVisibility { get; private set; } = CallAttendantButtonVisibility.Auto;
 
@@ -45,7 +45,7 @@ namespace SelfCheckout.Engine.ViewModels
 
             public Builder WithOptions(BasicList options) { values.Options = options; return this; }
 
-            public Builder WithShowMessageOptions(ShowMessageOptions options) { values.ShowMessageOptions = options; return this; }
+            public Builder WithShowMessageOptions(Engine.Interfaces.ShowMessageOptions options) { values.ShowMessageOptions = options; return this; }
 
             public Builder WithCallAttendantButtonVisibility(CallAttendantButtonVisibility visibility) { values.CallAttendantButtonVisibility = visibility; return this; }
 

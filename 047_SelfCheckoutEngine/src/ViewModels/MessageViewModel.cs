@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Caliburn.Micro;
@@ -16,6 +17,7 @@ using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Utils;
 using SelfCheckout.Engine.ViewModels.Interfaces;
+using SelfCheckout.Engine.ViewModels.Tools;
 using SelfCheckout.Engine.Views.Controls.Commands;
 
 #endregion Using Directives
@@ -30,6 +32,8 @@ namespace SelfCheckout.Engine.ViewModels
         private readonly IAttendantService attendantService;
         private readonly IAlertService alertService;
         private readonly ICustomerAuditoryInformation auditoryInformation;
+        private readonly Services.Interfaces.IEventService eventService;
+        private readonly List<IEventHandler> customizableEventHandlers = new List<IEventHandler>();
         private IAttendantSession attendantSession;
         private string customerLanguage;
 
@@ -119,13 +123,15 @@ namespace SelfCheckout.Engine.ViewModels
             [CanBeNull]IAttendantSession attendantSession,
             IAttendantService attendantService,
             IAlertService alertService,
-            ICustomerAuditoryInformation auditoryInformation
+            ICustomerAuditoryInformation auditoryInformation,
+            Services.Interfaces.IEventService eventService
         )
         {
             this.configuration = configuration;
             this.attendantService = attendantService;
             this.alertService = alertService;
             this.auditoryInformation = auditoryInformation;
+            this.eventService = eventService;
 
             Message = configuration.Message;
 
@@ -137,6 +143,8 @@ namespace SelfCheckout.Engine.ViewModels
 
                 if (configuration.ShowMessageOptions.TimeoutMs is int timeoutMs && timeoutMs > 0)
                     new TimeoutCloser(this, timeoutMs);
+
+                (configuration.ShowMessageOptions as ShowMessageOptions)?.BeforeNavigateAction?.Invoke(this);
             }
 
             configuration.CancellationToken.Register(
@@ -199,6 +207,13 @@ namespace SelfCheckout.Engine.ViewModels
             TranslationSource.Instance.PropertyChanged += RefreshGeneratedMessageValueOnLanguageChange;
         }
 
+        /// <summary>Handles the handler's events while this message is open.</summary>
+        public void AddCustomizableEventHandler(CustomizableEventHandler handler)
+        {
+            customizableEventHandlers.Add(handler);
+            eventService.RegisterTemporaryEventHandler(handler);
+        }
+
         protected override void OnDeactivate(bool close)
         {
             base.OnDeactivate(close);
@@ -207,6 +222,8 @@ namespace SelfCheckout.Engine.ViewModels
             {
                 return;
             }
+
+            customizableEventHandlers.ForEach(eventService.UnregisterTemporaryEventHandler);
 
             // Log activity if attendant present...
             if (attendantSession != null)

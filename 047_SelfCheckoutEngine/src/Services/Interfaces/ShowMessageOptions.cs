@@ -2,16 +2,10 @@ using System;
 
 namespace SelfCheckout.Engine.Services.Interfaces
 {
-	public class ShowMessageOptions
+	// TimeoutMs, AdditionalMessage, AccessRightId and AuditoryMessage come from the interfaces' copy,
+	// which IModalDialogService takes.
+	public class ShowMessageOptions : SelfCheckout.Engine.Interfaces.ShowMessageOptions
 	{
-		public int? TimeoutMs { get; set; }
-
-		public string AdditionalMessage { get; set; }
-
-		public string AccessRightId { get; set; }
-
-		public AuditoryInformationType? AuditoryMessage { get; set; }
-
 		public Action<ViewModels.MessageViewModel> BeforeNavigateAction { get; set; }
 	}
 }

@@ -57,6 +57,13 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
 
         }
 
+        /// <summary>Voids the receipt at once, its cancellation being decided already (the abandoned receipt's).</summary>
+        public System.Threading.Tasks.Task Execute()
+        {
+            logger.Info("Void transaction");
+            return articlesService.VoidReceipt(VoidRequester.System, dialogService);
+        }
+
         public override bool CanExecute(object parameter)
         {
             if (!base.CanExecute(parameter))

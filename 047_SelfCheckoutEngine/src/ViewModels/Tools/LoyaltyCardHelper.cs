@@ -6,7 +6,9 @@ using System.Threading.Tasks;
 using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Engine.Interfaces;
+using SelfCheckout.Engine.Payments;
 using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.Engine.ViewModels.Interfaces;
 
 namespace SelfCheckout.Engine.ViewModels.Tools
 {
@@ -23,11 +25,15 @@ namespace SelfCheckout.Engine.ViewModels.Tools
             this.cashRegisterService = cashRegisterService;
         }
 
-        public void ScanLoyalty()
+        public async void ScanLoyalty()
         {
-            if (CanAddLoyaltyCard())
+            if (CanAddLoyaltyCard() && navigationService.NavigateTo("LoyaltyCardScan") is IInputScreen<AddLoyaltyCardResult> screen)
             {
-                navigationService.NavigateTo("LoyaltyCardScan");
+                AddLoyaltyCardResult result = await screen.TaskCompletionSource.Task;
+                if (result.AddCard)
+                {
+                    await AddLoyalty(result.LoyaltyCardNumber, result.PluInputMode);
+                }
             }
         }
 
