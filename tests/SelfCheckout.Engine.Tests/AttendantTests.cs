@@ -79,6 +79,7 @@ namespace SelfCheckout.Engine.Tests
             builder.RegisterModule<ViewModelsModule>();
             builder.RegisterModule<Commands.CommandsModule>();
             builder.RegisterType<Payments.AfterTransactionStartedHelper>().SingleInstance();
+            builder.RegisterType<Payments.BeforeEnterPaymentViewHelper>().SingleInstance();
             builder.RegisterType<Payments.PaymentProvider>().As<IPaymentProvider>().SingleInstance();
             builder.Register(c => new VoidTransactionCustomerCommand(c.Resolve<IScoStateService>(), c.Resolve<IPaymentService>(), c.Resolve<IArticlesService>(), c.Resolve<IModalDialogService>(), c.Resolve<ITaskExecutor>())).AsSelf().SingleInstance();
             builder.RegisterTypes(typeof(OpenLineCommand), typeof(CloseLineCommand), typeof(OpenLineInAssistedModeCommand), typeof(AssistModeCommand), typeof(BlockScoCommand),

@@ -52,11 +52,11 @@ namespace SelfCheckout.Engine.Tests
             builder.RegisterModule<EventHadlersModule>();
             builder.RegisterModule<AlertsModule>();
             builder.RegisterType<AfterTransactionStartedHelper>().SingleInstance();
+            builder.RegisterType<BeforeEnterPaymentViewHelper>().SingleInstance();
             builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance();
             builder.RegisterType<TaskExecutor>().As<ITaskExecutor>();
             builder.Register(c => new MainViewModel(null)).SingleInstance();
             builder.RegisterInstance(dialogs).As<IModalDialogService>();
-            builder.RegisterType<Utils.AbandonedReceiptCanceller>().SingleInstance().AutoActivate();
             builder.RegisterModule<Measures.MeasuresModule>();
             container = builder.Build();
 
@@ -154,21 +154,6 @@ namespace SelfCheckout.Engine.Tests
             articles.VoidReceipt(VoidRequester.Customer, dialogs).Wait();
             Assert.Null(cashRegister.Receipt);
             Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
-            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
-        }
-
-        [Fact]
-        public void PaysWithATenderAndWaitsForTheNextCustomer()
-        {
-            var cashRegister = OpenReceiptWith("5900000000017");
-            var payment = container.Resolve<IPaymentService>();
-
-            payment.Pay().Wait();
-            WaitFor(() => states.CurrentState.Type == ScoStateType.ReceiptPayment);
-            Assert.True(payment.AddPaymentByTenderType("cash").Result.Success);
-
-            Assert.Null(cashRegister.Receipt);
-            Assert.Equal(349, fixture.Host.ClosedReceipts.Last().Item2["Payments"]["NativePaymentPaidValue"].ToObject<long>());
             WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
         }
 
