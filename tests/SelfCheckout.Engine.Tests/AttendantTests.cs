@@ -39,7 +39,7 @@ namespace SelfCheckout.Engine.Tests
     // The attendant side as EngineModule joins it, on the stand-in cash register; screens, navigation,
     // the number pad and the lane light are replaced by recorders.
     [Collection("cash register")]
-    public class AttendantTests : IDisposable
+    public partial class AttendantTests : IDisposable
     {
         private readonly CashRegisterFixture fixture;
         private readonly IContainer container;
