@@ -231,12 +231,16 @@ namespace SelfCheckout.Engine.Tests
             }
             var cashRegister = OpenReceiptWith("5900000000024");
 
+            TransactionArticleAddedScoStateTransitionTrigger added = null;
+            states.AsObservable().Subscribe(change => added = change.TransitionTrigger as TransactionArticleAddedScoStateTransitionTrigger ?? added);
             CustomerScale.IncrementWeight(750 - CustomerScale.GetWeight());
             Scan("5900000000048");
 
             WaitFor(() => cashRegister.Receipt.Positions.Count == 2);
             Assert.Equal(750, cashRegister.Receipt.Positions[1].Quantity);
             Assert.Equal(524, cashRegister.Receipt.Positions[1].PositionValue);
+            // the bagging scale checks the weighed 750 g, not a weight per (int)0.750 = 0 pieces
+            WaitFor(() => added?.WeighedArticleData?.CollectedWeight == 750);
         }
     }
 }
