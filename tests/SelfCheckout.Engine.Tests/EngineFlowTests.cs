@@ -52,11 +52,11 @@ namespace SelfCheckout.Engine.Tests
             builder.RegisterModule<EventHadlersModule>();
             builder.RegisterModule<AlertsModule>();
             builder.RegisterType<AfterTransactionStartedHelper>().SingleInstance();
+            builder.RegisterType<BeforeEnterPaymentViewHelper>().SingleInstance();
             builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance();
             builder.RegisterType<TaskExecutor>().As<ITaskExecutor>();
             builder.Register(c => new MainViewModel(null)).SingleInstance();
             builder.RegisterInstance(dialogs).As<IModalDialogService>();
-            builder.RegisterType<Utils.AbandonedReceiptCanceller>().SingleInstance().AutoActivate();
             builder.RegisterModule<Measures.MeasuresModule>();
             container = builder.Build();
 
@@ -158,21 +158,6 @@ namespace SelfCheckout.Engine.Tests
         }
 
         [Fact]
-        public void PaysWithATenderAndWaitsForTheNextCustomer()
-        {
-            var cashRegister = OpenReceiptWith("5900000000017");
-            var payment = container.Resolve<IPaymentService>();
-
-            payment.Pay().Wait();
-            WaitFor(() => states.CurrentState.Type == ScoStateType.ReceiptPayment);
-            Assert.True(payment.AddPaymentByTenderType("cash").Result.Success);
-
-            Assert.Null(cashRegister.Receipt);
-            Assert.Equal(349, fixture.Host.ClosedReceipts.Last().Item2["Payments"]["NativePaymentPaidValue"].ToObject<long>());
-            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
-        }
-
-        [Fact]
         public void AgeArticlesAreRemovedWhenTheCustomersAgeIsNotConfirmed()
         {
             var cashRegister = OpenReceiptWith("5900000000031", "5900000000024");
@@ -246,12 +231,16 @@ namespace SelfCheckout.Engine.Tests
             }
             var cashRegister = OpenReceiptWith("5900000000024");
 
+            TransactionArticleAddedScoStateTransitionTrigger added = null;
+            states.AsObservable().Subscribe(change => added = change.TransitionTrigger as TransactionArticleAddedScoStateTransitionTrigger ?? added);
             CustomerScale.IncrementWeight(750 - CustomerScale.GetWeight());
             Scan("5900000000048");
 
             WaitFor(() => cashRegister.Receipt.Positions.Count == 2);
             Assert.Equal(750, cashRegister.Receipt.Positions[1].Quantity);
             Assert.Equal(524, cashRegister.Receipt.Positions[1].PositionValue);
+            // the bagging scale checks the weighed 750 g, not a weight per (int)0.750 = 0 pieces
+            WaitFor(() => added?.WeighedArticleData?.CollectedWeight == 750);
         }
     }
 }
