@@ -1,12 +1,12 @@
 using System;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using Autofac;
 using Caliburn.Micro;
 using Newtonsoft.Json;
 using SelfCheckout.Base.Interfaces.Entities;
 using SelfCheckout.Engine.Interfaces.Events;
+using SelfCheckout.Engine.ViewModels;
 using Xunit;
 using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
@@ -30,12 +30,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             string banner = "Promocja " + Guid.NewGuid();
             http.PostAsync("showBannerInfo", new StringContent(JsonConvert.SerializeObject(new { Message = banner, MessageGuid = Guid.NewGuid().ToString() }), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
 
-            string seen = null;
-            while (seen != banner && kiosk.Screens.Shown.TryTake(out string shown, 10000))
-            {
-                seen = shown;
-            }
-            Assert.Equal(banner, seen);
+            StartTests.Active<MessageViewModel>(kiosk, m => m.Message == banner).Ok();
         }
 
         [Fact]
@@ -43,11 +38,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode("ATTENDANT-0001", ScannedPluInputMode.Scanner)));
 
-            for (int i = 0; i < 100 && !"Attendant".Equals(kiosk.Screens.Current); i++)
-            {
-                Thread.Sleep(100);
-            }
-            Assert.Equal("Attendant", kiosk.Screens.Current);
+            StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
         }
     }
 }
