@@ -25,7 +25,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             // Swap: Caliburn's platform provider, which the bootstrapper sets to its WPF one (see PlatformOnMono).
             PlatformProvider.Current = new PlatformOnMono();
             // Swap: DispatcherExecute runs on the WPF Application's dispatcher, which Mono lacks; here on the caller's thread.
-            DispatcherExecute.SetExectute(action => action());
+            DispatcherExecute.SetExectute(PlatformOnMono.Run);
 
             builder.RegisterCallback(registry => Register(new EngineModule(), registry));
 
@@ -80,16 +80,52 @@ namespace SelfCheckout.Bootstrapper.Tests
 
         /// <summary>
         /// Caliburn's WPF platform provider (XamlPlatformProvider, as the bootstrapper sets it: a screen closes through its
-        /// conductor), with the work it hands to the WPF dispatcher, which does not run here, run on the caller's thread.
+        /// conductor), with the work it hands to the WPF dispatcher, which does not run here, run on the caller's thread:
+        /// what the dispatcher's work begins meanwhile runs after it, as the dispatcher runs it.
         /// </summary>
         private class PlatformOnMono : IPlatformProvider
         {
+            [ThreadStatic]
+            private static Queue<System.Action> begun;
+
             private readonly IPlatformProvider wpf = new XamlPlatformProvider();
             private readonly IPlatformProvider here = new DefaultPlatformProvider();
 
+            public static void Run(System.Action action)
+            {
+                if (begun != null)
+                {
+                    action();
+                    return;
+                }
+                begun = new Queue<System.Action>();
+                try
+                {
+                    action();
+                    while (begun.Count > 0)
+                    {
+                        begun.Dequeue()();
+                    }
+                }
+                finally
+                {
+                    begun = null;
+                }
+            }
+
             public bool InDesignMode => false;
 
-            public void BeginOnUIThread(System.Action action) => here.BeginOnUIThread(action);
+            public void BeginOnUIThread(System.Action action)
+            {
+                if (begun != null)
+                {
+                    begun.Enqueue(action);
+                }
+                else
+                {
+                    Run(action);
+                }
+            }
 
             public System.Threading.Tasks.Task OnUIThreadAsync(System.Action action) => here.OnUIThreadAsync(action);
 
