@@ -37,8 +37,15 @@ namespace SelfCheckout.Bootstrapper.Tests
                 c.Resolve<Conductor<IScreen>.Collection.OneActive>().ConductWith(shell);
                 return shell;
             }).As<IShellViewModel>().SingleInstance();
-            // Swap: IdlenessDetector's constructor hooks WPF windows' input; it stays unconstructed (see Build).
-            builder.Register(c => (IdlenessDetector)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IdlenessDetector))).SingleInstance();
+            // Swap: IdlenessDetector's constructor hooks WPF windows' input; it stays unconstructed (see Build), with
+            // the lock and the settings its NotifyAboutActivity (called on the security scale's events) takes.
+            builder.Register(c =>
+            {
+                var detector = (IdlenessDetector)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IdlenessDetector));
+                typeof(IdlenessDetector).GetField("syncRoot", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(detector, new object());
+                typeof(IdlenessDetector).GetField("configuration", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(detector, Core.Types.Singleton<SelfCheckout.Engine.Interfaces.Configurations.ApplicationConfiguration>.Instance.IdlenessDetector);
+                return detector;
+            }).SingleInstance();
         }
 
         /// <summary>Builds the container and starts what the modules start with it, all but the idleness detector.</summary>

@@ -1,11 +1,15 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using Autofac;
 using Caliburn.Micro;
 using Newtonsoft.Json;
 using SelfCheckout.Base.Interfaces.Entities;
+using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Engine.Interfaces.Events;
+using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using Xunit;
 using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
@@ -38,7 +42,30 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode("ATTENDANT-0001", ScannedPluInputMode.Scanner)));
 
-            StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
+            StartTests.Active<LoginPasswordAuthViewModel>(kiosk).CancelVerify();
+        }
+
+        [Fact]
+        public void TwoScannedArticlesAreListedOnTheReceipt()
+        {
+            var states = kiosk.Container.Resolve<IScoStateService>();
+            kiosk.Container.Resolve<Engine.Communication.Interfaces.IScoService>().Login(new LoginRequest());
+            for (int i = 0; i < 100 && states.CurrentState.Type != ScoStateType.AwaitingCustomer && states.CurrentState.Type != ScoStateType.ReceiptIdle; i++)
+            {
+                Thread.Sleep(100);
+            }
+            // The receipt screen, under the security scale's panel when that asks for the bagging area.
+            Func<ReceiptViewModel> receipt = () => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().LastOrDefault();
+            foreach (string code in new[] { "5900000000017", "5900000000024" })
+            {
+                kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode(code, ScannedPluInputMode.Scanner)));
+                for (int i = 0; i < 100 && receipt()?.LastPosition?.ReceiptPosition.Plu != code; i++)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            var listed = receipt().Positions.Select(p => p.ReceiptPosition.Plu).ToList();
+            Assert.Equal(new[] { "5900000000017", "5900000000024" }, listed.Skip(listed.Count - 2));
         }
     }
 }

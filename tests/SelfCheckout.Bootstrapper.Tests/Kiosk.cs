@@ -76,8 +76,10 @@ namespace SelfCheckout.Bootstrapper.Tests
             CashRegister.Version = "3.0.0.0";
             CashRegister.Start();
 
-            // Swap: Caliburn's IoC, which the bootstrapper's Initialize points at its GetInstance.
-            IoC.GetInstance = (service, key) => string.IsNullOrWhiteSpace(key) ? Container.Resolve(service) : Container.ResolveNamed(key, service);
+            // Swap: Caliburn's IoC, which the bootstrapper's Initialize points at its GetInstance. The UI work the
+            // engine's start hands on (run here at once, not after the start as the dispatcher runs it) finds the built container.
+            IContainer built = null;
+            IoC.GetInstance = (service, key) => string.IsNullOrWhiteSpace(key) ? (Container ?? built).Resolve(service) : (Container ?? built).ResolveNamed(key, service);
 
             // Configure: translations, then the scope of the start-up window.
             LocalizationResourcesInitializer.Initialize();
@@ -111,6 +113,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             builder.Register(c => new ApplicationInfoProvider()).As<IApplicationInfoProvider>().SingleInstance();
             // Swap: ScoBootstrapper.NancyBootstrapper reads the bootstrapper's static Container.
             builder.Register(c => new ListenerBootstrapper(Container)).As<INancyBootstrapper>();
+            builder.RegisterBuildCallback(c => built = c);
 
             // The program builds it on the UI thread, which has a dispatcher.
             System.Windows.Threading.Dispatcher.CurrentDispatcher.VerifyAccess();

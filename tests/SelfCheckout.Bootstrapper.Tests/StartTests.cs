@@ -72,6 +72,8 @@ namespace SelfCheckout.Bootstrapper.Tests
             message.Ok();
             Assert.True(message.TaskCompletionSource.Task.Wait(5000));
             Assert.Equal(BasicOption.Ok, message.TaskCompletionSource.Task.Result);
+            // The bread is put in the bagging area.
+            ((Devices.Interfaces.Scales.IScaleManipulator)global::CashRegister.Engine.Devices.Devices.Instance["SecurityScale"]).IncrementWeight(500);
         }
 
         [Fact]
