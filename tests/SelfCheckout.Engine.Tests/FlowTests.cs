@@ -101,17 +101,12 @@ namespace SelfCheckout.Engine.Tests
         {
             var cashRegister = OpenLaneAndReceipt("5900000000024");
             dialogs.Answers["label.idleness.question1"] = ConfirmResult.Canceled;
-            using (var scope = container.BeginLifetimeScope(b => b.RegisterType<Utils.AbandonedReceiptCanceller>().AsSelf().SingleInstance()))
-            {
-                scope.Resolve<Utils.AbandonedReceiptCanceller>();
+            // EngineModule starts the canceller with the container; what the idleness detector raises once its time passes without input
+            container.Resolve<IAlertService>().Invoke(new Interfaces.Alerts.Entities.Alert("MachineIdle", new NonTranslatableString("idle"), DateTime.Now));
 
-                // what the idleness detector raises once its time passes without input
-                container.Resolve<IAlertService>().Invoke(new Interfaces.Alerts.Entities.Alert("MachineIdle", new NonTranslatableString("idle"), DateTime.Now));
-
-                WaitFor(() => cashRegister.Receipt == null);
-                Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
-                Assert.Equal(new[] { "label.idleness.question1", "label.idleness.question2", "label.idleness.attendantQuestion" }, dialogs.Shown.Where(s => s.StartsWith("label.idleness")));
-            }
+            WaitFor(() => cashRegister.Receipt == null);
+            Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
+            Assert.Equal(new[] { "label.idleness.question1", "label.idleness.question2", "label.idleness.attendantQuestion" }, dialogs.Shown.Where(s => s.StartsWith("label.idleness")));
         }
     }
 }
