@@ -40,7 +40,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         [Fact]
         public void TheAttendantsBarcodeOpensTheAttendantLogin()
         {
-            kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode("ATTENDANT-0001", ScannedPluInputMode.Scanner)));
+            StartTests.Scan(kiosk, "ATTENDANT-0001");
 
             StartTests.Active<LoginPasswordAuthViewModel>(kiosk).CancelVerify();
         }
@@ -48,17 +48,12 @@ namespace SelfCheckout.Bootstrapper.Tests
         [Fact]
         public void TwoScannedArticlesAreListedOnTheReceipt()
         {
-            var states = kiosk.Container.Resolve<IScoStateService>();
-            kiosk.Container.Resolve<Engine.Communication.Interfaces.IScoService>().Login(new LoginRequest());
-            for (int i = 0; i < 100 && states.CurrentState.Type != ScoStateType.AwaitingCustomer && states.CurrentState.Type != ScoStateType.ReceiptIdle; i++)
-            {
-                Thread.Sleep(100);
-            }
+            StartTests.LogIn(kiosk);
             // The receipt screen, under the security scale's panel when that asks for the bagging area.
             Func<ReceiptViewModel> receipt = () => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().LastOrDefault();
             foreach (string code in new[] { "5900000000017", "5900000000024" })
             {
-                kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode(code, ScannedPluInputMode.Scanner)));
+                StartTests.Scan(kiosk, code);
                 for (int i = 0; i < 100 && receipt()?.LastPosition?.ReceiptPosition.Plu != code; i++)
                 {
                     Thread.Sleep(100);

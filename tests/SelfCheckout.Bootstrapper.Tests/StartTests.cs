@@ -41,8 +41,20 @@ namespace SelfCheckout.Bootstrapper.Tests
             return current;
         }
 
-        private void Scan(string code) =>
+        internal static void Scan(Kiosk kiosk, string code) =>
             kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode(code, ScannedPluInputMode.Scanner)));
+
+        /// <summary>A cashier logs in at the cash register; the lane opens.</summary>
+        internal static IScoStateService LogIn(Kiosk kiosk)
+        {
+            var states = kiosk.Container.Resolve<IScoStateService>();
+            kiosk.Container.Resolve<Engine.Communication.Interfaces.IScoService>().Login(new LoginRequest());
+            for (int i = 0; i < 100 && states.CurrentState.Type != ScoStateType.AwaitingCustomer && states.CurrentState.Type != ScoStateType.ReceiptIdle; i++)
+            {
+                Thread.Sleep(100);
+            }
+            return states;
+        }
 
         [Fact]
         public void TheConductorAndTheNavigatedScreenAreActive()
@@ -56,18 +68,13 @@ namespace SelfCheckout.Bootstrapper.Tests
         [Fact]
         public void AnUnknownBarcodesMessageAnswersWhenAcknowledged()
         {
-            var states = kiosk.Container.Resolve<IScoStateService>();
-            kiosk.Container.Resolve<Engine.Communication.Interfaces.IScoService>().Login(new LoginRequest());
-            for (int i = 0; i < 100 && states.CurrentState.Type != ScoStateType.AwaitingCustomer && states.CurrentState.Type != ScoStateType.ReceiptIdle; i++)
-            {
-                Thread.Sleep(100);
-            }
-            Scan("5900000000024");
+            var states = LogIn(kiosk);
+            Scan(kiosk, "5900000000024");
             for (int i = 0; i < 100 && states.CurrentState.Type != ScoStateType.ReceiptIdle; i++)
             {
                 Thread.Sleep(100);
             }
-            Scan("404");
+            Scan(kiosk, "404");
             var message = Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "ScoMessage.ItemNotFound");
             message.Ok();
             Assert.True(message.TaskCompletionSource.Task.Wait(5000));
@@ -81,7 +88,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             var screen = (LoyaltyCardInputViewModel)kiosk.Container.Resolve<INavigationService>().NavigateTo("LoyaltyCardScan");
             Active<LoyaltyCardInputViewModel>(kiosk);
-            Scan("2900000000017");
+            Scan(kiosk, "2900000000017");
             Assert.True(screen.TaskCompletionSource.Task.Wait(5000));
             Assert.Equal("2900000000017", screen.TaskCompletionSource.Task.Result.LoyaltyCardNumber);
         }
