@@ -7,7 +7,9 @@ using Autofac;
 using Caliburn.Micro;
 using Newtonsoft.Json;
 using SelfCheckout.Base.Interfaces.Entities;
+using SelfCheckout.CashRegister.Messages;
 using SelfCheckout.CashRegister.Requests;
+using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
@@ -61,6 +63,18 @@ namespace SelfCheckout.Bootstrapper.Tests
             }
             var listed = receipt().Positions.Select(p => p.ReceiptPosition.Plu).ToList();
             Assert.Equal(new[] { "5900000000017", "5900000000024" }, listed.Skip(listed.Count - 2));
+        }
+
+        [Fact]
+        public void AQuestionOffersOnlyYesAndNo()
+        {
+            var answer = kiosk.Container.Resolve<IModalDialogService>().ShowYesNoDialog(MessageText.Resource("label.idleness.question1"), Recipient.Customer);
+            var question = StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question1");
+
+            Assert.Equal(new[] { true, true, false, false, false }, new[] { question.CanYes, question.CanNo, question.CanOk, question.CanCancel, question.CanBack });
+            question.No();
+            Assert.True(answer.Wait(5000));
+            Assert.Equal(ConfirmResult.Canceled, answer.Result);
         }
     }
 }

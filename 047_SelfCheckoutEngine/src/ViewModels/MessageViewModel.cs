@@ -56,6 +56,16 @@ namespace SelfCheckout.Engine.ViewModels
 
         public BasicList Options => configuration.Options;
 
+        public bool CanYes => Options == BasicList.YesNo;
+
+        public bool CanNo => Options == BasicList.YesNo;
+
+        public bool CanOk => Options == BasicList.OK || Options == BasicList.OkCancel;
+
+        public bool CanCancel => Options == BasicList.OkCancel;
+
+        public bool CanBack => Options == BasicList.ListBack;
+
         public BasicOption? Response { get; set; }
 
         #endregion Public Properties
