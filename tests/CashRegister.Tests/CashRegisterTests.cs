@@ -39,7 +39,6 @@ namespace CashRegister.Tests
             DBSetup.Setup();
             _Server = new FiscalServer.FiscalServer($"http://127.0.0.1:{port}/er/", Path.Combine(Bin, "objects.json"));
             _Server.Start();
-            UniCryptException.ThrowIfError(UniCrypt.ReadKey(Path.Combine(Bin, "cashier.key"), "qwerty"));
         }
 
         public void Dispose()
@@ -55,12 +54,6 @@ namespace CashRegister.Tests
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             return port;
-        }
-
-        private static DFSCheckBody Line(string code, decimal amount, decimal price, decimal? excisePrc)
-        {
-            return new DFSCheckBody { Code = code, Name = "Товар " + code, UnitName = "шт", Amount = amount, Price = price, Cost = (amount * price).Round2(),
-                TaxCode = "А", TaxPrc = 20, Letter = "А", ExciseCode = excisePrc.HasValue ? "Б" : null, ExcisePrc = excisePrc, LetterExcise = excisePrc.HasValue ? "Б" : null };
         }
 
         [Fact]
@@ -80,8 +73,9 @@ namespace CashRegister.Tests
 
         // Program.Main's UI thread, one for all tests (Mono's WinForms posts every await back to the first one): it runs
         // the message loop while a test's script drives a window; each message box the program shows is answered
-        // (closed) and its text kept in the test's _Messages.
+        // (closed) and its text kept in the test's _Messages; the next other dialog it opens is given to Answer.
         private static List<string> Messages;
+        private static Action<Form> Answer;
         private static readonly Lazy<Control> Ui = new Lazy<Control>(() =>
         {
             XDisplay.Ensure();
@@ -96,8 +90,15 @@ namespace CashRegister.Tests
                 {
                     foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                     {
-                        Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                        Messages.Add(Field<string>(box, "msgbox_text"));
                         box.Close();
+                    }
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.GetType().Name != "MessageBoxForm");
+                    var answer = Answer;
+                    if (dialog != null && answer != null)
+                    {
+                        Answer = null;
+                        answer(dialog);
                     }
                 };
                 timer.Start();
@@ -132,44 +133,78 @@ namespace CashRegister.Tests
 
         private readonly List<string> _Messages = new List<string>();
 
-        private static void SelectFirstRegister()
+        private static T Field<T>(object owner, string name)
         {
-            CurrentRegister.TaxItem = DFSApi.CmdObjects()[0];
-            CurrentRegister.RRO = CurrentRegister.TaxItem.CashRegisters[0];
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        private static DFSCheck Check(int shiftId, DFSCheckDocType type, decimal sum, params DFSCheckBody[] lines)
+        // Clicks the program's button and fills in (and closes) the dialog it opens with answer.
+        private static void Click<TForm>(Control owner, string button, Action<TForm> answer) where TForm : Form
         {
-            var check = new DFSCheck(type, UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO)
-                { Uid = Guid.NewGuid(), ShiftId = shiftId, OrderDate = DateTime.Now, OrderNum = DFSApi.GetNextCheckNum(), TotalSum = sum };
-            if (lines.Length > 0)
+            Answer = f => answer((TForm)f);
+            Field<Button>(owner, button).PerformClick();
+            Assert.Null(Answer);
+        }
+
+        // The cashier's log-in: key file and password, then the first register offered.
+        private void LogIn(string password)
+        {
+            OnUiThread(() => new FormLogin(), form =>
             {
-                check.Bodies = lines.ToList();
-                check.CalcTaxes();
-                check.Pays = new List<DFSCheckPay> { new DFSCheckPay { PaymentForm = PaymentForm.Cash, Sum = sum } };
-            }
-            return check;
+                Field<TextBox>(form, "tbKeyFile").Text = Path.Combine(Bin, "cashier.key");
+                Field<TextBox>(form, "tbPassword").Text = password;
+                ((Button)form.AcceptButton).PerformClick();
+                Field<Button>(form, "btOk").PerformClick();
+                return Task.CompletedTask;
+            });
+        }
+
+        // The cashier's receipt on the sale screen: each goods picked from the catalogue by code with its amount,
+        // then paid (card, the rest in cash) and fiscalised.
+        private static Guid Receipt(FormMain form, string menuItem, decimal card, params (string Code, decimal Amount)[] goods)
+        {
+            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+            var screen = Field<UCCheck>(form, "_UCCheck");
+            foreach (var g in goods)
+                Click<FormAddGoods>(screen, "btAddGoods", f =>
+                {
+                    Field<TextBox>(f, "tbFilter").Text = g.Code;
+                    Field<NumericUpDown>(f, "nudAmount").Value = g.Amount;
+                    f.AcceptButton.PerformClick();
+                });
+            Click<FormAddCheckPays>(screen, "btPays", f =>
+            {
+                Field<NumericUpDown>(f, "nudCash").Value -= card;
+                Field<NumericUpDown>(f, "nudCard").Value = card;
+                f.AcceptButton.PerformClick();
+            });
+            Field<Button>(screen, "btDoCheck").PerformClick();
+            return Field<DFSCheck>(screen, "_Check").Uid;
+        }
+
+        private static void CashService(FormMain form, string menuItem, decimal sum)
+        {
+            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+            var screen = Field<UCCheckService>(form, "_UCCheckService");
+            Field<NumericUpDown>(screen, "nudSum").Value = sum;
+            Field<Button>(screen, "btDoCheck").PerformClick();
         }
 
         [Fact]
         public void LogIn_RefusesAWrongPassword()
         {
-            OnUiThread(() => new FormLogin(), form =>
-            {
-                var boxes = form.Controls.OfType<TextBox>().ToArray();
-                boxes[0].Text = Path.Combine(Bin, "cashier.key");
-                boxes[1].Text = "qwerty1";
-                ((Button)form.AcceptButton).PerformClick();
-                Assert.Empty(form.Controls.OfType<ListBox>().Single().Items);
-                return Task.CompletedTask;
-            });
+            CurrentRegister.RRO = null;
+            LogIn("qwerty1");
+            Assert.Null(CurrentRegister.RRO);
             Assert.Equal(new[] { "Помилка зчитування ключа: CRYPT_BAD_PASSWORD" }, _Messages);
         }
 
         [Fact]
         public void Shift_Receipts_ZReport_Close()
         {
-            SelectFirstRegister();
+            LogIn("qwerty");
+            Store.AddGoods(new DBGoodsItem { Code = "482001", Name = "Хліб", Price = 25.5m, TaxCode = "А", TaxPrc = 20 });
+            Store.AddGoods(new DBGoodsItem { Code = "482002", Name = "Пиво", Price = 45m, TaxCode = "А", TaxPrc = 20, ExciseCode = "Б", ExcisePrc = 5 });
             OnUiThread(() => new FormMain(), async form =>
             {
                 while (form.State == null) await Task.Delay(20);
@@ -179,19 +214,18 @@ namespace CashRegister.Tests
                 var shift = Store.GetShifts(DateTime.Today, DateTime.Today).Single();
                 Assert.Equal(form.State.ShiftId, shift.ShiftId);
 
-                var sale = Check(shift.DBId, DFSCheckDocType.SALE, 186m, Line("1", 2, 25.50m, null), Line("2", 3, 45m, 5m));
-                Assert.True(form.RegisterCheck(sale));
-                Assert.True(form.RegisterCheck(Check(shift.DBId, DFSCheckDocType.RETURN_SALE, 45m, Line("2", 1, 45m, 5m))));
-                Assert.True(form.RegisterCheck(Check(shift.DBId, DFSCheckDocType.InFunds, 500m)));
-                Assert.True(form.RegisterCheck(Check(shift.DBId, DFSCheckDocType.OutFunds, 200m)));
-                var stored = Store.GetCheck(sale.Uid);
-                Assert.Equal(new[] { 51m, 135m }, stored.Bodies.Select(b => b.Cost.Value));
-                Assert.NotNull(stored.OrderTaxNum);
+                var sale = Store.GetCheck(Receipt(form, "miSellCheck", 86m, ("482001", 2), ("482002", 3)));
+                Receipt(form, "miOutCheck", 0, ("482002", 1));
+                CashService(form, "miRcvFundsCheck", 500m);
+                CashService(form, "miOutFundsCheck", 200m);
+                Assert.Equal(186m, sale?.TotalSum);
+                Assert.Equal(new (decimal?, decimal?, decimal?)[] { (2m, 25.5m, 51m), (3m, 45m, 135m) }, sale.Bodies.Select(b => (b.Amount, b.Price, b.Cost)));
+                Assert.NotNull(sale.OrderTaxNum);
 
                 await form.CloseShift(shift.DBId);
                 Assert.Equal(CashRegisterState.Closed, form.State.State);
                 var z = Store.GetZReport((long)shift.DBId);
-                Assert.Equal(186m, z.ZFormPay.SumReal);
+                Assert.Equal(new (string, decimal?)[] { ("ГОТІВКА", 100m), ("КАРТКА", 86m) }, z.ZFormPay.ZFormRealiz.Select(r => (r.FormPayReal, r.SumPayReal)));
                 Assert.Equal(45m, z.ZFormPay.SumRet);
                 Assert.Equal(29.93m, z.ZFormSumReal.TaxSumReal);        // 51*20/120 + (135-6.43)*20/120
                 Assert.Equal(6.43m, z.ZFormSumReal.FeeSumReal);         // 135*5/105
@@ -210,9 +244,9 @@ namespace CashRegister.Tests
         [Fact]
         public void Check_WritesCp1251Xml()
         {
-            SelectFirstRegister();
+            LogIn("qwerty");
             var check = new DFSCheck(DFSCheckDocType.RETURN_SALE, UniCrypt.CurrentCert.CertInfo, CurrentRegister.TaxItem, CurrentRegister.RRO)
-                { Uid = Guid.NewGuid(), OrderDate = new DateTime(2026, 1, 2, 3, 4, 5), OrderNum = 7, Bodies = new List<DFSCheckBody> { Line("1", 1.5m, 10m, null) }, TotalSum = 15m };
+                { Uid = Guid.NewGuid(), OrderDate = new DateTime(2026, 1, 2, 3, 4, 5), OrderNum = 7, Bodies = new List<DFSCheckBody> { new DFSCheckBody { Code = "1", Name = "Товар 1", UnitName = "шт", Amount = 1.5m, Price = 10m, Cost = 15m, TaxCode = "А", TaxPrc = 20, Letter = "А" } }, TotalSum = 15m };
             check.CalcTaxes();
             var xml = Encoding.GetEncoding(1251).GetString(check.WriteByteArray());
             Assert.Contains("encoding=\"windows-1251\"", xml);
