@@ -215,7 +215,7 @@ namespace CashRegisterHost
                     return AddPosition(new Position { Plu = card, Type = "LoyaltyCard", UnitPrice = 0, Item = new Item { Code = card, Name = "Loyalty card " + card, ProductType = "Food" } });
                 case "addBoardingPass":
                     string pass = (string)r["BoardingPassNumber"];
-                    if (string.IsNullOrEmpty(pass)) return Fail("InvalidArgument", "no boarding pass number");
+                    if (string.IsNullOrEmpty(pass)) return Fail("CannotAddEntry", "no boarding pass number");
                     return AddPosition(new Position { Plu = pass, Type = "DutyFreeInfo", UnitPrice = 0, Item = new Item { Code = pass, Name = $"Boarding pass {r["FlightNumber"]} {r["DestinationAirport"]}", ProductType = "Food" } });
                 case "voidEntry":
                     if (receipt == null) return Fail("NoReceipt", "no receipt");

@@ -102,40 +102,21 @@ namespace CashRegister.Engine.Events
 		}
 	}
 
-	public interface IEventObserver
-	{
-		void OnBeforeGetEvent();
-
-		void OnGetEvent(Event e);
-	}
-
 	/// <summary>
-	/// Lets observers watch the main loop take its events.
+	/// Told by the main loop when it waits for an event and when it takes one; nothing observes it.
 	/// </summary>
 	public class EventObserverManager : Singleton<EventObserverManager>
 	{
-		private IEventObserver[] observers = new IEventObserver[0];
-
 		private EventObserverManager()
 		{
 		}
 
-		public void AddObserver(IEventObserver observer)
-		{
-			lock (syncRoot)
-				observers = new List<IEventObserver>(observers) { observer }.ToArray();
-		}
-
 		public void NotifyOnBeforeGetEvent()
 		{
-			foreach (var observer in observers)
-				observer.OnBeforeGetEvent();
 		}
 
 		public void NotifyOnGetEventObservers(Event e)
 		{
-			foreach (var observer in observers)
-				observer.OnGetEvent(e);
 		}
 	}
 

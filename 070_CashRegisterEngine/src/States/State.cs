@@ -92,7 +92,6 @@ namespace CashRegister.Engine.States
 
 	public interface IStateProxy
 	{
-		string StateName { get; }
 	}
 
 	/// <summary>
@@ -100,16 +99,8 @@ namespace CashRegister.Engine.States
 	/// </summary>
 	public class StateProxy : IStateProxy
 	{
-		private readonly State state;
-
 		public StateProxy(State state)
 		{
-			this.state = state;
-		}
-
-		public string StateName
-		{
-			get { return state.Name; }
 		}
 	}
 }
