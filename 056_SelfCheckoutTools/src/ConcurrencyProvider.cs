@@ -8,7 +8,6 @@ namespace SelfCheckout.Tools
 
         public IScheduler LongPeriodOperationsScheduler { get; }
         
-        // Taken when asked for: a provider made off the UI thread (drivers build theirs while devices are installed) has no Dispatcher yet.
         public IScheduler OnDispatcherOperationsScheduler => DispatcherScheduler.Current;
 
         public ConcurrencyProvider()

@@ -95,8 +95,7 @@ namespace CashRegister.UI
             return await Task.Run(() =>
             {
                 var state = DFSApi.CmdCashRegisterState(CurrentRegister.RRO.NumFiscal);
-                if (state != null)
-                    DFSApi.SetNextCheckNum(state.NextLocalNum);
+                DFSApi.SetNextCheckNum(state.NextLocalNum);
                 return state;
             });
         }
