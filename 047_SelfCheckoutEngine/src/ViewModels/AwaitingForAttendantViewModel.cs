@@ -1,9 +1,15 @@
 /*
  * Shown while the customer waits for the attendant: completes true when the attendant takes over
- * (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back.
+ * (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back. Each time it is
+ * shown it calls the attendant with the AssistanceRequested alert (whose revoker withdraws it once the
+ * screen is left).
  */
+using System;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
+using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels.Interfaces;
 
@@ -12,10 +18,12 @@ namespace SelfCheckout.Engine.ViewModels
     public class AwaitingForAttendantViewModel : Screen, IInputScreen<bool>
     {
         private readonly INavigationService navigationService;
+        private readonly IAlertService alertService;
 
-        public AwaitingForAttendantViewModel(AwaitingForAttendantConfiguration configuration, INavigationService navigationService)
+        public AwaitingForAttendantViewModel(AwaitingForAttendantConfiguration configuration, INavigationService navigationService, IAlertService alertService)
         {
             this.navigationService = navigationService;
+            this.alertService = alertService;
             Message = configuration.AdditionalMessage;
             BackOnly = configuration.BackOnly;
             // Cancelled when the attendant arrives (or the dialog waiting for them is cancelled): the
@@ -34,6 +42,12 @@ namespace SelfCheckout.Engine.ViewModels
         public string LocalizationKey { get; set; }
 
         public bool BackOnly { get; }
+
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+            alertService.Invoke(new Alert("AssistanceRequested", MultiLangStringFactory.CreateNonTranslatable(Message ?? string.Empty), DateTime.Now));
+        }
 
         public void Navigate(string namedScreen)
         {
