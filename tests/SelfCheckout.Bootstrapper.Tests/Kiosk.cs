@@ -31,8 +31,8 @@ namespace SelfCheckout.Bootstrapper.Tests
 {
     /// <summary>
     /// The kiosk started in ScoBootstrapper.OnStartup's order, without its windows: the program's
-    /// shipped files in a working folder (ports of this machine filled in, the developer console
-    /// disabled), the stand-in cash register, the container from GetContainerBuilder's modules and
+    /// shipped files in a working folder (ports of this machine filled in), the stand-in cash register,
+    /// the container from GetContainerBuilder's modules and
     /// the plug-ins, the plug-ins started, the startup items run and the main window's view model
     /// activated as the window manager does when it shows the window. ScoBootstrapper itself (a WPF
     /// BootstrapperBase) cannot be loaded under Mono; what it does of its own is swapped below, each named.
@@ -65,9 +65,6 @@ namespace SelfCheckout.Bootstrapper.Tests
             XDocument config = XDocument.Load(Path.Combine(bin, "Config.xml"));
             config.Root.Element("MessageServer").Element("Port").Value = ListenerPort.ToString();
             config.Root.Element("CashRegisterConnection").Element("Port").Value = cashRegisterPort.ToString();
-            // The developer console stays off: Mono cannot build its bulb view model (it holds a WPF Color)
-            // that the plug-in registers, nor show its window.
-            config.Descendants("Plugin").Single(p => p.Attribute("assembly").Value == "SelfCheckout.DeveloperConsole").SetAttributeValue("enabled", false);
             Plugins = config.Descendants("Plugin").Where(p => (bool)p.Attribute("enabled")).Select(p => p.Attribute("assembly").Value).ToArray();
             config.Save(Path.Combine(Folder, "Config.xml"));
             Directory.SetCurrentDirectory(Folder);
