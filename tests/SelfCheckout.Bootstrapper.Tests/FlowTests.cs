@@ -3,14 +3,23 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Autofac;
 using Caliburn.Micro;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SelfCheckout.Base.Interfaces.Entities;
+using SelfCheckout.CashRegister;
+using SelfCheckout.CashRegister.Messages;
 using SelfCheckout.CashRegister.Requests;
+using SelfCheckout.Devices.Interfaces.Scales;
+using SelfCheckout.Engine.AttendantNotification;
+using SelfCheckout.Engine.Interfaces.Alerts;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
+using SelfCheckout.SecurityScale.Interfaces;
+using Stubs.StatusReceiver;
 using Xunit;
 using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
@@ -61,6 +70,150 @@ namespace SelfCheckout.Bootstrapper.Tests
             }
             var listed = receipt().Positions.Select(p => p.ReceiptPosition.Plu).ToList();
             Assert.Equal(new[] { "5900000000017", "5900000000024" }, listed.Skip(listed.Count - 2));
+        }
+
+        private static void WaitFor(Func<bool> condition, string what)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.True(condition(), what);
+        }
+
+        private Task<HttpResponseMessage> Send(HttpMethod method, string path, object body) =>
+            new HttpClient { Timeout = TimeSpan.FromSeconds(20) }.SendAsync(new HttpRequestMessage(method, $"http://127.0.0.1:{kiosk.ListenerPort}/{path}")
+            {
+                Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")
+            });
+
+        private int Sold(string code) => kiosk.Container.Resolve<LorleRelRegisterService>().Receipt?.Positions.Count(p => p.Plu == code) ?? 0;
+
+        /// <summary>The article scanned and on the receipt.</summary>
+        private void Sell(string code)
+        {
+            int sold = Sold(code);
+            StartTests.Scan(kiosk, code);
+            WaitFor(() => Sold(code) > sold, code + " is not sold");
+        }
+
+        /// <summary>The attendant cancels the shopping from afar: 051's remote void, then yes to its question.</summary>
+        private void VoidFromAfar()
+        {
+            const string command = "sco-remote-management/v1/commands/command/{2D9B7A64-51C8-4F0E-8B3A-E7149C6D0A25}";
+            var operatorId = new { PosOperatorId = "admin" };
+            var question = JObject.Parse(Send(HttpMethod.Put, command, new { Identity = operatorId }).Result.Content.ReadAsStringAsync().Result);
+            string posActionId = (string)question["PosAction"]["PosActionId"];
+            var answer = Send(HttpMethod.Put, command + "/PosAction/" + posActionId, new { Identity = operatorId, PosActionResponse = new { PosActionId = posActionId, Result = 0 } });
+            Assert.Equal("Accepted", (string)JObject.Parse(answer.Result.Content.ReadAsStringAsync().Result)["Result"]);
+            WaitFor(() => kiosk.Container.Resolve<LorleRelRegisterService>().Receipt == null, "the receipt is not voided");
+        }
+
+        private static IScaleManipulator BaggingArea => (IScaleManipulator)global::CashRegister.Engine.Devices.Devices.Instance["SecurityScale"];
+
+        /// <summary>An open lane with no receipt: the attendant cancels any shopping from afar and the customer takes their things.</summary>
+        private void EmptyLane()
+        {
+            var states = StartTests.LogIn(kiosk);
+            Sell("5900000000017");
+            VoidFromAfar();
+            BaggingArea.IncrementWeight(-kiosk.Container.Resolve<ISecurityScaleService>().GetCurrentWeight());
+            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer, "the lane does not wait for a customer");
+        }
+
+        [Fact]
+        public void TheReceiptScreenOffersTheCustomerCommandsAndEachRuns()
+        {
+            StartTests.LogIn(kiosk);
+            var commands = kiosk.Container.Resolve<ReceiptButtonsViewModel>().Commands;
+            Assert.Equal(new[] { "ManualCodeEntry", "VoidTransaction", "{61EC1E08-5D2F-43DC-9FC4-35C2C332625F}" }, commands.Select(c => c.Id));
+
+            int sold = Sold("5900000000062");
+            commands[0].Execute(null);
+            var entry = StartTests.Active<ManualCodeEntryViewModel>(kiosk);
+            entry.Code = "5900000000062";
+            entry.PublishScan();
+            WaitFor(() => Sold("5900000000062") > sold, "the typed code is not sold");
+
+            // Asked whether to cancel the shopping, the customer goes on.
+            WaitFor(() => commands[1].CanExecute(null), "the shopping cannot be cancelled");
+            commands[1].Execute(null);
+            StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").No();
+
+            // On an empty receipt the customer declares an own bag, then thinks better of it.
+            EmptyLane();
+            WaitFor(() => commands[2].CanExecute(null), "no own bag can be declared");
+            commands[2].Execute(null);
+            var ownBag = StartTests.Active<IScreen>(kiosk, s => s.GetType().Name == "CustomerOwnBagViewModel");
+            ownBag.GetType().GetMethod("Cancel").Invoke(ownBag, null);
+        }
+
+        [Fact]
+        public void TheLaneLightFollowsOpenLaneReceiptAndAwaitingAttendant()
+        {
+            var light = kiosk.Container.Resolve<BeamManager>();
+            Action<string, string> shows = (state, pattern) =>
+            {
+                for (int i = 0; i < 200 && light.CurrentPattern?.Description.Name != pattern; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(state + ": " + pattern, state + ": " + light.CurrentPattern?.Description.Name);
+            };
+            EmptyLane();
+            shows("open", "green_on");
+            Sell("5900000000017");
+            shows("receipt", "green_blinking");
+
+            // The cash register asks the attendant; the lane waits for one until the register withdraws the question.
+            var reply = Send(HttpMethod.Post, "message", new { Message = "Karta pracownika?", MessageGuid = Guid.NewGuid().ToString(), ScoMessage = "ConfirmEmployeeCard", Recipient = Recipient.Attendant });
+            StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
+            shows("awaiting the attendant", "softalarm");
+            Send(HttpMethod.Post, "cancelMessage", new { MessageGuid = Guid.NewGuid().ToString() }).Result.EnsureSuccessStatusCode();
+            reply.Result.EnsureSuccessStatusCode();
+            shows("receipt again", "green_blinking");
+        }
+
+        [Fact]
+        public void ACustomerOutOfSightWithANonEmptyReceiptRaisesTheAlert()
+        {
+            var alerts = kiosk.Container.Resolve<IAlertService>();
+            StartTests.LogIn(kiosk);
+            Sell("5900000000024");
+
+            kiosk.Camera.Detected = false;
+            try
+            {
+                WaitFor(() => alerts.ActiveAlerts.Any(a => a.Type == "CustomerOutOfSight"), "no out-of-sight alert");
+            }
+            finally
+            {
+                kiosk.Camera.Detected = true;
+            }
+            WaitFor(() => !alerts.ActiveAlerts.Any(a => a.Type == "CustomerOutOfSight"), "the alert stays when the customer is back");
+        }
+
+        [Fact]
+        public void TheSnapshotTellsASecurityScaleAlertAsASentence()
+        {
+            using (var receiver = new StatusReceiver(kiosk.StatusPort))
+            {
+                EmptyLane();
+                Sell("5900000000017");
+                // Not the milk's weight.
+                BaggingArea.IncrementWeight(300);
+                Func<JToken> alert = () => receiver.Received.Select(r => JObject.Parse(r.Value)["Alerts"]).Where(a => a.Type == JTokenType.Array)
+                    .SelectMany(a => a).FirstOrDefault(a => ((string)a["Type"]).StartsWith("SecurityWeight"));
+                try
+                {
+                    WaitFor(() => alert() != null, "no security-scale alert in the snapshots");
+                }
+                finally
+                {
+                    BaggingArea.IncrementWeight(-300);
+                }
+                Assert.DoesNotContain("SecurityScale.EventDescription.", (string)alert()["Message"]);
+            }
         }
     }
 }

@@ -47,6 +47,12 @@ namespace SelfCheckout.Bootstrapper.Tests
 
         public int ListenerPort { get; } = FreePort();
 
+        /// <summary>Where 051 sends its status snapshots (a stubs/StatusReceiver listens there when a test starts one).</summary>
+        public int StatusPort { get; } = FreePort();
+
+        /// <summary>052's detection server (stubs/DetectionServer): the customer stands at the lane unless a test says otherwise.</summary>
+        public Stubs.DetectionServer.DetectionServer Camera { get; }
+
         public string[] Plugins { get; }
 
         public Kiosk()
@@ -62,13 +68,17 @@ namespace SelfCheckout.Bootstrapper.Tests
             File.Copy(Path.Combine(bin, "restartByPid.exe"), Path.Combine(Folder, "tools", "restartByPid.exe"));
 
             int cashRegisterPort = FreePort();
+            int detectPort = FreePort();
             XDocument config = XDocument.Load(Path.Combine(bin, "Config.xml"));
             config.Root.Element("MessageServer").Element("Port").Value = ListenerPort.ToString();
             config.Root.Element("CashRegisterConnection").Element("Port").Value = cashRegisterPort.ToString();
+            config.Root.Descendants("StatusUploadPort").Single().Value = StatusPort.ToString();
+            config.Root.Descendants("ServerUri").Single().Value = $"http://127.0.0.1:{detectPort}/";
             Plugins = config.Descendants("Plugin").Where(p => (bool)p.Attribute("enabled")).Select(p => p.Attribute("assembly").Value).ToArray();
             config.Save(Path.Combine(Folder, "Config.xml"));
             Directory.SetCurrentDirectory(Folder);
 
+            Camera = new Stubs.DetectionServer.DetectionServer(detectPort) { Detected = true };
             CashRegister = new CashRegisterHost.CashRegisterHost("127.0.0.1", cashRegisterPort);
             CashRegister.Version = "3.0.0.0";
             CashRegister.Start();
@@ -139,6 +149,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             Container.Dispose();
             CashRegister.Dispose();
+            Camera.Dispose();
         }
 
         /// <summary>ScoBootstrapper.NancyBootstrapper, with the kiosk's container in place of the bootstrapper's static one.</summary>
