@@ -1,3 +1,9 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Autofac;
 using Caliburn.Micro;
 using Newtonsoft.Json;
@@ -15,12 +21,6 @@ using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.SecurityScale.Interfaces;
 using Stubs.StatusReceiver;
-using System;
-using System.Linq;
-using System.Net.Http;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using Xunit;
 using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
