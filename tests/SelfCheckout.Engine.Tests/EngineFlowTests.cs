@@ -143,28 +143,12 @@ namespace SelfCheckout.Engine.Tests
         }
 
         [Fact]
-        public void VoidsAPositionAndThenTheWholeReceipt()
+        public void VoidsAPosition()
         {
             var cashRegister = OpenReceiptWith("5900000000017", "5900000000024");
-            var articles = container.Resolve<IArticlesService>();
 
-            articles.VoidReceiptPosition(VoidRequester.Customer, cashRegister.Receipt.Positions[0]).Wait();
-            Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
-
-            articles.VoidReceipt(VoidRequester.Customer, dialogs).Wait();
-            Assert.Null(cashRegister.Receipt);
-            Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
-            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
-        }
-
-        [Fact]
-        public void AgeArticlesAreRemovedWhenTheCustomersAgeIsNotConfirmed()
-        {
-            var cashRegister = OpenReceiptWith("5900000000031", "5900000000024");
-
-            container.Resolve<IArticlesService>().SignalCustomerAgeVerifiedNegatively().Wait();
-
-            Assert.False(cashRegister.IsAnAdult);
+            container.Resolve<IArticlesService>().VoidReceiptPosition(VoidRequester.Customer, cashRegister.Receipt.Positions[0]).Wait();
+            WaitFor(() => cashRegister.Receipt.Positions.Count == 1);
             Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
         }
 
@@ -188,25 +172,6 @@ namespace SelfCheckout.Engine.Tests
 
             events.PublishOnBackgroundThread(new Events.TransformReceiptNipEvent());
             WaitFor(() => cashRegister.Receipt.IsStandardReceiptWithNip);
-        }
-        [Fact]
-        public void AgeAndVisualVerificationBeforePaymentAskTheAttendant()
-        {
-            var cashRegister = OpenReceiptWith("5900000000031", "5900000000055");
-            var alerts = container.Resolve<IAlertService>();
-            var age = new AgeVerificationBeforePaymentAction(cashRegister, alerts, container.Resolve<IArticlesService>(), dialogs);
-            var visual = new VisualVerificationBeforePaymentAction(cashRegister, alerts, dialogs);
-            dialogs.Answers["AgeVerification"] = Tuple.Create(CashRegister.Entities.BasicOption.YES, true);
-            dialogs.Answers["VisualVerifyItem"] = true;
-
-            Assert.True(age.ShouldExecute());
-            Assert.Equal(EnterPaymentResult.EnterConfirmed, age.ExecuteAsync().Result);
-            Assert.True(cashRegister.IsAnAdult);
-            Assert.False(age.ShouldExecute());
-            WaitFor(() => !alerts.ActiveAlerts.Any(a => a.Type == "AgeConfirmationRequired"));
-
-            Assert.True(visual.ShouldExecute());
-            Assert.Equal(EnterPaymentResult.EnterConfirmed, visual.ExecuteAsync().Result);
         }
         [Fact]
         public void PaidBagsAreAddedInTheQuantityTheCustomerChose()

@@ -23,19 +23,12 @@ namespace SelfCheckout.Engine.Tests
     // The customer's way to payment and the loyalty card, on the attendant tests' lane.
     public partial class AttendantTests
     {
-        private void RegisterCash()
-        {
-            ((PaymentProvider)container.Resolve<IPaymentProvider>()).Register(new Payment("Cash", PaymentType.Code.Cash, new NonTranslatableString("Cash"), new NonTranslatableString("Cash"),
-                null, false, false, new AddPaymentByTenderTypeStrategy("cash"), new List<string>()));
-        }
-
         [Fact]
         public void TwoArticlesArePaidWithCashAfterTheAgeCheckAndAMinorsAgeArticleIsVoided()
         {
-            RegisterCash();
+            // The shipped Repositories.xml's Cash, as ScoBootstrapper.RegisterPayments builds it (Mono cannot load the bootstrapper).
+            ((PaymentProvider)container.Resolve<IPaymentProvider>()).Register(PaymentFactory.Payment("Cash", PaymentType.Code.Cash, new AddPaymentByTenderTypeStrategy("cash")).Build());
             var cashRegister = OpenLaneAndReceipt("5900000000031", "5900000000017");
-            // as EngineModule hands the before-payment actions to the helper
-            container.Resolve<BeforeEnterPaymentViewHelper>().RegisterAction(new AgeVerificationBeforePaymentAction(cashRegister, container.Resolve<IAlertService>(), container.Resolve<IArticlesService>(), dialogs));
             var factories = container.Resolve<IEnumerable<IInputScreenFactory>>().ToDictionary(f => f.ScreenId);
             bool adult = true;
             dialogs.Screens = async (id, configuration) =>
@@ -62,6 +55,15 @@ namespace SelfCheckout.Engine.Tests
             Assert.False(cashRegister.IsAnAdult);
             Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
             Assert.Same(tenders, navigation.CurrentItem);
+        }
+
+        [Fact]
+        public void AnArticleToVerifyVisuallyStopsThePaymentUntilTheAttendantConfirms()
+        {
+            OpenLaneAndReceipt("5900000000055");
+            dialogs.Answers["VisualVerifyItem"] = false;
+
+            Assert.Equal(EnterPaymentResult.EnterCancelled, container.Resolve<BeforeEnterPaymentViewHelper>().ExecuteAsync().Result);
         }
 
         [Fact]
