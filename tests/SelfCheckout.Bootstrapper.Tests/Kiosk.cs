@@ -96,6 +96,8 @@ namespace SelfCheckout.Bootstrapper.Tests
             Singleton<LayoutConfiguration>.Instance.Initialize(XDocument.Load("Layouts.xml"));
             MediaFileLocatorInitializer.Initialize();
             TranslationSource.Instance.LoadInterfaceLanguage();
+            // Swap: OtherInstanceExists (another process of the entry exe's name ends the start) and CleanLogs (archives
+            // and deletes old logs) are ScoBootstrapper's own, which cannot be loaded here: not run.
 
             // GetContainerBuilder (without the WPF window manager), the plug-ins, KioskBootstrapper's empty OnConfigure.
             var builder = new ContainerBuilder();
@@ -120,6 +122,8 @@ namespace SelfCheckout.Bootstrapper.Tests
             Container = EngineOnMono.Build(builder).BeginLifetimeScope();
             Singleton<Engine.Services.ServiceLocator>.Instance.SetServiceSource(Container);
             pluginManager.StartPlugins(Container);
+            // Swap: SetupScannerActivation (the scanners on only while the active screen, the state and the customer scale
+            // allow) is ScoBootstrapper's own: not run; the scanners stay as the devices start them.
 
             // DisplayMainView: the startup items around the main window, whose view model the window manager activates.
             var startupItems = Container.Resolve<IEnumerable<IApplicationStartupItem>>().ToList();

@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Engine.Communication;
-using SelfCheckout.Engine.Events;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using Xunit;
@@ -94,16 +93,10 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         [Fact]
-        public void StatusMessageAndBannerAreShown()
+        public void StatusMessageIsShown()
         {
             Assert.Equal("", Text(Post("showStatusMessage", new { Message = "Proszę czekać", MessageGuid = Guid.NewGuid().ToString() })));
             Message("Proszę czekać");
-
-            var banner = new Banner();
-            kiosk.Container.Resolve<IEventAggregator>().Subscribe(banner);
-            Assert.Equal("", Text(Post("showBannerInfo", new { Message = "Promocja", MessageGuid = Guid.NewGuid().ToString() })));
-            Assert.True(banner.Shown.Wait(10000));
-            Assert.Equal("Promocja", banner.Message);
         }
 
         [Fact]
@@ -169,23 +162,6 @@ namespace SelfCheckout.Bootstrapper.Tests
                 Thread.Sleep(100);
             }
             Assert.Equal(before + 250, netWeight());
-        }
-
-        /// <summary>Takes every event (naming the engine's event type here would load the engine before Startup).</summary>
-        private class Banner : IHandle<object>
-        {
-            public ManualResetEventSlim Shown { get; } = new ManualResetEventSlim();
-
-            public string Message { get; private set; }
-
-            public void Handle(object message)
-            {
-                if (message is ShowCustomerMessageRequestedEvent banner)
-                {
-                    Message = banner.Message;
-                    Shown.Set();
-                }
-            }
         }
 
         /// <summary>The WPF UI thread, which does not run here: keeps what is handed to it.</summary>

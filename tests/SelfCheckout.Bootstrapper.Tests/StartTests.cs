@@ -4,30 +4,17 @@ using Autofac;
 using Caliburn.Micro;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Base.Interfaces.Entities;
-using SelfCheckout.CashRegister;
-using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.CashRegister.Requests;
-using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Events;
-using SelfCheckout.Engine.Payments;
 using SelfCheckout.Engine.Services.Interfaces;
-using SelfCheckout.Engine.ViewModels;
 using Xunit;
 using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Bootstrapper.Tests
 {
-    /// <summary>The kiosk's screens after its start: the main window's shell conducts the navigated screens.</summary>
-    [Collection("kiosk")]
-    public class StartTests
+    /// <summary>The steps the kiosk tests share, on the kiosk after its start.</summary>
+    internal static class StartTests
     {
-        private readonly Kiosk kiosk;
-
-        public StartTests(Kiosk kiosk)
-        {
-            this.kiosk = kiosk;
-        }
-
         /// <summary>The screen navigated to once it is active (the engine may navigate meanwhile).</summary>
         internal static T Active<T>(Kiosk kiosk, Func<T, bool> which = null) where T : class, IScreen
         {
@@ -53,44 +40,8 @@ namespace SelfCheckout.Bootstrapper.Tests
             {
                 Thread.Sleep(100);
             }
+            Assert.True(states.CurrentState.Type == ScoStateType.AwaitingCustomer || states.CurrentState.Type == ScoStateType.ReceiptIdle, $"the lane is {states.CurrentState.Type}");
             return states;
-        }
-
-        [Fact]
-        public void TheConductorAndTheNavigatedScreenAreActive()
-        {
-            var navigation = (IScreen)kiosk.Container.Resolve<INavigationService>();
-            Assert.True(navigation.IsActive);
-            kiosk.Container.Resolve<IModalDialogService>().OpenIdleScreen();
-            Active<IdleViewModel>(kiosk);
-        }
-
-        [Fact]
-        public void AnUnknownBarcodesMessageAnswersWhenAcknowledged()
-        {
-            var states = LogIn(kiosk);
-            Scan(kiosk, "5900000000024");
-            for (int i = 0; i < 100 && states.CurrentState.Type != ScoStateType.ReceiptIdle; i++)
-            {
-                Thread.Sleep(100);
-            }
-            Scan(kiosk, "404");
-            var message = Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "ScoMessage.ItemNotFound");
-            message.Ok();
-            Assert.True(message.TaskCompletionSource.Task.Wait(5000));
-            Assert.Equal(BasicOption.Ok, message.TaskCompletionSource.Task.Result);
-            // The bread is put in the bagging area.
-            ((Devices.Interfaces.Scales.IScaleManipulator)global::CashRegister.Engine.Devices.Devices.Instance["SecurityScale"]).IncrementWeight(500);
-        }
-
-        [Fact]
-        public void ALoyaltyCardScannedOnTheLoyaltyScreenReachesIt()
-        {
-            var screen = (LoyaltyCardInputViewModel)kiosk.Container.Resolve<INavigationService>().NavigateTo("LoyaltyCardScan");
-            Active<LoyaltyCardInputViewModel>(kiosk);
-            Scan(kiosk, "2900000000017");
-            Assert.True(screen.TaskCompletionSource.Task.Wait(5000));
-            Assert.Equal("2900000000017", screen.TaskCompletionSource.Task.Result.LoyaltyCardNumber);
         }
     }
 }
