@@ -9,11 +9,12 @@ namespace SelfCheckout.SecurityScale.Tests
 {
     internal static class Scale
     {
-        /// <summary>Waits up to 5 s for an item that matches, dropping the others.</summary>
+        /// <summary>Waits up to 5 s in all for an item that matches, dropping the others.</summary>
         public static bool WaitFor<T>(BlockingCollection<T> items, Func<T, bool> match)
         {
+            var until = DateTime.Now.AddSeconds(5);
             T item;
-            while (items.TryTake(out item, 5000))
+            while (items.TryTake(out item, TimeSpan.FromTicks(Math.Max(0, (until - DateTime.Now).Ticks))))
             {
                 if (match(item))
                 {

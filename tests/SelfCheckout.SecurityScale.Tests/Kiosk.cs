@@ -148,7 +148,7 @@ namespace SelfCheckout.SecurityScale.Tests
         {
             var expected = Scale.GetWeight() + grams;
             Scale.IncrementWeight(grams);
-            System.Threading.SpinWait.SpinUntil(() => Container.Resolve<SecurityScale.Interfaces.Controllers.IWeighingController>().GetCurrentWeight().Weight == expected, 5000);
+            Xunit.Assert.True(System.Threading.SpinWait.SpinUntil(() => Container.Resolve<SecurityScale.Interfaces.Controllers.IWeighingController>().GetCurrentWeight().Weight == expected, 5000), $"the controller did not read {expected} g");
         }
 
         public override string ToString()

@@ -54,7 +54,7 @@ namespace SelfCheckout.SecurityScale.Tests
             Scale.IncrementWeight(weight);
             using (Monitor.Subscribe(e => read.Add(e.LastKnownWeight)))
             {
-                SelfCheckout.SecurityScale.Tests.Scale.WaitFor(read, w => w == expected);
+                Xunit.Assert.True(SelfCheckout.SecurityScale.Tests.Scale.WaitFor(read, w => w == expected), $"the monitor did not read {expected} g");
             }
         }
 

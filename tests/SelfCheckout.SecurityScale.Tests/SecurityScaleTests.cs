@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autofac;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Engine.Services.Interfaces;
@@ -54,9 +55,7 @@ namespace SelfCheckout.SecurityScale.Tests
                 var beans = Receipt.Position(Beans, 1000, Food());
                 kiosk.CashRegister.Values["Receipt"] = Receipt.Of(beans);
                 kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(new List<ReceiptPosition> { beans }, PluInputMode.Scanner));
-                System.Threading.Thread.Sleep(300);
-                kiosk.Service.ProbeForWeightChange();
-                Assert.Contains(kiosk.CustomerMessages, m => m.StartsWith("SecurityScaleMessage.CheckItemMonitoringState.Customer"));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => { kiosk.Service.ProbeForWeightChange(); lock (kiosk.CustomerMessages) return kiosk.CustomerMessages.Any(m => m.StartsWith("SecurityScaleMessage.CheckItemMonitoringState.Customer")); }, 5000), kiosk.ToString());
                 Assert.Equal("CheckItemMonitoringState", kiosk.State);
 
                 kiosk.Put(250);

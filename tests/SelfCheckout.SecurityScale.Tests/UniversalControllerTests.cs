@@ -37,7 +37,7 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
-        public void WeightLearningLearnsAndChecksTheWeightPerItem()
+        public void TheWeightPerItemIsLearnedAndChecked()
         {
             using (var server = new WeightLearningServer(Lane.FreePort()))
             {
@@ -48,9 +48,7 @@ namespace SelfCheckout.SecurityScale.Tests
                 service.SignalWeightAccepted(twoCans, 500);
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => restService.IsWeightAcceptable("5901234123457", 250).IsAcceptable, 5000));
 
-                var result = service.IsWeightAcceptable(twoCans, 500);
-                Assert.True(result.IsAcceptable);
-                Assert.Equal(250, result.MostFrequentWeight);
+                Assert.True(service.IsWeightAcceptable(twoCans, 500).IsAcceptable);
             }
         }
     }

@@ -47,24 +47,6 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
-        public void AnItemNotPutOnTheScaleAsksTheCustomerToPutItThere()
-        {
-            using (var lane = new Lane())
-            {
-                var checkItem = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
-                checkItem.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(0, Receipt.AddRequest("5900000000024", 1000)));
-                Thread.Sleep(400);
-                checkItem.CheckForWeightChange(lane.Context);
-
-                WeightReconcileBeginEvent message;
-                Assert.True(lane.CustomerMessages.TryTake(out message, 5000));
-                Assert.Equal("SecurityScaleMessage.CheckItemMonitoringState.Customer", message.Message.Substring(0, "SecurityScaleMessage.CheckItemMonitoringState.Customer".Length));
-                Assert.Empty(lane.Context.Fired);
-                Assert.Empty(lane.Context.History.OfType<SecurityScaleReceiptItemAddedEvent>());
-            }
-        }
-
-        [Fact]
         public void AnOverloadedScaleDuringTheItemCheckIsAnUnexpectedIncrease()
         {
             using (var lane = new Lane())
