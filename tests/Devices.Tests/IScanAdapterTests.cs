@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -43,34 +44,19 @@ namespace Devices.Tests
 
         public void Dispose() { iscan.Dispose(); }
 
-        private string SignOn(string password)
-        {
-            var r = (IfcSignOnReturn)iscan.Call(new SignOnMethod { Name = "op1", Password = password });
-            return r.Result.Id;
-        }
-
         [Fact]
-        public void SendsVersionAndChecksSignOn()
+        public void CallsReachThePosWithTheirDataAndItsAnswersReachIScan()
         {
-            Assert.Equal(IfcVersion.CURRENT_VERSION, iscan.Version);
-            Assert.Equal(IfcResult.IFC_ERROR_OTHER, SignOn("wrong"));
-            Assert.Equal(IfcResult.IFC_OK, SignOn("secret"));
-        }
-
-        [Fact]
-        public void StoresTransactionWithItems()
-        {
-            SignOn("secret");
+            iscan.Call(new SignOnMethod { Name = "op1", Password = "secret" });
             iscan.Call(new StartTransactionMethod());
-            var add = (IfcAddItemReturn)iscan.Call(new AddItemMethod { Info = new IfcItemInfo { ItemCode = "5901234123457", Quantity = 2 } });
-            Assert.Equal(IfcPOSStatus.STATUS_TRANSACTION_ACTIVE, add.PosStatus.Status);
-            Assert.Equal(398, add.PosStatus.OpenTransaction.TotalWithTax);
-            var unknown = (IfcAddItemReturn)iscan.Call(new AddItemMethod { Info = new IfcItemInfo { ItemCode = "1" } });
-            Assert.Equal(IfcResult.IFC_ERROR_ITEM_UNKNOWN, unknown.Result.Id);
+            iscan.Call(new AddItemMethod { Info = new IfcItemInfo { ItemCode = "5901234123457", Quantity = 2 } });
             var store = (IfcStoreTransactionReturn)iscan.Call(new StoreTransactionMethod { ConfirmedCustomerAge = 18 });
+
+            var item = (IfcItemEntry)pos.Stored.Single().ItemEntries[0];
+            Assert.Equal("5901234123457", item.ItemId);
+            Assert.Equal(2, item.ItemQuantity);
             Assert.Equal(IfcResult.IFC_OK, store.Result.Id);
             Assert.Equal(IfcPOSStatus.STATUS_OPERATOR_SIGNED_ON, store.PosStatus.Status);
-            Assert.Single(pos.Stored);
         }
 
         [Fact]

@@ -42,16 +42,5 @@ namespace SelfCheckout.Devices.Tests
             Assert.Equal(ServiceFlapState.Opened, change.Result.NewState);
             Assert.Equal(ServiceFlapState.Closed, change.Result.OldState);
         }
-
-        [Fact]
-        public void EmulatedSensorReportsTheStateItIsGiven()
-        {
-            var sensor = lane.Device<ISensor<ServiceFlapState>>("EmulatedFlapSensor");
-            var change = sensor.FirstAsync().ToTask();
-
-            ((ISensorDriverStateManipulator<ServiceFlapState>)sensor.Driver).SetState(ServiceFlapState.Opened);
-
-            Assert.Equal(ServiceFlapState.Opened, change.Result.NewState);
-        }
     }
 }

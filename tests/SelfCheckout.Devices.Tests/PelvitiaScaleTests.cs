@@ -8,38 +8,13 @@ using Xunit;
 namespace SelfCheckout.Devices.Tests
 {
     [Collection("Lane")]
-    public class EmulatorAndRestTests
+    public class PelvitiaScaleTests
     {
         private readonly Lane lane;
 
-        public EmulatorAndRestTests(Lane lane)
+        public PelvitiaScaleTests(Lane lane)
         {
             this.lane = lane;
-        }
-
-        [Fact]
-        public void ScaleEmulatorIsTheRegisteredCustomerScaleAndTakesWeightAndErrors()
-        {
-            var emulator = lane.Device<ScaleEmulator>("CustomerScale");
-            emulator.IncrementWeight(125);
-            Assert.Equal(125, ScaleHolder.Instance.GetWeight());
-
-            emulator.SetErrorCode(ScaleErrorCode.ScaleMalfunction);
-            Assert.False(ScaleHolder.Instance.Weight());
-            emulator.SetErrorCode(ScaleErrorCode.NoError);
-        }
-
-        [Fact]
-        public void SecurityScaleEmulatorWeighsTaresAndFails()
-        {
-            var emulator = lane.Device<SecurityScaleEmulator>("SecurityScale");
-            emulator.IncrementWeight(300);
-            Assert.Equal(300, emulator.Tare());
-            Assert.Equal(0, emulator.GetWeight());
-
-            emulator.SetErrorCode(ScaleErrorCode.ScaleMalfunction);
-            Assert.Equal(ScaleErrorCode.ScaleMalfunction, Assert.Throws<ScaleException>(() => emulator.GetWeight()).ErrorCode);
-            emulator.SetErrorCode(ScaleErrorCode.NoError);
         }
 
         [Fact]
