@@ -137,32 +137,20 @@ namespace CashRegister.Engine.Tests
         }
 
         [Fact]
-        public void ConsoleProgramShowsTheErrorScreenAndExitsWithTheRestartCode()
+        public void ConsoleProgramNotifiesTheLauncherShowsTheErrorScreenAndExitsWithTheRestartCode()
         {
             string bin = Path.GetDirectoryName(typeof(ApplicationTests).Assembly.Location), output = Path.GetTempFileName();
+            var launcher = new TcpListener(IPAddress.Loopback, 0);
+            launcher.Start();
             // Output to a file: the emergency kill's shell would hold a pipe open for its 35 seconds.
-            var program = Process.Start(new ProcessStartInfo("sh", $"-c 'exec mono \"{bin}/CashRegisterWin.exe\" >\"{output}\" 2>/dev/null'") { UseShellExecute = false, RedirectStandardInput = true });
+            var program = Process.Start(new ProcessStartInfo("sh", $"-c 'exec mono \"{bin}/CashRegisterWin.exe\" {((IPEndPoint)launcher.LocalEndpoint).Port} >\"{output}\" 2>/dev/null'") { UseShellExecute = false, RedirectStandardInput = true });
             program.StandardInput.Write("login jk Jan\nfail jam\nok\n");
             program.StandardInput.Close();
             Assert.True(program.WaitForExit(30000));
+            Assert.True(launcher.Pending());
+            launcher.Stop();
             Assert.Equal(2, program.ExitCode);
             Assert.Contains("[ResTerminalErrorForm] ProgramTermination: jam", File.ReadAllText(output));
-        }
-
-        [Fact]
-        public void BootstrapNotifierConnectsToLauncherPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
-            {
-                BootstrapNotifier.Notify(((IPEndPoint)listener.LocalEndpoint).Port);
-                Assert.True(listener.Server.Poll(2000000, SelectMode.SelectRead));
-            }
-            finally
-            {
-                listener.Stop();
-            }
         }
     }
 }

@@ -61,6 +61,7 @@ namespace PosIf.Tests
             Assert.Equal(100L, Query("select count(distinct updateNumber) from executedupdates"));
             Assert.Equal(104L, Query("select max(updateNumber) from executedupdates"));
             string migrated = File.ReadAllText(Path.Combine(dir, "Config.xml"));
+            Assert.Contains("<Name>HardAlarm</Name>", migrated); // 102's light patterns
             Assert.DoesNotContain("SecurityScaleCustomerOwnBagTooHeavy", migrated); // 17 counts as done
 
             Assert.Equal(ActionResult.Success, CustomActions.InitiliazeUpdateProcess(session));
