@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using Autofac;
 using Caliburn.Micro;
@@ -37,9 +36,6 @@ namespace SelfCheckout.DeviceAdapters.Tests
             Environment.CurrentDirectory = Dir;
             Environment.SetEnvironmentVariable("BEEP_LOG", Path.Combine(Dir, "beep.log"));
             Environment.SetEnvironmentVariable("WINSCARD_CARD", Path.Combine(Dir, "card"));
-            Environment.SetEnvironmentVariable("HOME", Dir);
-            File.WriteAllText(".asoundrc", File.ReadAllText(Path.Combine(bin, "asoundrc")).Replace("{file}", Path.Combine(Dir, "sound.raw")));
-            WriteWav("error.wav", ErrorSamples);
 
             Ds980 = Pair("ds980", new Ds980Scale());
             Medesa = Pair("medesa", new CasScale());
@@ -59,8 +55,6 @@ namespace SelfCheckout.DeviceAdapters.Tests
         }
 
         public string Dir { get; }
-
-        public byte[] ErrorSamples { get; } = Enumerable.Range(0, 16000).Select(i => (byte)(i * 7)).ToArray();
 
         public IContainer Container { get; }
 
@@ -88,26 +82,6 @@ namespace SelfCheckout.DeviceAdapters.Tests
         public IScale Scale(string driverType)
         {
             return Container.Resolve<IEnumerable<IScale>>().Single(s => s.GetType().GetProperty("Driver").GetValue(s).GetType().Name == driverType);
-        }
-
-        private static void WriteWav(string path, byte[] samples)
-        {
-            using (var wav = new BinaryWriter(File.Create(path)))
-            {
-                wav.Write(Encoding.ASCII.GetBytes("RIFF"));
-                wav.Write(36 + samples.Length);
-                wav.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
-                wav.Write(16);
-                wav.Write((short)1); // PCM
-                wav.Write((short)1); // mono
-                wav.Write(8000);
-                wav.Write(16000);
-                wav.Write((short)2);
-                wav.Write((short)16);
-                wav.Write(Encoding.ASCII.GetBytes("data"));
-                wav.Write(samples.Length);
-                wav.Write(samples);
-            }
         }
 
         public T Pair<T>(string name, T device) where T : Device
