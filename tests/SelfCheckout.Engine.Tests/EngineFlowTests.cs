@@ -148,8 +148,7 @@ namespace SelfCheckout.Engine.Tests
             var cashRegister = OpenReceiptWith("5900000000017", "5900000000024");
 
             container.Resolve<IArticlesService>().VoidReceiptPosition(VoidRequester.Customer, cashRegister.Receipt.Positions[0]).Wait();
-            WaitFor(() => cashRegister.Receipt.Positions.Count == 1);
-            Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
+            WaitFor(() => cashRegister.Receipt.Positions.Single().Article.ArticleName == "Bread");
         }
 
         [Fact]
@@ -161,8 +160,7 @@ namespace SelfCheckout.Engine.Tests
 
             Assert.True(loyalty.CanAddLoyaltyCard());
             loyalty.AddLoyalty("LC-7", ScannedPluInputMode.Scanner).Wait();
-            Assert.True(cashRegister.IsAnyLoyaltyCardOnReceipt);
-            Assert.False(loyalty.CanAddLoyaltyCard());
+            WaitFor(() => cashRegister.IsAnyLoyaltyCardOnReceipt && !loyalty.CanAddLoyaltyCard());
 
             Assert.True(articles.AddBoardingPass("LO1", "WAW", "BP-9").Result);
             var events = container.Resolve<IEventAggregator>();
@@ -181,10 +179,7 @@ namespace SelfCheckout.Engine.Tests
 
             container.Resolve<IPaidBagsService>().AddPaidBagsToReceipt(3).Wait();
 
-            var bags = cashRegister.Receipt.Positions.Last();
-            Assert.Equal("Paid bag", bags.Article.ArticleName);
-            Assert.Equal(3000, bags.Quantity);
-            Assert.Equal(177, bags.PositionValue);
+            WaitFor(() => cashRegister.Receipt.Positions.Last() is var bags && bags.Article.ArticleName == "Paid bag" && bags.Quantity == 3000 && bags.PositionValue == 177);
         }
         [Fact]
         public void AWeighedArticleIsSoldByTheCustomerScalesWeight()

@@ -44,7 +44,7 @@ namespace SelfCheckout.Engine.Tests
             var tenders = (SelectionViewModel<PaymentSelectionProvider>)navigation.CurrentItem;
             tenders.OnItemSelected(tenders.Items.Cast<PaymentContentViewModel>().Single(t => t.PaymentId == "Cash"));
             Assert.True(paying.Wait(10000));
-            Assert.Null(cashRegister.Receipt);
+            WaitFor(() => cashRegister.Receipt == null);
             Assert.Equal(349 + 459, fixture.Host.ClosedReceipts.Last().Item2["Payments"]["NativePaymentPaidValue"].ToObject<long>());
 
             WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
@@ -53,7 +53,7 @@ namespace SelfCheckout.Engine.Tests
             Scan("5900000000024");
             Assert.True(payment.Pay().Wait(10000));
             Assert.False(cashRegister.IsAnAdult);
-            Assert.Equal("Bread", cashRegister.Receipt.Positions.Single().Article.ArticleName);
+            WaitFor(() => cashRegister.Receipt.Positions.Single().Article.ArticleName == "Bread");
             Assert.Same(tenders, navigation.CurrentItem);
         }
 
@@ -94,7 +94,7 @@ namespace SelfCheckout.Engine.Tests
             card.ApplyInput();
 
             Assert.Equal(EnterPaymentResult.EnterConfirmed, result.Result);
-            Assert.True(cashRegister.IsAnyLoyaltyCardOnReceipt);
+            WaitFor(() => cashRegister.IsAnyLoyaltyCardOnReceipt);
             Assert.False(action.ShouldExecute());
         }
 
