@@ -21,7 +21,7 @@ namespace SelfCheckout.SecurityScale.Tests
         private const string ConfirmOwnBag = "{3C0DFBCB-5121-4179-A572-FDF24A3BFDF4}";
 
         [Fact]
-        public async Task TheAttendantConfirmsATooHeavyOwnBagRemotely()
+        public void TheAttendantConfirmsATooHeavyOwnBagRemotely()
         {
             using (var kiosk = new Kiosk())
             {
@@ -34,9 +34,10 @@ namespace SelfCheckout.SecurityScale.Tests
                 Assert.Equal(new[] { "CustomerOwnBagTooHeavy" }, kiosk.AlertTypes);
                 Assert.Contains(ConfirmOwnBag, offered.AvailableCommands.Select(c => c.Id));
 
-                var result = await commands.ExecuteCommand(new CommandExecutionContext(ConfirmOwnBag, new CommandExecutorContext("99", "9999999"), null, "5"));
+                var execution = commands.ExecuteCommand(new CommandExecutionContext(ConfirmOwnBag, new CommandExecutorContext("99", "9999999"), null, "5"));
 
-                Assert.Equal(GeneralOperationResult.Ok, result.Result);
+                Assert.True(execution.Wait(10000), "the command did not end");
+                Assert.Equal(GeneralOperationResult.Ok, execution.Result.Result);
                 Assert.Equal(600, kiosk.Last<SecurityScaleCustomerOwnBagConfirmedEvent>().OwnBagWeight);
                 Assert.Empty(kiosk.AlertTypes);
                 Assert.Equal("default", kiosk.Light);
