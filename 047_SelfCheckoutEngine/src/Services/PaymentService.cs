@@ -2,9 +2,11 @@
  * Pays the receipt. Pay runs the actions before payment (age and visual verification, paid bags, ...);
  * when they all confirm it opens the payment on the cash register (begin entering payment), moves
  * the state machine to payment and shows the payment screen with the registered tenders until the
- * receipt is paid or the customer goes back. A tender is added by its payment's strategy (by tender type,
- * tender selector or barcode); while it runs HandlingPayment is set. When the tenders cover the
- * total the cash register closes the receipt: the receipt is finalized and the transaction closed.
+ * receipt is paid or the customer goes back. Going back ends the payment on the cash register (end entering
+ * payment) and cancels it on the state machine: the customer scans on and pays later. A tender is added by
+ * its payment's strategy (by tender type, tender selector or barcode); while it runs HandlingPayment is set.
+ * When the tenders cover the total the cash register closes the receipt: the receipt is finalized and the
+ * transaction closed.
  */
 using System;
 using System.Collections.Generic;
@@ -89,6 +91,11 @@ namespace SelfCheckout.Engine.Services
                 Tuple<BasicOption, int> selection = await screen.TaskCompletionSource.Task;
                 if (selection.Item2 < 0)
                 {
+                    var ended = await Task.Run(() => cashRegisterService.EndEnteringPayment(new EndEnteringPaymentRequest()));
+                    if (ended != null && ended.Success)
+                    {
+                        scoStateService.RequestTransition(ScoStateTransitionTriggerType.PaymentCancelled);
+                    }
                     return;
                 }
                 await AddPayment(payments[selection.Item2]);
