@@ -1,7 +1,8 @@
 /*
  * The attendant's panel, opened for a verified attendant session: shows the panel plug-ins (receipt,
  * workstation, plug-in panels) by priority, each knowing this panel as its host. It lists the
- * receipt's positions and tells its plug-ins when the attendant selects another one.
+ * receipt's positions and tells its plug-ins when the attendant selects another one. Closing it ends the
+ * attendant's session.
  */
 using System;
 using System.Collections.Generic;
@@ -52,6 +53,15 @@ namespace SelfCheckout.Engine.ViewModels
         public void Close()
         {
             TryClose();
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            base.OnDeactivate(close);
+            if (close)
+            {
+                AttendantSession.Dispose();
+            }
         }
 
         public IDisposable Subscribe(IObserver<AttendantPanelSelectedPositionChangedEvent> observer)
