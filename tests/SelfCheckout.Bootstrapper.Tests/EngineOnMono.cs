@@ -95,6 +95,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             [ThreadStatic]
             private static Queue<System.Action> begun;
 
+            // The UI work of all threads runs one at a time, as on WPF's one dispatcher thread.
+            private static readonly object oneAtATime = new object();
+
             private readonly IPlatformProvider wpf = new XamlPlatformProvider();
             private readonly IPlatformProvider here = new DefaultPlatformProvider();
 
@@ -105,6 +108,7 @@ namespace SelfCheckout.Bootstrapper.Tests
                     action();
                     return;
                 }
+                System.Threading.Monitor.Enter(oneAtATime);
                 begun = new Queue<System.Action>();
                 try
                 {
@@ -117,6 +121,7 @@ namespace SelfCheckout.Bootstrapper.Tests
                 finally
                 {
                     begun = null;
+                    System.Threading.Monitor.Exit(oneAtATime);
                 }
             }
 
@@ -136,7 +141,10 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             public System.Threading.Tasks.Task OnUIThreadAsync(System.Action action) => here.OnUIThreadAsync(action);
 
-            public void OnUIThread(System.Action action) => here.OnUIThread(action);
+            public void OnUIThread(System.Action action)
+            {
+                lock (oneAtATime) here.OnUIThread(action);
+            }
 
             public object GetFirstNonGeneratedView(object view) => wpf.GetFirstNonGeneratedView(view);
 

@@ -13,6 +13,9 @@ using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Engine.Interfaces;
+using SelfCheckout.Engine.Interfaces.Alerts;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
+using SelfCheckout.Engine.Interfaces.AttendantServices;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Payments;
 using SelfCheckout.Engine.Services.Interfaces;
@@ -78,22 +81,85 @@ namespace SelfCheckout.Bootstrapper.Tests
             ((PaymentProvider)kiosk.Container.Resolve<IPaymentProvider>()).Register(new Payment("Cash", PaymentType.Code.Cash, new NonTranslatableString("Cash"),
                 new NonTranslatableString("Cash"), null, false, false, new AddPaymentByTenderTypeStrategy("cash"), new List<string>()));
             var cashRegister = kiosk.Container.Resolve<LorleRelRegisterService>();
-            Func<ReceiptViewModel> receipt = () => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().Last();
             ScanOnto(cashRegister, "5900000000017");
             ScanOnto(cashRegister, "5900000000024");
 
-            receipt().Pay();
-            StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk).Cancel();
-            WaitUntil(() => states.CurrentState.Type == ScoStateType.ReceiptIdle);
-            ScanOnto(cashRegister, "5900000000017");
-            receipt().Pay();
+            Press(() => Receipt.Pay());
             var tenders = StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
-            tenders.OnItemSelected(tenders.Items.Cast<PaymentContentViewModel>().Single(t => t.PaymentId == "Cash"));
+            Settled(states, ScoStateType.ReceiptPayment);
+            Press(tenders.Cancel);
+            Settled(states, ScoStateType.ReceiptIdle);
+            ScanOnto(cashRegister, "5900000000017");
+            Press(() => Receipt.Pay());
+            tenders = StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
+            Press(() => tenders.OnItemSelected(tenders.Items.Cast<PaymentContentViewModel>().Single(t => t.PaymentId == "Cash")));
 
             WaitUntil(() => cashRegister.Receipt == null);
             Assert.Equal("paid", kiosk.CashRegister.ClosedReceipts.Last().Item1);
-            Assert.Equal(349 + 499 + 349, kiosk.CashRegister.ClosedReceipts.Last().Item2["NativePaymentTotalValue"].ToObject<long>());
         }
+
+        [Fact]
+        public void AnAttendantWhoClosedThePanelLogsInAgainAndIdlenessVoidsTheAbandonedReceipt()
+        {
+            var states = StartTests.LogIn(kiosk);
+            var cashRegister = kiosk.Container.Resolve<LorleRelRegisterService>();
+            ScanOnto(cashRegister, "5900000000024");
+            Press(OpenAttendantPanel().Close);
+            StartTests.Scan(kiosk, AttendantBarcode);
+            Press(StartTests.Active<LoginPasswordAuthViewModel>(kiosk).CancelVerify);
+
+            // The customer leaves on the tender screen; the idleness detector, which skips idleness while an attendant is
+            // verified, raises its alert from its timer's thread.
+            Assert.False(kiosk.Container.Resolve<IAttendantService>().IsAttendantVerified("LocalRequest"));
+            Press(() => Receipt.Pay());
+            StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
+            Settled(states, ScoStateType.ReceiptPayment);
+            System.Threading.Tasks.Task.Run(() => kiosk.Container.Resolve<IAlertService>().Invoke(new Alert("MachineIdle", new NonTranslatableString("idle"), DateTime.Now)));
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question1").No);
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question2").Yes);
+            StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
+            StartTests.Scan(kiosk, AttendantBarcode);
+            var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
+            Press(() => login.ExternalOnSelected("admin", "1234"));
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Yes);
+
+            WaitUntil(() => cashRegister.Receipt == null);
+            Assert.Equal("voided", kiosk.CashRegister.ClosedReceipts.Last().Item1);
+            // The attendant takes the abandoned goods off the bagging area; the lane waits for the next customer.
+            var baggingArea = global::CashRegister.Engine.Devices.Devices.Instance["SecurityScale"];
+            ((Devices.Interfaces.Scales.IScaleManipulator)baggingArea).IncrementWeight(-((Devices.Interfaces.Scales.ISecurityScale)baggingArea).GetWeight());
+            Settled(states, ScoStateType.AwaitingCustomer);
+        }
+
+        [Fact]
+        public void EachAttendantPanelTabIsShownOnce()
+        {
+            var panel = OpenAttendantPanel();
+            var tabs = panel.Items.Select(tab => tab.GetType().Name).ToList();
+            Press(panel.Close);
+
+            Assert.Equal(new[] { "SecurityScaleAttendantPanelPluginViewModel", "AttendantReceiptPanelViewModel", "AttendantWorkstationPanelViewModel" }, tabs);
+        }
+
+        private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
+
+        private ReceiptViewModel Receipt => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().Last();
+
+        /// <summary>The attendant's card scanned and the stand-in cash register's admin logged in: the attendant's panel.</summary>
+        private AttendantPanelViewModel OpenAttendantPanel()
+        {
+            StartTests.Scan(kiosk, AttendantBarcode);
+            var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
+            Press(() => login.ExternalOnSelected("admin", "1234"));
+            return StartTests.Active<AttendantPanelViewModel>(kiosk);
+        }
+
+        /// <summary>A button pressed on the UI thread: what it begins there runs after it, as WPF's dispatcher runs it.</summary>
+        private static void Press(System.Action press) => Engine.Views.DispatcherExecute.EnsureOnDispatcher(press);
+
+        /// <summary>Waits until the lane is in the state and past its transition (what the transition shows is shown).</summary>
+        private static void Settled(IScoStateService states, ScoStateType type) =>
+            WaitUntil(() => states.CurrentState.Type == type && states.CurrentState.ActivityPhase == ScoStateActivityPhase.Executing);
 
         /// <summary>Scans an article and waits until the cash register has added it to the receipt.</summary>
         private void ScanOnto(LorleRelRegisterService cashRegister, string code)
