@@ -6,23 +6,23 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Caliburn.Micro;
+using Core.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SelfCheckout.Base.Interfaces.Entities;
 using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Messages;
-using SelfCheckout.CashRegister.Requests;
 using SelfCheckout.Devices.Interfaces.Scales;
 using SelfCheckout.Engine.AttendantNotification;
 using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Alerts;
-using SelfCheckout.Engine.Interfaces.Events;
+using SelfCheckout.Engine.Interfaces.Alerts.Entities;
+using SelfCheckout.Engine.Interfaces.AttendantServices;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
+using SelfCheckout.Engine.ViewModels.AbstractClasses;
 using SelfCheckout.SecurityScale.Interfaces;
 using Stubs.StatusReceiver;
 using Xunit;
-using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Bootstrapper.Tests
 {
@@ -228,5 +228,89 @@ namespace SelfCheckout.Bootstrapper.Tests
                 Assert.DoesNotContain("SecurityScale.EventDescription.", (string)alert()["Message"]);
             }
         }
+
+        [Fact]
+        public void ACustomerWhoBacksOutOfPaymentScansAgainAndPaysWithCash()
+        {
+            var states = StartTests.LogIn(kiosk);
+            var cashRegister = kiosk.Container.Resolve<LorleRelRegisterService>();
+            Sell("5900000000017");
+            Sell("5900000000024");
+
+            Press(() => Receipt.Pay());
+            var tenders = StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
+            Settled(states, ScoStateType.ReceiptPayment);
+            Press(tenders.Cancel);
+            Settled(states, ScoStateType.ReceiptIdle);
+            Sell("5900000000017");
+            Press(() => Receipt.Pay());
+            tenders = StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
+            Press(() => tenders.OnItemSelected(tenders.Items.Cast<PaymentContentViewModel>().Single(t => t.PaymentId == "Cash")));
+
+            WaitFor(() => cashRegister.Receipt == null, "the receipt is not closed");
+            Assert.Equal("paid", kiosk.CashRegister.ClosedReceipts.Last().Item1);
+        }
+
+        [Fact]
+        public void AnAttendantWhoClosedThePanelLogsInAgainAndIdlenessVoidsTheAbandonedReceipt()
+        {
+            var states = StartTests.LogIn(kiosk);
+            var cashRegister = kiosk.Container.Resolve<LorleRelRegisterService>();
+            Sell("5900000000024");
+            Press(OpenAttendantPanel().Close);
+            StartTests.Scan(kiosk, AttendantBarcode);
+            Press(StartTests.Active<LoginPasswordAuthViewModel>(kiosk).CancelVerify);
+
+            // The customer leaves on the tender screen; the idleness detector, which skips idleness while an attendant is
+            // verified, raises its alert from its timer's thread.
+            Assert.False(kiosk.Container.Resolve<IAttendantService>().IsAttendantVerified("LocalRequest"));
+            Press(() => Receipt.Pay());
+            StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
+            Settled(states, ScoStateType.ReceiptPayment);
+            Task.Run(() => kiosk.Container.Resolve<IAlertService>().Invoke(new Alert("MachineIdle", new NonTranslatableString("idle"), DateTime.Now)));
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question1").No);
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question2").Yes);
+            StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
+            StartTests.Scan(kiosk, AttendantBarcode);
+            var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
+            Press(() => login.ExternalOnSelected("admin", "1234"));
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Yes);
+
+            WaitFor(() => cashRegister.Receipt == null, "the receipt is not closed");
+            Assert.Equal("voided", kiosk.CashRegister.ClosedReceipts.Last().Item1);
+            // The attendant takes the abandoned goods off the bagging area; the lane waits for the next customer.
+            BaggingArea.IncrementWeight(-kiosk.Container.Resolve<ISecurityScaleService>().GetCurrentWeight());
+            Settled(states, ScoStateType.AwaitingCustomer);
+        }
+
+        [Fact]
+        public void EachAttendantPanelTabIsShownOnce()
+        {
+            var panel = OpenAttendantPanel();
+            var tabs = panel.Items.Select(tab => tab.GetType().Name).ToList();
+            Press(panel.Close);
+
+            Assert.Equal(new[] { "SecurityScaleAttendantPanelPluginViewModel", "AttendantReceiptPanelViewModel", "AttendantWorkstationPanelViewModel" }, tabs);
+        }
+
+        private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
+
+        private ReceiptViewModel Receipt => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().Last();
+
+        /// <summary>The attendant's card scanned and the stand-in cash register's admin logged in: the attendant's panel.</summary>
+        private AttendantPanelViewModel OpenAttendantPanel()
+        {
+            StartTests.Scan(kiosk, AttendantBarcode);
+            var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
+            Press(() => login.ExternalOnSelected("admin", "1234"));
+            return StartTests.Active<AttendantPanelViewModel>(kiosk);
+        }
+
+        /// <summary>A button pressed on the UI thread: what it begins there runs after it, as WPF's dispatcher runs it.</summary>
+        private static void Press(System.Action press) => Engine.Views.DispatcherExecute.EnsureOnDispatcher(press);
+
+        /// <summary>Waits until the lane is in the state and past its transition (what the transition shows is shown).</summary>
+        private static void Settled(IScoStateService states, ScoStateType type) =>
+            WaitFor(() => states.CurrentState.Type == type && states.CurrentState.ActivityPhase == ScoStateActivityPhase.Executing, $"the lane is not settled in {type}");
     }
 }

@@ -14,6 +14,8 @@ using Core.Plugins;
 using Core.Types;
 using Nancy.Bootstrapper;
 using SelfCheckout.Base.Interfaces;
+using SelfCheckout.CashRegister;
+using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Devices;
 using SelfCheckout.Engine;
 using SelfCheckout.Engine.Interfaces;
@@ -114,8 +116,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             builder.RegisterModule<DevicesModule>();
             builder.RegisterModule<CashRegister.Integration.ServicesModule>();
             builder.RegisterModule<ScoBootstrapperModule>();
-            // Swap: the payments are registered by ScoBootstrapper's own RegisterPayments, which cannot be reached here.
-            builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance();
+            // Swap: ScoBootstrapper's own RegisterPayments cannot be reached here: the shipped Repositories.xml's Cash, as it builds it.
+            builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance()
+                .OnActivated(x => x.Instance.Register(PaymentFactory.Payment("Cash", PaymentType.Code.Cash, new AddPaymentByTenderTypeStrategy("cash")).Build()));
             var pluginManager = new PluginManager();
             // The bootstrapper's own view catalog (this assembly declares no engine type: see Startup).
             pluginManager.LoadPlugins(builder, (IViewCatalogPopulator)Activator.CreateInstance(typeof(ScoBootstrapper).GetNestedType("ViewCatalogPopulator", BindingFlags.NonPublic), true));
