@@ -28,7 +28,7 @@ namespace SelfCheckout.Bootstrapper.Tests
 {
     /// <summary>The kiosk's jobs that its shipped files switch on.</summary>
     [Collection("kiosk")]
-    public class FlowTests
+    public class FlowTests : IDisposable
     {
         private readonly Kiosk kiosk;
 
@@ -59,17 +59,12 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void TwoScannedArticlesAreListedOnTheReceipt()
         {
             StartTests.LogIn(kiosk);
-            // The receipt screen, under the security scale's panel when that asks for the bagging area.
-            Func<ReceiptViewModel> receipt = () => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().LastOrDefault();
             foreach (string code in new[] { "5900000000017", "5900000000024" })
             {
                 StartTests.Scan(kiosk, code);
-                for (int i = 0; i < 100 && receipt()?.LastPosition?.ReceiptPosition.Plu != code; i++)
-                {
-                    Thread.Sleep(100);
-                }
+                WaitFor(() => Receipt?.LastPosition?.ReceiptPosition.Plu == code, code + " is not listed last");
             }
-            var listed = receipt().Positions.Select(p => p.ReceiptPosition.Plu).ToList();
+            var listed = Receipt.Positions.Select(p => p.ReceiptPosition.Plu).ToList();
             Assert.Equal(new[] { "5900000000017", "5900000000024" }, listed.Skip(listed.Count - 2));
         }
 
@@ -124,14 +119,15 @@ namespace SelfCheckout.Bootstrapper.Tests
 
         private static IScaleManipulator BaggingArea => (IScaleManipulator)global::CashRegister.Engine.Devices.Devices.Instance["SecurityScale"];
 
-        /// <summary>An open lane with no receipt: the attendant cancels any shopping from afar and the customer takes their things.</summary>
-        private void EmptyLane()
+        /// <summary>Each test leaves the lane with no receipt: the attendant cancels any shopping left from afar and the customer takes their things.</summary>
+        public void Dispose()
         {
-            var states = StartTests.LogIn(kiosk);
-            Sell("5900000000017");
-            VoidFromAfar();
-            BaggingArea.IncrementWeight(-kiosk.Container.Resolve<ISecurityScaleService>().GetCurrentWeight());
-            WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer, "the lane does not wait for a customer");
+            if (kiosk.Container.Resolve<LorleRelRegisterService>().Receipt != null)
+            {
+                VoidFromAfar();
+                BaggingArea.IncrementWeight(-kiosk.Container.Resolve<ISecurityScaleService>().GetCurrentWeight());
+                WaitFor(() => kiosk.Container.Resolve<IScoStateService>().CurrentState.Type == ScoStateType.AwaitingCustomer, "the lane does not wait for a customer");
+            }
         }
 
         [Fact]
@@ -154,7 +150,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").No();
 
             // On an empty receipt the customer declares an own bag, then thinks better of it.
-            EmptyLane();
+            Dispose();
             WaitFor(() => commands[2].CanExecute(null), "no own bag can be declared");
             commands[2].Execute(null);
             var ownBag = StartTests.Active<IScreen>(kiosk, s => s.GetType().Name == "CustomerOwnBagViewModel");
@@ -173,7 +169,7 @@ namespace SelfCheckout.Bootstrapper.Tests
                 }
                 Assert.Equal(state + ": " + pattern, state + ": " + light.CurrentPattern?.Description.Name);
             };
-            EmptyLane();
+            StartTests.LogIn(kiosk);
             shows("open", "green_on");
             Sell("5900000000017");
             shows("receipt", "green_blinking");
@@ -211,7 +207,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             using (var receiver = new StatusReceiver(kiosk.StatusPort))
             {
-                EmptyLane();
+                StartTests.LogIn(kiosk);
                 Sell("5900000000017");
                 // Not the milk's weight.
                 BaggingArea.IncrementWeight(300);
@@ -295,7 +291,16 @@ namespace SelfCheckout.Bootstrapper.Tests
 
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
 
-        private ReceiptViewModel Receipt => kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().Last();
+        /// <summary>The receipt screen (under the security scale's panel when that asks for the bagging area), read on the UI thread that changes the screens.</summary>
+        private ReceiptViewModel Receipt
+        {
+            get
+            {
+                ReceiptViewModel receipt = null;
+                Press(() => receipt = kiosk.Container.Resolve<INavigationService>().Stack.OfType<ReceiptViewModel>().LastOrDefault());
+                return receipt;
+            }
+        }
 
         /// <summary>The attendant's card scanned and the stand-in cash register's admin logged in: the attendant's panel.</summary>
         private AttendantPanelViewModel OpenAttendantPanel()
