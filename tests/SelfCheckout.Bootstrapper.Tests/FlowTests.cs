@@ -40,32 +40,10 @@ namespace SelfCheckout.Bootstrapper.Tests
         [Fact]
         public void TheCashRegistersBannerIsShownToTheCustomer()
         {
-            var http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{kiosk.ListenerPort}/"), Timeout = TimeSpan.FromSeconds(20) };
             string banner = "Promocja " + Guid.NewGuid();
-            http.PostAsync("showBannerInfo", new StringContent(JsonConvert.SerializeObject(new { Message = banner, MessageGuid = Guid.NewGuid().ToString() }), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            Send(HttpMethod.Post, "showBannerInfo", new { Message = banner, MessageGuid = Guid.NewGuid().ToString() }).Result.EnsureSuccessStatusCode();
 
             StartTests.Active<MessageViewModel>(kiosk, m => m.Message == banner).Ok();
-        }
-
-        [Fact]
-        public void TheAttendantsBarcodeOpensTheAttendantLogin()
-        {
-            StartTests.Scan(kiosk, "ATTENDANT-0001");
-
-            StartTests.Active<LoginPasswordAuthViewModel>(kiosk).CancelVerify();
-        }
-
-        [Fact]
-        public void TwoScannedArticlesAreListedOnTheReceipt()
-        {
-            StartTests.LogIn(kiosk);
-            foreach (string code in new[] { "5900000000017", "5900000000024" })
-            {
-                StartTests.Scan(kiosk, code);
-                WaitFor(() => Receipt?.LastPosition?.ReceiptPosition.Plu == code, code + " is not listed last");
-            }
-            var listed = Receipt.Positions.Select(p => p.ReceiptPosition.Plu).ToList();
-            Assert.Equal(new[] { "5900000000017", "5900000000024" }, listed.Skip(listed.Count - 2));
         }
 
         [Fact]
@@ -137,20 +115,24 @@ namespace SelfCheckout.Bootstrapper.Tests
             var commands = kiosk.Container.Resolve<ReceiptButtonsViewModel>().Commands;
             Assert.Equal(new[] { "ManualCodeEntry", "VoidTransaction", "{61EC1E08-5D2F-43DC-9FC4-35C2C332625F}" }, commands.Select(c => c.Id));
 
-            int sold = Sold("5900000000062");
             commands[0].Execute(null);
             var entry = StartTests.Active<ManualCodeEntryViewModel>(kiosk);
             entry.Code = "5900000000062";
             entry.PublishScan();
-            WaitFor(() => Sold("5900000000062") > sold, "the typed code is not sold");
+            WaitFor(() => Sold("5900000000062") == 1, "the typed code is not sold");
 
-            // Asked whether to cancel the shopping, the customer goes on.
+            // Asked whether to cancel the shopping, the customer confirms.
             WaitFor(() => commands[1].CanExecute(null), "the shopping cannot be cancelled");
             commands[1].Execute(null);
-            StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").No();
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Ok);
+            // The attendant comes and confirms it.
+            StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
+            AttendantLogsIn();
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Ok);
+            WaitFor(() => kiosk.Container.Resolve<LorleRelRegisterService>().Receipt == null, "the shopping is not cancelled");
+            Assert.Equal("voided", kiosk.CashRegister.ClosedReceipts.Last().Item1);
 
             // On an empty receipt the customer declares an own bag, then thinks better of it.
-            Dispose();
             WaitFor(() => commands[2].CanExecute(null), "no own bag can be declared");
             commands[2].Execute(null);
             var ownBag = StartTests.Active<IScreen>(kiosk, s => s.GetType().Name == "CustomerOwnBagViewModel");
@@ -232,6 +214,8 @@ namespace SelfCheckout.Bootstrapper.Tests
             var cashRegister = kiosk.Container.Resolve<LorleRelRegisterService>();
             Sell("5900000000017");
             Sell("5900000000024");
+            string[] listed = null;
+            WaitFor(() => { Press(() => listed = Receipt.Positions.Select(p => p.ReceiptPosition.Plu).ToArray()); return listed.SequenceEqual(new[] { "5900000000017", "5900000000024" }); }, "the receipt screen does not list both");
 
             Press(() => Receipt.Pay());
             var tenders = StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
@@ -267,9 +251,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question1").No);
             Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.question2").Yes);
             StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
-            StartTests.Scan(kiosk, AttendantBarcode);
-            var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
-            Press(() => login.ExternalOnSelected("admin", "1234"));
+            AttendantLogsIn();
             Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Yes);
 
             WaitFor(() => cashRegister.Receipt == null, "the receipt is not closed");
@@ -302,12 +284,17 @@ namespace SelfCheckout.Bootstrapper.Tests
             }
         }
 
-        /// <summary>The attendant's card scanned and the stand-in cash register's admin logged in: the attendant's panel.</summary>
-        private AttendantPanelViewModel OpenAttendantPanel()
+        /// <summary>The attendant's card scanned and the stand-in cash register's admin logged in.</summary>
+        private void AttendantLogsIn()
         {
             StartTests.Scan(kiosk, AttendantBarcode);
             var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
             Press(() => login.ExternalOnSelected("admin", "1234"));
+        }
+
+        private AttendantPanelViewModel OpenAttendantPanel()
+        {
+            AttendantLogsIn();
             return StartTests.Active<AttendantPanelViewModel>(kiosk);
         }
 

@@ -29,7 +29,6 @@ using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.AttendantCommands;
-using SelfCheckout.Engine.ViewModels.CustomerCommands;
 using SelfCheckout.Tools.Wpf;
 using Xunit;
 using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
@@ -243,24 +242,6 @@ namespace SelfCheckout.Engine.Tests
 
             Command<VoidTransactionCommand>().Execute(new VoidTransactionCommand.Context(Attendant));
             WaitFor(() => cashRegister.Receipt == null && states.CurrentState.Type == ScoStateType.AwaitingCustomer);
-        }
-
-        [Fact]
-        public void TheCustomerCommandsVoidTheTransactionAndEnterACode()
-        {
-            var cashRegister = OpenLaneAndReceipt("5900000000017");
-            var manual = new ManualCodeEntryViewModel();
-            navigation.Next = manual;
-            container.Resolve<ManualCodeEntryCustomerCommand>().Execute(null);
-            manual.Code = "5900000000024";
-            manual.PublishScan();
-            WaitFor(() => cashRegister.Receipt.Positions.Count == 2);
-
-            var voidTransaction = container.Resolve<IEnumerable<CustomerCommand>>().OfType<VoidTransactionCustomerCommand>().Single();
-            Assert.True(voidTransaction.CanExecute(null));
-            voidTransaction.Execute(null);
-            WaitFor(() => cashRegister.Receipt == null);
-            Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
         }
 
         private class AcceptAll : ViewModels.Interfaces.IInputHostViewValidator

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using Caliburn.Micro;
-using Core.Resources;
 using SelfCheckout.Base.Interfaces.Entities;
 using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Engine.Interfaces;
-using SelfCheckout.Engine.Interfaces.Alerts;
 using SelfCheckout.Engine.Interfaces.Events;
 using SelfCheckout.Engine.Payments;
 using SelfCheckout.Engine.Services.Interfaces;
@@ -96,19 +94,6 @@ namespace SelfCheckout.Engine.Tests
             Assert.Equal(EnterPaymentResult.EnterConfirmed, result.Result);
             WaitFor(() => cashRegister.IsAnyLoyaltyCardOnReceipt);
             Assert.False(action.ShouldExecute());
-        }
-
-        [Fact]
-        public void AnAbandonedReceiptIsVoidedAfterTheAttendantConfirms()
-        {
-            var cashRegister = OpenLaneAndReceipt("5900000000024");
-            dialogs.Answers["label.idleness.question1"] = ConfirmResult.Canceled;
-            // EngineModule starts the canceller with the container; what the idleness detector raises once its time passes without input
-            container.Resolve<IAlertService>().Invoke(new Interfaces.Alerts.Entities.Alert("MachineIdle", new NonTranslatableString("idle"), DateTime.Now));
-
-            WaitFor(() => cashRegister.Receipt == null);
-            Assert.Equal("voided", fixture.Host.ClosedReceipts.Last().Item1);
-            Assert.Equal(new[] { "label.idleness.question1", "label.idleness.question2", "label.idleness.attendantQuestion" }, dialogs.Shown.Where(s => s.StartsWith("label.idleness")));
         }
     }
 }
