@@ -200,6 +200,19 @@ namespace CashRegister.Tests
         }
 
         [Fact]
+        public void Main_ClosesAfterTheErrorWhenTheTaxServiceIsUnreachable()
+        {
+            LogIn("qwerty");
+            _Server.Stop();
+            OnUiThread(() => new FormMain(), async form =>
+            {
+                for (int i = 0; i < 500 && form.Visible; i++) await Task.Delay(20);
+                Assert.False(form.Visible);
+            });
+            Assert.StartsWith("Помилка запиту стану РРО: ", _Messages.Single());
+        }
+
+        [Fact]
         public void Shift_Receipts_ZReport_Close()
         {
             LogIn("qwerty");

@@ -95,7 +95,8 @@ namespace CashRegister.UI
             return await Task.Run(() =>
             {
                 var state = DFSApi.CmdCashRegisterState(CurrentRegister.RRO.NumFiscal);
-                DFSApi.SetNextCheckNum(state.NextLocalNum);
+                if (state != null)
+                    DFSApi.SetNextCheckNum(state.NextLocalNum);
                 return state;
             });
         }
