@@ -271,6 +271,23 @@ namespace SelfCheckout.Bootstrapper.Tests
             Assert.Equal(new[] { "SecurityScaleAttendantPanelPluginViewModel", "AttendantReceiptPanelViewModel", "AttendantWorkstationPanelViewModel" }, tabs);
         }
 
+        [Fact]
+        public void TheAttendantClosesTheLaneFromThePanelAndOpensItAgain()
+        {
+            var states = StartTests.LogIn(kiosk);
+            Settled(states, ScoStateType.AwaitingCustomer);
+            Press(Workstation(OpenAttendantPanel()).CloseLine);
+            Settled(states, ScoStateType.Closed);
+
+            var workstation = Workstation(OpenAttendantPanel());
+            Assert.True(workstation.CanOpenLine, "the panel does not offer to open the lane");
+            Assert.False(workstation.CanCloseLine);
+            Press(workstation.OpenLine);
+            Settled(states, ScoStateType.AwaitingCustomer);
+        }
+
+        private static AttendantWorkstationPanelViewModel Workstation(AttendantPanelViewModel panel) => panel.Items.OfType<AttendantWorkstationPanelViewModel>().Single();
+
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
 
         /// <summary>The receipt screen (under the security scale's panel when that asks for the bagging area), read on the UI thread that changes the screens.</summary>

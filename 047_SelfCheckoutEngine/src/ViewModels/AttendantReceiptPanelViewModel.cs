@@ -120,5 +120,31 @@ namespace SelfCheckout.Engine.ViewModels
         {
             get { return AddMultipleItemsCommand.IsEnabled && Host.SelectedPosition == null; }
         }
+
+        public void AddMultiItem()
+        {
+            AddMultipleItemsCommand.Execute(null);
+        }
+
+        public bool CanScanDocument { get { return ScanDocumentCommand.CanExecute(null); } }
+
+        public void ScanDocument()
+        {
+            ScanDocumentCommand.Execute(null);
+        }
+
+        public bool CanAgeVerification { get { return AgeVerificationCommand.CanExecute(null); } }
+
+        public void AgeVerification()
+        {
+            AgeVerificationCommand.Execute(null);
+        }
+
+        public bool CanAssistedMultiPriceArticles { get { return AssistedMultiPriceArticlesCommand.CanExecute(null); } }
+
+        public void AssistedMultiPriceArticles()
+        {
+            AssistedMultiPriceArticlesCommand.Execute(null);
+        }
     }
 }

@@ -58,6 +58,8 @@ namespace SelfCheckout.Engine.ViewModels
             {
                 CashRegisterOpen = change.StageProcessingRegistrator.ProcessingState.Type != ScoStateType.Locked &&
                                    change.StageProcessingRegistrator.ProcessingState.Type != ScoStateType.Closed;
+                // The buttons' guards follow the lane's state, as the commands' CanExecute does.
+                Refresh();
             });
 
             TaskCount = new TaskCount();
@@ -128,6 +130,62 @@ namespace SelfCheckout.Engine.ViewModels
         #endregion
 
         #region Actions
+
+        public bool CanOpenLine { get { return OpenLineCommand.CanExecute(null); } }
+
+        public void OpenLine()
+        {
+            OpenLineCommand.Execute(null);
+        }
+
+        public bool CanBlockSco { get { return BlockScoCommand.CanExecute(null); } }
+
+        public void BlockSco()
+        {
+            BlockScoCommand.Execute(null);
+        }
+
+        public bool CanCashDeposit { get { return CashDepositCommand.CanExecute(null); } }
+
+        public void CashDeposit()
+        {
+            CashDepositCommand.Execute(null);
+        }
+
+        public bool CanCashWithdrawal { get { return CashWithdrawalCommand.CanExecute(null); } }
+
+        public void CashWithdrawal()
+        {
+            CashWithdrawalCommand.Execute(null);
+        }
+
+        public bool CanShutdown { get { return ShutdownCommand.CanExecute(null); } }
+
+        public void Shutdown()
+        {
+            ShutdownCommand.Execute(null);
+        }
+
+        public bool CanShutdownWorkstation { get { return ShutdownWorkstationCommand.CanExecute(null); } }
+
+        public void ShutdownWorkstation()
+        {
+            ShutdownWorkstationCommand.Execute(null);
+        }
+
+        public bool CanRebootWorkstation { get { return RebootWorkstationCommand.CanExecute(null); } }
+
+        public void RebootWorkstation()
+        {
+            RebootWorkstationCommand.Execute(null);
+        }
+
+        public bool CanUserTraining { get { return UserTrainingCommand.CanExecute(null); } }
+
+        public void UserTraining()
+        {
+            UserTrainingCommand.Execute(null);
+        }
 
         public bool CanCloseLine { get { return CloseLineCommand.CanExecute(null); } }
 
