@@ -54,6 +54,13 @@ namespace SelfCheckout.Engine
             builder.RegisterModule<AttendantModule>();
             builder.RegisterModule<AlertsModule>();
 
+            // The screens that take a scan: the scanners are on only while one of them is active (ScoBootstrapper.SetupScannerActivation).
+            Core.Types.Singleton<ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled.UnionWith(new[]
+            {
+                typeof(AwaitingCustomerViewModel), typeof(ReceiptViewModel), typeof(AwaitingForAttendantViewModel), typeof(LoginPasswordAuthViewModel),
+                typeof(LoyaltyCardInputViewModel), typeof(PriceCheckerViewModel), typeof(DocumentPluInputViewModel), typeof(EnterBarcodeViewModel), typeof(PaymentViewModel)
+            });
+
             //Actions executed after new shopping transaction started
             builder.RegisterType<AfterTransactionStartedHelper>()
                 .OnActivated(args => args.Context.Resolve<IEnumerable<IAfterTransactionStartedAction>>()

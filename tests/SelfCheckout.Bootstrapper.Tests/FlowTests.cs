@@ -109,6 +109,15 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         [Fact]
+        public void EachScreenThatTakesAScanIsListedForTheScanners()
+        {
+            Assert.Equal(
+                new[] { "AwaitingCustomerViewModel", "AwaitingForAttendantViewModel", "DocumentPluInputViewModel", "EnterBarcodeViewModel", "LoginPasswordAuthViewModel",
+                    "LoyaltyCardInputViewModel", "PaymentViewModel", "PriceCheckerViewModel", "ReceiptViewModel", "WeightManagementViewModel" },
+                Core.Types.Singleton<Engine.Utils.ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled.Select(t => t.Name).OrderBy(name => name));
+        }
+
+        [Fact]
         public void TheReceiptScreenOffersTheCustomerCommandsAndEachRuns()
         {
             StartTests.LogIn(kiosk);
