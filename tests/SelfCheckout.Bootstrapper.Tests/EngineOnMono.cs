@@ -48,6 +48,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             }).SingleInstance();
         }
 
+        /// <summary>Whether the caller runs UI work (as on WPF's dispatcher thread: see PlatformOnMono).</summary>
+        public static bool OnUIThread => System.Threading.Monitor.IsEntered(PlatformOnMono.oneAtATime);
+
         /// <summary>Builds the container and starts what the modules start with it, all but the idleness detector.</summary>
         public static IContainer Build(ContainerBuilder builder)
         {
@@ -96,7 +99,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             private static Queue<System.Action> begun;
 
             // The UI work of all threads runs one at a time, as on WPF's one dispatcher thread.
-            private static readonly object oneAtATime = new object();
+            internal static readonly object oneAtATime = new object();
 
             private readonly IPlatformProvider wpf = new XamlPlatformProvider();
             private readonly IPlatformProvider here = new DefaultPlatformProvider();

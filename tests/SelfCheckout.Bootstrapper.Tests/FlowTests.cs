@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
@@ -118,11 +119,15 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         [Fact]
-        public void TheReceiptScreenOffersTheCustomerCommandsAndEachRuns()
+        public void TheReceiptScreenOffersTheCustomerCommandsAndEachRunsAndIsReaskedOnTheUIThread()
         {
             StartTests.LogIn(kiosk);
             var commands = kiosk.Container.Resolve<ReceiptButtonsViewModel>().Commands;
             Assert.Equal(new[] { "ManualCodeEntry", "VoidTransaction", "{61EC1E08-5D2F-43DC-9FC4-35C2C332625F}" }, commands.Select(c => c.Id));
+            // WPF's buttons hear whether their command can run on the UI thread only.
+            var reasked = new ConcurrentQueue<bool>();
+            EventHandler onUIThread = (sender, e) => reasked.Enqueue(EngineOnMono.OnUIThread);
+            commands[1].CanExecuteChanged += onUIThread;
 
             commands[0].Execute(null);
             var entry = StartTests.Active<ManualCodeEntryViewModel>(kiosk);
@@ -146,6 +151,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             commands[2].Execute(null);
             var ownBag = StartTests.Active<IScreen>(kiosk, s => s.GetType().Name == "CustomerOwnBagViewModel");
             ownBag.GetType().GetMethod("Cancel").Invoke(ownBag, null);
+            commands[1].CanExecuteChanged -= onUIThread;
+            Assert.NotEmpty(reasked);
+            Assert.DoesNotContain(false, reasked);
         }
 
         [Fact]

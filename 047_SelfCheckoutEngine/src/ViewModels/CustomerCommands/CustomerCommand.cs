@@ -1,10 +1,12 @@
 /*
  * Base of the customer's buttons on the receipt screen (the layout names them by Id): a command with
- * a display-name key and an image key, re-asked whether it can run on every state change.
+ * a display-name key and an image key, re-asked whether it can run on every state change (on the UI
+ * thread, where the buttons bound to it listen).
  */
 using System;
 using System.Windows.Input;
 using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.Engine.Views;
 
 namespace SelfCheckout.Engine.ViewModels.CustomerCommands
 {
@@ -38,7 +40,7 @@ namespace SelfCheckout.Engine.ViewModels.CustomerCommands
 
         protected void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            DispatcherExecute.EnsureOnDispatcher(() => CanExecuteChanged?.Invoke(this, EventArgs.Empty));
         }
     }
 }
