@@ -56,6 +56,19 @@ namespace SelfCheckout.Bootstrapper.Tests
             Assert.NotEqual(message.Message, (kiosk.Container.Resolve<INavigationService>().CurrentItem as MessageViewModel)?.Message);
         }
 
+        [Theory]
+        [InlineData(8, 0)]
+        [InlineData("ConfirmEmployeeCard", "ListYesNo")]
+        public void MessageTakesItsKindAndOptionsByNumberOrByName(object scoMessage, object list)
+        {
+            string text = $"Karta pracownika ({scoMessage})?";
+            var reply = Post("message", new { Message = text, MessageGuid = Guid.NewGuid().ToString(), ScoMessage = scoMessage, List = list });
+            var shown = Message(text);
+            Assert.Equal(new[] { "ScoMessage.ConfirmEmployeeCard", "True" }, new[] { shown.LocalizedMessageKey, shown.CanYes.ToString() });
+            shown.Yes();
+            Assert.Equal((int)BasicOption.OptionYes, (int)Json(reply)["res"]);
+        }
+
         [Fact]
         public void MessageIsCancelled()
         {

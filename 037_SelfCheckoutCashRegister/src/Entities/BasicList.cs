@@ -1,5 +1,6 @@
 namespace SelfCheckout.CashRegister.Entities
 {
+    [System.ComponentModel.TypeConverter(typeof(NameOrNumberEnumConverter))]
     public enum BasicList
     {
         ListYesNo = 0,
