@@ -4,6 +4,15 @@ namespace SelfCheckout.CashRegister.Entities
     {
         public string FiscalNumber { get; set; }
 
+        // The fields that CustomerForm edits, under the names it looks them up by.
+        public string Name { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Street { get; set; }
+        public string PostalCode { get; set; }
+        public string City { get; set; }
+        public string Country { get; set; }
+
         public override bool Equals(object obj)
         {
             var c = obj as CustomerDto;
