@@ -117,6 +117,7 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             commands[0].Execute(null);
             var entry = StartTests.Active<ManualCodeEntryViewModel>(kiosk);
+            // Typed into the field that ManualCodeEntryView binds to Code.
             entry.Code = "5900000000062";
             entry.PublishScan();
             WaitFor(() => Sold("5900000000062") == 1, "the typed code is not sold");
@@ -269,6 +270,30 @@ namespace SelfCheckout.Bootstrapper.Tests
             Press(panel.Close);
 
             Assert.Equal(new[] { "SecurityScaleAttendantPanelPluginViewModel", "AttendantReceiptPanelViewModel", "AttendantWorkstationPanelViewModel" }, tabs);
+        }
+
+        [Fact]
+        public void TheAttendantTypesAQuantityAndTheNextArticleIsSoldThatManyTimes()
+        {
+            Settled(StartTests.LogIn(kiosk), ScoStateType.AwaitingCustomer);
+            var receiptPanel = OpenAttendantPanel().Items.OfType<AttendantReceiptPanelViewModel>().Single();
+            Press(() => receiptPanel.AddMultipleItemsCommand.Execute(null));
+            var quantity = StartTests.Active<IntInputViewModel>(kiosk);
+            // Typed into the field that IntInputView binds to TextValue.
+            quantity.TextValue = "2";
+            Press(quantity.DoInput);
+            WaitFor(() => kiosk.Container.Resolve<IAddMultipleArticlesService>().IsCustomQuantitySet(), "the quantity is not taken");
+
+            Sell("5900000000017");
+            string row = null;
+            WaitFor(() =>
+            {
+                Press(() => row = Receipt?.Positions.OfType<DefaultReceiptPositionViewModel>().Where(p => p.Plu == "5900000000017")
+                    .Select(p => Engine.Views.ValueLabels.CountAndUnitValue(p.ReceiptPosition.Quantity, p.ReceiptPosition.UnitPrice)).SingleOrDefault());
+                return row != null;
+            }, "the receipt screen does not list the article");
+            // What DefaultReceiptPositionView's PositionCountAndUnitValueToLabel shows.
+            Assert.Equal("2 x 3,49 zł", row);
         }
 
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();

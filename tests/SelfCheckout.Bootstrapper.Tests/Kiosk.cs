@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Xml.Linq;
 using Autofac;
 using Caliburn.Micro;
@@ -104,7 +106,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             Singleton<RepositoryConfiguration>.Instance.Initialize(XDocument.Load("Repositories.xml"));
             Singleton<LayoutConfiguration>.Instance.Initialize(XDocument.Load("Layouts.xml"));
             MediaFileLocatorInitializer.Initialize();
-            TranslationSource.Instance.LoadInterfaceLanguage();
+            CultureInfo culture = TranslationSource.Instance.LoadInterfaceLanguage();
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = culture;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = culture;
             // Swap: OtherInstanceExists (another process of the entry exe's name ends the start) and CleanLogs (archives
             // and deletes old logs) are ScoBootstrapper's own, which cannot be loaded here: not run.
 

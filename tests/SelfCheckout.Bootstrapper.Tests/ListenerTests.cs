@@ -86,10 +86,14 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void CustomerIsEdited()
         {
             var reply = Post("EditCustomer", new { Customer = new { FiscalNumber = "5261040828" }, AdditionalData = new Dictionary<string, string> { ["Required"] = "true" }, MessageGuid = Guid.NewGuid().ToString() });
-            StartTests.Active<ProvideCustomerViewModel>(kiosk).Confirm();
+            var screen = StartTests.Active<ProvideCustomerViewModel>(kiosk);
+            // Typed into the field that ProvideCustomerView binds to Form.FirstName.Value.
+            screen.Form.FirstName.Value = "Jan";
+            screen.Confirm();
             JObject answer = Json(reply);
             Assert.Equal((int)BasicOption.Accept, (int)answer["res"]);
             Assert.Equal("5261040828", (string)answer["customer"]["fiscalNumber"]);
+            Assert.Equal("Jan", (string)answer["customer"]["firstName"]);
         }
 
         [Fact]
