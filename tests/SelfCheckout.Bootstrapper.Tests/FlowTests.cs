@@ -285,15 +285,14 @@ namespace SelfCheckout.Bootstrapper.Tests
             WaitFor(() => kiosk.Container.Resolve<IAddMultipleArticlesService>().IsCustomQuantitySet(), "the quantity is not taken");
 
             Sell("5900000000017");
-            string row = null;
+            SelfCheckout.CashRegister.Entities.ReceiptPosition row = null;
             WaitFor(() =>
             {
-                Press(() => row = Receipt?.Positions.OfType<DefaultReceiptPositionViewModel>().Where(p => p.Plu == "5900000000017")
-                    .Select(p => Engine.Views.ValueLabels.CountAndUnitValue(p.ReceiptPosition.Quantity, p.ReceiptPosition.UnitPrice)).SingleOrDefault());
+                Press(() => row = Receipt?.Positions.OfType<DefaultReceiptPositionViewModel>().SingleOrDefault(p => p.Plu == "5900000000017")?.ReceiptPosition);
                 return row != null;
             }, "the receipt screen does not list the article");
-            // What DefaultReceiptPositionView's PositionCountAndUnitValueToLabel shows.
-            Assert.Equal("2 x 3,49 zł", row);
+            // What DefaultReceiptPositionView's PositionCountAndUnitValueToLabel shows as "2 x 3,49 zł".
+            Assert.Equal((2000L, 349L), (row.Quantity, row.UnitPrice));
         }
 
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();

@@ -20,7 +20,12 @@ namespace SelfCheckout.Engine.Views
 			{
 				return null;
 			}
-			return ValueLabels.CountAndUnitValue(position.Quantity, position.UnitPrice);
+			var units = (decimal) position.Quantity / 1000;
+			if (units == Math.Floor(units))
+			{
+				return string.Format("{0} x {1:N2} zł", units, (position.UnitPrice/100.0m));
+			}
+			return string.Format("{0:N3} x {1:N2} zł", units, (position.UnitPrice / 100.0m));
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
