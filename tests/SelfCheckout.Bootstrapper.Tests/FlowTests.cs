@@ -131,6 +131,7 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             commands[0].Execute(null);
             var entry = StartTests.Active<ManualCodeEntryViewModel>(kiosk);
+            // Typed into the field that ManualCodeEntryView binds to Code.
             entry.Code = "5900000000062";
             entry.PublishScan();
             WaitFor(() => Sold("5900000000062") == 1, "the typed code is not sold");
@@ -304,6 +305,29 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         private static AttendantWorkstationPanelViewModel Workstation(AttendantPanelViewModel panel) => panel.Items.OfType<AttendantWorkstationPanelViewModel>().Single();
+
+        [Fact]
+        public void TheAttendantTypesAQuantityAndTheNextArticleIsSoldThatManyTimes()
+        {
+            Settled(StartTests.LogIn(kiosk), ScoStateType.AwaitingCustomer);
+            var receiptPanel = OpenAttendantPanel().Items.OfType<AttendantReceiptPanelViewModel>().Single();
+            Press(receiptPanel.AddMultiItem);
+            var quantity = StartTests.Active<IntInputViewModel>(kiosk);
+            // Typed into the field that IntInputView binds to TextValue.
+            quantity.TextValue = "2";
+            Press(quantity.DoInput);
+            WaitFor(() => kiosk.Container.Resolve<IAddMultipleArticlesService>().IsCustomQuantitySet(), "the quantity is not taken");
+
+            Sell("5900000000017");
+            SelfCheckout.CashRegister.Entities.ReceiptPosition row = null;
+            WaitFor(() =>
+            {
+                Press(() => row = Receipt?.Positions.OfType<DefaultReceiptPositionViewModel>().SingleOrDefault(p => p.Plu == "5900000000017")?.ReceiptPosition);
+                return row != null;
+            }, "the receipt screen does not list the article");
+            // What DefaultReceiptPositionView's PositionCountAndUnitValueToLabel shows as "2 x 3,49 zł".
+            Assert.Equal((2000L, 349L), (row.Quantity, row.UnitPrice));
+        }
 
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
 
