@@ -123,14 +123,22 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             // Asked whether to cancel the shopping, the customer confirms.
             WaitFor(() => commands[1].CanExecute(null), "the shopping cannot be cancelled");
+            var alerts = kiosk.Container.Resolve<IAlertService>();
+            int called = 0;
+            var calling = alerts.Subscribe(c => { if ((c as AlertInvoked)?.Alert.Type == "AssistanceRequested") Interlocked.Increment(ref called); });
             commands[1].Execute(null);
             Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Ok);
-            // The attendant comes and confirms it.
+            // The attendant, called once, comes and confirms it.
             StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
             AttendantLogsIn();
             Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.idleness.attendantQuestion").Ok);
             WaitFor(() => kiosk.Container.Resolve<LorleRelRegisterService>().Receipt == null, "the shopping is not cancelled");
             Assert.Equal("voided", kiosk.CashRegister.ClosedReceipts.Last().Item1);
+            // The lane waits for the next customer, and the attendant is no longer called.
+            StartTests.Active<AwaitingCustomerViewModel>(kiosk);
+            WaitFor(() => !alerts.ActiveAlerts.Any(a => a.Type == "AssistanceRequested"), "the attendant is still called");
+            calling.Dispose();
+            Assert.Equal(1, called);
 
             // On an empty receipt the customer declares an own bag, then thinks better of it.
             WaitFor(() => commands[2].CanExecute(null), "no own bag can be declared");
@@ -166,20 +174,27 @@ namespace SelfCheckout.Bootstrapper.Tests
         }
 
         [Fact]
-        public void ACustomerOutOfSightWithANonEmptyReceiptRaisesTheAlert()
+        public void ACustomerOutOfSightDuringPaymentRaisesOneAlert()
         {
             var alerts = kiosk.Container.Resolve<IAlertService>();
-            StartTests.LogIn(kiosk);
+            var states = StartTests.LogIn(kiosk);
             Sell("5900000000024");
+            Press(() => Receipt.Pay());
+            Settled(states, ScoStateType.ReceiptPayment);
 
+            // Both the non-empty receipt's watch and the payment's raise it.
+            int raised = 0;
+            var raising = alerts.Subscribe(c => { if ((c as AlertInvoked)?.Alert.Type == "CustomerOutOfSight") Interlocked.Increment(ref raised); });
             kiosk.Camera.Detected = false;
             try
             {
-                WaitFor(() => alerts.ActiveAlerts.Any(a => a.Type == "CustomerOutOfSight"), "no out-of-sight alert");
+                WaitFor(() => raised == 2, "the out-of-sight alert is not raised by both");
+                Assert.Single(alerts.ActiveAlerts, a => a.Type == "CustomerOutOfSight");
             }
             finally
             {
                 kiosk.Camera.Detected = true;
+                raising.Dispose();
             }
             WaitFor(() => !alerts.ActiveAlerts.Any(a => a.Type == "CustomerOutOfSight"), "the alert stays when the customer is back");
         }

@@ -29,9 +29,16 @@ namespace SelfCheckout.SecurityScale.Tests
                 var beans = new List<ReceiptPosition> { Receipt.Position(Beans, 1000, Food()) };
                 kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(beans, PluInputMode.Scanner));
                 Assert.Equal("CheckItemMonitoringState", kiosk.State);
-                kiosk.Put(410);
+                // Two wrong weights, each alerting, then the right one, which leaves no alert.
+                foreach (var wrong in new[] { 250, 100 })
+                {
+                    kiosk.Put(wrong);
+                    Assert.True(System.Threading.SpinWait.SpinUntil(() => { kiosk.Service.ProbeForWeightChange(); return kiosk.Last<SecurityScaleItemWeightNotFoundEvent>()?.DeltaWeight == kiosk.Scale.GetWeight(); }, 10000), kiosk.ToString());
+                }
+                kiosk.Put(60);
                 Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"));
                 Assert.Equal(410, kiosk.Last<SecurityScaleReceiptItemAddedEvent>().Weight);
+                Assert.Empty(kiosk.AlertTypes);
                 Assert.Equal(410, kiosk.Context.Transaction.Basket.Weight);
 
                 kiosk.Strategy.OnRemoveArticle(Guard(), new TransactionArticleRemovedScoStateTransitionTrigger(beans));

@@ -1,10 +1,12 @@
 /*
  * Shown while the customer waits for the attendant: completes true when the attendant takes over
- * (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back. Each time it is
+ * (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back. When first
  * shown it calls the attendant with the AssistanceRequested alert (whose revoker withdraws it once the
- * screen is left).
+ * screen is left), unless the attendant is already called (the wait goes on in a new screen while the
+ * attendant logs in).
  */
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using SelfCheckout.Engine.Interfaces.Alerts;
@@ -43,10 +45,13 @@ namespace SelfCheckout.Engine.ViewModels
 
         public bool BackOnly { get; }
 
-        protected override void OnActivate()
+        protected override void OnInitialize()
         {
-            base.OnActivate();
-            alertService.Invoke(new Alert("AssistanceRequested", MultiLangStringFactory.CreateNonTranslatable(Message ?? string.Empty), DateTime.Now));
+            base.OnInitialize();
+            if (!alertService.ActiveAlerts.Any(a => a.Type == "AssistanceRequested"))
+            {
+                alertService.Invoke(new Alert("AssistanceRequested", MultiLangStringFactory.CreateNonTranslatable(Message ?? string.Empty), DateTime.Now));
+            }
         }
 
         public void Navigate(string namedScreen)

@@ -1,5 +1,6 @@
 /*
- * Keeps the active alerts. Invoking an alert adds it, tells observers (AlertInvoked) and the event
+ * Keeps the active alerts, one of each type. Invoking an alert puts it in place of the active one of
+ * its type (whose revoker then finds nothing to remove), tells observers (AlertInvoked) and the event
  * log, and hands it to the revoker of its type (the revoker factory with the alert's id, else the
  * standard one with an empty id); a revoker that sees its condition gone disposes of the alert,
  * which removes it and tells observers (AlertRevoked).
@@ -41,6 +42,7 @@ namespace SelfCheckout.Engine.Services.Alerts
 			AlertChange change;
 			lock (syncRoot)
 			{
+				activeAlerts.RemoveAll(a => a.Type == alert.Type);
 				activeAlerts.Add(alert);
 				change = new AlertInvoked(alert, activeAlerts.ToList());
 			}
