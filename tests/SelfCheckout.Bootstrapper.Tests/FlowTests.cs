@@ -111,7 +111,7 @@ namespace SelfCheckout.Bootstrapper.Tests
         [Fact]
         public void TheReceiptScreenOffersTheCustomerCommandsAndEachRuns()
         {
-            StartTests.LogIn(kiosk);
+            var states = StartTests.LogIn(kiosk);
             var commands = kiosk.Container.Resolve<ReceiptButtonsViewModel>().Commands;
             Assert.Equal(new[] { "ManualCodeEntry", "VoidTransaction", "{61EC1E08-5D2F-43DC-9FC4-35C2C332625F}" }, commands.Select(c => c.Id));
 
@@ -132,11 +132,19 @@ namespace SelfCheckout.Bootstrapper.Tests
             WaitFor(() => kiosk.Container.Resolve<LorleRelRegisterService>().Receipt == null, "the shopping is not cancelled");
             Assert.Equal("voided", kiosk.CashRegister.ClosedReceipts.Last().Item1);
 
-            // On an empty receipt the customer declares an own bag, then thinks better of it.
+            // The next customer touches the lane and declares an own bag on the empty receipt. The scale sees the bag as
+            // unexpected weight until the customer confirms it; then it at once guards the bag as part of the basket.
+            Settled(states, ScoStateType.AwaitingCustomer);
+            Press(StartTests.Active<AwaitingCustomerViewModel>(kiosk).OpenTransaction);
             WaitFor(() => commands[2].CanExecute(null), "no own bag can be declared");
             commands[2].Execute(null);
             var ownBag = StartTests.Active<IScreen>(kiosk, s => s.GetType().Name == "CustomerOwnBagViewModel");
-            ownBag.GetType().GetMethod("Cancel").Invoke(ownBag, null);
+            var scale = kiosk.Container.Resolve<ISecurityScaleStateMachine>();
+            BaggingArea.IncrementWeight(300);
+            WaitFor(() => scale.CurrentState.Name == "ClearUnexpectedWeightChangeMonitoringState", "the bag is not weighed");
+            Press(() => ownBag.GetType().GetMethod("Confirm").Invoke(ownBag, null));
+            Assert.Equal("UnexpectedWeightChangeMonitoringState", scale.CurrentState.Name);
+            Assert.Equal(300, kiosk.Container.Resolve<ISecurityScaleService>().CustomerOwnBagWeight);
         }
 
         [Fact]

@@ -93,17 +93,12 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
-        public void AnOwnBagIsTakenWhenLightEnoughAndATooHeavyOneIsLeftToTheAttendant()
+        public void ATooHeavyOwnBagIsLeftToTheAttendant()
         {
             using (var kiosk = new Kiosk())
             {
                 kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
-                kiosk.Put(200);
-                kiosk.Service.SignalCustomerOwnBag();
-                Assert.Equal(200, kiosk.Service.CustomerOwnBagWeight);
-                Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
-
-                kiosk.Put(600);
+                kiosk.Put(800);
                 kiosk.Service.SignalCustomerOwnBag();
                 Assert.True(kiosk.Last<SecurityScaleCustomerOwnBagEvent>().IsMaxBagWeightExceeded);
                 Assert.Equal(new[] { "CustomerOwnBagTooHeavy" }, kiosk.AlertTypes);
