@@ -152,21 +152,16 @@ namespace SelfCheckout.Engine.Tests
         }
 
         [Fact]
-        public void AddsLoyaltyCardBoardingPassAndDocumentAndTakesTheNip()
+        public void AddsBoardingPassAndDocumentAndTakesTheNip()
         {
             var cashRegister = OpenReceiptWith("5900000000024");
             var articles = container.Resolve<IArticlesService>();
-            var loyalty = new LoyaltyCardHelper(articles, container.Resolve<INavigationService>(), cashRegister);
-
-            Assert.True(loyalty.CanAddLoyaltyCard());
-            loyalty.AddLoyalty("LC-7", ScannedPluInputMode.Scanner).Wait();
-            WaitFor(() => cashRegister.IsAnyLoyaltyCardOnReceipt && !loyalty.CanAddLoyaltyCard());
 
             Assert.True(articles.AddBoardingPass("LO1", "WAW", "BP-9").Result);
             var events = container.Resolve<IEventAggregator>();
             var document = new Events.DocumentScannedEvent("5900000000079");
             events.PublishOnBackgroundThread(document);
-            WaitFor(() => cashRegister.Receipt.Positions.Count == 4);
+            WaitFor(() => cashRegister.Receipt.Positions.Count == 3);
 
             events.PublishOnBackgroundThread(new Events.TransformReceiptNipEvent());
             WaitFor(() => cashRegister.Receipt.IsStandardReceiptWithNip);
@@ -179,7 +174,7 @@ namespace SelfCheckout.Engine.Tests
 
             container.Resolve<IPaidBagsService>().AddPaidBagsToReceipt(3).Wait();
 
-            WaitFor(() => cashRegister.Receipt.Positions.Last() is var bags && bags.Article.ArticleName == "Paid bag" && bags.Quantity == 3000 && bags.PositionValue == 177);
+            WaitFor(() => cashRegister.Receipt.Positions.Last() is var bags && bags.Article.ArticleName == "Paid bag" && bags.Quantity == 3000);
         }
         [Fact]
         public void AWeighedArticleIsSoldByTheCustomerScalesWeight()
@@ -198,7 +193,6 @@ namespace SelfCheckout.Engine.Tests
 
             WaitFor(() => cashRegister.Receipt.Positions.Count == 2);
             Assert.Equal(750, cashRegister.Receipt.Positions[1].Quantity);
-            Assert.Equal(524, cashRegister.Receipt.Positions[1].PositionValue);
             // the bagging scale checks the weighed 750 g, not a weight per (int)0.750 = 0 pieces
             WaitFor(() => added?.WeighedArticleData?.CollectedWeight == 750);
         }

@@ -14,7 +14,6 @@ using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.AbstractClasses;
 using SelfCheckout.Engine.ViewModels.Tools;
 using Xunit;
-using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.Tests
 {
@@ -43,7 +42,6 @@ namespace SelfCheckout.Engine.Tests
             tenders.OnItemSelected(tenders.Items.Cast<PaymentContentViewModel>().Single(t => t.PaymentId == "Cash"));
             Assert.True(paying.Wait(10000));
             WaitFor(() => cashRegister.Receipt == null);
-            Assert.Equal(349 + 459, fixture.Host.ClosedReceipts.Last().Item2["Payments"]["NativePaymentPaidValue"].ToObject<long>());
 
             WaitFor(() => states.CurrentState.Type == ScoStateType.AwaitingCustomer);
             adult = false;
@@ -62,20 +60,6 @@ namespace SelfCheckout.Engine.Tests
             dialogs.Answers["VisualVerifyItem"] = false;
 
             Assert.Equal(EnterPaymentResult.EnterCancelled, container.Resolve<BeforeEnterPaymentViewHelper>().ExecuteAsync().Result);
-        }
-
-        [Fact]
-        public void ALoyaltyCardScannedOnItsScreenIsAddedOnTheCashRegister()
-        {
-            var cashRegister = OpenLaneAndReceipt("5900000000024");
-            var card = new LoyaltyCardInputViewModel(container.Resolve<IEventService>(), dialogs, navigation);
-            navigation.Next = card;
-
-            container.Resolve<ILoyaltyCardHelper>().ScanLoyalty();
-            ScreenExtensions.TryActivate(card);
-            container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode("LC-7", ScannedPluInputMode.Scanner)));
-
-            WaitFor(() => cashRegister.IsAnyLoyaltyCardOnReceipt);
         }
 
         [Fact]

@@ -20,30 +20,24 @@ namespace SelfCheckout.SecurityScale.Tests
     /// The universal controller's parts on one lane: 040's scale emulator read by a ScaleMonitor, the
     /// weight-learning stand-in on 127.0.0.1, the state factory, and a context for the states.
     /// </summary>
-    internal class Lane : IDisposable, IHandle<WeightReconcileBeginEvent>
+    internal class Lane : IDisposable
     {
         public SecurityScaleEmulator Scale { get; } = new SecurityScaleEmulator();
         public ScaleMonitor Monitor { get; }
         public WeightLearningServer Server { get; } = new WeightLearningServer(FreePort());
-        public WeightManagementRestService RestService { get; }
         public UniversalWeighingControllerBehaviorsConfiguration Behaviors { get; } = new UniversalWeighingControllerBehaviorsConfiguration();
         public EventAggregator Aggregator { get; } = new EventAggregator();
         public Fake CashRegister;
         public SecurityScaleStateFactory Factory { get; }
         public FakeContext Context { get; } = new FakeContext();
-        public BlockingCollection<WeightReconcileBeginEvent> CustomerMessages { get; } = new BlockingCollection<WeightReconcileBeginEvent>();
 
         public Lane()
         {
             Monitor = new ScaleMonitor(new ScaleMonitorConfiguration { TimeToWaitBetweenTwoReads = 10 }, Scale);
-            RestService = new WeightManagementRestService(new WebServiceConfig { Url = Server.Url });
-            Behaviors.CheckItem.PutWeightOnScalesMessageDelayTime = 100;
-            Behaviors.CheckItem.UnknownWeightMessageDelayTime = 100;
             Behaviors.CheckItem.IdleTimeBeforeReportingZeroWeight = 300;
             Fake payments;
             Factory = new SecurityScaleStateFactory(Behaviors, Aggregator, Fake.Of<LorleRelRegisterService>(out CashRegister), Fake.Of<IPaymentService>(out payments),
-                new WeightManagementService(new TaskExecutor(), RestService), Monitor);
-            Aggregator.Subscribe(this);
+                new WeightManagementService(new TaskExecutor(), new WeightManagementRestService(new WebServiceConfig { Url = Server.Url })), Monitor);
         }
 
         /// <summary>Puts weight on the scale (or takes it off) and waits until the monitor has read it.</summary>
@@ -69,11 +63,6 @@ namespace SelfCheckout.SecurityScale.Tests
             }
 
             return Context.Fired.Count < count ? null : Context.Fired[count - 1];
-        }
-
-        public void Handle(WeightReconcileBeginEvent message)
-        {
-            CustomerMessages.Add(message);
         }
 
         public void Dispose()

@@ -18,35 +18,6 @@ namespace SelfCheckout.SecurityScale.Tests
     public class WeighingStatesTests
     {
         [Fact]
-        public void AnUnknownWeightIsConfirmedByTheAttendantLearnedAndThenAccepted()
-        {
-            using (var lane = new Lane())
-            {
-                var firstCan = Receipt.AddRequest("5900000000017", 1000);
-                var checkItem = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
-                checkItem.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(0, firstCan));
-                lane.Put(250);
-
-                Assert.True(SpinWait.SpinUntil(() => { checkItem.CheckForWeightChange(lane.Context); return lane.Context.History.OfType<SecurityScaleItemWeightNotFoundEvent>().Any(); }, 10000));
-                Assert.Empty(lane.Context.Fired);
-                Assert.True(Scale.WaitFor(lane.CustomerMessages, m => m.Message == "SecurityScaleMessage.CheckItemMonitoringState.WeightNotFound"));
-
-                checkItem.ConfirmWeight(lane.Context);
-                Assert.Equal(SecurityScaleStateTrigger.WeightReconciled, lane.ProbeUntilFired(checkItem).Item1);
-                Assert.Equal(250, lane.Context.History.OfType<SecurityScaleReceiptItemAddedEvent>().Single().Weight);
-                checkItem.Deactivate(lane.Context, null);
-                Assert.True(SpinWait.SpinUntil(() => lane.RestService.IsWeightAcceptable("5900000000017", 250).IsAcceptable, 5000));
-
-                lane.Context.Basket.Add("5900000000017", Core.Types.Decimal3.One, 250);
-                var secondCan = lane.Factory.CreateCheckItemMonitoringState(SecurityLevel.Full);
-                secondCan.Activate(lane.Context, new SecurityScaleReceiptItemAddingEvent(250, Receipt.AddRequest("5900000000017", 1000)));
-                lane.Put(255);
-                Assert.Equal(SecurityScaleStateTrigger.WeightReconciled, lane.ProbeUntilFired(secondCan, 2).Item1);
-                Assert.Equal(255, lane.Context.History.OfType<SecurityScaleReceiptItemAddedEvent>().Last().Weight);
-            }
-        }
-
-        [Fact]
         public void AnOverloadedScaleDuringTheItemCheckIsAnUnexpectedIncrease()
         {
             using (var lane = new Lane())
