@@ -116,9 +116,17 @@ namespace SelfCheckout.Bootstrapper.Tests
             builder.RegisterModule<DevicesModule>();
             builder.RegisterModule<CashRegister.Integration.ServicesModule>();
             builder.RegisterModule<ScoBootstrapperModule>();
-            // Swap: ScoBootstrapper's own RegisterPayments cannot be reached here: the shipped Repositories.xml's Cash, as it builds it.
-            builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance()
-                .OnActivated(x => x.Instance.Register(PaymentFactory.Payment("Cash", PaymentType.Code.Cash, new AddPaymentByTenderTypeStrategy("cash")).Build()));
+            // Swap: ScoBootstrapper's own RegisterPayments cannot be reached here: each payment of the shipped Repositories.xml as it
+            // builds those (Id, Type, the AddPaymentByTenderTypeStrategy's Type, the NameResourceId as both names).
+            builder.RegisterType<PaymentProvider>().As<IPaymentProvider>().SingleInstance().OnActivated(x =>
+            {
+                foreach (XElement payment in Singleton<RepositoryConfiguration>.Instance.GetByXPath("Repository[@id=\"Payments\"]").Elements())
+                {
+                    var name = MultiLangStringFactory.Create(payment.Element("NameResourceId").Value);
+                    x.Instance.Register(PaymentFactory.Payment(payment.Element("Id").Value, (PaymentType.Code)Enum.Parse(typeof(PaymentType.Code), payment.Element("Type").Value),
+                        new AddPaymentByTenderTypeStrategy(payment.Element("AddStrategy").Element("AddPaymentByTenderTypeStrategy").Element("Type").Value)).WithCustomName(name, name).Build());
+                }
+            });
             var pluginManager = new PluginManager();
             // The bootstrapper's own view catalog (this assembly declares no engine type: see Startup).
             pluginManager.LoadPlugins(builder, (IViewCatalogPopulator)Activator.CreateInstance(typeof(ScoBootstrapper).GetNestedType("ViewCatalogPopulator", BindingFlags.NonPublic), true));
