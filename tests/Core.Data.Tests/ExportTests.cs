@@ -5,6 +5,10 @@ using System.Xml.Linq;
 using Core.Export;
 using Xunit;
 
+// One test class at a time: Mono 6.8 now and then crashed (SIGSEGV in its class loader) while the serializer's
+// emitted assembly was made and saved and the other classes' tests loaded types on other threads.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Core.Data.Tests
 {
     public class ExportedLine
