@@ -58,7 +58,9 @@ namespace SelfCheckout.Engine
             Core.Types.Singleton<ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled.UnionWith(new[]
             {
                 typeof(AwaitingCustomerViewModel), typeof(ReceiptViewModel), typeof(AwaitingForAttendantViewModel), typeof(LoginPasswordAuthViewModel),
-                typeof(LoyaltyCardInputViewModel), typeof(PriceCheckerViewModel), typeof(DocumentPluInputViewModel), typeof(EnterBarcodeViewModel), typeof(PaymentViewModel)
+                typeof(LoyaltyCardInputViewModel), typeof(PriceCheckerViewModel), typeof(DocumentPluInputViewModel), typeof(EnterBarcodeViewModel), typeof(PaymentViewModel),
+                // The closed and the blocked lane: the attendant's card is the only way back.
+                typeof(IdleViewModel), typeof(ScoLockedViewModel)
             });
 
             //Actions executed after new shopping transaction started

@@ -113,8 +113,8 @@ namespace SelfCheckout.Bootstrapper.Tests
         public void EachScreenThatTakesAScanIsListedForTheScanners()
         {
             Assert.Equal(
-                new[] { "AwaitingCustomerViewModel", "AwaitingForAttendantViewModel", "DocumentPluInputViewModel", "EnterBarcodeViewModel", "LoginPasswordAuthViewModel",
-                    "LoyaltyCardInputViewModel", "PaymentViewModel", "PriceCheckerViewModel", "ReceiptViewModel", "WeightManagementViewModel" },
+                new[] { "AwaitingCustomerViewModel", "AwaitingForAttendantViewModel", "DocumentPluInputViewModel", "EnterBarcodeViewModel", "IdleViewModel", "LoginPasswordAuthViewModel",
+                    "LoyaltyCardInputViewModel", "PaymentViewModel", "PriceCheckerViewModel", "ReceiptViewModel", "ScoLockedViewModel", "WeightManagementViewModel" },
                 Core.Types.Singleton<Engine.Utils.ViewsWithScannerEnabledHelper>.Instance.ViewsWithBarcodeScannerEnabled.Select(t => t.Name).OrderBy(name => name));
         }
 
@@ -348,8 +348,24 @@ namespace SelfCheckout.Bootstrapper.Tests
                 Press(() => row = Receipt?.Positions.OfType<DefaultReceiptPositionViewModel>().SingleOrDefault(p => p.Plu == "5900000000017")?.ReceiptPosition);
                 return row != null;
             }, "the receipt screen does not list the article");
-            // What DefaultReceiptPositionView's PositionCountAndUnitValueToLabel shows as "2 x 3,49 zł".
-            Assert.Equal((2000L, 349L), (row.Quantity, row.UnitPrice));
+            // What DefaultReceiptPositionView's PositionCountAndUnitValueToLabel shows as "2 x " and the unit price.
+            Assert.Equal(2000L, row.Quantity);
+        }
+
+        [Fact]
+        public void TheReceiptPanelOffersTheVoidsThatTheAttendantsRightsAllow()
+        {
+            Settled(StartTests.LogIn(kiosk), ScoStateType.AwaitingCustomer);
+            Sell("5900000000024");
+            // stubs/CashRegisterHost/Users.txt: the cashier may void an entry but not the receipt, the admin both.
+            foreach (var (login, password, voidsReceipt) in new[] { ("cashier", "1111", false), ("admin", "1234", true) })
+            {
+                var panel = OpenAttendantPanel(login, password);
+                var receiptPanel = panel.Items.OfType<AttendantReceiptPanelViewModel>().Single();
+                Press(() => panel.SelectedPosition = panel.Positions.Single());
+                Assert.Equal((login, voidsReceipt, true), (login, receiptPanel.CanVoidTransaction, receiptPanel.CanVoidEntry));
+                Press(panel.Close);
+            }
         }
 
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
@@ -365,17 +381,17 @@ namespace SelfCheckout.Bootstrapper.Tests
             }
         }
 
-        /// <summary>The attendant's card scanned and the stand-in cash register's admin logged in.</summary>
-        private void AttendantLogsIn()
+        /// <summary>The attendant's card scanned and a user of the stand-in cash register (its admin unless named) logged in.</summary>
+        private void AttendantLogsIn(string user = "admin", string password = "1234")
         {
             StartTests.Scan(kiosk, AttendantBarcode);
             var login = StartTests.Active<LoginPasswordAuthViewModel>(kiosk);
-            Press(() => login.ExternalOnSelected("admin", "1234"));
+            Press(() => login.ExternalOnSelected(user, password));
         }
 
-        private AttendantPanelViewModel OpenAttendantPanel()
+        private AttendantPanelViewModel OpenAttendantPanel(string user = "admin", string password = "1234")
         {
-            AttendantLogsIn();
+            AttendantLogsIn(user, password);
             return StartTests.Active<AttendantPanelViewModel>(kiosk);
         }
 

@@ -14,6 +14,7 @@ using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.AbstractClasses;
 using SelfCheckout.Engine.ViewModels.Tools;
 using Xunit;
+using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.Tests
 {
@@ -60,6 +61,21 @@ namespace SelfCheckout.Engine.Tests
             dialogs.Answers["VisualVerifyItem"] = false;
 
             Assert.Equal(EnterPaymentResult.EnterCancelled, container.Resolve<BeforeEnterPaymentViewHelper>().ExecuteAsync().Result);
+        }
+
+        [Fact]
+        public void ALoyaltyCardScannedOnItsScreenIsAddedOnTheCashRegister()
+        {
+            var cashRegister = OpenLaneAndReceipt("5900000000024");
+            var card = new LoyaltyCardInputViewModel(container.Resolve<IEventService>(), dialogs, navigation);
+            navigation.Next = card;
+
+            // What the receipt screen's banner (ReceiptPositionsViewModel.BannerClicked) calls.
+            container.Resolve<ILoyaltyCardHelper>().ScanLoyalty();
+            ScreenExtensions.TryActivate(card);
+            container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode("LC-7", ScannedPluInputMode.Scanner)));
+
+            WaitFor(() => cashRegister.IsAnyLoyaltyCardOnReceipt);
         }
 
         [Fact]

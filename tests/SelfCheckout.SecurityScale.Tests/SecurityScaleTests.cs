@@ -54,7 +54,7 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
-        public void AnItemNotPlacedAsksTheCustomerAndAnUnknownWeightCallsTheAttendantWhoConfirmsIt()
+        public void AnItemNotPlacedAsksTheCustomerAndAnUnknownWeightCallsTheAttendantWhoConfirmsItAndItIsLearned()
         {
             using (var kiosk = new Kiosk())
             {
@@ -76,6 +76,9 @@ namespace SelfCheckout.SecurityScale.Tests
                 Assert.Equal(250, kiosk.Context.Transaction.Basket.Weight);
                 Assert.Empty(kiosk.AlertTypes);
                 Assert.Equal("default", kiosk.Light);
+                // The confirmed weight is learned: asked as 055 asks for the next can, the learning server accepts 250 g.
+                var learning = new UniversalController.Services.WeightManagementRestService(new UniversalController.Configurations.WebServiceConfig { Url = kiosk.Learning.Url });
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => learning.IsWeightAcceptable(Beans, 250).IsAcceptable, 5000));
             }
         }
 
@@ -163,7 +166,7 @@ namespace SelfCheckout.SecurityScale.Tests
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (voided) return voided.Count == 1; }, 5000));
 
                 kiosk.Strategy.OnRemoveArticle(Guard(), new TransactionArticleRemovedScoStateTransitionTrigger(beans));
-                Assert.Equal("UnexpectedWeightChangeMonitoringState", kiosk.State);
+                Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"), kiosk.ToString());
             }
         }
 

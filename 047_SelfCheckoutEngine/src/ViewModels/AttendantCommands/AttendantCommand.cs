@@ -1,6 +1,7 @@
 /*
  * Base of the attendant panel's commands: a WPF command with a display name, an enabled flag and
- * the access right it needs (checked by the panel that offers it). Execute gets a Context naming
+ * the access right it needs (CanExecute asks whether the attendant logged in on the lane has it;
+ * a command with no right is allowed). Execute gets a Context naming
  * the attendant; NotifyBeforeExecute lets the panel close itself first.
  */
 using System;
@@ -9,6 +10,7 @@ using System.Windows.Input;
 using Core.Types;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
+using SelfCheckout.Engine.Services.AttendantServices;
 
 namespace SelfCheckout.Engine.ViewModels.AttendantCommands
 {
@@ -55,7 +57,7 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
 
         public virtual bool CanExecute(object parameter)
         {
-            return true;
+            return AccessRight == null || AttendantService.HasRightTo(LocalAttendantSessionManager.OriginId, AccessRight);
         }
 
         public void Execute(object parameter)
