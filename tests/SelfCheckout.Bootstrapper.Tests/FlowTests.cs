@@ -320,12 +320,37 @@ namespace SelfCheckout.Bootstrapper.Tests
             Press(Workstation(OpenAttendantPanel()).CloseLine);
             Settled(states, ScoStateType.Closed);
 
+            // Of the scans the closed lane takes only the attendant's card: the article does not reach the register.
+            int asked = ArticleQuestions();
+            StartTests.Scan(kiosk, "5900000000017");
             var workstation = Workstation(OpenAttendantPanel());
             Assert.True(workstation.CanOpenLine, "the panel does not offer to open the lane");
             Assert.False(workstation.CanCloseLine);
             Press(workstation.OpenLine);
             Settled(states, ScoStateType.AwaitingCustomer);
+            StartTests.Active<AwaitingCustomerViewModel>(kiosk);
+            Assert.Equal(asked, ArticleQuestions());
+            Assert.Null(kiosk.Container.Resolve<LorleRelRegisterService>().Receipt);
         }
+
+        [Fact]
+        public void OnTheBlockedLaneAnArticleScanIsDroppedAndTheAttendantsCardUnblocksIt()
+        {
+            var states = StartTests.LogIn(kiosk);
+            Settled(states, ScoStateType.AwaitingCustomer);
+            Press(Workstation(OpenAttendantPanel()).BlockSco);
+            StartTests.Active<ScoLockedViewModel>(kiosk);
+
+            int asked = ArticleQuestions();
+            StartTests.Scan(kiosk, "5900000000017");
+            Press(Workstation(OpenAttendantPanel()).BlockSco);
+            StartTests.Active<AwaitingCustomerViewModel>(kiosk);
+            Assert.Equal(ScoStateWorkstationMode.Unlocked, states.CurrentState.WorkstationMode);
+            Assert.Equal(asked, ArticleQuestions());
+            Assert.Null(kiosk.Container.Resolve<LorleRelRegisterService>().Receipt);
+        }
+
+        private int ArticleQuestions() => kiosk.CashRegister.Verbs.ToArray().Count(verb => verb == "getItemDetails");
 
         private static AttendantWorkstationPanelViewModel Workstation(AttendantPanelViewModel panel) => panel.Items.OfType<AttendantWorkstationPanelViewModel>().Single();
 
@@ -357,15 +382,54 @@ namespace SelfCheckout.Bootstrapper.Tests
         {
             Settled(StartTests.LogIn(kiosk), ScoStateType.AwaitingCustomer);
             Sell("5900000000024");
-            // stubs/CashRegisterHost/Users.txt: the cashier may void an entry but not the receipt, the admin both.
-            foreach (var (login, password, voidsReceipt) in new[] { ("cashier", "1111", false), ("admin", "1234", true) })
+            // stubs/CashRegisterHost/Users.txt: the cashier may void an entry but not the receipt, the admin both; and a
+            // clerk of this test's own may void the receipt but not an entry.
+            var users = (System.Collections.Generic.List<string[]>)typeof(CashRegisterHost.CashRegisterHost).GetField("users", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(kiosk.CashRegister);
+            if (!users.Any(u => u[0] == "clerk"))
+            {
+                users.Add(new[] { "clerk", "2222", "CARD-CLERK", "VoidTransactionScoRight" });
+            }
+            foreach (var (login, password, voidsReceipt, voidsEntry) in new[] { ("cashier", "1111", false, true), ("admin", "1234", true, true), ("clerk", "2222", true, false) })
             {
                 var panel = OpenAttendantPanel(login, password);
                 var receiptPanel = panel.Items.OfType<AttendantReceiptPanelViewModel>().Single();
                 Press(() => panel.SelectedPosition = panel.Positions.Single());
-                Assert.Equal((login, voidsReceipt, true), (login, receiptPanel.CanVoidTransaction, receiptPanel.CanVoidEntry));
+                Assert.Equal((login, voidsReceipt, voidsEntry), (login, receiptPanel.CanVoidTransaction, receiptPanel.CanVoidEntry));
                 Press(panel.Close);
             }
+        }
+
+        [Fact]
+        public void OnlyAnAttendantWithTheRightConfirmsTheCustomersAgeAndTheCustomerIsBackOnTheReceiptAndPays()
+        {
+            StartTests.LogIn(kiosk);
+            var alerts = kiosk.Container.Resolve<IAlertService>();
+            Sell("5900000000031");
+            Press(() => Receipt.Pay());
+            // The scanner is off on the age screen: the customer cancels it, and the attendant comes to the receipt screen.
+            Press(StartTests.Active<AgeVerificationViewModel>(kiosk).Cancel);
+            StartTests.Active<ReceiptViewModel>(kiosk);
+            Assert.Contains(alerts.ActiveAlerts, a => a.Type == "AgeConfirmationRequired");
+            // stubs/CashRegisterHost/Users.txt: the cashier has no VerifyAgeScoRight, the admin has every right.
+            var panel = OpenAttendantPanel("cashier", "1111");
+            Assert.False(panel.Items.OfType<AttendantReceiptPanelViewModel>().Single().CanAgeVerification);
+            Press(panel.Close);
+            var receiptPanel = OpenAttendantPanel().Items.OfType<AttendantReceiptPanelViewModel>().Single();
+            Assert.True(receiptPanel.CanAgeVerification);
+
+            // The question waits for the attendant, who logs in and answers it.
+            Press(receiptPanel.AgeVerification);
+            StartTests.Active<AwaitingForAttendantViewModel>(kiosk);
+            AttendantLogsIn();
+            Press(StartTests.Active<MessageViewModel>(kiosk, m => m.LocalizedMessageKey == "label.isCustomerAdult").Yes);
+            StartTests.Active<ReceiptViewModel>(kiosk);
+            WaitFor(() => !alerts.ActiveAlerts.Any(a => a.Type == "AssistanceRequested"), "the attendant is still called");
+
+            Press(() => Receipt.Pay());
+            var tenders = StartTests.Active<SelectionViewModel<PaymentSelectionProvider>>(kiosk);
+            Press(() => tenders.OnItemSelected(tenders.Items.Cast<PaymentContentViewModel>().Single(t => t.PaymentId == "Cash")));
+            WaitFor(() => kiosk.Container.Resolve<LorleRelRegisterService>().Receipt == null, "the receipt is not closed");
+            Assert.Equal("paid", kiosk.CashRegister.ClosedReceipts.Last().Item1);
         }
 
         private static string AttendantBarcode => ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();

@@ -28,8 +28,9 @@ namespace SelfCheckout.Bootstrapper.Tests
             return current;
         }
 
+        /// <summary>A scan queued before the test goes on, so that scans are handled in the order they are made.</summary>
         internal static void Scan(Kiosk kiosk, string code) =>
-            kiosk.Container.Resolve<IEventAggregator>().PublishOnBackgroundThread(new BarcodeEnteredEvent(new Barcode(code, ScannedPluInputMode.Scanner)));
+            kiosk.Container.Resolve<IEventAggregator>().PublishOnCurrentThread(new BarcodeEnteredEvent(new Barcode(code, ScannedPluInputMode.Scanner)));
 
         /// <summary>A cashier logs in at the cash register; the lane opens.</summary>
         internal static IScoStateService LogIn(Kiosk kiosk)

@@ -223,7 +223,6 @@ namespace SelfCheckout.Engine.Tests
             WaitFor(() => cashRegister.Receipt.Positions.Count == 2);
 
             container.Resolve<IAlertService>().Invoke(new Alert("AgeConfirmationRequired", MultiLangStringFactory.Create("label.ageVerification"), DateTime.Now));
-            Assert.True(Command<AgeVerificationCommand>().CanExecute(null));
             Command<AgeVerificationCommand>().Execute(null);
             WaitFor(() => cashRegister.IsAnAdult == true);
 

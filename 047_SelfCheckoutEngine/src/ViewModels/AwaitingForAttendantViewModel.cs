@@ -1,6 +1,6 @@
 /*
- * Shown while the customer waits for the attendant: completes true when the attendant takes over
- * (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back. When first
+ * Shown while the customer waits for the attendant: completes true and closes when the attendant takes
+ * over (Navigate, e.g. on the attendant barcode, or its wait is cancelled) and false on Back. When first
  * shown it calls the attendant with the AssistanceRequested alert (whose revoker withdraws it once the
  * screen is left), unless the attendant is already called (the wait goes on in a new screen while the
  * attendant logs in).
@@ -57,6 +57,7 @@ namespace SelfCheckout.Engine.ViewModels
         public void Navigate(string namedScreen)
         {
             TaskCompletionSource.TrySetResult(true);
+            TryClose();
             navigationService.NavigateTo(namedScreen);
         }
 

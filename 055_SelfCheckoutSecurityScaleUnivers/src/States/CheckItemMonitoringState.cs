@@ -248,9 +248,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
         protected override void OnDeactivating(ISecurityScaleContext context, SecurityScaleEvent @event)
         {
             idleTimeBeforeReportingZeroWeightGuard?.Dispose();
-            idleTimeBeforeReportingZeroWeightGuard = null;
             idleTimeBeforeReportingMultiQuantityWeightGuard?.Dispose();
-            idleTimeBeforeReportingMultiQuantityWeightGuard = null;
         }
 
         protected override void OnDeactivated(ISecurityScaleContext context, SecurityScaleEvent @event)

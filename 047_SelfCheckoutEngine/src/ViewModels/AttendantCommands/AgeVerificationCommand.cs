@@ -32,6 +32,11 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
 
         public override bool CanExecute(object parameter)
         {
+            if (!base.CanExecute(parameter))
+            {
+                return false;
+            }
+
             return alertService.ActiveAlerts.Any(a => a.Type == AgeConfirmationRequired);
         }
 
