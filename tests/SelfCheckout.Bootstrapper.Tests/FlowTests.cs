@@ -343,6 +343,10 @@ namespace SelfCheckout.Bootstrapper.Tests
 
             int asked = ArticleQuestions();
             StartTests.Scan(kiosk, "5900000000017");
+            // The customer scans before the attendant comes: two seconds later the lane is still blocked, and asked nothing.
+            Thread.Sleep(2000);
+            StartTests.Active<ScoLockedViewModel>(kiosk);
+            Assert.Equal(asked, ArticleQuestions());
             Press(Workstation(OpenAttendantPanel()).BlockSco);
             StartTests.Active<AwaitingCustomerViewModel>(kiosk);
             Assert.Equal(ScoStateWorkstationMode.Unlocked, states.CurrentState.WorkstationMode);
