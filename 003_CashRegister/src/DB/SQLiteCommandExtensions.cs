@@ -26,11 +26,11 @@ namespace CashRegister.DB
 
         /// <summary>
         /// A null value becomes DBNull.Value, so the column receives NULL. A present value goes on
-        /// to the generic overload.
+        /// to the Guid overload for a Guid, otherwise to the generic overload.
         /// </summary>
         public static SQLiteParameter AddParamValue<T>(this SQLiteCommand cmd, string nm, T? val) where T : struct
         {
-            if (val.HasValue) return AddParamValue(cmd, nm, val.Value);
+            if (val.HasValue) return val.Value is Guid ? AddParamValue(cmd, nm, (Guid)(object)val.Value) : AddParamValue(cmd, nm, val.Value);
 
             return AddParamValue(cmd, nm, DBNull.Value);
         }
