@@ -1092,7 +1092,7 @@ namespace CashRegister.DB
 								}
 								else if (headDocType == DFSCheckDocType.FiscalReturn)
 								{
-									report.OrderExpCount++;
+									report.OrderExpCount += rdr.GetInt32("ORDERCOUNT");
 								}
 								report.OrderCount += rdr.GetInt32("ORDERCOUNT");
 								int ordernum = rdr.GetInt32("ORDERNUM");
