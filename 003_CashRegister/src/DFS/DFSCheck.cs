@@ -221,7 +221,7 @@ namespace CashRegister.DFS
 		{
 			if (other == null)
 				return false;
-			return PaymentForm.Equals(other.PaymentForm);
+			return string.Equals(PaymentForm, other.PaymentForm);
 		}
 	}
 
@@ -267,7 +267,7 @@ namespace CashRegister.DFS
 		{
 			if (other == null)
 				return false;
-			return TaxCode.Equals(other.TaxCode);
+			return string.Equals(TaxCode, other.TaxCode);
 		}
 	}
 
@@ -315,7 +315,7 @@ namespace CashRegister.DFS
 		{
 			if (other == null)
 				return false;
-			return ExciseCode.Equals(other.ExciseCode);
+			return string.Equals(ExciseCode, other.ExciseCode);
 		}
 	}
 
