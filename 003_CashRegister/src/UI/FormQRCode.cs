@@ -23,14 +23,16 @@ namespace CashRegister.UI
         {
             InitializeComponent();
             tbCheckFNum.Text = taxNum.ToString();
-            QRCoder.QRCodeGenerator qrGenerator = new QRCoder.QRCodeGenerator();
+            using (QRCoder.QRCodeGenerator qrGenerator = new QRCoder.QRCodeGenerator())
             // Encodes the number's decimal text, including any minus sign, at error-correction
             // level Q.
-            QRCoder.QRCodeData qrCodeData = qrGenerator.CreateQrCode(taxNum.ToString(), QRCoder.QRCodeGenerator.ECCLevel.Q);
-            QRCode qrCode = new QRCode(qrCodeData);
-            // Draws ten pixels per module; CenterImage never scales, so a large code can be cut
-            // off at the edges.
-            pictureBox1.Image = qrCode.GetGraphic(10);
+            using (QRCoder.QRCodeData qrCodeData = qrGenerator.CreateQrCode(taxNum.ToString(), QRCoder.QRCodeGenerator.ECCLevel.Q))
+            using (QRCode qrCode = new QRCode(qrCodeData))
+            {
+                // Draws ten pixels per module; CenterImage never scales, so a large code can be cut
+                // off at the edges.
+                pictureBox1.Image = qrCode.GetGraphic(10);
+            }
         }
 
         protected override void Dispose(bool disposing)
@@ -38,6 +40,10 @@ namespace CashRegister.UI
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && pictureBox1 != null && pictureBox1.Image != null)
+            {
+                pictureBox1.Image.Dispose();
             }
             base.Dispose(disposing);
         }
