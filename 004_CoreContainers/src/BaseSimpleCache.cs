@@ -117,7 +117,8 @@ namespace Core.Containers {
 			lock (this.modifyCacheLock) {
 				// Looked up again because the lock was released after InternalTryGet and another
 				// caller may have stored or removed the key in between.
-				cacheElement = InternalGetFromCache(key, out var foundButNeedsRefresh);
+				this.keyToCacheElementMap.TryGetValue(key, out cacheElement);
+				var foundButNeedsRefresh = cacheElement != null && cacheElement.NeedsRefresh;
 
 				if (cacheElement != null) {
 					// If the version moved since InternalTryGet, the element is marked for
@@ -225,11 +226,13 @@ namespace Core.Containers {
 
 		public int MinNumberOfHits {
 			get {
-				if (this.cacheElementQueue.Count > 0) {
-					return this.cacheElementQueue.Peek().NumberOfHits;
-				}
+				lock (this.modifyCacheLock) {
+					if (this.cacheElementQueue.Count > 0) {
+						return this.cacheElementQueue.Peek().NumberOfHits;
+					}
 
-				return 0;
+					return 0;
+				}
 			}
 		}
 
@@ -258,11 +261,11 @@ namespace Core.Containers {
 			if (this.keyToCacheElementMap.ContainsKey(key)) {
 				var cacheElement = this.keyToCacheElementMap[key];
 				++this.inCacheCount;
+				cacheElement.Hit();
 				if (cacheElement.NumberOfHits > this.MaxNumberOfHits) {
 					this.MaxNumberOfHits = cacheElement.NumberOfHits;
 				}
 
-				cacheElement.Hit();
 				this.cacheElementQueue.NotifyChange(cacheElement);
 
 				if (cacheElement.NeedsRefresh) {
