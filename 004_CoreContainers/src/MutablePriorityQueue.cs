@@ -63,7 +63,9 @@ namespace Core.Containers
 			set
 			{
 				CheckRange(index);
+				objectToIndexMap.Remove(internalList[index + 1]);
 				internalList[index + 1] = value;
+				objectToIndexMap.Add(value, index + 1);
 				NotifyChangeByIndex(index);
 			}
 		}
@@ -309,6 +311,14 @@ namespace Core.Containers
 				lock (syncRoot)
 				{
 					base.NotifyChangeByIndex(index);
+				}
+			}
+
+			public override void Remove(T item)
+			{
+				lock (syncRoot)
+				{
+					base.Remove(item);
 				}
 			}
 
