@@ -98,14 +98,14 @@ namespace Core.Containers
         public ReadOnlyHashSetView<T> CreateNewUnionWith(IEnumerable<T> other)
         {
             // The copy is made first so the operation changes only the copy and never _hashSet.
-            var newHashSet = new HashSet<T>(_hashSet);
+            var newHashSet = new HashSet<T>(_hashSet, _hashSet.Comparer);
             newHashSet.UnionWith(other is ReadOnlyHashSetView<T> readOnlyHashSetView ? readOnlyHashSetView._hashSet : other);
             return new ReadOnlyHashSetView<T>(newHashSet);
         }
 
         public ReadOnlyHashSetView<T> CreateNewIntersectWith(IEnumerable<T> other)
         {
-            var newHashSet = new HashSet<T>(_hashSet);
+            var newHashSet = new HashSet<T>(_hashSet, _hashSet.Comparer);
             // For example, a view of {1, 2, 3} intersected with {2, 5} returns a new view of {2}
             // and still holds {1, 2, 3} itself.
             newHashSet.IntersectWith(other is ReadOnlyHashSetView<T> readOnlyHashSetView ? readOnlyHashSetView._hashSet : other);
@@ -114,7 +114,7 @@ namespace Core.Containers
 
         public ReadOnlyHashSetView<T> CreateNewSymmetricExceptWith(IEnumerable<T> other)
         {
-            var newHashSet = new HashSet<T>(_hashSet);
+            var newHashSet = new HashSet<T>(_hashSet, _hashSet.Comparer);
             // Keeps the items found in exactly one of the two sets: {1, 2, 3} with {3, 4} gives
             // {1, 2, 4}.
             newHashSet.SymmetricExceptWith(other is ReadOnlyHashSetView<T> readOnlyHashSetView ? readOnlyHashSetView._hashSet : other);
