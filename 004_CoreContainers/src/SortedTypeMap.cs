@@ -181,9 +181,24 @@ namespace Core.Containers
                     return +1;
                 }
 
-                // Types unrelated by inheritance are ordered by full name, which gives a fixed
-                // order.
+                // Other types are ordered by inheritance depth, deepest first, and then by full
+                // name, which gives a fixed order.
+                var depthCompare = Depth(type2).CompareTo(Depth(type1));
+                if (depthCompare != 0)
+                {
+                    return depthCompare;
+                }
                 return String.CompareOrdinal(type1.FullName, type2.FullName);
+            }
+
+            private static int Depth(Type type)
+            {
+                var depth = 0;
+                for (var t = type.BaseType; t != null; t = t.BaseType)
+                {
+                    depth++;
+                }
+                return depth;
             }
         }
 
