@@ -2,6 +2,7 @@ namespace Core.Multithreading
 {
   using System;
   using System.Collections.Generic;
+  using System.Diagnostics;
   using System.Threading;
   using Core.Containers;
   using Core.Resources;
@@ -82,6 +83,7 @@ namespace Core.Multithreading
     private readonly object syncRoot = new object();
 
     private DateTime lastKnownTime = DateTime.Now;
+    private readonly Stopwatch sinceLastKnownTime = Stopwatch.StartNew();
 
     private CommandsScheduler()
     {
@@ -111,14 +113,16 @@ namespace Core.Multithreading
       DateTime now = DateTime.Now;
 
       // For example, with lastKnownTime 12:00:00 and now 12:00:40, interval is 40000 ms, over
-      // 15000, so each AfterInterval item moves 40 s later. A backwards jump gives a negative
-      // interval and moves them earlier.
+      // 15000, so each AfterInterval item moves 30 s later (the gap less the 10 s that really passed).
+      // A backwards jump gives a negative interval and moves them earlier.
       double interval = (now - lastKnownTime).TotalMilliseconds;
       if (now < lastKnownTime || interval > monitoringInterval + monitoringAcceptableError)
       {
         Log.Instance.LogWarning(EnglishResources.GetString("Core.Multithreading.TimeChangeDetected", lastKnownTime.ToString(), now.ToString()));
 
         // Fix time (only for items scheduled after an interval)
+        interval -= sinceLastKnownTime.Elapsed.TotalMilliseconds;
+
         SimplePriorityQueue<ScheduleItem> newQueue = new SimplePriorityQueue<ScheduleItem>(new ScheduleItemComparer());
         while (queue.Count > 0)
         {
@@ -135,6 +139,7 @@ namespace Core.Multithreading
       }
 
       lastKnownTime = now;
+      sinceLastKnownTime.Restart();
     }
 
     /// <summary>
@@ -206,10 +211,19 @@ namespace Core.Multithreading
           }
         }
 
-        // Runs outside the lock so commands can call AddItem. An exception from a command ends
-        // this thread.
+        // Runs outside the lock so commands can call AddItem. An exception from a command is
+        // logged and the loop continues.
         if (item != null)
-          item.Command();
+        {
+          try
+          {
+            item.Command();
+          }
+          catch (Exception ex)
+          {
+            Log.Instance.LogWarning("CommandsScheduler: scheduled command failed: {0}", ex);
+          }
+        }
         else
         {
           // AddItem sets the event so a new earlier item cuts the sleep short; application exit
