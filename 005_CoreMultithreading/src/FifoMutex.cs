@@ -48,7 +48,22 @@ namespace Core.Multithreading
       {
         // wait for critical section
 
-        mre.WaitOne();
+        bool signalled = false;
+        try
+        {
+          mre.WaitOne();
+          signalled = true;
+        }
+        finally
+        {
+          if (!signalled)
+          {
+            lock (this.syncRoot)
+            {
+              this.AbandonMRE(mre);
+            }
+          }
+        }
 
         // re-entering critical section
         lock (this.syncRoot)
@@ -117,6 +132,37 @@ namespace Core.Multithreading
       this.activeMREs.Enqueue(mre);
 
       return mre;
+    }
+
+    /// <summary>
+    /// Caller must hold syncRoot. Withdraws a waiter that stopped waiting; if ownership was already
+    /// handed to it, passes ownership on to the next waiter.
+    /// </summary>
+    private void AbandonMRE(ManualResetEvent mre)
+    {
+      if (this.activeMREs.Contains(mre))
+      {
+        int count = this.activeMREs.Count;
+        for (int i = 0; i < count; i++)
+        {
+          ManualResetEvent queued = this.activeMREs.Dequeue();
+          if (queued != mre)
+          {
+            this.activeMREs.Enqueue(queued);
+          }
+        }
+      }
+      else if (this.activeMREs.Count > 0)
+      {
+        this.activeMREs.Dequeue().Set();
+      }
+      else
+      {
+        this.blockIncomingRequests = false;
+      }
+
+      mre.Reset();
+      this.freeMREs.Enqueue(mre);
     }
 
     #endregion PrepareMRE
