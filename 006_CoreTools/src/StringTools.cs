@@ -54,7 +54,7 @@ namespace Core.Tools
 
 			for (int i = 0; i < str.Length; i++)
 			{
-				bool isDigit = char.IsNumber(str[i]);
+				bool isDigit = str[i] >= '0' && str[i] <= '9';
 				if (!isDigit)
 					return false;
 			}
