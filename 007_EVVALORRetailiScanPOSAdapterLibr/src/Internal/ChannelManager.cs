@@ -11,6 +11,7 @@ public class ChannelManager {
 	private Hashtable senders = new Hashtable();
 	private IList receiverThreads = new ArrayList();
 	private Exception receiverException;
+	private bool receiverSignalled;
 
 	public ChannelManager() {
 	}
@@ -20,8 +21,9 @@ public class ChannelManager {
 		return receiverException;
 	}
 	set {
-		receiverException = value;
 		lock(this) {
+			receiverException = value;
+			receiverSignalled = true;
 			Monitor.Pulse(this);
 		}
 	}
@@ -83,15 +85,20 @@ public class ChannelManager {
 	}
 
 	public void Run() {
-		receiverException = null;
+		Exception exception;
 		try {
 			Monitor.Enter(this);
-			Monitor.Wait(this);
+			while (!receiverSignalled) {
+				Monitor.Wait(this);
+			}
+			receiverSignalled = false;
+			exception = receiverException;
+			receiverException = null;
 		} finally {
 			Monitor.Exit(this);
 		}
-		if (receiverException!=null) {
-			throw receiverException;
+		if (exception!=null) {
+			throw exception;
 		}
 	}
 }
