@@ -66,6 +66,7 @@ namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Internal
 				{
 					// Stored before rethrowing, so callers can also check WasSuccessful.
 					executionProblem=anException;
+					runningMethod=null;
 					throw executionProblem;
 				}
 				returnedMethod=runningMethod;
