@@ -16,7 +16,7 @@ class NetProfileDetector {
 					Console.WriteLine ("profile: {0}", assembly.Runtime);
 				}
 			} catch (Exception) {
-				Console.WriteLine ("error: unknow assembly {0}", argv[0]);
+				Console.WriteLine ("error: unknow assembly {0}", (argv.Length > 1 && argv[0] == "--version") ? argv[1] : argv[0]);
 			}
 		} else {
 			Console.WriteLine ("using: NetProfileDetector.exe assembly");
