@@ -449,12 +449,15 @@ namespace CashRegister.Application
 						if (!NotifyUnhandledEvent(state, e))
 							UnmatchedEventsDispatcher.Instance.DispatchEvent(e);
 					}
-					// Not reset when a handler throws; MainLoop restores it when the loop exits.
-					eventHandling = false;
 				}
 				catch (EventQueueLeavingException)
 				{
 					// przerwanie petli GetEvent w EventQueue
+				}
+				finally
+				{
+					// Also reset when a handler throws.
+					eventHandling = false;
 				}
 
 
@@ -569,7 +572,14 @@ namespace CashRegister.Application
 					// It should catch normal exceptions (like error code) in proper for it way.
 					// It can rethrow (recoverable) exceptions.
 					// It can rethrow unrecoverable exceptions if it want.
-					handler(this, stateProxy, ex, ref rethrownew, ref handled);
+					try
+					{
+						handler(this, stateProxy, ex, ref rethrownew, ref handled);
+					}
+					finally
+					{
+						inErrorHandling = false;
+					}
 				}
 
 				inErrorHandling = false;
