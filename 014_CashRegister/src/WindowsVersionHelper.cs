@@ -14,7 +14,8 @@ namespace CashRegister
 		{
 			try
 			{
-				RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion");
+				using (RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion"))
+				{
 
 				if (rk == null)
 					return "Unknown Windows version";
@@ -31,6 +32,7 @@ namespace CashRegister
 					productName = productName.Replace("Windows 10", "Windows 11");
 				}
 				return productName;
+				}
 			}
 			catch(Exception)
 			{
