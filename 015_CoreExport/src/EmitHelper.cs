@@ -65,7 +65,8 @@ namespace Core.Export {
 				generator.Emit(OpCodes.Stloc_S, addr);
 				generator.Emit(OpCodes.Ldloca_S, addr);
 
-				generator.EmitCall(OpCodes.Call, value.PropertyType.GetMethod("ToString", noParamTypes), null);
+				generator.Emit(OpCodes.Constrained, value.PropertyType);
+				generator.EmitCall(OpCodes.Callvirt, typeof(object).GetMethod("ToString", noParamTypes), null);
 			}
 
 			generator.EmitCall(OpCodes.Callvirt, typeof(XmlTextWriter).GetMethod("WriteString", withParamsTypes), null);
