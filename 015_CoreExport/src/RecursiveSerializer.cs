@@ -33,7 +33,7 @@ namespace Core.Export
 				// time marks the file as built from that build of the assembly.
 				newAssembly.Save(newClassName + ".dll");
 				Assembly assembly = type.Assembly;
-				if (assembly.Location != null)
+				if (!string.IsNullOrEmpty(assembly.Location))
 				{
 					File.SetLastWriteTime(newClassName + ".dll", File.GetLastWriteTime(assembly.Location));
 				}
@@ -68,14 +68,14 @@ namespace Core.Export
 				if (File.Exists(cache_file_name))
 				{
 					Assembly current_assembly = type.Assembly;
-					if (current_assembly.Location != null)
+					if (!string.IsNullOrEmpty(current_assembly.Location))
 					{
 						// Only an exact match counts, e.g. a rebuilt assembly with a newer write
 						// time makes the file stale. A file whose types have no serializer for
 						// this type also falls through to deletion.
 						if (File.GetLastWriteTime(cache_file_name).CompareTo(File.GetLastWriteTime(current_assembly.Location)) == 0)
 						{
-							Assembly from_file = Assembly.Load(AssemblyName.GetAssemblyName(cache_file_name));
+							Assembly from_file = Assembly.Load(File.ReadAllBytes(cache_file_name));
 							Type[] types = from_file.GetExportedTypes();
 
 							foreach (Type test_type in types)
