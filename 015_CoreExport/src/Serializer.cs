@@ -150,7 +150,7 @@ namespace Core.Export
 		{
 			// A public sealed class with a public default constructor, so that CreateInstance here
 			// and Activator.CreateInstance on a reloaded file can build it.
-			TypeBuilder newClass = newAssembly.DefineDynamicModule(newClassName + ".dll").DefineType(
+			TypeBuilder newClass = newAssembly.DefineDynamicModule(newClassName + ".dll", newClassName + ".dll").DefineType(
 					newClassName,
 					TypeAttributes.Sealed | TypeAttributes.Public);
 			newClass.AddInterfaceImplementation(typeof(ISerializer));
