@@ -29,7 +29,7 @@ namespace Core.Ixbetor.Schedule
 		{
 			// While inside the window started on startDate, runs repeat every MinuteSpan minutes;
 			// a zero MinuteSpan returns now itself.
-			if ( startDate.HasValue && now <= startDate.Value.Date + requestSchedule.EndTime )
+			if ( startDate.HasValue && startDate.Value <= now && now <= startDate.Value.Date + requestSchedule.EndTime )
 			{
 				return now + new TimeSpan(0, 0, requestSchedule.MinuteSpan, 0);
 			}
