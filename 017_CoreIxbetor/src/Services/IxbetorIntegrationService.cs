@@ -140,17 +140,19 @@ namespace Core.Ixbetor.Services
 			}
 
 			// Site data is cached after the first successful fetch. A response that fails
-			// validation stays cached, so later calls return it without checking again.
-			ixbetorSiteData = siteManagementService.GetSiteId();
-			if (string.IsNullOrEmpty(ixbetorSiteData.SiteId))
+			// validation is not cached, so later calls fetch and check it again.
+			var siteData = siteManagementService.GetSiteId();
+			if (string.IsNullOrEmpty(siteData.SiteId))
 			{
 				throw new IxbetorConfigurationException("Improperly configured IxbetorAgent. Returned <SiteId> value is null or empty. That's ridiculous.");
 			}
 
-			if (string.IsNullOrEmpty(ixbetorSiteData.InstallationGuid))
+			if (string.IsNullOrEmpty(siteData.InstallationGuid))
 			{
 				throw new IxbetorConfigurationException("Improperly configured IxbetorAgent. Returned <InstallationGuid> value is null or empty. That's ridiculous.");
 			}
+
+			ixbetorSiteData = siteData;
 		}
 
 		private InstallationStatus CreateInstallationStatus(string deviceId, string manifestId, string status, string detailMessage)
