@@ -173,12 +173,11 @@ namespace Core.Ixbetor.SiteManagement.Integration
 					}
 				}
 
-				// Everything after the first occurrence of the number becomes the property key,
-				// e.g. "sata0drive1serialnumber" with number "1" gives "serialnumber"; an earlier
-				// matching digit would cut the key at the wrong place.
-				int startIndex = property.Key.IndexOf(driveNumberString);
+				// Everything after the matched drive number becomes the property key,
+				// e.g. "sata0drive1serialnumber" with number "1" gives "serialnumber".
+				int startIndex = driveNumberRegex.Match(property.Key).Groups["DriveNumber"].Index;
 				var propertyKey = property.Key.Substring(startIndex + driveNumberString.Length);
-				driveProperties[driveNumber][propertyKey] = property.Value;
+				driveProperties[driveNumber][propertyKey] = EscapeXml(property.Value);
 			}
 		}
 
@@ -297,7 +296,7 @@ namespace Core.Ixbetor.SiteManagement.Integration
 				var logicalDisks = string.Empty;
 				foreach (var partition in GetPartitionsForDrive(drive.Key))
 				{
-					logicalDisks += string.Format(LogicalDiskFormat, partition);
+					logicalDisks += string.Format(LogicalDiskFormat, EscapeXml(partition));
 				}
 				// size is taken as megabytes and converted to bytes, e.g. 500 gives 524288000.
 				var capacity = string.IsNullOrEmpty(drive.Value["size1024*1024"].Trim())
@@ -322,8 +321,9 @@ namespace Core.Ixbetor.SiteManagement.Integration
 			foreach (var partition in partitions)
 			{
 				var match = driveLetterRegex.Match(partition);
-				// A partition name without a match gives an empty group, and indexing [0] then
-				// throws IndexOutOfRangeException.
+				// A partition name without a match belongs to no drive and is skipped.
+				if (!match.Success)
+					continue;
 				var driveLetter = match.Groups["DriveLetter"].Value[0] - 'a' + 1;
 				if (driveLetter == driveIndex )
 					yield return partition;
