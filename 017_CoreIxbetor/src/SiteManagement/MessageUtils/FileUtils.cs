@@ -36,9 +36,16 @@ namespace Core.Ixbetor.SiteManagement.MessageUtils
         FileMode.Open, 
         FileAccess.Read, 
         FileShare.Read);
-      var hasher = new MD5CryptoServiceProvider();
-      byte[] hash = hasher.ComputeHash(stream);
-      stream.Close();
+      byte[] hash;
+      try
+      {
+        var hasher = new MD5CryptoServiceProvider();
+        hash = hasher.ComputeHash(stream);
+      }
+      finally
+      {
+        stream.Close();
+      }
 
       var result = new StringBuilder();
       for (int l =0; l< hash.Length; l++)
