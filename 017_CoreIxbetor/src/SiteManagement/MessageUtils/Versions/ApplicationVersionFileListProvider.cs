@@ -37,8 +37,8 @@ namespace Core.Ixbetor.SiteManagement.MessageUtils.Versions
 				var exclusionFiles = fileUtils.GetFiles(exclusion);
 				foreach (var exclusionFile in exclusionFiles)
 				{
-					// Remove drops one occurrence; exclusions match by exact path string.
-					resultList.Remove(exclusionFile);
+					// RemoveAll drops every occurrence; exclusions match by exact path string.
+					resultList.RemoveAll(file => file == exclusionFile);
 				}
 			}
 
