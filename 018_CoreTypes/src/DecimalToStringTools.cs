@@ -1,7 +1,7 @@
 /*
  * Turns decimals into text. The shortest-string methods print whole values with no fractional part
  * and other values through a caller's format string. The fast methods skip decimal.ToString: they
- * read the raw words from decimal.GetBits and peel base-10 digits off the right into a 32-char
+ * read the raw words from decimal.GetBits and peel base-10 digits off the right into a char
  * buffer. They insert the separator after as many digits as the scale says, then prepend a minus
  * sign when the sign bit is set. The nullable fixed-scale types call the shortest and invariant
  * methods to print their values.
@@ -90,9 +90,33 @@ namespace Core.Types
 
             int scale = (b[3] >> 16) & 255;
 
+            // A non-zero high word means the integer does not fit in 64 bits, so all three words
+            // are joined into a decimal with no scale and divided exactly.
+            if (b[2] != 0)
+            {
+                decimal integer = new decimal(b[0], b[1], b[2], false, 0);
+                for (int i = 0; i < scale; ++i)
+                {
+                    decimal mod = integer % 10;
+                    buffer[index--] = (char)('0' + (int)mod);
+                    integer = (integer - mod) / 10;
+                }
+                if (scale > 0)
+                {
+                    buffer[index--] = decimalSeparator;
+                    if (integer == 0)
+                        buffer[index--] = '0';
+                }
+                while (integer != 0)
+                {
+                    decimal mod = integer % 10;
+                    buffer[index--] = (char)('0' + (int)mod);
+                    integer = (integer - mod) / 10;
+                }
+            }
             // A non-zero middle word means the integer does not fit in 32 bits, so the low and
             // middle words are joined into a ulong.
-            if (b[1] != 0)
+            else if (b[1] != 0)
             {
                 ulong integer = ((ulong)b[1] << 32) | (uint)b[0];
                 // Emits exactly scale fractional digits, least significant first and trailing
@@ -161,9 +185,9 @@ namespace Core.Types
         public static string FastDecimalToString(decimal d, char decimalSeparator, int decimalDigits)
         {
             int[] b = decimal.GetBits(d);
-            var buffer = new char[32];
+            var buffer = new char[64];
 
-            int index = 31;
+            int index = 63;
 
             int scale = (b[3] >> 16) & 255;
             // Writes first the trailing zeros that the value's own scale lacks. A scale above
@@ -177,7 +201,29 @@ namespace Core.Types
                 }
             }
 
-            if (b[1] != 0)
+            if (b[2] != 0)
+            {
+                decimal integer = new decimal(b[0], b[1], b[2], false, 0);
+                for (int i = 0; i < scale; ++i)
+                {
+                    decimal mod = integer % 10;
+                    buffer[index--] = (char)('0' + (int)mod);
+                    integer = (integer - mod) / 10;
+                }
+                if (scale > 0 || decimalDigits > 0)
+                {
+                    buffer[index--] = decimalSeparator;
+                    if (integer == 0)
+                        buffer[index--] = '0';
+                }
+                while (integer != 0)
+                {
+                    decimal mod = integer % 10;
+                    buffer[index--] = (char)('0' + (int)mod);
+                    integer = (integer - mod) / 10;
+                }
+            }
+            else if (b[1] != 0)
             {
                 ulong integer = ((ulong)b[1] << 32) | (uint)b[0];
                 for (int i = 0; i < scale; ++i)
@@ -246,7 +292,7 @@ namespace Core.Types
             if ((b[3] & 0x80000000) != 0)
                 buffer[index--] = '-';
 
-            return new string(buffer, index + 1, 32 - index - 1);
+            return new string(buffer, index + 1, 64 - index - 1);
         }
     }
 }
