@@ -36,7 +36,7 @@ namespace Core.Plu.GS1.Configuration
 
             
             // ExactLength can call for more characters than remain, which makes the code invalid.
-            if (substr.Length < prefixLength + dataLength)
+            if (sectionLength < prefixLength + dataLength)
                 throw new InvalidGs1PluException();
             if (MinLength != null)
                 if (dataLength < MinLength.Value)
