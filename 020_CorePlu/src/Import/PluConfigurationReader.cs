@@ -219,6 +219,7 @@ namespace Core.Plu.Import
 					feature = new PluFeature(featureName);
 				}
 				features[feature.Name] = feature;
+				featureValue = null;
 			}
 		}
 
