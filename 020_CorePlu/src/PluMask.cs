@@ -150,7 +150,9 @@ namespace Core.Plu
 			int originalPluIndex = mask.IndexOf(targetChar); // wyznacza index w oryginalnym maski; na przykład w maskie 2NN55NN pierwsze powtórzenie N ma na indeks 1			
 			if (originalPluIndex >= 0) 
 			{
-				int lastIndexOfTargetCharInMask = mask.LastIndexOf(targetChar);
+				int lastIndexOfTargetCharInMask = originalPluIndex;
+				while (lastIndexOfTargetCharInMask + 1 < mask.Length && mask[lastIndexOfTargetCharInMask + 1] == targetChar)
+					lastIndexOfTargetCharInMask++;
 				int targetCharLen = 0;
 				for (int x = newPluIndex; x < newPlu.Length && newPlu[x] == targetChar; x++)
 					targetCharLen ++;
