@@ -13,6 +13,7 @@ namespace Core.Reflection
 		Type type;
 		Dictionary<string, Type> types;
 		List<string> names;
+		HashSet<Type> visiting;
 
 		public PropertyLister(Type type)
 		{
@@ -49,11 +50,15 @@ namespace Core.Reflection
 		}
 
 		/// <summary>
-		/// Recursion has no cycle guard, so a property whose type leads back to one already visited
-		/// recurses without end. Properties on built-in types such as string are included too.
+		/// Recursion stops at a type already on the current path, so a property whose type leads back
+		/// to one already visited is listed but not expanded. Properties on built-in types such as string are included too.
 		/// </summary>
 		void ListProperties(string start, Type type2)
 		{
+			if (!visiting.Add(type2))
+			{
+				return;
+			}
 			foreach (var pi in type2.GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{
 				string s = GetAccessNamePrefix(start) + pi.Name;
@@ -64,12 +69,14 @@ namespace Core.Reflection
 
 				ListProperties(s, pi.PropertyType);
 			}
+			visiting.Remove(type2);
 		}
 
 		void ListProperties()
 		{
 			types = new Dictionary<string, Type>();
 			names = new List<string>();
+			visiting = new HashSet<Type>();
 
 			ListProperties("", type);
 		}
