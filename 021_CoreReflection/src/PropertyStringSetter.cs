@@ -63,7 +63,7 @@ namespace Core.Reflection
 		{
 			// The emitted setter lives in another dynamic assembly and casts to objectType, so
 			// objectType must be public.
-			if (objectType.IsNotPublic)
+			if (!objectType.IsVisible)
 			{
 				throw new PropertyStringSetterException("Class " + objectType.Name + " must be a public class!");
 			}
