@@ -225,8 +225,8 @@ namespace Core.Reflection
 		private IPropertyStringSetter CreateSetter(Type targetType, string propertyName)
 		{
 			// Example: type Core.Order and property Total give "Core_Order__TotalDynamicClass". A
-			// nested type keeps its '+' in the name.
-			string newTypeName = targetType.FullName.Replace(".", "_") + "__" + propertyName + "DynamicClass";
+			// nested type has its '+' replaced by '_' as well.
+			string newTypeName = targetType.FullName.Replace(".", "_").Replace("+", "_") + "__" + propertyName + "DynamicClass";
 			TypeBuilder typeBuilder = moduleBuilder.DefineType(newTypeName, TypeAttributes.Public);
 			typeBuilder.AddInterfaceImplementation(typeof(IPropertyStringSetter));
 
