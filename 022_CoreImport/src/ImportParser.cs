@@ -81,7 +81,7 @@ namespace Core.Import
 								{
 									attrs = new Hashtable();
 									while(reader.MoveToNextAttribute())
-										attrs.Add(reader.LocalName.ToLower(), reader.Value);
+										attrs[reader.LocalName.ToLower()] = reader.Value;
 								}
 
 								INodeHandler topHandler = (INodeHandler)nodeHandlerStack.Peek();
@@ -148,6 +148,7 @@ namespace Core.Import
 									((INodeHandler)nodeHandlerStack.Pop()).OnEndNode(currentText);
 								}
 								break;
+							case XmlNodeType.CDATA:
 							case XmlNodeType.Text:
 #region Text appending when text is split to chunks inside one node
 
