@@ -189,10 +189,10 @@ namespace Core.Import
 
 		public override string ToString()
 		{
-			// Throws NullReferenceException if the source or destination element was absent.
+			// An absent source or destination element is shown as empty.
 			return String.Format(
 				"Date: {0}; Sequence: '{1}'; ProtocolVersion: {2}; Source: ({3}); Destination: ({4}).",
-				date, sequence, protocolVersion, source.ToString(), destination.ToString()
+				date, sequence, protocolVersion, source, destination
 			);
 		}
 	}
