@@ -167,7 +167,7 @@ namespace CashRegister.DradaRix.Pofp.Services
                                     Name = "CKM",
                                     Pkwiu = "22.33.44",
                                     VatRateFiscalCode = "2",
-                                    VatRate = 23.00m,
+                                    VatRate = 8.00m,
                                     Price = 2.30m,
                                     Quantity = 2.0m,
                                     MeasureUnit = "szt",
