@@ -110,7 +110,7 @@ namespace Midetia.TextMarkupLanguage.ObjectModel.Internals
 
         private void PadLeftCurrentLine(int spaces)
         {
-            if (spaces == 0)
+            if (spaces <= 0)
             {
                 return;
             }

@@ -211,9 +211,15 @@ namespace Midetia.TextMarkupLanguage.ObjectModel.Internals
 
 
                 // Nothing fits, so a new line is started and the same block is tried again. If a
-                // single character is wider than the whole line width, this never ends.
+                // single character is wider than the whole line width, the block is placed as is.
                 if (head == null)
                 {
+                    if (sinlgeAdjustmentResponseBuilder.CurrentLineWidthInRegularSizeUnits == 0)
+                    {
+                        sinlgeAdjustmentResponseBuilder.AddFittingBlock(myTextBlock);
+                        return;
+                    }
+
                     // no way out. 
                     // Went out of bounds, going to put these into a NEW line:
                     if (tail != null)
@@ -235,7 +241,7 @@ namespace Midetia.TextMarkupLanguage.ObjectModel.Internals
             // The count is in whole characters. With 10 free units and characters 2 wide, 5
             // characters fit; a leftover below one character width is dropped.
             int charsAvailable = widthInRegularSizeUnits/input.CharWidthInRegularStyleUnits;
-            if (charsAvailable == 0)
+            if (charsAvailable <= 0)
             {
                 // no room in this line for this text block. Go into new line
                 head = null;
