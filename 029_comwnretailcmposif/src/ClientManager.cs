@@ -390,7 +390,10 @@ namespace com.wn.retail.cm.posif
 			try
 			{
 				// test-9a: check that we can call local methods without blocking
-				beginUserMethod(BLOCK_USER_METHOD);
+				if (!_methodCallInProgress.tryAcquire())
+				{
+					return ClientStatus.BUSY;
+				}
 			}
 			catch (MethodException e)
 			{

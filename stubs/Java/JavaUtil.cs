@@ -184,6 +184,8 @@ namespace java.util.concurrent
             catch (System.Threading.ThreadInterruptedException) { throw new java.lang.InterruptedException(); }
         }
 
+        public bool tryAcquire() { return permits.Wait(0); }
+
         public void release() { permits.Release(); }
     }
 }
