@@ -311,8 +311,11 @@ namespace com.wn.retail.cm.posif {
                 log("getObject(%s) = null", new object[]{
                             className});
             } catch (System.Exception ex) {
-                // Any exception, such as a failed instantiation or an error inside obj.get, is
-                // printed with its stack trace before the channel is taken down.
+                if (ex is ChannelException) {
+                    throw;
+                }
+                // Any other exception, such as a failed instantiation or an error inside obj.get,
+                // is printed with its stack trace before the channel is taken down.
                 System.Exception mapped = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
                 java.lang.Throwable.instancehelper_printStackTrace(mapped);
                 throw errorOccurred();
