@@ -75,7 +75,9 @@ namespace Posix.IO
 		
 		public void Dispose()
 		{
-			Close();
+			if (_dev > 0) {
+				Close();
+			}
 		}
 		
 		private IODevice(string path, OpenFlags mode)
