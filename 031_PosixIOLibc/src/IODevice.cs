@@ -49,7 +49,7 @@ namespace Posix.IO.Libc {
         }
 
         public void Dispose() {
-            Close();
+            if(dev>0) Close();
         }
 
         private IODevice(string path, OpenFlags mode) {
