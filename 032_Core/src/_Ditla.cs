@@ -134,8 +134,12 @@ namespace Core
       string text;
       try
       {
-        plain = CreateCipher().CreateDecryptor().TransformFinalBlock(data, 0,
-        data.Length);
+        using (TripleDESCryptoServiceProvider cipher = CreateCipher())
+        using (ICryptoTransform decryptor = cipher.CreateDecryptor())
+        {
+          plain = decryptor.TransformFinalBlock(data, 0,
+          data.Length);
+        }
         text = Encoding.UTF8.GetString(plain);
       }
       catch (Exception)
