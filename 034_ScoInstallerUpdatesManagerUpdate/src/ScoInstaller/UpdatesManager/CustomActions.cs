@@ -69,6 +69,7 @@ namespace ScoInstaller.UpdatesManager
         public static ActionResult InitiliazeUpdateProcess(Session session)
         {
             session.Log("Starting updates");
+            SQLiteConnection conn = null;
             // load sqlite3.dll reference from resources (Windows; elsewhere the system's SQLite serves)
             try
             {
@@ -86,7 +87,7 @@ namespace ScoInstaller.UpdatesManager
                 Singleton<Configuration>.Instance.Init(session["INSTALLDIR"]);
                 Singleton<Devices>.Instance.Init(session["INSTALLDIR"]);
                 ChainNameHelper.ChainName = session["CHAINNAME"];
-                var conn = CreateConnection(pathToDatabase);
+                conn = CreateConnection(pathToDatabase);
                 conn.Open();
                 session.Log("Connected to {0} database", pathToDatabase);
                 List<int> executedUpdates = CheckExecutedUpdates(conn);
@@ -115,6 +116,13 @@ namespace ScoInstaller.UpdatesManager
                 session.Log("Error during executing update: {0}", ex.Message);
                 session.Log(ex.StackTrace);
                 return ActionResult.Failure;
+            }
+            finally
+            {
+                if (conn != null)
+                {
+                    conn.Dispose();
+                }
             }
             session.Log("Update completed sucessfully");
             return ActionResult.Success;
