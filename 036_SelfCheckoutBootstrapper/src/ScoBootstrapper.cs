@@ -101,6 +101,21 @@ namespace SelfCheckout.Bootstrapper
         /// </summary>
         private readonly PluginManager pluginManager = new PluginManager();
 
+        /// <summary>
+        /// The root container of the initialization scope.
+        /// </summary>
+        private Autofac.IContainer initializationRootContainer;
+
+        /// <summary>
+        /// The initialization scope.
+        /// </summary>
+        private ILifetimeScope initializationScope;
+
+        /// <summary>
+        /// The root container of the full scope.
+        /// </summary>
+        private Autofac.IContainer rootContainer;
+
         #endregion Fields
 
         #region Constructors
@@ -167,7 +182,9 @@ namespace SelfCheckout.Bootstrapper
             // This scope holds only InitializationModule, and it is enough for
             // NotifyInitializationProgress to resolve InitializationStatePublisher before plugins
             // and the full container exist.
-            Container = GetInitializationContainerBuilderForBootstrapping().Build().BeginLifetimeScope();
+            this.initializationRootContainer = GetInitializationContainerBuilderForBootstrapping().Build();
+            Container = this.initializationRootContainer.BeginLifetimeScope();
+            this.initializationScope = Container;
 
             // Without this override, WPF elements format bound values with the en-US default
             // instead of the current culture. OverrideMetadata may be called only once per type,
@@ -270,7 +287,7 @@ namespace SelfCheckout.Bootstrapper
                     // Replaces the small initialization scope with the full container. The
                     // progress publisher is not affected, because NotifyInitializationProgress
                     // cached it on its first call.
-                    Execute.OnUIThread(() => { Container = builder.Build().BeginLifetimeScope(); });
+                    Execute.OnUIThread(() => { this.rootContainer = builder.Build(); Container = this.rootContainer.BeginLifetimeScope(); });
 
                     // From here on, lookups through the engine's ServiceLocator resolve from the
                     // full container.
@@ -305,9 +322,10 @@ namespace SelfCheckout.Bootstrapper
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions caught here do not pass through HandleException, so a failed
-                    // startup leaves the process running with the message on screen.
+                    // The message goes to the progress window; HandleException then logs the
+                    // exception and, since started is still false, ends the process.
                     this.NotifyInitializationProgress(ex.Message, isError: true);
+                    this.HandleException(ex);
                 }
             });
         }
@@ -322,6 +340,9 @@ namespace SelfCheckout.Bootstrapper
             Logger.Info("Shutting down");
             // Disposing the lifetime scope also disposes the disposable components it created.
             Container.Dispose();
+            this.rootContainer?.Dispose();
+            this.initializationScope?.Dispose();
+            this.initializationRootContainer?.Dispose();
             base.OnExit(sender, e);
         }
 
