@@ -49,7 +49,7 @@ namespace SelfCheckout.CashRegister.Entities
             var c = obj as ArticleDto;
             if (c == null) return false;
             if (!ArticleId.Equals(c.ArticleId)) return false;
-            if (string.IsNullOrEmpty(ArticleName) && !string.IsNullOrEmpty(c.ArticleName)) return false;
+            if (ArticleName == null && c.ArticleName != null) return false;
             if (ArticleName != null && !ArticleName.Equals(c.ArticleName)) return false;
             if (!ProductTypeCode.Equals(c.ProductTypeCode)) return false;
             if (string.IsNullOrEmpty(SellMeasureUnitName) && !string.IsNullOrEmpty(c.SellMeasureUnitName)) return false;
