@@ -28,7 +28,7 @@ namespace SelfCheckout.CashRegister.Entities
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Positions == null ? 0 : Positions.Count;
         }
     }
 }
