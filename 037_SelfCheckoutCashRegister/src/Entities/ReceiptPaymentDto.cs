@@ -16,7 +16,7 @@ namespace SelfCheckout.CashRegister.Entities
             if (!Value.Equals(c.Value)) return false;
             if (!PaymentType.Equals(c.PaymentType)) return false;
             if (string.IsNullOrEmpty(DisplayName) && !string.IsNullOrEmpty(c.DisplayName)) return false;
-            if (DisplayName != null && !DisplayName.Equals(c.DisplayName)) return false;
+            if (!string.IsNullOrEmpty(DisplayName) && !DisplayName.Equals(c.DisplayName)) return false;
 
             return true;
         }
