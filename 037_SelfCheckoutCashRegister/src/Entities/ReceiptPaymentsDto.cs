@@ -24,7 +24,7 @@ namespace SelfCheckout.CashRegister.Entities
                 for(Int32 i = 0; i < Payments.Count; i++)
                 {
                     if (Payments[i] == null && c.Payments[i] != null) return false;
-                    if (!Payments[i].Equals(c.Payments[i])) return false;
+                    if (Payments[i] != null && !Payments[i].Equals(c.Payments[i])) return false;
                 }
             }
             if (!NativePaymentChangeValue.Equals(c.NativePaymentChangeValue)) return false;
