@@ -55,18 +55,14 @@ namespace SelfCheckout.CashRegister.Entities
 
         public override int GetHashCode()
         {
-            if (isHashSet) return hash;
-
             this.hash = this.Type.GetHashCode();
             this.hash = this.hash * 397 ^ Quantity.GetHashCode();
             this.hash = this.hash * 397 ^ UnitPrice.GetHashCode();
             this.hash = this.hash * 397 ^ PositionValue.GetHashCode();
-            this.hash = this.hash * 397 ^ DiscountValue.GetHashCode();
             this.hash = this.hash * 397 ^ IsWeightedOrValuePosition.GetHashCode();
             if (this.Plu != null) { this.hash = this.hash * 397 ^ Plu.GetHashCode(); }
             if (this.FullPlu != null){ this.hash = this.hash * 397 ^ FullPlu.GetHashCode(); }            
             if (Article != null) { this.hash = this.hash * 397 ^ Article.GetHashCode(); }
-            if (Info != null) { this.hash = this.hash * 397 ^ Info.GetHashCode(); }
 
             this.isHashSet = true;
             return this.hash;
