@@ -33,7 +33,10 @@ namespace SelfCheckout.CashRegister.Integration
             },
             {
                 nameof(Receipt.CancelledPositionsInfo),
-                o => InstantiateFromDictionary<CancelledPositionDataDto>(o as Dictionary<string, object>)
+                o =>
+                    o is Dictionary<string, object> value
+                        ? Convert(InstantiateFromDictionary<CancelledPositionDataDto>(value))
+                        : o
             }
         };
 
