@@ -10,7 +10,7 @@ namespace SelfCheckout.CashRegister.Integration.Entities.Comparators
                    Equals(x.Plu, y.Plu) &&
                    Equals(x.FullPlu, y.FullPlu) &&
                    Equals(x.Type, y.Type) &&
-                   new ArticleDtoEqualityComparer().Equals(x.Article, y.Article) &&
+                   (x.Article == null ? y.Article == null : new ArticleDtoEqualityComparer().Equals(x.Article, y.Article)) &&
                    Equals(x.Quantity, y.Quantity) &&
                    Equals(x.UnitPrice, y.UnitPrice) &&
                    Equals(x.DiscountValue, y.DiscountValue) &&
@@ -34,9 +34,7 @@ namespace SelfCheckout.CashRegister.Integration.Entities.Comparators
                 if (obj.FullPlu != null)
                     hashCode = (hashCode * 397) ^ obj.FullPlu.GetHashCode();
                 if (obj.Article != null)
-                    hashCode = (hashCode * 397) ^ obj.Article.GetHashCode();
-                if (obj.Info != null)
-                    hashCode = (hashCode * 397) ^ obj.Info.GetHashCode();
+                    hashCode = (hashCode * 397) ^ new ArticleDtoEqualityComparer().GetHashCode(obj.Article);
 
                 return hashCode;
             }
