@@ -92,7 +92,15 @@ namespace SelfCheckout.CashRegister.Integration.Services
             client.Timeout = Int32.MaxValue;
             client.AddHandler("application/json", new JsonDeserializer());
 
-            return client.Execute<bool>(request).Data;
+            var response = client.Execute<bool>(request);
+
+            if (!response.IsSuccessful)
+            {
+                logger.Error($"isCurrentReceiptStarted request failed: {response.ResponseStatus} {response.StatusCode} {response.ErrorMessage}");
+                throw new InvalidOperationException($"isCurrentReceiptStarted request failed: {response.ResponseStatus} {response.StatusCode}", response.ErrorException);
+            }
+
+            return response.Data;
         }
 
         public VoidTransactionResult VoidTransaction(VoidTransactionRequest voidTransaction)
