@@ -71,9 +71,9 @@ namespace SelfCheckout.DeveloperConsole.ViewModels
         [UsedImplicitly]
         public void IncreaseWeight()
         {
-            // Null or empty text counts as 0. Non-numeric text makes int.Parse throw a
-            // FormatException. For example, "250" adds 250.
-            int weight = string.IsNullOrEmpty(DeltaWeight) ? 0 : int.Parse(DeltaWeight);
+            // Null, empty or non-numeric text counts as 0. For example, "250" adds 250.
+            int weight;
+            int.TryParse(DeltaWeight, out weight);
             scaleEmulator.IncrementWeight(weight);
 
             OnPropertyChanged(nameof(Weight));
@@ -82,7 +82,8 @@ namespace SelfCheckout.DeveloperConsole.ViewModels
         [UsedImplicitly]
         public void DecreaseWeight()
         {
-            int weight = string.IsNullOrEmpty(DeltaWeight) ? 0 : int.Parse(DeltaWeight);
+            int weight;
+            int.TryParse(DeltaWeight, out weight);
             // The parsed value is negated, so "250" calls IncrementWeight(-250).
             scaleEmulator.IncrementWeight(-weight);
 
