@@ -96,7 +96,7 @@ namespace SelfCheckout.Devices.Beams
         {
             var restClient = new RestClient(configuration.ScoaadRestServiceUrl);
             restClient.ClearHandlers();
-            restClient.Timeout = int.MaxValue;
+            restClient.Timeout = configuration.TimeoutToCheckForResponse;
             restClient.AddHandler("application/json", new JsonDeserializer());
 
             var tryCounter = configuration.ScoaadRestServiceConnectionTries;

@@ -110,7 +110,7 @@ namespace SelfCheckout.GarvoTix.Devices.LightPole
         {
             var client = new RestClient(this.configuration.RestServiceUrl);
             client.ClearHandlers();
-            client.Timeout = int.MaxValue;
+            client.Timeout = this.configuration.TimeoutToCheckForResponse;
             client.AddHandler("application/json", new JsonDeserializer());
 
             var numberOfTries = this.configuration.RestServiceConnectionTries;
