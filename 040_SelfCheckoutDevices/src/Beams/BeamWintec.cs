@@ -35,6 +35,9 @@ namespace SelfCheckout.Devices.Beams
         };
         private readonly ILog                                   logger        = LogManager.GetLogger(typeof(WintecBeamDevice));
         private readonly Object                                 sync          = new Object();
+        private readonly Object                                 lampSync      = new Object();
+        private long                                            lampSequence;
+        private long                                            appliedLampSequence;
 
 
         #region IDevice
@@ -90,12 +93,18 @@ namespace SelfCheckout.Devices.Beams
 
         private void ForceLampState(Boolean red, Boolean orange, Boolean green)
         {
+            var sequence = Interlocked.Increment(ref lampSequence);
             ThreadPool.QueueUserWorkItem(state =>
             {
-                try { SetIndicatorLamp(Convert.ToUInt16(red), Convert.ToUInt16(orange), Convert.ToUInt16(green)); }
-                catch (Exception x) { logger.Error(String.Format(
-                    "Error raised by WintecIndicator.DLL for SetIndicatorLamp({0}, {1}, {2}): {3}", 
-                    red, orange, green, x)); }
+                lock (lampSync)
+                {
+                    if (sequence <= appliedLampSequence) return;
+                    appliedLampSequence = sequence;
+                    try { SetIndicatorLamp(Convert.ToUInt16(red), Convert.ToUInt16(orange), Convert.ToUInt16(green)); }
+                    catch (Exception x) { logger.Error(String.Format(
+                        "Error raised by WintecIndicator.DLL for SetIndicatorLamp({0}, {1}, {2}): {3}", 
+                        red, orange, green, x)); }
+                }
             });
         }
 
