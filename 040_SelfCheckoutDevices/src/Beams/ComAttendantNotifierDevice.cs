@@ -37,9 +37,11 @@ namespace SelfCheckout.Devices.Beams
         IDisposable greenBlinker;
         IDisposable orangeBlinker;
         IDisposable redBlinker;
+        IDisposable allBlinker;
 
         public void Dispose()
         {
+            DeleteBlinker(BeamColor.All);
             try
             {
                 if (Port.IsOpen)
@@ -59,7 +61,10 @@ namespace SelfCheckout.Devices.Beams
         public void TurnOn(BeamColor beamColor)
         {
             DeleteBlinker(beamColor);
-            InternalTurnOn(beamColor);
+            lock (_syncRoot)
+            {
+                InternalTurnOn(beamColor);
+            }
         }
 
         public void Blink(BeamColor beamColor, int blinkingTimeInMilliseconds)
@@ -67,13 +72,16 @@ namespace SelfCheckout.Devices.Beams
             DeleteBlinker(beamColor);
             var blinkingDevice = Observable.Interval(TimeSpan.FromMilliseconds(blinkingTimeInMilliseconds)).Subscribe(x =>
             {
-                if (x % 2 == 1)
+                lock (_syncRoot)
                 {
-                    InternalTurnOff(beamColor);
-                }
-                else
-                {
-                    InternalTurnOn(beamColor);
+                    if (x % 2 == 1)
+                    {
+                        InternalTurnOff(beamColor);
+                    }
+                    else
+                    {
+                        InternalTurnOn(beamColor);
+                    }
                 }
 
             });
@@ -89,13 +97,19 @@ namespace SelfCheckout.Devices.Beams
                 case BeamColor.Red:
                     redBlinker = blinkingDevice;
                     break;
+                case BeamColor.All:
+                    allBlinker = blinkingDevice;
+                    break;
             }
         }
 
         public void TurnOff(BeamColor beamColor)
         {
             DeleteBlinker(beamColor);
-            InternalTurnOff(beamColor);
+            lock (_syncRoot)
+            {
+                InternalTurnOff(beamColor);
+            }
         }
 
         public void SendSignal(Signal signal)
@@ -107,7 +121,10 @@ namespace SelfCheckout.Devices.Beams
                 (int) Math.Floor(signal.SignalTimeInMs/100d),
                 (int) Math.Floor(signal.LightTimeInMs/100d),
                 (int) signal.Mode);
-            Write(text);
+            lock (_syncRoot)
+            {
+                Write(text);
+            }
         }
 
         void InternalTurnOn(BeamColor beamColor)
@@ -187,6 +204,8 @@ namespace SelfCheckout.Devices.Beams
                     orangeOn = false;
                     redOn = false;
                     ApplyPattern(1, CreateFour(Blank));
+                    ApplyPattern(5, CreateFour(Blank));
+                    ApplyPattern(9, CreateFour(Blank));
                         break;
                 }
             }
@@ -209,11 +228,10 @@ namespace SelfCheckout.Devices.Beams
 
             if (!wasInit)
             {
-                wasDeviceInitialized = true;
-
                 try
                 {
                     Port.Open();
+                    wasDeviceInitialized = true;
                     Write("CLEAR");                    
                 }
                 catch
@@ -287,6 +305,11 @@ namespace SelfCheckout.Devices.Beams
                     DeleteBlinker(BeamColor.Green);
                     DeleteBlinker(BeamColor.Orange);
                     DeleteBlinker(BeamColor.Red);
+                    if (allBlinker != null)
+                    {
+                        allBlinker.Dispose();
+                    }
+                    allBlinker = null;
                     break;
                 case BeamColor.Green:
                     if (greenBlinker != null)
