@@ -108,8 +108,9 @@ namespace SelfCheckout.Devices
 		            }
 		        }
 		    }
-		    catch (Exception)
+		    catch (Exception ex)
 		    {
+		        log.ErrorFormat("DeviceInstaller: Cannot read 'enabled' attribute of device {0} from assembly {1}: {2}", className, assemblyName, ex);
 		    }
             log.InfoFormat("Installing device {0} from assembly {1}.", className, assemblyName);
 

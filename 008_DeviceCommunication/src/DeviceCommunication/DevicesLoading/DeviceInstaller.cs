@@ -60,7 +60,7 @@ namespace DeviceCommunication.DevicesLoading
             try
             {
                 // Only an "enabled" attribute that reads as false skips the entry; a missing
-                // attribute, or one whose GetBool throws (swallowed below), lets installation go
+                // attribute, or one whose GetBool throws (logged below), lets installation go
                 // on.
                 if (dev.HasAttribute("enabled") && !dev.Attribute("enabled").GetBool())
                 {
@@ -68,8 +68,10 @@ namespace DeviceCommunication.DevicesLoading
                     return;
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                DeviceCommunicationLoggingHelper.GetLogger().ErrorFormat("DeviceInstaller: Cannot read 'enabled' attribute of device {0} from assembly {1}: {2}", driverClassName, assemblyName, ex);
+            }
             DeviceCommunicationLoggingHelper.GetLogger().InfoFormat("Installing device {0} from assembly {1}.", driverClassName, assemblyName);
 
             IDevice device;
