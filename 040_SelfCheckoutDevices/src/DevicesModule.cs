@@ -38,7 +38,8 @@ namespace SelfCheckout.Devices
 			}
 			catch (Exception ex)
 			{
-				log.Info("Wystąpił błąd podczas inicjalizowania urządzeń\n" + ex.Message);
+				log.Error("Wystąpił błąd podczas inicjalizowania urządzeń\n" + ex.Message, ex);
+				throw;
 			}
 
 		}

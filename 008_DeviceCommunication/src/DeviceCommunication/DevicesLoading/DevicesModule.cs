@@ -1,8 +1,7 @@
 /*
  * An Autofac module that, when loaded, reads Devices.xml, applies any "*.ModifyDevice" files found
  * in the working directory, then passes the root to DeviceInstaller to register the devices. Any
- * exception is logged at Info level and swallowed, so the container build continues with whatever
- * devices were registered.
+ * exception is logged as an error and rethrown, so the container build fails.
  */
 using System;
 using System.IO;
@@ -30,7 +29,8 @@ namespace DeviceCommunication.DevicesLoading
             }
             catch (Exception ex)
             {
-                DeviceCommunicationLoggingHelper.GetLogger().Info("Wystąpił błąd podczas inicjalizowania urządzeń\n" + ex.Message);
+                DeviceCommunicationLoggingHelper.GetLogger().Error("Wystąpił błąd podczas inicjalizowania urządzeń\n" + ex.Message, ex);
+                throw;
             }
         }
     }
