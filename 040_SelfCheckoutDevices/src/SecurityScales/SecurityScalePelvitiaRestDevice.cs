@@ -423,7 +423,7 @@ namespace SelfCheckout.Devices.SecurityScales
 
         public static void TranslateErrorsIfRequired<T>(T response) where T : OperationResponse, new()
         {
-            response.Errors.ForEach(e =>
+            response?.Errors?.ForEach(e =>
             {
                 string message;
                 if (Translations.TryGetValue(e.ErrorCode, out message))
