@@ -86,7 +86,7 @@ namespace SelfCheckout.Drivers.Beams.UsbLaneLight
                 AppendToFile = true,
                 MaximumFileSize = "5MB",
                 MaxSizeRollBackups = 100,
-                RollingStyle = RollingFileAppender.RollingMode.Date,
+                RollingStyle = RollingFileAppender.RollingMode.Size,
                 Name = "UsbLaneLightEventAppender"
             };
 

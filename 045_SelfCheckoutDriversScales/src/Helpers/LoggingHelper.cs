@@ -51,7 +51,7 @@ namespace SelfCheckout.Drivers.Scales.Helpers
 				AppendToFile = true,
 				MaximumFileSize = "5MB",
 				MaxSizeRollBackups = 100,
-				RollingStyle = RollingFileAppender.RollingMode.Date,
+				RollingStyle = RollingFileAppender.RollingMode.Size,
 				Name = name + "EventAppender",
 				Layout = new PatternLayout("%date{ISO8601} %message%newline")
 			};

@@ -69,7 +69,7 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers
                 AppendToFile = true,
                 MaximumFileSize = "5MB",
                 MaxSizeRollBackups = 100,
-                RollingStyle = RollingFileAppender.RollingMode.Date,
+                RollingStyle = RollingFileAppender.RollingMode.Size,
                 Name = "WintecScale373EventAppender",
                 Layout = new PatternLayout("%date{ISO8601} %message%newline")
             };

@@ -51,7 +51,7 @@ namespace DeviceCommunication.Helpers
         private static void CreateLoggerRepository()
         {
             // Each entry is a timestamp plus the message with no level, and ImmediateFlush writes
-            // each entry at once; the file rolls by date.
+            // each entry at once; the file rolls by size.
             var appender = new RollingFileAppender()
             {
                 File = @"logs\DeviceCommunication.log",
@@ -59,7 +59,7 @@ namespace DeviceCommunication.Helpers
                 AppendToFile = true,
                 MaximumFileSize = "5MB",
                 MaxSizeRollBackups = 100,
-                RollingStyle = RollingFileAppender.RollingMode.Date,
+                RollingStyle = RollingFileAppender.RollingMode.Size,
                 Name = "DeviceCommunicationEventAppender",
                 Layout = new PatternLayout("%date{ISO8601} %message%newline")
             };
