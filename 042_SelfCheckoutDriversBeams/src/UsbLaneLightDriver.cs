@@ -24,10 +24,9 @@ namespace SelfCheckout.Drivers.Beams
     internal class UsbLaneLightDriver : IBeamDriver
     {
         /// <summary>
-        /// Null until DisableLogging is assigned, so every log?. call before that is skipped,
-        /// including the firmware line written during construction.
+        /// Null only while DisableLogging is true, so every log?. call is then skipped.
         /// </summary>
-        private ILog log;
+        private ILog log = LoggingHelper.GetLogger();
         /// <summary>
         /// Readonly and set only to false, so the guards that test it always take the not-opened
         /// branch and OpenDevice runs before every switch command.
