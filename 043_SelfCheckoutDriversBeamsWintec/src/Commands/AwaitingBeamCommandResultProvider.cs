@@ -9,10 +9,12 @@ namespace SelfCheckout.Drivers.Beams.Wintec.Commands
 
         public AwaitingBeamCommandResultProvider()
         {
-            ThreadManager.Instance.ShutdownEvent += () =>
-            {
-                response.Abandon();
-            };
+            ThreadManager.Instance.ShutdownEvent += OnShutdown;
+        }
+
+        private void OnShutdown()
+        {
+            response.Abandon();
         }
 
         public override BeamCommandResult GetResult()
@@ -28,6 +30,10 @@ namespace SelfCheckout.Drivers.Beams.Wintec.Commands
             {
                 return new BeamCommandResult { Success = false };
             }
+            finally
+            {
+                ThreadManager.Instance.ShutdownEvent -= OnShutdown;
+            }
         }
 
         public override string GetStringResult()
@@ -39,6 +45,10 @@ namespace SelfCheckout.Drivers.Beams.Wintec.Commands
             catch (AbandonedBlockingQueueException)
             {
                 return "";
+            }
+            finally
+            {
+                ThreadManager.Instance.ShutdownEvent -= OnShutdown;
             }
         }
 
