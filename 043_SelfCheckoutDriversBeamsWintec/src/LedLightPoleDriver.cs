@@ -152,10 +152,21 @@ namespace SelfCheckout.Drivers.Beams.Wintec
             });
             
             Port?.Dispose();
+            responseQueue.Abandon();
         }
 
         public void SendCommand(string command)
         {
+            if (Port == null)
+            {
+                return;
+            }
+
+            if (!Port.IsOpen)
+            {
+                Initialize();
+            }
+
             commandProcessor.SendDirectCommand(command);
         }
 
@@ -164,6 +175,7 @@ namespace SelfCheckout.Drivers.Beams.Wintec
         public List<DiodeConfiguration> Diodes { get; set; }
 
         private SerialPortPollReader polling;
+        private bool threadsStarted;
         private readonly BlockingQueue<BeamResponsePacket> responseQueue = new BlockingQueue<BeamResponsePacket>();
         private readonly CommandResponsePacketNotifier commandResponseNotifier = new CommandResponsePacketNotifier();
         private BeamCommandProcessor commandProcessor;
@@ -188,6 +200,7 @@ namespace SelfCheckout.Drivers.Beams.Wintec
 
         private void Initialize()
         {
+            diodes.Values.SelectMany(l => l).ToList().ForEach(diode => diode.Blinker?.Dispose());
             diodes.Values.ToList().ForEach(l => l.Clear());
             Diodes?.ForEach(d =>
             {
@@ -201,12 +214,16 @@ namespace SelfCheckout.Drivers.Beams.Wintec
             Port.Open();
             polling = new SerialPortPollReader(Port);
 
-            ThreadManager.Instance.ShutdownEvent += () =>
+            if (!threadsStarted)
             {
-                responseQueue.Abandon();
-            };
+                threadsStarted = true;
+                ThreadManager.Instance.ShutdownEvent += () =>
+                {
+                    responseQueue.Abandon();
+                };
+                ThreadManager.Instance.CreateAndStartThread(ProcessDataThreadProc);
+            }
             ThreadManager.Instance.CreateAndStartThread(ReadDataThreadProc);
-            ThreadManager.Instance.CreateAndStartThread(ProcessDataThreadProc);
 
             commandProcessor = new BeamCommandProcessor(Port, commandResponseNotifier);
         }
