@@ -41,7 +41,8 @@ namespace SelfCheckout.Drivers.Others.Sensors
             }
             catch (Exception e)
             {
-                log.Debug($"Error opening port: {e}");
+                log.Error($"Error opening port: {e}");
+                throw;
             }
         }
 
