@@ -289,7 +289,7 @@ namespace SelfCheckout.Drivers.Scales
             for (int i = 0; i < chars.Length;i++)
             {
                 if (CharUnicodeInfo.GetUnicodeCategory(chars[i]) == UnicodeCategory.NonSpacingMark)
-                    chars.Remove(i, 1);
+                    chars.Remove(i--, 1);
             }
 
             // The stroked l has no decomposed form, so FormD leaves it whole and it is replaced
@@ -313,7 +313,7 @@ namespace SelfCheckout.Drivers.Scales
                 {
                     msgStatus.Talk(port);
                     communicationError = msgStatus.GetError();
-                    if (communicationError == ScaleErrorCode.NoError)
+                    if (communicationError == ScaleErrorCode.CommunicationError)
                     {
                         return false;
                     }
@@ -352,6 +352,8 @@ namespace SelfCheckout.Drivers.Scales
             }
 
             // Nie można odczytać transmitowanego wyniku. {ScaleMsgRequestData}
+            if (communicationError == ScaleErrorCode.NoError)
+                communicationError = ScaleErrorCode.SpecificError;
             return false;
         }
 
