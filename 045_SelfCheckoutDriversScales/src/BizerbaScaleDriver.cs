@@ -271,7 +271,7 @@ namespace SelfCheckout.Drivers.Scales
             // and then again.
             if (!isDisposed)
             {
-                port.Dispose();
+                port?.Dispose();
             }
             isDisposed = true;
             // After an explicit Dispose the finalizer has nothing left to do, so it is suppressed.

@@ -274,7 +274,7 @@ namespace SelfCheckout.Drivers.Scales
             // SuppressFinalize prevents it from running after an explicit Dispose.
             if (!isDisposed)
             {
-                port.Dispose();
+                port?.Dispose();
             }
             isDisposed = true;
             GC.SuppressFinalize(this);
