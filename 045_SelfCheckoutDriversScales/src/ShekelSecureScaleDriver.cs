@@ -107,7 +107,7 @@ namespace SelfCheckout.Drivers.Scales
         public void SendCommand(string command)
         {
             CommunicationResponse response = Command(command);
-            strBroadcaster.OnNext(System.Text.Encoding.Default.GetString(response.Data));
+            strBroadcaster.OnNext(response.Data != null ? System.Text.Encoding.Default.GetString(response.Data) : response.Status.ToString());
         }
 
         #endregion
@@ -158,7 +158,7 @@ namespace SelfCheckout.Drivers.Scales
         public void ReadAllData()
         {
             CommunicationResponse readAll = Command(readAllDataRequest);
-            strBroadcaster.OnNext(System.Text.Encoding.Default.GetString(readAll.Data).Trim());
+            strBroadcaster.OnNext(readAll.Data != null ? System.Text.Encoding.Default.GetString(readAll.Data).Trim() : readAll.Status.ToString());
         }
 
         [UsedImplicitly]
@@ -282,8 +282,11 @@ namespace SelfCheckout.Drivers.Scales
             var ret = new CommunicationResponse();
             try
             {
-                port.Open();
-                Thread.Sleep(1000);
+                if (!port.IsOpen)
+                {
+                    port.Open();
+                    Thread.Sleep(1000);
+                }
                 ret.Status = CommunicationStatus.Successful;
                 log.Info("The port " + port.PortName + " is opened successfully");
                 ConnectionOpened?.Invoke(this, EventArgs.Empty);
