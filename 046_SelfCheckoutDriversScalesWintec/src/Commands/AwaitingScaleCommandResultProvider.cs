@@ -14,7 +14,12 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Commands
         public AwaitingScaleCommandResultProvider()
         {
             // On shutdown the blocked GetResult call is released instead of hanging.
-            ThreadManager.Instance.ShutdownEvent += () => { response.Abandon(); };
+            ThreadManager.Instance.ShutdownEvent += OnShutdown;
+        }
+
+        private void OnShutdown()
+        {
+            response.Abandon();
         }
 
         public override ScaleCommandResult GetResult()
@@ -28,6 +33,10 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Commands
             {
                 // Shutdown while waiting is reported as a failed command.
                 return new ScaleCommandResult() { Success = false };
+            }
+            finally
+            {
+                ThreadManager.Instance.ShutdownEvent -= OnShutdown;
             }
         }
 
