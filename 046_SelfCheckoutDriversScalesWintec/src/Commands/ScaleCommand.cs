@@ -19,6 +19,7 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Commands {
             catch (AbandonedBlockingQueueException) { }
             catch (Exception e) {
                 logger.Debug(e);
+                throw;
             }
         }
     }
