@@ -25,7 +25,8 @@ namespace SelfCheckout.Drivers.Scales.Wintec.ResponsePackets
         /// Returns <code>true</code> if the packet contains all 6 bytes of the protocol's message format.
         /// </summary>
         /// <returns><code>true</code> if the packet contains all 6 bytes of the protocol's message format, <code>false</code> otherwise.</returns>
-        public override bool IsValid() => InputBuffer[0] == 'R'
+        public override bool IsValid() => InputBuffer.Count >= 4
+                                          && InputBuffer[0] == 'R'
                                           && InputBuffer[1] == 'E'
                                           && InputBuffer[2] == 'T'
                                           && InputBuffer[3] == ':'

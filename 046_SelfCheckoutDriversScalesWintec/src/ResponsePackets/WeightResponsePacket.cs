@@ -96,6 +96,7 @@ namespace SelfCheckout.Drivers.Scales.Wintec.ResponsePackets
         /// </summary>
         /// <returns><code>true</code> if the packet contains all protocol fields, <code>false</code> otherwise.</returns>
         public override bool IsValid() =>
+            InputBuffer.Count >= 4 &&
             InputBuffer[0] == 'W' &&
             InputBuffer[1] == 'G' &&
             InputBuffer[2] == 'T' &&
