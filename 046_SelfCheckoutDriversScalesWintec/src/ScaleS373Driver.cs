@@ -50,6 +50,7 @@ namespace SelfCheckout.Drivers.Scales.Wintec
         /// </summary>
         public void Dispose()
         {
+            responseQueue.Abandon();
             scaleS373CommunicationController?.Dispose();
             port?.Dispose();
         }
