@@ -22,6 +22,8 @@ namespace SelfCheckout.Drivers.Scales.Wintec
         {
             private readonly BlockingQueue<ScaleResponsePacket> responseQueue;
 
+            private IDisposable subscription;
+
             public Emitter(BlockingQueue<ScaleResponsePacket> responseQueue)
             {
                 this.responseQueue = responseQueue;
@@ -47,8 +49,10 @@ namespace SelfCheckout.Drivers.Scales.Wintec
 
             public void Start()
             {
-                Emit().Subscribe();
+                subscription = Emit().Subscribe();
             }
+
+            public void Stop() => subscription?.Dispose();
 
             private IObservable<long> Emit() =>
                 Observable.Interval(TimeSpan.FromMilliseconds(100))
@@ -69,11 +73,13 @@ namespace SelfCheckout.Drivers.Scales.Wintec
         private readonly BlockingQueue<ScaleResponsePacket> responseQueue = new BlockingQueue<ScaleResponsePacket>();
 
         private readonly ScaleSettings settings = new ScaleSettings();
+
+        private readonly Emitter emitter;
         #endregion
 
         public ScaleS373DriverEmulator()
         {
-            var emitter = new Emitter(responseQueue);
+            emitter = new Emitter(responseQueue);
             scaleS373CommunicationController = new ScaleS373CommunicationController(
                 new ConcurrencyProvider(), emitter,
                 settings: new ScaleSettings
@@ -99,6 +105,8 @@ namespace SelfCheckout.Drivers.Scales.Wintec
         /// </summary>
         public void Dispose()
         {
+            emitter?.Stop();
+            responseQueue.Abandon();
             scaleS373CommunicationController?.Dispose();
         }
         #endregion
