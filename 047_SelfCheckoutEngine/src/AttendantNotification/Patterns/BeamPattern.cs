@@ -37,6 +37,8 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
 
         private bool stopped;
 
+        private int _generation;
+
         public BeamPattern()
         {
         }
@@ -80,6 +82,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
         public void Start(IBeam beam)
         {
             Stopped = false;
+            int generation = Volatile.Read(ref _generation);
             if (Description.Pulsing)
             {
                 ThreadPool.QueueUserWorkItem(state =>
@@ -90,7 +93,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
                         {
                             beam.TurnOn(bulb.Color);
                             Thread.Sleep(sleepTime);
-                            if (Stopped)
+                            if (Stopped || generation != Volatile.Read(ref _generation))
                             {
                                 return;
                             }
@@ -117,6 +120,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
 
         public void Stop()
         {
+            Interlocked.Increment(ref _generation);
             Stopped = true;
         }
     }

@@ -15,6 +15,8 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
 
         private bool stopped;
 
+        private int generation;
+
         public PulseBeamPattern()
         {
             this.Description = new BeamPatternDescription("pulsealarm", new List<BeamPatternDescription.BeamBulbDescription>
@@ -30,6 +32,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
         public void Start(IBeam beam)
         {
             this.Stopped = false;
+            int started = Volatile.Read(ref this.generation);
             ThreadPool.QueueUserWorkItem(state =>
             {
                 do
@@ -38,7 +41,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
                     beam.TurnOn(BeamColor.Red);
                     Thread.Sleep(sleepTime);
 
-                    if (this.Stopped)
+                    if (this.Stopped || started != Volatile.Read(ref this.generation))
                     {
                         return;
                     }
@@ -47,7 +50,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
                     beam.TurnOn(BeamColor.Yellow);
                     Thread.Sleep(sleepTime);
 
-                    if (this.Stopped)
+                    if (this.Stopped || started != Volatile.Read(ref this.generation))
                     {
                         return;
                     }
@@ -56,7 +59,7 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
                     beam.TurnOn(BeamColor.Green);
                     Thread.Sleep(sleepTime);
 
-                    if (this.Stopped)
+                    if (this.Stopped || started != Volatile.Read(ref this.generation))
                     {
                         return;
                     }
@@ -64,12 +67,13 @@ namespace SelfCheckout.Engine.AttendantNotification.Patterns
                     beam.TurnOff(BeamColor.Green);
                     beam.TurnOn(BeamColor.Yellow);
                     Thread.Sleep(sleepTime);
-                } while (!this.Stopped);
+                } while (!this.Stopped && started == Volatile.Read(ref this.generation));
             });
         }
 
         public void Stop()
         {
+            Interlocked.Increment(ref this.generation);
             this.Stopped = true;
         }
 
