@@ -163,8 +163,9 @@ namespace CashRegister.Drivers.Others.BarCodeScannerDriver
                     {
                         scannerProtocol.SendEnableCommand(Port);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        log.Error("Sending enable command to barcode scanner failed", ex);
                     }
                 }
             }
@@ -184,8 +185,9 @@ namespace CashRegister.Drivers.Others.BarCodeScannerDriver
                     {
                         scannerProtocol.SendDisableCommand(Port);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        log.Error("Sending disable command to barcode scanner failed", ex);
                     }
                 }
             }
