@@ -199,8 +199,9 @@ namespace CashRegister.Drivers.Others.DataLogicScaleScanner
                     sendBytes[3] = 0x0D; //CR
                     Port.Write(sendBytes, 0, sendBytes.Length);
                 }
-                catch (Exception)
+                catch (Exception exc)
                 {
+                    logger.Error("BarCodeScannerDriver: error while enabling scanner: " + exc.Message);
                 }
             }
         }
@@ -218,8 +219,9 @@ namespace CashRegister.Drivers.Others.DataLogicScaleScanner
                     sendBytes[3] = 0x0D; //CR
                     Port.Write(sendBytes, 0, sendBytes.Length);
                 }
-                catch (Exception)
+                catch (Exception exc)
                 {
+                    logger.Error("BarCodeScannerDriver: error while disabling scanner: " + exc.Message);
                 }
             }
         }
