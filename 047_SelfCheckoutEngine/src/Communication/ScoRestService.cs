@@ -84,6 +84,16 @@ namespace SelfCheckout.Engine.Communication
             client.Timeout = int.MaxValue;
             client.AddHandler("application/json", new JsonDeserializer());
             var response = client.Execute<bool>(request);
+            if (response.ErrorException != null)
+            {
+                throw response.ErrorException;
+            }
+
+            if (response.StatusCode != HttpStatusCode.OK)
+            {
+                throw new Exception("Status code " + response.StatusCode + " is not supported");
+            }
+
             return response.Data;
         }
 
