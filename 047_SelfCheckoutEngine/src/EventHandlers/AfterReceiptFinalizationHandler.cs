@@ -64,7 +64,8 @@ public class AfterReceiptFinalizationHandler : INotificationHandler
     private string CreateMessage(ScaleWeight weight, string? key = null)
     {
         var lbWeight = translationSource["label.weight"];
-        return string.Format("{0}: {1} kg", lbWeight, weight.Weight);
+        var text = string.Format("{0}: {1} kg", lbWeight, weight.Weight);
+        return key == null ? text : translationSource[key] + Environment.NewLine + text;
     }
 
     private bool CheckScale()
