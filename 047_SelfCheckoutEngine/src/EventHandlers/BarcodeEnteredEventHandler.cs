@@ -129,7 +129,7 @@ namespace SelfCheckout.Engine.EventHandlers
                     logger.Debug("Transition from AwaitingCustomer state");
                     barcodeEnteredEventContext = new BarcodeEnteredEventContext(barcodeEvent, setBusyAction, setIdleAction);
                     scoStateService.RequestTransition(ScoStateTransitionTriggerType.TransactionOpened);
-                    await barcodeEnteredEventContext.BarcodeEnteredEvent.GetAwaiter();
+                    await barcodeEvent.GetAwaiter();
                 });
 
             }
@@ -159,16 +159,16 @@ namespace SelfCheckout.Engine.EventHandlers
             logger.Debug("Adding article in task");
             // Task.Run is not awaited, so the state subscription callback returns without waiting
             // for the article to be added.
-            Task.Run(() =>
+            Task.Run(async () =>
             {
                 try
                 {
-                    articlesService.AddArticle(localAddLoyaltyCardContext.BarcodeEnteredEvent.Barcode, localAddLoyaltyCardContext.BusyAction, localAddLoyaltyCardContext.IdleAction);
+                    await articlesService.AddArticle(localAddLoyaltyCardContext.BarcodeEnteredEvent.Barcode, localAddLoyaltyCardContext.BusyAction, localAddLoyaltyCardContext.IdleAction);
                 }
                 catch (Exception e)
                 {
                     logger.Error($"Error while adding article in task\n{e}");
-                    dialogService.ShowInformation(MessageText.Literal(e.Message), Recipient.Attendant);
+                    await dialogService.ShowInformation(MessageText.Literal(e.Message), Recipient.Attendant);
                 }
             });
         }
