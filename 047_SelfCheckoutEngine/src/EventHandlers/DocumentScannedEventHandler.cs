@@ -53,12 +53,12 @@ namespace SelfCheckout.Engine.EventHandlers
                     }
 
                     logger.Debug("Document handled");
-                    documentScannedEvent.StopAwaiting();
                 }
                 finally
                 {
                     // Idle is restored in finally, so the till leaves the busy state even when
                     // AddDocumentByPlu or the dialog throws.
+                    (eventToHandle as DocumentScannedEvent)?.StopAwaiting();
                     setIdleAction();
                 }
             });
