@@ -17,6 +17,7 @@ namespace SelfCheckout.Engine.EventHandlers
     {
         private readonly LorleRelRegisterService cashRegisterService;
         private readonly IModalDialogService dialogService;
+        private static readonly ILog log = LogManager.GetLogger(typeof(TransformReceiptEventHandler));
 
         public TransformReceiptEventHandler(LorleRelRegisterService cashRegisterService,IModalDialogService dialogService)
         {
@@ -41,15 +42,25 @@ namespace SelfCheckout.Engine.EventHandlers
 
             setBusyAction();
 
-            // When no receipt exists, a transaction is opened first, so that the transform request
-            // is sent after a transaction has been opened.
-            if (cashRegisterService.Receipt == null)
+            try
             {
-                this.cashRegisterService.OpenTransaction(new OpenTransactionRequest());
-            }
+                // When no receipt exists, a transaction is opened first, so that the transform request
+                // is sent after a transaction has been opened.
+                if (cashRegisterService.Receipt == null)
+                {
+                    this.cashRegisterService.OpenTransaction(new OpenTransactionRequest());
+                }
 
-            this.cashRegisterService.TransformToInvoice(new TransformToInvoiceRequest());
-            setIdleAction();
+                this.cashRegisterService.TransformToInvoice(new TransformToInvoiceRequest());
+            }
+            catch (Exception ex)
+            {
+                log.Error("Transforming the receipt to an invoice failed.", ex);
+            }
+            finally
+            {
+                setIdleAction();
+            }
         }
 
         public Type EventType => typeof(TransformToInvoiceEvent);

@@ -29,18 +29,24 @@ namespace SelfCheckout.Engine.EventHandlers
             {
                 setBusyAction.Invoke();
 
-                // The transformation needs a receipt to act on, so an empty state gets a new
-                // transaction before the request.
-                if (cashRegisterService.Receipt == null)
+                try
                 {
-                    cashRegisterService.OpenTransaction(new OpenTransactionRequest());
-                }
+                    // The transformation needs a receipt to act on, so an empty state gets a new
+                    // transaction before the request.
+                    if (cashRegisterService.Receipt == null)
+                    {
+                        cashRegisterService.OpenTransaction(new OpenTransactionRequest());
+                    }
 
-                cashRegisterService.TransformToStandardReceiptWithNip(new TransformToStandardReceiptWithNipRequest());
-                // Released only after the transformation call returns, so the waiter resumes with
-                // the receipt already changed.
-                transformReceiptNipEvent.StopAwaiting();
-                setIdleAction.Invoke();
+                    cashRegisterService.TransformToStandardReceiptWithNip(new TransformToStandardReceiptWithNipRequest());
+                }
+                finally
+                {
+                    // Released only after the transformation call returns (or throws), so the waiter
+                    // resumes with the receipt already changed and is not left waiting on a failure.
+                    transformReceiptNipEvent.StopAwaiting();
+                    setIdleAction.Invoke();
+                }
             }
         }
 
