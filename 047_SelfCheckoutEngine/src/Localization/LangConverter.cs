@@ -31,7 +31,12 @@ namespace SelfCheckout.Engine.Localization
             ScoMessage scoMessage;
             if (text == result && Enum.TryParse(text, true, out scoMessage))  //the text was not found and it is a ScoMessage
             {
-                result = TranslationSource.Instance["ScoMessage." + text];  //try again after we add the prefix
+                var prefixedKey = "ScoMessage." + text;
+                var prefixedResult = TranslationSource.Instance[prefixedKey];  //try again after we add the prefix
+                if (prefixedResult != prefixedKey)
+                {
+                    result = prefixedResult;
+                }
 
             }
             
