@@ -22,7 +22,8 @@ namespace SelfCheckout.Engine.Localization
 
             public string GetTranslationIfExistsOrNull(System.Globalization.CultureInfo cultureInfo)
             {
-                return GetText(cultureInfo);
+                var text = GetText(cultureInfo);
+                return text == resId ? null : text;
             }
         }
 
