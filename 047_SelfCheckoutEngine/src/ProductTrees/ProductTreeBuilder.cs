@@ -85,11 +85,12 @@ namespace SelfCheckout.Engine.ProductTrees
 
             public ProductTreeItem Build()
             {
+                List<ProductTreeItem> children = childrenProvider.ConvertAll(f => f());
                 if (returnChild != null)
                 {
                     root.AddChild(returnChild);
                 }
-                childrenProvider.ForEach(f => root.AddChild(f()));
+                children.ForEach(c => root.AddChild(c));
                 return root;
             }
         }
