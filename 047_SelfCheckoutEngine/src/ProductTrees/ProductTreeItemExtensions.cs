@@ -126,7 +126,7 @@ namespace SelfCheckout.Engine.ProductTrees
                         }
                         catch (System.Exception)
                         {
-                            return new Product(null, string.Empty, groupLink.Name, groupLink.Image, null, false, Visibility.Visible);
+                            return new Product(parent, string.Empty, groupLink.Name, groupLink.Image, null, false, Visibility.Visible);
                         }
                     };
                 }
