@@ -27,7 +27,7 @@ namespace SelfCheckout.Engine.ResourceManagement
                 return cachedImage;
             }
 
-            if (cache.Count > MaxCacheSize)
+            if (cache.Count >= MaxCacheSize)
             {
                 var obsoleteResource = cache.Values.OrderBy(v => v.LastAccessTime).First();
                 cache.Remove(obsoleteResource.Id);
