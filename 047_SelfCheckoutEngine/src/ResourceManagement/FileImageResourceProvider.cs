@@ -19,7 +19,7 @@ namespace SelfCheckout.Engine.ResourceManagement
                 .ToList()
                 .ForEach(filename => {
                     var resourceId = Path.GetFileNameWithoutExtension(filename);
-                    if (resourceId != null)
+                    if (resourceId != null && !resourcesAccessMap.ContainsKey(NormalizeResourceId(resourceId)))
                     {
                         resourcesAccessMap.Add(NormalizeResourceId(resourceId), filename);
                     }
@@ -76,15 +76,17 @@ namespace SelfCheckout.Engine.ResourceManagement
                 return image;
             }
 
-            image = new System.Windows.Media.Imaging.BitmapImage();
+            var bitmap = new System.Windows.Media.Imaging.BitmapImage();
             using (var stream = System.IO.File.OpenRead(sourceFilePath))
             {
-                image.BeginInit();
-                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
-                image.StreamSource = stream;
-                image.EndInit();
-                image.Freeze();
+                bitmap.BeginInit();
+                bitmap.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                bitmap.StreamSource = stream;
+                bitmap.EndInit();
+                bitmap.Freeze();
             }
+
+            image = bitmap;
 
             return image;
         }
