@@ -35,6 +35,7 @@ namespace SelfCheckout.Engine.ResourceManagement
         public IMultimediaResource FindResource([NotNull] string resourceId)
         {
             List<IMultimediaResourceProvider> resourceProviders;
+            resourceId = resourceId.ToLowerInvariant();
             if (!resourceAccessMap.TryGetValue(resourceId, out resourceProviders))
             {
                 return null;
