@@ -41,6 +41,8 @@ namespace SelfCheckout.Engine.Services.Alerts
 						return crService.Receipt == null || !crService.Receipt.Positions.Any(x => x.Article.MinimumCustomerAge > 0);
 					})
 				.DistinctUntilChanged()
+				.Where(canBeRevoked => canBeRevoked)
+				.Take(1)
 				.SubscribeOn(new TaskPoolScheduler(Task.Factory))
 				.Subscribe(canBeRevoked =>
 				{

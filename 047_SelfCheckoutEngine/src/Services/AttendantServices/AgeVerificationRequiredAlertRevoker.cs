@@ -41,6 +41,8 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 						return false;
 					})
 				.DistinctUntilChanged()
+				.Where(canBeRevoked => canBeRevoked)
+				.Take(1)
 				.SubscribeOn(new TaskPoolScheduler(Task.Factory))
 				.Subscribe(canBeRevoked =>
 				{
