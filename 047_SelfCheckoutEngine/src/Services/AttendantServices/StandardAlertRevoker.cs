@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Disposables;
 using SelfCheckout.CashRegister;
 using SelfCheckout.Engine.Interfaces.Alerts;
 using SelfCheckout.Engine.Interfaces.Alerts.Entities;
@@ -16,7 +17,9 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 			IScoStateService scoStateService)
 			: base(alert, revokedAlertDisposer)
 		{
-			subscription = scoStateService.AsObservable().Subscribe(ssc =>
+			var revokeSubscription = new SingleAssignmentDisposable();
+			subscription = revokeSubscription;
+			revokeSubscription.Disposable = scoStateService.AsObservable().Subscribe(ssc =>
 			{
 				if (!(ssc is ScoStateActivation)) { return; }
 
