@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reactive.Concurrency;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using SelfCheckout.CashRegister;
@@ -21,7 +22,9 @@ namespace SelfCheckout.Engine.Services.Alerts
 			LorleRelRegisterService cashRegisterService)
 			: base(alert, revokedAlertDisposer)
 		{
-			subscription = cashRegisterService.AsObservable().CombineLatest(scoStateService.AsObservable(), (crService, ssc) =>
+			var revokeSubscription = new SingleAssignmentDisposable();
+			subscription = revokeSubscription;
+			revokeSubscription.Disposable = cashRegisterService.AsObservable().CombineLatest(scoStateService.AsObservable(), (crService, ssc) =>
 					{
 						//If the cashier already confirmed that it is right customer this alert should be revoked
 						if (crService.IsVisuallyVerified is bool isConfirmationRequired && isConfirmationRequired)
@@ -47,7 +50,7 @@ namespace SelfCheckout.Engine.Services.Alerts
 					if (canBeRevoked)
 					{
 						Revoke();
-						subscription?.Dispose();
+						revokeSubscription.Dispose();
 					}
 				});
 		}
