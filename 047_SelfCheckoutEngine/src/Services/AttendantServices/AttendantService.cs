@@ -48,12 +48,15 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public void StartVerification(string requestOriginId)
 		{
-			if (AttendantVerificationInRequester != null)
+			lock (syncAttendantVerification)
 			{
-				throw new AttendantPendingVerificationException();
-			}
+				if (AttendantVerificationInRequester != null)
+				{
+					throw new AttendantPendingVerificationException();
+				}
 
-			AttendantVerificationInRequester = requestOriginId;
+				AttendantVerificationInRequester = requestOriginId;
+			}
 		}
 
 		public void StopVerification(string requestOriginId)
@@ -100,7 +103,8 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 				{
 					throw new AttendantAlreadyLoggedException();
 				}
-				LogActivity(null, new AttendantActivity(AttendantActivity.Type.Login, null));
+				if (string.IsNullOrWhiteSpace(accessRight))
+					LogActivity(null, new AttendantActivity(AttendantActivity.Type.Login, null));
 				attendantSessionManager.AttendantInformation = new AttendantInformation
 				{
 					Username = response.Username
