@@ -39,12 +39,12 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public IAttendantSession CreateSession()
 		{
-			SessionCounter++;
+			lock (syncSessionCounter) { sessionCounter++; }
 			Logger.Debug($"Created attendant session: Total = {SessionCounter} AttendantInformation = {AttendantInformation.Username}");
 			return new AttendantSession(AttendantInformation, cashRegisterService, () => OnSessionDispose());
 		}
 		
-		private readonly object syncSessionCounter = new object();
+		protected readonly object syncSessionCounter = new object();
 		private int sessionCounter = 0;
 		private readonly CashRegister.LorleRelRegisterService cashRegisterService;
 	}

@@ -48,7 +48,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		protected override void OnSessionDispose()
 		{
-			SessionCounter--;
+			lock (syncSessionCounter) { SessionCounter--; }
 			IAttendedModeDescriptor dummy;
 			if (SessionCounter <= 0 && !scoStateService.IsAttendedModeEnabled(out dummy))
 			{
