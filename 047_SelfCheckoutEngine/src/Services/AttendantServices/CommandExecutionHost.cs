@@ -21,20 +21,23 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 				? string.Empty
 				: context.PosActionResponse.PosActionId;
 
-			Tuple<CommandExecutionContext, CommandExecutionResult> step;
-			if (stagesOfExecution.TryGetValue(actionId, out step))
+			lock (stagesOfExecution)
 			{
-				return step.Item2;
+				Tuple<CommandExecutionContext, CommandExecutionResult> step;
+				if (stagesOfExecution.TryGetValue(actionId, out step))
+				{
+					return step.Item2;
+				}
+
+				var executionResult = string.IsNullOrEmpty(actionId)
+					? attendantCommand.Start(context)
+					: attendantCommand.ContinueWith(context);
+
+				step = new Tuple<CommandExecutionContext, CommandExecutionResult>(context, executionResult);
+				stagesOfExecution.Add(actionId, step);
+
+				return executionResult;
 			}
-
-			var executionResult = string.IsNullOrEmpty(actionId)
-				? attendantCommand.Start(context)
-				: attendantCommand.ContinueWith(context);
-
-			step = new Tuple<CommandExecutionContext, CommandExecutionResult>(context, executionResult);
-			stagesOfExecution.Add(actionId, step);
-
-			return executionResult;
 		}
 	}
 }
