@@ -63,7 +63,19 @@ namespace SelfCheckout.RemoteManagement.Services
                 }
             }
 
-            var executeResult = await commandExecutionHost.Execute(context);
+            CommandExecutionResult executeResult;
+            try
+            {
+                executeResult = await commandExecutionHost.Execute(context);
+            }
+            catch
+            {
+                lock (syncObject)
+                {
+                    pendingExecutions.Remove(context.CommandId);
+                }
+                throw;
+            }
 
             lock (syncObject)
             {

@@ -19,6 +19,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 
 		public CommandExecutionResult ExecuteCommand(CommandExecutionContext context)
 		{
+			CommandExecutionHost commandExecutionHost;
 			lock (syncObject)
 			{
 				if (pendingExecutions.Keys.Any(k => !k.Equals(context.CommandId)))
@@ -30,11 +31,7 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 						RejectionReason = Messages.OnlyOneOperationAtTheSameTimeAllowedRejectionReason
 					};
 				}
-			}
 
-			CommandExecutionHost commandExecutionHost;
-			lock (syncObject)
-			{
 				if (!pendingExecutions.TryGetValue(context.CommandId, out commandExecutionHost))
 				{
 					AttendantCommandProvider provider;
@@ -58,7 +55,19 @@ namespace SelfCheckout.Engine.Services.AttendantServices
 				}
 			}
 
-			var executeResult = commandExecutionHost.Execute(context);
+			CommandExecutionResult executeResult;
+			try
+			{
+				executeResult = commandExecutionHost.Execute(context);
+			}
+			catch
+			{
+				lock (syncObject)
+				{
+					pendingExecutions.Remove(context.CommandId);
+				}
+				throw;
+			}
 
 			lock (syncObject)
 			{
