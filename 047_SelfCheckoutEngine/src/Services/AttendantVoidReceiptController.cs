@@ -25,7 +25,7 @@ namespace SelfCheckout.Engine.Services
         public async Task<bool> VoidReceipt(
             Func<IModalDialogService, AttendantInformation, Task> voidReceipt, VoidRequester requester)
         {
-            if (!await receiptManipulationPolicy.ConfirmVoidReceipt(Recipient.Customer, dialogService))
+            if (!await receiptManipulationPolicy.ConfirmVoidReceipt(Recipient.Attendant, dialogService))
             {
                 return false;
             }
