@@ -151,7 +151,7 @@ namespace SelfCheckout.Engine.Services
             }
             set
             {
-                logger.Info(string.Format("{0}: {1}", "isAnAdult", IsAnAdult));
+                logger.Info(string.Format("{0}: {1}", "isAnAdult", value));
                 
                 if (isAnAdult == value)
                     return;
@@ -169,7 +169,7 @@ namespace SelfCheckout.Engine.Services
             }
             set
             {
-                logger.Info(string.Format("{0}: {1}", "isVisuallyVerified", IsVisuallyVerified));
+                logger.Info(string.Format("{0}: {1}", "isVisuallyVerified", value));
                 
                 if (isVisuallyVerified == value)
                     return;
@@ -324,7 +324,7 @@ namespace SelfCheckout.Engine.Services
             {
                 AddTenderResult result = service.AddTender(paymentRequest);
 
-                if (result != null && result.Success || result?.Receipt != null)
+                if (result != null && result.Success && result.Receipt != null)
                 {
                     long paid = result.Receipt.Payments.NativePaymentPaidValue;
                     long total = result.Receipt.NativePaymentTotalValue;
@@ -384,7 +384,7 @@ namespace SelfCheckout.Engine.Services
                 voidResult = VoidEntry(new VoidEntryRequest()
                 {
                     PositionNumber = positionWithIndex.Item2
-                });
+                }) ?? new VoidEntryResult();
 
                 if (!voidResult.Success)
                 {                    
@@ -395,7 +395,8 @@ namespace SelfCheckout.Engine.Services
             }
 
             voidResult.Removed = removedPositions;
-            Receipt = voidResult.Receipt;
+            if (voidResult.Receipt != null)
+                Receipt = voidResult.Receipt;
 
             return voidResult;
         }
@@ -635,16 +636,28 @@ namespace SelfCheckout.Engine.Services
         private TResult ProcessScoRequest<TResult>(Func<IScoService, TResult> request)
         {
             IsAnyPendingOperation = true;
-            TResult result = request.Invoke(scoService);
-            IsAnyPendingOperation = false;
-            return result;
+            try
+            {
+                TResult result = request.Invoke(scoService);
+                return result;
+            }
+            finally
+            {
+                IsAnyPendingOperation = false;
+            }
         }
 
         private void ProcessScoRequest(Action<IScoService> request)
         {
             IsAnyPendingOperation = true;
-            request.Invoke(scoService);
-            IsAnyPendingOperation = false;
+            try
+            {
+                request.Invoke(scoService);
+            }
+            finally
+            {
+                IsAnyPendingOperation = false;
+            }
         }
 
         private void CashRegisterObserver()
