@@ -146,21 +146,24 @@ namespace SelfCheckout.Engine.Services
         }
 
         private void OnCashRegisterStateChanged(CashRegisterStateChange change) {
-            this.activityMonitors[change.Notifier].Rating = this.CalculateProviderRating(change.Notifier);
-            this.activityMonitors[change.Notifier].State = change.NewState;
-
-            var newActiveProvider = this.activityMonitors
-                .OrderByDescending(kvp => kvp.Value.Rating)
-                .Select(kvp => kvp.Key)
-                .First();
-
             lock (this.syncObject) {
+                this.activityMonitors[change.Notifier].Rating = this.CalculateProviderRating(change.Notifier);
+                this.activityMonitors[change.Notifier].State = change.NewState;
+
+                var newActiveProvider = this.activityMonitors
+                    .OrderByDescending(kvp => kvp.Value.Rating)
+                    .Select(kvp => kvp.Key)
+                    .First();
+
                 if (this.activeProvider != newActiveProvider) {
                     if (this.activeProvider != null) {
                         activityMonitors[this.activeProvider].Controller.OnDeactivate();
                     }
 
                     this.activeProvider = newActiveProvider;
+                    if (this.activeProvider != change.Notifier) {
+                        this.activityMonitors[this.activeProvider].State = this.activeProvider.State;
+                    }
                     activityMonitors[this.activeProvider].Controller.OnActivate();
                     activityMonitors[this.activeProvider].Controller.OnStateChange(this.activityMonitors[this.activeProvider].State);
                 } else if (this.activeProvider == change.Notifier) {
