@@ -30,10 +30,10 @@ namespace SelfCheckout.Engine.Services.Interfaces
 			if (!Type.Equals(other.Type)) { return false; }
 
 			if (string.IsNullOrEmpty(Name) && !string.IsNullOrEmpty(other.Name)) { return false; }
-			if ((Name != null) && !Name.Equals(other.Name)) { return false; }
+			if (!string.Equals(Name, other.Name)) { return false; }
 
 			if (string.IsNullOrEmpty(ShortName) && !string.IsNullOrEmpty(other.ShortName)) { return false; }
-			if ((ShortName != null) && !ShortName.Equals(other.ShortName)) { return false; }
+			if (!string.Equals(ShortName, other.ShortName)) { return false; }
 
 			return true;
 		}
