@@ -216,24 +216,45 @@ namespace SelfCheckout.Engine.Services
             {
                 dialogCancellationToken.ThrowIfCancellationRequested();
                 accessRightVerificationQueue.Enqueue(verificationDetails.AccessRight);
-                var awaitCanceller = new CancellationTokenSource();
-                var subscription = attendantSessionBroadcaster.Subscribe(s =>
+                using (var awaitCanceller = new CancellationTokenSource())
                 {
-                    attendantSession = s;
-                    awaitCanceller.Cancel();
-                });
-                dialogCancellationToken.Register(() => awaitCanceller.Cancel());
-                await ShowInputDialog<bool>("AwaitingForAttendant", new AwaitingForAttendantConfiguration.Builder()
-                    .WithCancellationToken(awaitCanceller.Token)
-                    .WithBackOnly()
-                    .WithAdditionalMessage(verificationDetails.AdditionalMessage)
-                    .Build());
-
-                subscription.Dispose();
+                    var subscription = attendantSessionBroadcaster.Subscribe(s =>
+                    {
+                        attendantSession = s;
+                        awaitCanceller.Cancel();
+                    });
+                    try
+                    {
+                        using (dialogCancellationToken.Register(() => awaitCanceller.Cancel()))
+                        {
+                            await ShowInputDialog<bool>("AwaitingForAttendant", new AwaitingForAttendantConfiguration.Builder()
+                                .WithCancellationToken(awaitCanceller.Token)
+                                .WithBackOnly()
+                                .WithAdditionalMessage(verificationDetails.AdditionalMessage)
+                                .Build());
+                        }
+                    }
+                    finally
+                    {
+                        subscription.Dispose();
+                        if (attendantSession == null)
+                        {
+                            RemoveQueuedAccessRight(verificationDetails.AccessRight);
+                        }
+                    }
+                }
                 dialogCancellationToken.ThrowIfCancellationRequested();
             }
 
             return attendantSession;
+        }
+
+        private void RemoveQueuedAccessRight(string accessRight)
+        {
+            var remaining = accessRightVerificationQueue.ToList();
+            remaining.Remove(accessRight);
+            accessRightVerificationQueue.Clear();
+            remaining.ForEach(accessRightVerificationQueue.Enqueue);
         }
 
         private async Task<T> WaitForInputOrCancel<T>(IInputScreen<T> inputScreen)
