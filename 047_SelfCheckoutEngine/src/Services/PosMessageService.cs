@@ -36,7 +36,7 @@ namespace SelfCheckout.Engine.Services
             this.taskExecutor = taskExecutor;
             this.eventAggregator = eventAggregator;
             this.mainViewModel = mainViewModel;
-            foreach (var scoMesssage in Config.Root["Flow"]["ScoMessageAllowCustomerConfirm"].GetString().Split(';'))
+            foreach (var scoMesssage in Config.Root["Flow"]["ScoMessageAllowCustomerConfirm"].GetString().Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 canShowToCustomer.Add((ScoMessage)Enum.Parse(typeof(ScoMessage), scoMesssage));
             }
@@ -148,7 +148,7 @@ namespace SelfCheckout.Engine.Services
             if (!string.IsNullOrWhiteSpace(str))
             {
                 return (Regex
-                    .Unescape(Regex.Replace(str, "(?!(\\\\n|\\\\t|\\\\s))\\\\", "/")))
+                    .Unescape(Regex.Replace(str, "(?!(\\\\n|\\\\t|\\\\s))\\\\", "/").Replace("\\s", " ")))
                     .Replace("^c^", string.Empty)
                     .Replace("^/c^", string.Empty);
             }
