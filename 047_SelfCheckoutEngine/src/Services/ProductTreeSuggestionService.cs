@@ -83,6 +83,7 @@ namespace SelfCheckout.Engine.Services
                 {
                     var request = requests.Get();
                     requestsWaiting--;
+                    var token = cts.Token;
                     Log.Instance.LogDebug("Suggestions: Send request");
                     SuggestionResponse response = productTreeSuggestionRestService.RequestSuggestions(request);
 
@@ -91,7 +92,7 @@ namespace SelfCheckout.Engine.Services
                     {
                         Log.Instance.LogDebug("Suggestions: Hand detected");
 
-                        if (requestsWaiting != 0)
+                        if (requestsWaiting != 0 || token.IsCancellationRequested)
                             break;
 
                         Log.Instance.LogDebug($"Suggestions: Wait {productTreeSuggestionsConfig.MillisecondsBetweenRetriesWhenHandDetected} ms");
@@ -112,6 +113,9 @@ namespace SelfCheckout.Engine.Services
                     {
                         suggestions = response.Predictions.Take(productTreeSuggestionsConfig.NumberOfSuggestions).ToList();
                     }
+
+                    if (token.IsCancellationRequested)
+                        continue;
 
                     currentSuggestedProducts = suggestions;
 
@@ -134,6 +138,7 @@ namespace SelfCheckout.Engine.Services
             var item = scaleRead as WeightRead;
             if (item == null)
             {
+                cts.Cancel();
                 ClearSuggestions();
                 requestsWaiting = 0;
                 requests.Clear();
@@ -168,6 +173,7 @@ namespace SelfCheckout.Engine.Services
             }
             else
             {
+                cts.Cancel();
                 ClearSuggestions();
                 requestsWaiting = 0;
                 requests.Clear();
@@ -188,7 +194,7 @@ namespace SelfCheckout.Engine.Services
 
         private void ClearSuggestions()
         {
-            currentSuggestedProducts.Clear();
+            currentSuggestedProducts = new List<SuggestedProduct>();
             suggestionStream.OnNext(new List<SuggestedProduct>());
             SelfCheckoutEventsHandler.HandleEvent(new ProductTreeSuggestionsClearedEvent());
         }
