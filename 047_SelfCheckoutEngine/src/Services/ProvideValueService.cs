@@ -68,6 +68,11 @@ namespace SelfCheckout.Engine.Services
 						continue;
 					}
 
+					if (task.IsCanceled)
+					{
+						return null;
+					}
+
 					throw;
 				}
 
