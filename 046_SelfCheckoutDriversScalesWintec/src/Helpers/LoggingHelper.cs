@@ -49,7 +49,9 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers
                     }
                     catch (Exception ex)
                     {
-                        LogManager.GetLogger(typeof(LoggingHelper)).Debug(ex);
+                        LogManager.GetLogger(typeof(LoggingHelper)).Error(ex);
+                        logger = LogManager.GetLogger(typeof(LoggingHelper));
+                        return logger;
                     }
                     logger = LogManager.GetLogger(RepositoryName, LoggerName) ?? LogManager.GetLogger(typeof(LoggingHelper));
                 }

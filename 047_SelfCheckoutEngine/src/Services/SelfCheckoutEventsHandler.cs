@@ -151,7 +151,9 @@ namespace SelfCheckout.Engine.Services
                     }
                     catch (Exception ex)
                     {
-                        LogManager.GetLogger(typeof(SelfCheckoutEventsHandler)).Debug(ex);
+                        LogManager.GetLogger(typeof(SelfCheckoutEventsHandler)).Error(ex);
+                        _logger = LogManager.GetLogger(typeof(SelfCheckoutEventsHandler));
+                        return _logger;
                     }
                     _logger = LogManager.GetLogger(RepositoryName, LoggerName)
                               ?? LogManager.GetLogger(typeof(SelfCheckoutEventsHandler));
@@ -169,7 +171,7 @@ namespace SelfCheckout.Engine.Services
                 AppendToFile = true,
                 MaximumFileSize = "5MB",
                 MaxSizeRollBackups = 100,
-                RollingStyle = RollingFileAppender.RollingMode.Date,
+                RollingStyle = RollingFileAppender.RollingMode.Composite,
                 Name = "SelfCheckoutEventsEventAppender",
                 Layout = new PatternLayout("%message%newline")
             };

@@ -196,7 +196,9 @@ namespace SelfCheckout.SecurityScale.Helpers
                         }
                         catch (Exception ex)
                         {
-                            LogManager.GetLogger(typeof(SecurityScaleEventHistorySerializationStrategy)).Debug(ex);
+                            LogManager.GetLogger(typeof(SecurityScaleEventHistorySerializationStrategy)).Error(ex);
+                            logger = LogManager.GetLogger(typeof(SecurityScaleEventHistorySerializationStrategy));
+                            return logger;
                         }
 
                         logger = LogManager.GetLogger(RepositoryName, LoggerName) ?? LogManager.GetLogger(typeof(SecurityScaleEventHistorySerializationStrategy));

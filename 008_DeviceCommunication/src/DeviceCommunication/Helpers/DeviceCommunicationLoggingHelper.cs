@@ -37,7 +37,9 @@ namespace DeviceCommunication.Helpers
                     }
                     catch (Exception exception)
                     {
-                        LogManager.GetLogger(typeof(DeviceCommunicationLoggingHelper)).Debug(exception);
+                        LogManager.GetLogger(typeof(DeviceCommunicationLoggingHelper)).Error(exception);
+                        logger = LogManager.GetLogger(typeof(DeviceCommunicationLoggingHelper));
+                        return logger;
                     }
 
 
