@@ -40,7 +40,11 @@ namespace SelfCheckout.Engine.Services
                             break;
 
                         case ScoStateTransitionTriggerType.TransactionClosed:
-                            SelfCheckoutEventsHandler.HandleEvent(new CloseTransactionEvent(lastReceipt.NativePaymentTotalValue, lastReceipt.Positions.Count));
+                            if (lastReceipt != null)
+                            {
+                                SelfCheckoutEventsHandler.HandleEvent(new CloseTransactionEvent(lastReceipt.NativePaymentTotalValue, lastReceipt.Positions.Count));
+                                lastReceipt = null;
+                            }
                             break;
                     }
                 });
