@@ -146,14 +146,17 @@ namespace SelfCheckout.Engine.Utils
 		{
 			Callback("Idleness detected", () =>
 			{
-				if (currentAlertRevoker == null)
+				lock (syncRoot)
 				{
-					currentAlertRevoker =
-						alertService.Invoke(
-							new Interfaces.Alerts.Entities.Alert(
-								"MachineIdle",
-								MultiLangStringFactory.Create("Alert.MachineIdle.DisplayMessage"),
-								DateTime.Now));
+					if (currentAlertRevoker == null)
+					{
+						currentAlertRevoker =
+							alertService.Invoke(
+								new Interfaces.Alerts.Entities.Alert(
+									"MachineIdle",
+									MultiLangStringFactory.Create("Alert.MachineIdle.DisplayMessage"),
+									DateTime.Now));
+					}
 				}
 			});
 		}
