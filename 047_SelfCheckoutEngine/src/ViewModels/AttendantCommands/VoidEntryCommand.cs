@@ -87,20 +87,25 @@ namespace SelfCheckout.Engine.ViewModels.AttendantCommands
                 {
                     processing = true;
                     DisplayName = "button.cancellingInProgress";
-                    OnPropertyChanged(nameof(Execute));
+                    OnPropertyChanged(nameof(IsEnabled));
                 }
 
-                ReceiptPosition positionToVoid = cashRegisterService.Receipt?.Positions[context.PositionIndex];
-                if (positionToVoid != null)
+                try
                 {
-                    await articleService.VoidReceiptPosition(VoidRequester.VoidReceiptPositionCommand, positionToVoid, context.AttendantInformation);
+                    ReceiptPosition positionToVoid = cashRegisterService.Receipt?.Positions[context.PositionIndex];
+                    if (positionToVoid != null)
+                    {
+                        await articleService.VoidReceiptPosition(VoidRequester.VoidReceiptPositionCommand, positionToVoid, context.AttendantInformation);
+                    }
                 }
-
-                lock (syncRoot)
+                finally
                 {
-                    processing = false;
-                    DisplayName = previousDisplayName;
-                    OnPropertyChanged(nameof(Execute));
+                    lock (syncRoot)
+                    {
+                        processing = false;
+                        DisplayName = previousDisplayName;
+                        OnPropertyChanged(nameof(IsEnabled));
+                    }
                 }
             });
         }
