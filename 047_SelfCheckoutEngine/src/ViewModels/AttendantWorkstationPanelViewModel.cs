@@ -244,21 +244,30 @@ namespace SelfCheckout.Engine.ViewModels
                     }
                 });
 
-                using (dialogService.OpenStatusScreen(MessageText.Resource("label.cannotContinueOnSCO"),
-                                CallAttendantButtonVisibility.Disabled, 
-                                true))
+                try
                 {
-                    registerFacade.RunSpecialOperation("serviceMenu");
-                }
-
-                Application.Current.Dispatcher?.Invoke(() =>
-                {
-                    if (Application.Current.MainWindow != null)
+                    using (dialogService.OpenStatusScreen(MessageText.Resource("label.cannotContinueOnSCO"),
+                                    CallAttendantButtonVisibility.Disabled, 
+                                    true))
                     {
-                        Application.Current.MainWindow.WindowState = WindowState.Normal;
-                        Application.Current.MainWindow.Focus();
+                        registerFacade.RunSpecialOperation("serviceMenu");
                     }
-                });
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error("Attendant: POS Service Menu failed", ex);
+                }
+                finally
+                {
+                    Application.Current.Dispatcher?.Invoke(() =>
+                    {
+                        if (Application.Current.MainWindow != null)
+                        {
+                            Application.Current.MainWindow.WindowState = WindowState.Normal;
+                            Application.Current.MainWindow.Focus();
+                        }
+                    });
+                }
             });
         }
 
