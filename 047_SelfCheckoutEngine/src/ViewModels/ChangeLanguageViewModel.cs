@@ -168,7 +168,7 @@ namespace SelfCheckout.Engine.ViewModels
                 string flag = "Images.Flags." + image;
                 var obj = Application.Current.TryFindResource(flag);
 
-                return obj == null;
+                return obj != null;
             }
         }
     }
