@@ -22,7 +22,7 @@ namespace SelfCheckout.Engine.ViewModels
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
 			var lastestLanguageUsed = TranslationSource.Instance.CurrentCulture?.Name?.Split('-')?.First() ?? "empty";
-			var culturePath = TranslationSource.Instance.CurrentCulture.TextInfo.ToTitleCase(lastestLanguageUsed);
+			var culturePath = (TranslationSource.Instance.CurrentCulture ?? System.Globalization.CultureInfo.InvariantCulture).TextInfo.ToTitleCase(lastestLanguageUsed);
 
 			var key = $"Images.Flags.{culturePath}";
 			if(Application.Current.TryFindResource( key) == null)
