@@ -373,7 +373,7 @@ namespace SelfCheckout.Engine.ViewModels
                 return;
             }
 
-            enterBarcodeAwaiter.SetResult(new Tuple<BasicOption?, string>(BasicOption.Ok, manualInputTask.Result.Item2));
+            enterBarcodeAwaiter.TrySetResult(new Tuple<BasicOption?, string>(BasicOption.Ok, manualInputTask.Result.Item2));
 
             Execute.BeginOnUIThread(() => { Message = previousMessage; });
             HandlingInput = false;
@@ -408,7 +408,7 @@ namespace SelfCheckout.Engine.ViewModels
                 manualInputCancellationTokenSource.Cancel();
             }
 
-            enterBarcodeAwaiter.SetResult(new Tuple<BasicOption?, string>(BasicOption.Ok, ((BarcodeEnteredEvent)barcode).Barcode.Code));
+            enterBarcodeAwaiter.TrySetResult(new Tuple<BasicOption?, string>(BasicOption.Ok, ((BarcodeEnteredEvent)barcode).Barcode.Code));
             Execute.BeginOnUIThread(() => { Message = previousMessage; });
             HandlingInput = false;
         }
@@ -456,7 +456,7 @@ namespace SelfCheckout.Engine.ViewModels
                 manualInputCancellationTokenSource.Cancel();
             }
 
-            enterBarcodeAwaiter.SetResult(new Tuple<BasicOption?, string>(BasicOption.No, string.Empty));
+            enterBarcodeAwaiter.TrySetResult(new Tuple<BasicOption?, string>(BasicOption.No, string.Empty));
             ((CloseInputEvent)closeInputEvent).Handle();
         }
 
