@@ -58,7 +58,10 @@ namespace SelfCheckout.Engine.ViewModels
 
         public override void Handle(IEvent eventToHandle, Action setBusyAction, Action setIdleAction)
         {
-            lastScanProductTime = DateTime.Now;
+            lock (syncRoot)
+            {
+                lastScanProductTime = DateTime.Now;
+            }
             var barcodeEnteredEvent = eventToHandle as BarcodeEnteredEvent;
             if (barcodeEnteredEvent == null)
             {
@@ -66,7 +69,10 @@ namespace SelfCheckout.Engine.ViewModels
             }
 
             var response = priceCheckerService.RequestPrice(barcodeEnteredEvent.Barcode.Code);
-            lastScanProductTime = DateTime.Now;
+            lock (syncRoot)
+            {
+                lastScanProductTime = DateTime.Now;
+            }
             if (response?.ProductName == null)
             {
                 PriceCheckerState = PriceCheckerState.ProductNotFound;
@@ -101,8 +107,15 @@ namespace SelfCheckout.Engine.ViewModels
         protected override void OnActivate()
         {
             base.OnActivate();
-            lastScanProductTime = DateTime.Now;
-            stopIdlenessDetectionThread = false;
+            lock (syncRoot)
+            {
+                lastScanProductTime = DateTime.Now;
+                if (stopIdlenessDetectionThread)
+                {
+                    stopIdlenessDetectionThread = false;
+                    ThreadPool.QueueUserWorkItem(state => PriceCheckerIdlenessThread());
+                }
+            }
         }
 
         /// <summary>
@@ -127,8 +140,12 @@ namespace SelfCheckout.Engine.ViewModels
                     var result = DateTime.Now - currentLastScanTime.Value;
                     if (result.TotalSeconds >= Singleton<ApplicationConfiguration>.Instance.PriceChecker.IdleTimeInSeconds)
                     {
-                        this.stopIdlenessDetectionThread = true;
+                        lock (syncRoot)
+                        {
+                            this.stopIdlenessDetectionThread = true;
+                        }
                         this.TryClose();
+                        break;
                     }
                 }
             }
