@@ -159,7 +159,7 @@ namespace SelfCheckout.Engine.ViewModels
                                     var lang = TranslationSource.Instance.FindMatchingLang(translation.Name);
                                     if (lang != null)
                                     {
-                                        translations.Add(lang.Name, translation.GetString().Trim());
+                                        translations[lang.Name] = translation.GetString().Trim();
                                     }
                                 }
                             }
@@ -177,7 +177,7 @@ namespace SelfCheckout.Engine.ViewModels
                                             var lang = TranslationSource.Instance.FindMatchingLang(translation["lang"]);
                                             if (lang != null)
                                             {
-                                                translations.Add(lang.Name, translation["text"]);
+                                                translations[lang.Name] = translation["text"];
                                             }
                                         }
                                     }
