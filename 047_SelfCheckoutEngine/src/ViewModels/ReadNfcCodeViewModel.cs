@@ -26,7 +26,7 @@ namespace SelfCheckout.Engine.ViewModels
         public void Cancel()
         {
             nfcReader.AbortRead();
-            this.TaskCompletionSource.SetResult(String.Empty);
+            this.TaskCompletionSource.TrySetResult(String.Empty);
             this.TryClose();
         }
 
@@ -40,7 +40,7 @@ namespace SelfCheckout.Engine.ViewModels
         {
             try
             {
-                this.TaskCompletionSource.SetResult(nfcReader.EndRead(_asyncRes));
+                this.TaskCompletionSource.TrySetResult(nfcReader.EndRead(_asyncRes));
                 logger.Info("[NfcCardReadUidState][OnReadNfc]: " + (TaskCompletionSource?.Task?.Result ?? "NULL"));
                 this.TryClose();
             }
@@ -50,12 +50,12 @@ namespace SelfCheckout.Engine.ViewModels
             catch (NfcCardReadException nfcx)
             {
                 logger.Error($"[NfcCardReadUidState][OnReadNfc]: {nfcx.Message}\r\n\t{nfcx}");
-                this.TaskCompletionSource.SetException(nfcx);
+                this.TaskCompletionSource.TrySetException(nfcx);
             }
             catch (Exception x)
             {
                 logger.Error($"[NfcCardReadUidState][OnReadNfc]: {x.Message}\r\n\t{x}");
-                this.TaskCompletionSource.SetException(x);
+                this.TaskCompletionSource.TrySetException(x);
             }
         }
 
