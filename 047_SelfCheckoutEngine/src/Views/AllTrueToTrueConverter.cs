@@ -15,7 +15,7 @@ namespace SelfCheckout.Engine.Views
 
 		public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
 		{
-			return values.Select(x => x ?? false).All(x => (bool)x);
+			return values.Select(x => x ?? false).All(x => x is bool && (bool)x);
 		}
 
 		public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
