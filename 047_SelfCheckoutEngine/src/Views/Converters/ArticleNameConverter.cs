@@ -62,10 +62,11 @@ namespace SelfCheckout.Engine.Views.Converters
             {
                 if(MaxLength.Value < articleName.Length)
                 {
-                    // With MaxLength 10, a 19-character name keeps its first 10 characters and
-                    // gains " (...)", 16 characters in all. With MaxLength 6 or less, the whole
-                    // name becomes "(...)". A name no longer than MaxLength stays as it is.
-                    articleName = MaxLength.Value > 6 ? articleName.Substring(0, MaxLength.Value)  + " (...)" : "(...)";
+                    // With MaxLength 10 and the default Ellipsis, a 19-character name keeps its first
+                    // 4 characters and gains " (...)", 10 characters in all. With MaxLength no more
+                    // than one past the Ellipsis length, the whole name becomes the Ellipsis. A name
+                    // no longer than MaxLength stays as it is.
+                    articleName = MaxLength.Value > Ellipsis.Length + 1 ? articleName.Substring(0, MaxLength.Value - Ellipsis.Length - 1) + " " + Ellipsis : Ellipsis;
                 }
             }
 
