@@ -19,7 +19,7 @@ namespace SelfCheckout.Engine.Views {
             var isBusy = (values[0] as bool?) ?? false;
             var isEnabled = (values[1] as bool?) ?? false;
 
-            return values[3] is IShowBusy && (isEnabled || isBusy) ? Visibility.Visible : Visibility.Collapsed;
+            return values[3] is IShowBusy && (isEnabled && isBusy) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) {
