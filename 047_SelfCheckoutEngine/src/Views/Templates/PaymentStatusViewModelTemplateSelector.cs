@@ -23,12 +23,12 @@ namespace SelfCheckout.Engine.Views.Templates
                 var tenderType = paymentStatusViewModel.PaymentRequest.TenderType;
                 // Matching ignores case, so "GiftCard" or "GIFTCARD" both select GiftCardTemplate.
                 // If no gift card template is set, DefaultTemplate is used instead.
-                if (tenderType != null && tenderType.ToLower() == "giftcard")
+                if (tenderType != null && tenderType.ToLowerInvariant() == "giftcard")
                 {
                     dataTemplate = GiftCardTemplate ?? DefaultTemplate;
                 }
 
-                if (tenderType != null && tenderType.ToLower() == "cash")
+                if (tenderType != null && tenderType.ToLowerInvariant() == "cash")
                 {
                     dataTemplate = CashTemplate ?? DefaultTemplate;
                 }
