@@ -38,7 +38,7 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
       {
          try
          {
-            return s.Split(';').Select(error => (ErrorType)Enum.Parse(typeof(ErrorType), error)).ToList();
+            return s.Split(';').Where(error => Enum.TryParse(error, out ErrorType _)).Select(error => (ErrorType)Enum.Parse(typeof(ErrorType), error)).ToList();
          }
          catch (Exception)
          {
