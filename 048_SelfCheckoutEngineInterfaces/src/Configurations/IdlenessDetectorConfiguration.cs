@@ -6,8 +6,8 @@ namespace SelfCheckout.Engine.Interfaces.Configurations
       public int IdleTimeInSeconds { get; set; }
       public bool DetectProlongedInactivity { get; set; }
       public int ProlongedInactivityProportion { get; set; }
-      public int IdleTimeMilis => 1000 * IdleTimeInSeconds;
-      public int ProlongedTimeMilis => ProlongedInactivityProportion * IdleTimeMilis;
+      public int IdleTimeMilis => (int)System.Math.Min(1000L * IdleTimeInSeconds, int.MaxValue);
+      public int ProlongedTimeMilis => (int)System.Math.Min((long)ProlongedInactivityProportion * IdleTimeMilis, int.MaxValue);
 
       public IdlenessDetectorConfiguration()
       {
