@@ -241,6 +241,13 @@ namespace SelfCheckout.GarvoTix.Devices.LightPole
 
             private void Update(PelvitiaBeamColor beamColor, bool newValue)
             {
+                if (beamColor == PelvitiaBeamColor.GreenAndRed)
+                {
+                    this.InternalUpdate(PelvitiaBeamColor.Green, newValue);
+                    this.InternalUpdate(PelvitiaBeamColor.Red, newValue);
+                    return;
+                }
+
                 if (beamColor != PelvitiaBeamColor.All)
                 {
                     this.InternalUpdate(beamColor, newValue);
@@ -269,7 +276,7 @@ namespace SelfCheckout.GarvoTix.Devices.LightPole
                 switch (color)
                 {
                     case BeamColor.RedAndGreen:
-                        return PelvitiaBeamColor.All;
+                        return PelvitiaBeamColor.GreenAndRed;
                     case BeamColor.Green:
                         return PelvitiaBeamColor.Green;
                     case BeamColor.Yellow:
