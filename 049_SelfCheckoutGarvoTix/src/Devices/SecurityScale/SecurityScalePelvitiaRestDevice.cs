@@ -457,7 +457,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
 
         public static void TranslateErrorsIfRequired<T>(T response) where T : OperationResponse, new()
         {
-            response.Errors.ForEach(
+            response?.Errors?.ForEach(
                 e =>
                 {
                     if (Translations.TryGetValue(e.ErrorCode, out var translation))
