@@ -44,20 +44,30 @@ namespace SelfCheckout.GarvoTix.Services
 
         public void AddRequest(Request request)
         {
-            requests.Add(request);
+            lock (requests)
+            {
+                requests.Add(request);
+            }
         }
 
         private void InternalStore(CancellationToken ct)
         {
             var error = new List<Request>();
+            var done = new List<Request>();
+            List<Request> pending;
+            lock (requests)
+            {
+                pending = new List<Request>(requests);
+            }
             try
             {
-                foreach (var request in requests)
+                foreach (var request in pending)
                 {
                     ct.ThrowIfCancellationRequested();
                     try
                     {
                         request.DoStore();
+                        done.Add(request);
                     }
                     catch (Exception)
                     {
@@ -67,10 +77,14 @@ namespace SelfCheckout.GarvoTix.Services
             }
             finally
             {
-                error.ForEach(tr =>
+                done.AddRange(error);
+                done.ForEach(tr =>
                 {
                     tr.AfterStoredOrAbandoned();
-                    requests.Remove(tr);
+                    lock (requests)
+                    {
+                        requests.Remove(tr);
+                    }
                 });
             }
         }

@@ -47,15 +47,24 @@ namespace SelfCheckout.SecurityScale.Pelvitia
         
         public void AddRequest(Request request)
         {
-            requests.Add(request);
+            lock (requests)
+            {
+                requests.Add(request);
+            }
         }
 
         private void InternalStore(CancellationToken ct)
         {
             var processed = new List<Request>();
+            List<Request> pending;
+            lock (requests)
+            {
+                pending = new List<Request>(requests);
+            }
+
             try
             {
-                foreach (var request in requests)
+                foreach (var request in pending)
                 {
                     ct.ThrowIfCancellationRequested();
 
@@ -77,7 +86,10 @@ namespace SelfCheckout.SecurityScale.Pelvitia
                 {
                     tr.AfterStoredOrAbandoned();
 
-                    requests.Remove(tr);
+                    lock (requests)
+                    {
+                        requests.Remove(tr);
+                    }
                 });
             }
         }
