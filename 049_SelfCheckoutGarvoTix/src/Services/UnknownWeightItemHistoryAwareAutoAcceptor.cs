@@ -29,7 +29,7 @@ namespace SelfCheckout.GarvoTix.Services
             int weighing = CalculateMedian(weighings);
 
             if (ToleranceVerifier.CanAcceptUnknownWeighing(context.UnknownWeighing,
-                (int)((Decimal3) ((decimal)(Decimal3) weighing * (decimal) context.AddRequest.Quantity)).ToDBStorageType(),
+                weighing,
                 context.Item, context.AddRequest, context.Settings.GlobalTolerance))
             {
                 return true;

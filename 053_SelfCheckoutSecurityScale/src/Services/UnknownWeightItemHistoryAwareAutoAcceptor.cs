@@ -28,7 +28,7 @@ namespace SelfCheckout.SecurityScale.Services
 
             if (ToleranceVerifier.CanAcceptUnknownWeighing(
                     context.UnknownWeighing, 
-                    (int) ((Decimal3)((Decimal3)centralWeight * context.AddRequest.Quantity)).ToDBStorageType(),
+                    centralWeight,
                     context.Item,
                     context.AddRequest,
                     context.Settings.GlobalTolerance)) return true;
