@@ -124,12 +124,16 @@ namespace SelfCheckout.GarvoTix.States
 
         public override void ConfirmWeight(ISecurityScaleContext context)
         {
-            if (WeightConfirmedByAttendant)
+            lock (syncObject)
             {
-                return;
+                if (WeightConfirmedByAttendant)
+                {
+                    return;
+                }
+
+                WeightConfirmedByAttendant = true;
             }
 
-            WeightConfirmedByAttendant = true;
             Deactivated = true;
 
             InterruptPendingOperation(context);
@@ -389,6 +393,7 @@ namespace SelfCheckout.GarvoTix.States
             {
                 ConfirmWeight(context);
                 context.SignalWeightReconciled();
+                return;
             }
 
             context.Fire(

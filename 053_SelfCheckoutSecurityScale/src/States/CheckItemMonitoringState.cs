@@ -98,12 +98,16 @@ namespace SelfCheckout.SecurityScale.States
 
         public override void ConfirmWeight(SecurityScaleContext context)
         {
-            if (WeightConfirmedByAttendant)
+            lock (syncObject)
             {
-                return;
+                if (WeightConfirmedByAttendant)
+                {
+                    return;
+                }
+
+                WeightConfirmedByAttendant = true;
             }
 
-            WeightConfirmedByAttendant = true;
             Deactivated = true;
 
             InterruptPendingOperation(context);
@@ -244,6 +248,7 @@ namespace SelfCheckout.SecurityScale.States
             {
                 ConfirmWeight(context);
                 context.SignalWeightReconciled();
+                return;
             }
 
             context.Fire(SecurityScaleConfiguration.Instance.Behaviors.CheckItem.CallAttendantOnSecurityScaleNotEmptyEvent

@@ -200,9 +200,12 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
         public override void ConfirmWeight(ISecurityScaleContext context)
         {
-            if (WeightConfirmedByAttendant)
-                return;
-            WeightConfirmedByAttendant = true;
+            lock (syncObject)
+            {
+                if (WeightConfirmedByAttendant)
+                    return;
+                WeightConfirmedByAttendant = true;
+            }
 
             Deactivated = true;
 
