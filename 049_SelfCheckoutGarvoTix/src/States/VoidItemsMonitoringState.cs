@@ -198,22 +198,32 @@ namespace SelfCheckout.GarvoTix.States
 
             Enumerable.Range(1, varietySizeForLimitedBasketSize).ToList().ForEach(a => varietyOfExpectedWeightChanges.Add(new ExpectedWeightChange()));
 
+            var stride = 1;
             foreach (var item in itemsRemovingEvent.Items)
             {
                 var availableBasketItems = context.Transaction.Basket.GetBasketItems(item.Plu, item.Quantity).Distinct(new SecurityScaleBasketItemComparer()).ToList();
                 var idxItem = 0;
+                var idxStep = 0;
 
                 foreach (var ewc in varietyOfExpectedWeightChanges)
                 {
                     ewc.WholeBasketWeight += availableBasketItems[idxItem].SecurityWeight;
                     ewc.WeightsPermutation.Add(new ExpectedWeightChange.Mapping {RemovedItem = item, BasketItem = availableBasketItems[idxItem]});
 
-                    idxItem++;
+                    idxStep++;
+                    if (idxStep >= stride)
+                    {
+                        idxStep = 0;
+                        idxItem++;
+                    }
+
                     if (idxItem >= availableBasketItems.Count)
                     {
                         idxItem = 0;
                     }
                 }
+
+                stride *= availableBasketItems.Count;
             }
         }
 

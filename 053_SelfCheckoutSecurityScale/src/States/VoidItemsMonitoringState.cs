@@ -175,12 +175,14 @@ namespace SelfCheckout.SecurityScale.States
                 .ToList()
                 .ForEach(a => varietyOfExpectedWeightChanges.Add(new ExpectedWeightChange()));
 
+            var stride = 1;
             foreach (var i in itemsRemovingEvent.Items)
             {
                 var basketItems = context.Transaction.Basket.GetBasketItems(i.Plu, i.Quantity)
                     .Distinct(new SecurityScaleBasketItemComparer())
                     .ToList();
                 var j = 0;
+                var step = 0;
                 foreach (var expectedWeightChange in varietyOfExpectedWeightChanges)
                 {
                     expectedWeightChange.WholeBasketWeight += basketItems[j].SecurityWeight;
@@ -189,12 +191,20 @@ namespace SelfCheckout.SecurityScale.States
                         RemovedItem = i,
                         BasketItem = basketItems[j]
                     });
-                    j++;
+                    step++;
+                    if (step >= stride)
+                    {
+                        step = 0;
+                        j++;
+                    }
+
                     if (j >= basketItems.Count)
                     {
                         j = 0;
                     }
                 }
+
+                stride *= basketItems.Count;
             }
         }
 

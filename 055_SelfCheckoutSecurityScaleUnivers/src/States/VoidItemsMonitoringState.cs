@@ -204,6 +204,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                 .ToList()
                 .ForEach(a => varietyOfExpectedWeightChanges.Add(new ExpectedWeightChange()));
 
+            var stride = 1;
             foreach(var item in itemsRemovingEvent.Items)
             {
                 var basketItemsList = context.Transaction.Basket
@@ -212,6 +213,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                     .ToList();
 
                 var currentIndex = 0;
+                var currentStep = 0;
 
                 foreach(var varietyOfExpectedWeightChange in varietyOfExpectedWeightChanges)
                 {
@@ -224,13 +226,21 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                         BasketItem = basketItemsList[currentIndex]
                     });
 
-                    currentIndex++;
+                    currentStep++;
+
+                    if (currentStep >= stride)
+                    {
+                        currentStep = 0;
+                        currentIndex++;
+                    }
 
                     if (currentIndex >= basketItemsList.Count)
                     {
                         currentIndex = 0;
                     }
                 }
+
+                stride *= basketItemsList.Count;
             }
         }
 
