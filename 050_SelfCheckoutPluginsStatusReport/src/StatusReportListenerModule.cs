@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using Core.Types;
 using Nancy;
 using SelfCheckout.Devices.Interfaces;
@@ -6,9 +7,11 @@ namespace SelfCheckout.Plugins.StatusReport
 {
     public class StatusReportListenerModule : NancyModule
     {
+        private static readonly ConditionalWeakTable<ICustomerScaleMonitor, CustomerScaleStatusProvider> Providers =
+            new ConditionalWeakTable<ICustomerScaleMonitor, CustomerScaleStatusProvider>();
         public StatusReportListenerModule([NotNull] ICustomerScaleMonitor monitor) : base("/sco-status-report/v1/")
         {
-            var provider = new CustomerScaleStatusProvider(monitor);
+            var provider = Providers.GetValue(monitor, m => new CustomerScaleStatusProvider(m));
             Get[""] = parameters =>
             {
                 return new Entities.StatusReport
