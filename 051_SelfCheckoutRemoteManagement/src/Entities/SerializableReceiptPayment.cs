@@ -27,13 +27,13 @@ namespace SelfCheckout.RemoteManagement.Entities
             if (!Type.Equals(other.Type))
                 return false;
 
-            if (String.IsNullOrEmpty(this.Name) && !String.IsNullOrEmpty(other.Name))
+            if (this.Name == null && other.Name != null)
                 return false;
 
             if (this.Name != null && !this.Name.Equals(other.Name))
                 return false;
 
-            if (String.IsNullOrEmpty(this.ShortName) && !String.IsNullOrEmpty(other.ShortName))
+            if (this.ShortName == null && other.ShortName != null)
                 return false;
 
             if (this.ShortName != null && !this.ShortName.Equals(other.ShortName))
