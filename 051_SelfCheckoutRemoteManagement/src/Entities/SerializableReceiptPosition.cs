@@ -28,25 +28,25 @@ namespace SelfCheckout.RemoteManagement.Entities
             if (String.IsNullOrEmpty(this.Id) && !String.IsNullOrEmpty(other.Id))
                 return false;
 
-            if (this.Id != null && !this.Id.Equals(other.Id))
+            if (!String.Equals(this.Id, other.Id))
                 return false;
 
             if (String.IsNullOrEmpty(this.PositionNumber) && !String.IsNullOrEmpty(other.PositionNumber))
                 return false;
 
-            if (this.PositionNumber != null && !this.PositionNumber.Equals(other.PositionNumber))
+            if (!String.Equals(this.PositionNumber, other.PositionNumber))
                 return false;
 
             if (String.IsNullOrEmpty(this.ArticleName) && !String.IsNullOrEmpty(other.ArticleName))
                 return false;
 
-            if (this.ArticleName != null && !this.ArticleName.Equals(other.ArticleName))
+            if (!String.Equals(this.ArticleName, other.ArticleName))
                 return false;
 
             if (String.IsNullOrEmpty(this.Plu) && !String.IsNullOrEmpty(other.Plu))
                 return false;
 
-            if (this.Plu != null && !this.Plu.Equals(other.Plu))
+            if (!String.Equals(this.Plu, other.Plu))
                 return false;
 
             if (!Quantity.Equals(other.Quantity))
