@@ -48,7 +48,7 @@ namespace SelfCheckout.SecurityCamera
 
 		    var client = new RestClient(url)
             {
-                Timeout = Int32.MaxValue
+                Timeout = 0
             };
 
             client.ClearHandlers();
