@@ -259,7 +259,7 @@ namespace SelfCheckout.SecurityCamera
 						var keyEventPipe = new Subject<KeyEvent>();
 						keyEventPipes.Add(keyEventPipe);
 
-						keyEventPipe.Buffer(a.FrameSize * 2, a.FrameSize * 2 - 1)
+						keyEventPipe.Buffer(a.FrameSize * 2, 1)
 							.Subscribe(sequence =>
 							{
 								string signalName;
