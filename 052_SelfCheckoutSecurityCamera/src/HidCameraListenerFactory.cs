@@ -26,7 +26,7 @@ namespace SelfCheckout.SecurityCamera
 				var sequenceRoot = signalRoot.Element("Sequence")?.Elements();
 
 				if (sequenceRoot == null)
-					break;
+					continue;
 
 				foreach (var item in sequenceRoot)
 				{
