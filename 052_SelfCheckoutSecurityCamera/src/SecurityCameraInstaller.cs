@@ -22,7 +22,7 @@ namespace SelfCheckout.SecurityCamera
 			var sources = config.XPathSelectElement("//Plugin[@assembly=\"SelfCheckout.SecurityCamera\"]")?.Element("Sources");
 			if (sources == null)
 			{
-				return null;
+				return new List<ICustomerDetectionService>();
 			}
 
 			var cameras = new List<ICustomerDetectionService>();
@@ -36,9 +36,9 @@ namespace SelfCheckout.SecurityCamera
 						cameras.Add(camera);
 					}
 				}
-				catch
+				catch (System.Exception ex)
 				{
-					log.Error($"Błąd w konfiguracji pluginu SecurityCamera");
+					log.Error($"Błąd w konfiguracji pluginu SecurityCamera: {source.Attribute("name")?.Value}", ex);
 				}
 			}
 
