@@ -43,8 +43,9 @@ namespace SelfCheckout.SecurityScale.Alerts
         {
             this.subscription = eventsStream.Where(@event =>
                 {
-                    @event.Accept(this.revokeStateVerifier);
-                    return this.revokeStateVerifier.IsRevokingEvent;
+                    var verifier = new RevokeStateVerifier();
+                    @event.Accept(verifier);
+                    return verifier.IsRevokingEvent;
                 })
                 .Subscribe(@event =>
                 {
