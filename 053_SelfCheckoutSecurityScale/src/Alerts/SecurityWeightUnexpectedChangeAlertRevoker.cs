@@ -27,8 +27,9 @@ namespace SelfCheckout.SecurityScale.Alerts
 
         private bool DoesEventRevokeAlert(SecurityScaleEvent @event)
         {
-            @event.Accept(revokeStateVerifier);
-            return revokeStateVerifier.IsRevokingEvent;
+            var verifier = new RevokeStateVerifier();
+            @event.Accept(verifier);
+            return verifier.IsRevokingEvent;
         }
 
         private void RevokeAndDispose(SecurityScaleEvent @event)
