@@ -11,6 +11,8 @@ namespace SelfCheckout.GarvoTix.BeamDiscriminators
 
     internal class SecurityScaleCheckItemIdleStateDiscriminator : ActiveBeamStateDiscriminator
     {
+        private readonly object stateLock = new object();
+
         public SecurityScaleCheckItemIdleStateDiscriminator(
             string discriminatorName,
             int discriminatorPriority,
@@ -33,18 +35,27 @@ namespace SelfCheckout.GarvoTix.BeamDiscriminators
                         var stateVerifier = new InStateVerifier();
                         data.Accept(stateVerifier);
 
-                        timer.Enabled = stateVerifier.IsTimerTriggeringEvent;
-
-                        if (!timer.Enabled)
+                        lock (this.stateLock)
                         {
-                            this.IsInStateValue = false;
+                            timer.Enabled = stateVerifier.IsTimerTriggeringEvent;
+
+                            if (!timer.Enabled)
+                            {
+                                this.IsInStateValue = false;
+                            }
                         }
                     });
         }
 
         private void OnElapsedTime(object source, ElapsedEventArgs e)
         {
-            this.IsInStateValue = true;
+            lock (this.stateLock)
+            {
+                if (((Timer)source).Enabled)
+                {
+                    this.IsInStateValue = true;
+                }
+            }
         }
 
         private class InStateVerifier : SecurityScaleEventNullVisitor

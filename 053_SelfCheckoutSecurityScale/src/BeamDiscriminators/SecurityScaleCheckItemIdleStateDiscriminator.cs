@@ -13,6 +13,7 @@ namespace SelfCheckout.SecurityScale.BeamDiscriminators
 
     internal class SecurityScaleCheckItemIdleStateDiscriminator : ActiveBeamStateDiscriminator
     {
+        private readonly object stateLock = new object();
         public SecurityScaleCheckItemIdleStateDiscriminator(
             string discriminatorName, 
             int discriminatorPriority, 
@@ -39,17 +40,26 @@ namespace SelfCheckout.SecurityScale.BeamDiscriminators
                          var checker = new InStateVerifier();
                          data.Accept(checker);
 
-                         aTimer.Enabled = checker.IsTimerTriggeringEvent;
-                         if (!aTimer.Enabled)
+                         lock (this.stateLock)
                          {
-                             this.IsInStateValue = false;
+                             aTimer.Enabled = checker.IsTimerTriggeringEvent;
+                             if (!aTimer.Enabled)
+                             {
+                                 this.IsInStateValue = false;
+                             }
                          }
                      });
             }
 
         private void OnElapsedTime(object source, ElapsedEventArgs e)
         {
-            this.IsInStateValue = true;
+            lock (this.stateLock)
+            {
+                if (((Timer)source).Enabled)
+                {
+                    this.IsInStateValue = true;
+                }
+            }
         }
 
         private class InStateVerifier : SecurityScaleEventNullVisitor
