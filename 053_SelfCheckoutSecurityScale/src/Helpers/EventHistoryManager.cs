@@ -67,7 +67,7 @@ namespace SelfCheckout.SecurityScale.Helpers
         /// <inheritdoc />
         public IEnumerable<SecurityScaleEvent> GetHistory()
         {
-            lock (syncEventHistory) { return eventHistory; }
+            lock (syncEventHistory) { return eventHistory.ToList(); }
         }
 
         /// <inheritdoc />
@@ -140,13 +140,13 @@ namespace SelfCheckout.SecurityScale.Helpers
             {
                 var history = eventHistoryManager.eventHistory;
 
-                var finishedTransationIndex = history.FindIndex(e => e is SecurityScaleTransactionEndEvent);
-
-                if (finishedTransationIndex == -1)
-                    return;
-
                 lock (eventHistoryManager.syncEventHistory)
                 {
+                    var finishedTransationIndex = history.FindIndex(e => e is SecurityScaleTransactionEndEvent);
+
+                    if (finishedTransationIndex == -1)
+                        return;
+
                     history.RemoveRange(0, finishedTransationIndex + 1);
                 }
 
@@ -217,7 +217,7 @@ namespace SelfCheckout.SecurityScale.Helpers
                     AppendToFile = true,
                     MaximumFileSize = "5MB",
                     MaxSizeRollBackups = 100,
-                    RollingStyle = RollingFileAppender.RollingMode.Date,
+                    RollingStyle = RollingFileAppender.RollingMode.Composite,
                     Name = "SecurityScaleEventAppender",
                     Layout = new PatternLayout("%message%newline")
                 };
