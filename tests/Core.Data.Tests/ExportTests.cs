@@ -15,6 +15,7 @@ namespace Core.Data.Tests
     {
         public int Quantity { get; set; }
         public string Name { get; set; }
+        public System.DayOfWeek Day { get; set; }
     }
 
     public class ExportedSale
@@ -29,7 +30,7 @@ namespace Core.Data.Tests
         public void ExchangeDocumentHoldsTheHeaderAndTheSerializedObjects()
         {
             var stream = new MemoryStream();
-            var sale = new ExportedSale { Number = 5, Line = new ExportedLine { Quantity = 2, Name = "Milk" } };
+            var sale = new ExportedSale { Number = 5, Line = new ExportedLine { Quantity = 2, Name = "Milk", Day = System.DayOfWeek.Friday } };
             XmlWriter xml = XmlHelper.CreateXmlWriter(stream);
             XmlHelper.WriteHeader(xml, "SRC", 7, "SHOP", null, null, null, "DST", 1, "seq-1");
             xml.WriteStartElement("Full");
@@ -44,6 +45,7 @@ namespace Core.Data.Tests
             Assert.Equal("seq-1", (string)transfer.Element("Header").Element("Sequence"));
             Assert.Equal("SHOP", (string)transfer.Element("Header").Element("Source").Element("Id"));
             Assert.Equal("Milk", (string)transfer.Element("Full").Element("Line").Element("Name"));
+            Assert.Equal("Friday", (string)transfer.Element("Full").Element("Line").Element("Day"));
             Assert.Equal(new[] { "Number" }, transfer.Element("Flat").Elements().Select(e => e.Name.LocalName));
         }
     }
