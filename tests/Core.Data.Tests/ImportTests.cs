@@ -48,8 +48,9 @@ namespace Core.Data.Tests
         {
             Import("<row><code>1</code></row><row><code>2</code></row><row><code>3</code></row>");
             Import("<row><code>1</code></row>");
+            Import("<row><code><![CDATA[4]]></code></row>");
 
-            Assert.Equal(new[] { "save 1", "save 2", "save 3", "skip 1" }, saved);
+            Assert.Equal(new[] { "save 1", "save 2", "save 3", "skip 1", "skip 4" }, saved);
             Assert.Equal(new[] { "begin", "commit", "begin", "commit" }, calls);
         }
 
