@@ -90,6 +90,7 @@ namespace Core.Data.Tests
             var day = new DateTime(2026, 12, 18);
 
             Assert.Equal(day.AddHours(8), provider.GetNextScheduledRunTime(day.AddHours(6)));
+            Assert.Equal(day.AddHours(8), provider.GetNextScheduledRunTime(day.AddHours(7)));
             Assert.Equal(day.AddHours(9.5), provider.GetNextScheduledRunTime(day.AddHours(9)));
             Assert.Equal(day.AddDays(1).AddHours(8), provider.GetNextScheduledRunTime(day.AddHours(21)));
         }
