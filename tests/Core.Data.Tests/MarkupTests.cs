@@ -29,6 +29,8 @@ namespace Core.Data.Tests
         public void TextWiderThanThePaperWrapsAndDoubleWidthCountsTwice()
         {
             Assert.Equal(new[] { "abcdefgh", "ij", "*abcd", "*ef" }, Format("abcdefghij\n([size-dw])abcdef", 8));
+            // A character wider than the paper is put on a line of its own as it is.
+            Assert.Equal(new[] { "*ab" }, Format("([size-dw])ab", 1));
             // A style given twice is active once, so one "!" switches it off.
             Assert.Equal(new[] { "*a*bc" }, Format("([b])a([b])b([!b])c", 8));
         }
