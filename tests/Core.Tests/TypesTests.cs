@@ -43,6 +43,7 @@ namespace Core.Tests
             Assert.Equal(-12345L, ((NDecimal4)Decimal4.ParseInvariant("-1.2345")).ToDBStorageType().Value);
             Assert.Equal((Decimal3)12.346m, (Decimal3)NDecimal3.FromDBStorageType(12346));
             Assert.True(NDecimal2.ParseInvariant("null").IsNull);
+            Assert.Equal("100000000000000000000.00", ((Decimal2)100000000000000000000m).ToInvariantString());
         }
     }
 }
