@@ -44,6 +44,12 @@ namespace PosIf.Tests
                     methods.startDispense(0, Amount(301), new DenominationCount[0], java.util.EnumSet.noneOf(typeof(DispenseOption)), "p2"));
                 Assert.True(refused.isRemoteError());
                 Assert.Same(ClientStatus.READY, client.getClientStatus());
+                client.beginUserMethod(false); // another call in progress
+                var whileBusy = System.Threading.Tasks.Task.Run(() => client.getClientStatus());
+                bool answered = whileBusy.Wait(3000);
+                client.endUserMethod();
+                Assert.True(answered);
+                Assert.Same(ClientStatus.BUSY, whileBusy.Result);
 
                 client.disconnect();
                 Assert.True(events.Disconnected.WaitOne(5000));
