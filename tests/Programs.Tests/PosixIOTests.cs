@@ -27,6 +27,7 @@ namespace Programs.Tests
             Assert.Equal(12, device.ReadString(text, text.Capacity));
             Assert.Equal("hello device", text.ToString());
             device.Close();
+            device.Dispose(); // after Close, as a using block does
             Assert.Throws<Exception>(() => device.ReadString(text, text.Capacity));
             Assert.Throws<Exception>(() => Posix.IO.IODevice.Open(path + ".none", Posix.IO.OpenFlags.O_RDONLY));
             File.Delete(path);
@@ -44,6 +45,7 @@ namespace Programs.Tests
                 var text = new StringBuilder(64);
                 Assert.Equal(12, device.ReadString(text, text.Capacity));
                 Assert.Equal("hello device", text.ToString());
+                device.Close(); // then disposed by the using block
             }
             Assert.Throws<Exception>(() => Posix.IO.Libc.IODevice.Open(path + ".none", Posix.IO.Libc.OpenFlags.O_RDONLY));
             File.Delete(path);
