@@ -104,6 +104,11 @@ namespace Core.Tests
             Assert.Equal("memory", map.GetValueForFirstCastableToType(typeof(MemoryStream)));
             Assert.Equal("stream", map.GetValueForFirstCastableToType(typeof(FileStream)));
             Assert.Equal("object", map.GetValueForFirstCastableToType(typeof(string)));
+
+            map.Add(typeof(Exception), "exception");
+            map.Add(typeof(Guid), "guid");
+            map.Add(typeof(InvalidOperationException), "invalid");
+            Assert.Equal("invalid", map.GetValueForFirstCastableToType(typeof(ObjectDisposedException)));
         }
     }
 }
