@@ -79,6 +79,7 @@ namespace Core.Tests
             var order = new List<string>();
             var done = new ManualResetEvent(false);
             var watch = Stopwatch.StartNew();
+            CommandsScheduler.Instance.AddItem(() => { throw new InvalidOperationException("boom"); }, 0); // the later ones still run
             CommandsScheduler.Instance.AddItem(() => { lock (order) order.Add("late"); done.Set(); }, 200);
             CommandsScheduler.Instance.AddItem(() => { lock (order) order.Add("soon"); }, DateTime.Now.AddMilliseconds(50));
 
@@ -108,6 +109,18 @@ namespace Core.Tests
             mutex.LeaveCriticalSection();
             threads.ForEach(t => t.Join(2000));
             Assert.Equal(new[] { 0, 1, 2 }, order);
+
+            // A waiter that is interrupted gives up its place: the mutex stays usable.
+            mutex.EnterCriticalSection();
+            var quitter = new Thread(() => { try { mutex.EnterCriticalSection(); } catch (ThreadInterruptedException) { } });
+            quitter.Start();
+            Thread.Sleep(50);
+            quitter.Interrupt();
+            Assert.True(quitter.Join(2000));
+            mutex.LeaveCriticalSection();
+            var next = new Thread(() => { mutex.EnterCriticalSection(); mutex.LeaveCriticalSection(); }) { IsBackground = true };
+            next.Start();
+            Assert.True(next.Join(2000));
 
             var jobs = new List<int>();
             var executed = new CountdownEvent(4);
