@@ -255,6 +255,20 @@ namespace CashRegister.Tests
         }
 
         [Fact]
+        public void ZReport_CountsEveryReturnReceipt()
+        {
+            using (var conn = DBConnect.Open())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = "insert into CHECKHEAD (SHIFTID, DOCTYPE, ORDERNUM, TOTALSUM) values (7, 0, 1, 10), (7, 1, 2, 5), (7, 1, 3, 4)";
+                cmd.ExecuteNonQuery();
+            }
+            var z = Store.FillZReport(7, new DFSZReport());
+            Assert.Equal(3, z.OrderCount);
+            Assert.Equal(2, z.OrderExpCount);
+        }
+
+        [Fact]
         public void Check_WritesCp1251Xml()
         {
             LogIn("qwerty");
