@@ -54,6 +54,30 @@ namespace SelfCheckout.SecurityScale.Tests
         }
 
         [Fact]
+        public void TwoVoidedCansOfDifferentWeightsAreRecognisedWhenTakenOutTogether()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                Learn(kiosk, Beans, 420);
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                var beans = new List<ReceiptPosition> { Receipt.Position(Beans, 1000, Food()) };
+                foreach (var weight in new[] { 400, 440 })
+                {
+                    kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(beans, PluInputMode.Scanner));
+                    kiosk.Put(weight);
+                    Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"), kiosk.ToString());
+                }
+
+                Assert.Equal(840, kiosk.Context.Transaction.Basket.Weight);
+                kiosk.Strategy.OnRemoveArticle(Guard(), new TransactionArticleRemovedScoStateTransitionTrigger(beans.Concat(beans).ToList()));
+                Assert.Equal("VoidItemsMonitoringState", kiosk.State);
+                kiosk.Put(-840);
+                Assert.True(kiosk.ProbeUntil("UnexpectedWeightChangeMonitoringState"), kiosk.ToString());
+                Assert.Equal(0, kiosk.Context.Transaction.Basket.Weight);
+            }
+        }
+
+        [Fact]
         public void AnItemNotPlacedAsksTheCustomerAndAnUnknownWeightCallsTheAttendantWhoConfirmsItAndItIsLearned()
         {
             using (var kiosk = new Kiosk())
