@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Linq;
+using System.Xml.Linq;
 using Autofac;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Engine.Interfaces;
@@ -80,6 +81,22 @@ namespace SelfCheckout.Plugins.Tests
                 WaitFor(() => revoker.CallCount("Revoke") == 1);
                 Assert.Equal(1, playback.CallCount("Stop"));
                 lock (lights) Assert.Equal(false, lights[lights.Count - 1]);
+            }
+        }
+
+        [Fact]
+        public void WithoutSourcesThePaymentStartsWatchedByNoCamera()
+        {
+            using (var kiosk = new Kiosk("SelfCheckout.SecurityCamera"))
+            {
+                var config = XDocument.Load("Config.xml");
+                config.Descendants("Sources").Remove();
+                config.Save("Config.xml");
+                kiosk.Container.Resolve<ISecurityCameraBeamService>().Subscribe(e => { });
+                kiosk.PluginManager.StartPlugins(kiosk.Container);
+
+                kiosk.StateService.Push(StateChange(ScoStateType.ReceiptPayment, ScoStateTransitionTriggerType.PaymentRequested));
+                Assert.Equal(0, kiosk.AlertService.CallCount("Invoke"));
             }
         }
 
