@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
+using Core.Configuration.Memory;
 using SelfCheckout.Base.Interfaces;
 using SelfCheckout.Devices.Interfaces;
 using SelfCheckout.Devices.Interfaces.Beams;
@@ -93,6 +99,12 @@ namespace SelfCheckout.Devices.Tests
             Assert.Equal(
                 new[] { "CLEAR", "L09=FF0000", "L10=FF0000", "L11=FF0000", "L12=FF0000", "L09=000000", "L10=000000", "L11=000000", "L12=000000" },
                 Lane.Await(() => lane.ComAttendant.Received, r => r.Length >= 9));
+
+            beam.TurnOn(BeamColor.Red);
+            beam.TurnOff(BeamColor.All);
+            Assert.Equal(
+                new[] { "L09=000000", "L10=000000", "L11=000000", "L12=000000" },
+                Lane.Await(() => lane.ComAttendant.Received, r => r.Length >= 25).Skip(21));
         }
 
         [Fact]
@@ -105,6 +117,39 @@ namespace SelfCheckout.Devices.Tests
             Assert.Equal(
                 new[] { "/SwitchOn/PelvitiaBeam/4/0/0", "/SwitchOff/PelvitiaBeam", "/SwitchOn/PelvitiaBeam/0/0/0" },
                 Lane.Await(() => lane.Scoaad.Requests.Where(r => r.Contains("Switch")).ToArray(), r => r.Length >= 3));
+        }
+
+        [Fact]
+        public void PelvitiaLightPoleGoesOnWithItsCommandsWhenTheServiceLeavesOneUnanswered()
+        {
+            var service = new TcpListener(IPAddress.Loopback, 0);
+            service.Start();
+            var connections = new List<TcpClient>();
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    TcpClient client = service.AcceptTcpClient();
+                    lock (connections) connections.Add(client);
+                }
+            });
+            File.WriteAllText("SilentPelvitia.xml", $"<Device><Provides>SilentPelvitia</Provides><ScoaadRestServiceUrl>http://127.0.0.1:{((IPEndPoint)service.LocalEndpoint).Port}/</ScoaadRestServiceUrl>" +
+                "<TimeoutToCheckForResponse>500</TimeoutToCheckForResponse></Device>");
+            var beam = (IBeam)Activator.CreateInstance(typeof(DevicesModule).Assembly.GetType("SelfCheckout.Devices.Beams.BeamPelvitiaRestDevice"), true);
+            beam.Init(new XmlDocumentFileConfigSource("SilentPelvitia.xml").Root);
+            try
+            {
+                beam.TurnOn(BeamColor.Green);
+                beam.TurnOff(BeamColor.Green);
+
+                Assert.Equal(2, Lane.Await(() => { lock (connections) return connections.Count; }, n => n >= 2));
+            }
+            finally
+            {
+                beam.Dispose();
+                service.Stop();
+                lock (connections) connections.ForEach(c => c.Close());
+            }
         }
     }
 }
