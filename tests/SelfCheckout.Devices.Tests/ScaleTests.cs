@@ -95,6 +95,47 @@ namespace SelfCheckout.Devices.Tests
             Assert.Equal(name == "cas" ? ScaleErrorCode.Overload : name == "cat7" ? ScaleErrorCode.WeightBelowMinimum : ScaleErrorCode.BelowMinValue, slot.Driver.GetErrorCode());
         }
 
+        [Fact]
+        public void BizerbaWeighsOnWhenTheScaleRefusesADataRequestWithoutAnError()
+        {
+            lane.Pair("settling", new SettlingBizerbaScale());
+            File.WriteAllText("settling.xml",
+                "<Device><Driver classname='SelfCheckout.Drivers.Scales.BizerbaScaleDriver' assembly='SelfCheckout.Drivers.Scales'>" +
+                "<Port classname='System.IO.Ports.SerialPort' assembly='System'><PortName>pty/settling</PortName><ReadTimeout>1000</ReadTimeout></Port></Driver></Device>");
+            var slot = new ScaleSlot();
+            Autoconf.Assemble(slot, new XmlDocumentFileConfigSource("settling.xml").Root);
+
+            Assert.True(Lane.Await(slot.Driver.BeginWeighing, ok => ok));
+            Assert.Equal(1250, slot.Driver.GetWeight());
+        }
+
+        /// <summary>A Bizerba CSB/DE that, still settling, refuses (NAK) the first data request after a price; its status then reads "00", no error.</summary>
+        private class SettlingBizerbaScale : Device
+        {
+            protected override void Run()
+            {
+                for (bool priced = false; ;)
+                {
+                    if (ReadByte() != 0x04)
+                    {
+                        continue;
+                    }
+                    if (ReadByte() == 0x05)
+                    {
+                        Write(priced ? "\x15" : "\x02" + "02\x1B" + "0\x1B" + "01250\x03");
+                        priced = false;
+                        continue;
+                    }
+                    string code = ((char)ReadByte()).ToString() + (char)ReadByte();
+                    while (ReadByte() != 0x03)
+                    {
+                    }
+                    priced = code == "05";
+                    Write(code == "08" ? "\x02" + "08\x1B" + "00\x03" : "\x06");
+                }
+            }
+        }
+
         /// <summary>Stands in for the 047 Scale device that holds a customer scale driver.</summary>
         public class ScaleSlot
         {
