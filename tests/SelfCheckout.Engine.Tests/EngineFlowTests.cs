@@ -196,5 +196,17 @@ namespace SelfCheckout.Engine.Tests
             // the bagging scale checks the weighed 750 g, not a weight per (int)0.750 = 0 pieces
             WaitFor(() => added?.WeighedArticleData?.CollectedWeight == 750);
         }
+
+        [Fact]
+        public void AVoidOfNoPositionKeepsTheReceiptAndAFailedVoidLeavesTheCashRegisterFree()
+        {
+            var cashRegister = OpenReceiptWith("5900000000024");
+
+            cashRegister.VoidEntries(new VoidEntriesRequest { Filter = position => false });
+            Assert.Equal("Bread", cashRegister.Receipt?.Positions.Single().Article.ArticleName);
+
+            Assert.ThrowsAny<Exception>(() => cashRegister.VoidEntry(new VoidEntryRequest { PositionNumber = 1 }));
+            Assert.NotEqual(global::SelfCheckout.CashRegister.Responses.ErrorType.ScoBusy, cashRegister.GetNfcCardData(new GetNfcCardDataRequest()).ErrorType);
+        }
     }
 }
