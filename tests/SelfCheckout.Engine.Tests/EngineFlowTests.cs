@@ -208,5 +208,20 @@ namespace SelfCheckout.Engine.Tests
             Assert.ThrowsAny<Exception>(() => cashRegister.VoidEntry(new VoidEntryRequest { PositionNumber = 1 }));
             Assert.NotEqual(global::SelfCheckout.CashRegister.Responses.ErrorType.ScoBusy, cashRegister.GetNfcCardData(new GetNfcCardDataRequest()).ErrorType);
         }
+
+        [Fact]
+        public void ACashRegisterMessageWithAnEscapedSpaceIsShown()
+        {
+            string shown = null;
+            dialogs.Screens = (screen, configuration) =>
+            {
+                shown = ((MessageConfiguration)configuration).Message;
+                return System.Threading.Tasks.Task.FromResult<object>((global::SelfCheckout.CashRegister.Entities.BasicOption?)global::SelfCheckout.CashRegister.Entities.BasicOption.Ok);
+            };
+
+            var message = new global::SelfCheckout.CashRegister.Messages.PosMessage { Message = @"Scan\sthe\sreceipt", Recipient = global::SelfCheckout.CashRegister.Messages.Recipient.Customer };
+            Assert.True(container.Resolve<Services.PosMessageService>().ShowMessage(message).Wait(10000));
+            Assert.Equal("Scan the receipt", shown);
+        }
     }
 }
