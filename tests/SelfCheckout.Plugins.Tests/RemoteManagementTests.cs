@@ -135,5 +135,22 @@ namespace SelfCheckout.Plugins.Tests
                 Assert.Equal("OnlyOneOperationAtTheSameTimeAllowed", (string)second["RejectionReason"]);
             }
         }
+
+        [Fact]
+        public void ACommandWhoseStepFailsDoesNotBlockTheNextCommand()
+        {
+            using (var kiosk = new Kiosk("SelfCheckout.RemoteManagement"))
+            {
+                kiosk.StartListener();
+                kiosk.CashRegister.Values["VoidTransaction"] = (Func<object[], object>)(args => throw new InvalidOperationException("the cash register does not answer"));
+                const string voidTransaction = "{2D9B7A64-51C8-4F0E-8B3A-E7149C6D0A25}";
+
+                var posActionId = (string)Put(kiosk, "command/" + voidTransaction, "{'Identity':{'PosOperatorId':'5'}}")["PosAction"]["PosActionId"];
+                var body = "{'Identity':{'PosOperatorId':'5'},'PosActionResponse':{'PosActionId':'" + posActionId + "','Result':0}}";
+                Assert.Throws<WebException>(() => Put(kiosk, "command/" + voidTransaction + "/PosAction/" + posActionId, body));
+
+                Assert.Equal("PosAction", (string)Put(kiosk, "command/" + AgeVerification, "{'Identity':{'PosOperatorId':'5'}}")["Result"]);
+            }
+        }
     }
 }
