@@ -288,5 +288,33 @@ namespace SelfCheckout.Engine.Tests
             public void Clear() => CurrentItem = null;
             public bool Contains(IScreen screen) => CurrentItem == screen;
         }
+
+        [Fact]
+        public void APulsingLightPatternStartedAgainDrivesEachBeamWithOneLoop()
+        {
+            var pattern = new AttendantNotification.Patterns.BeamPattern(new LightPattern { Name = "pulse", PulseInMilliseconds = 50, Lights = { new Light { Color = "Red" } } });
+            var first = new PulsedBeam();
+            var second = new PulsedBeam();
+            pattern.Start(first);
+            pattern.Stop();
+            pattern.Start(first);
+            pattern.Start(second);
+            Thread.Sleep(600);
+            pattern.Stop();
+
+            // each loop keeps its pool thread: the stopped loop has ended, the restarted one pulses each beam
+            Assert.Single(first.TurnOnsByThread.Values.Where(n => n > 1));
+            Assert.Single(second.TurnOnsByThread.Values.Where(n => n > 1));
+        }
+
+        private class PulsedBeam : IBeam
+        {
+            public readonly ConcurrentDictionary<int, int> TurnOnsByThread = new ConcurrentDictionary<int, int>();
+            public void TurnOn(BeamColor beamColor) => TurnOnsByThread.AddOrUpdate(Thread.CurrentThread.ManagedThreadId, 1, (_, n) => n + 1);
+            public void Blink(BeamColor beamColor, int blinkingTimeInMilliseconds) { }
+            public void TurnOff(BeamColor beamColor) { }
+            public void Init(Node node) { }
+            public void Dispose() { }
+        }
     }
 }
