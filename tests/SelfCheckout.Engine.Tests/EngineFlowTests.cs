@@ -196,5 +196,32 @@ namespace SelfCheckout.Engine.Tests
             // the bagging scale checks the weighed 750 g, not a weight per (int)0.750 = 0 pieces
             WaitFor(() => added?.WeighedArticleData?.CollectedWeight == 750);
         }
+
+        [Fact]
+        public void AVoidOfNoPositionKeepsTheReceiptAndAFailedVoidLeavesTheCashRegisterFree()
+        {
+            var cashRegister = OpenReceiptWith("5900000000024");
+
+            cashRegister.VoidEntries(new VoidEntriesRequest { Filter = position => false });
+            Assert.Equal("Bread", cashRegister.Receipt?.Positions.Single().Article.ArticleName);
+
+            Assert.ThrowsAny<Exception>(() => cashRegister.VoidEntry(new VoidEntryRequest { PositionNumber = 1 }));
+            Assert.NotEqual(global::SelfCheckout.CashRegister.Responses.ErrorType.ScoBusy, cashRegister.GetNfcCardData(new GetNfcCardDataRequest()).ErrorType);
+        }
+
+        [Fact]
+        public void ACashRegisterMessageWithAnEscapedSpaceIsShown()
+        {
+            string shown = null;
+            dialogs.Screens = (screen, configuration) =>
+            {
+                shown = ((MessageConfiguration)configuration).Message;
+                return System.Threading.Tasks.Task.FromResult<object>((global::SelfCheckout.CashRegister.Entities.BasicOption?)global::SelfCheckout.CashRegister.Entities.BasicOption.Ok);
+            };
+
+            var message = new global::SelfCheckout.CashRegister.Messages.PosMessage { Message = @"Scan\sthe\sreceipt", Recipient = global::SelfCheckout.CashRegister.Messages.Recipient.Customer };
+            Assert.True(container.Resolve<Services.PosMessageService>().ShowMessage(message).Wait(10000));
+            Assert.Equal("Scan the receipt", shown);
+        }
     }
 }

@@ -49,7 +49,9 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers
                     }
                     catch (Exception ex)
                     {
-                        LogManager.GetLogger(typeof(LoggingHelper)).Debug(ex);
+                        LogManager.GetLogger(typeof(LoggingHelper)).Error(ex);
+                        logger = LogManager.GetLogger(typeof(LoggingHelper));
+                        return logger;
                     }
                     logger = LogManager.GetLogger(RepositoryName, LoggerName) ?? LogManager.GetLogger(typeof(LoggingHelper));
                 }
@@ -69,7 +71,7 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers
                 AppendToFile = true,
                 MaximumFileSize = "5MB",
                 MaxSizeRollBackups = 100,
-                RollingStyle = RollingFileAppender.RollingMode.Date,
+                RollingStyle = RollingFileAppender.RollingMode.Size,
                 Name = "WintecScale373EventAppender",
                 Layout = new PatternLayout("%date{ISO8601} %message%newline")
             };
