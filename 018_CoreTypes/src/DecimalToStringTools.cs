@@ -94,25 +94,7 @@ namespace Core.Types
             // are joined into a decimal with no scale and divided exactly.
             if (b[2] != 0)
             {
-                decimal integer = new decimal(b[0], b[1], b[2], false, 0);
-                for (int i = 0; i < scale; ++i)
-                {
-                    decimal mod = integer % 10;
-                    buffer[index--] = (char)('0' + (int)mod);
-                    integer = (integer - mod) / 10;
-                }
-                if (scale > 0)
-                {
-                    buffer[index--] = decimalSeparator;
-                    if (integer == 0)
-                        buffer[index--] = '0';
-                }
-                while (integer != 0)
-                {
-                    decimal mod = integer % 10;
-                    buffer[index--] = (char)('0' + (int)mod);
-                    integer = (integer - mod) / 10;
-                }
+                index = WriteWideInteger(buffer, index, b, scale, decimalSeparator, scale > 0);
             }
             // A non-zero middle word means the integer does not fit in 32 bits, so the low and
             // middle words are joined into a ulong.
@@ -203,25 +185,7 @@ namespace Core.Types
 
             if (b[2] != 0)
             {
-                decimal integer = new decimal(b[0], b[1], b[2], false, 0);
-                for (int i = 0; i < scale; ++i)
-                {
-                    decimal mod = integer % 10;
-                    buffer[index--] = (char)('0' + (int)mod);
-                    integer = (integer - mod) / 10;
-                }
-                if (scale > 0 || decimalDigits > 0)
-                {
-                    buffer[index--] = decimalSeparator;
-                    if (integer == 0)
-                        buffer[index--] = '0';
-                }
-                while (integer != 0)
-                {
-                    decimal mod = integer % 10;
-                    buffer[index--] = (char)('0' + (int)mod);
-                    integer = (integer - mod) / 10;
-                }
+                index = WriteWideInteger(buffer, index, b, scale, decimalSeparator, scale > 0 || decimalDigits > 0);
             }
             else if (b[1] != 0)
             {
@@ -293,6 +257,35 @@ namespace Core.Types
                 buffer[index--] = '-';
 
             return new string(buffer, index + 1, 64 - index - 1);
+        }
+
+        /// <summary>
+        /// Writes an integer that does not fit in 64 bits (all three words joined into a decimal
+        /// with no scale and divided exactly) backwards from index: scale fractional digits, the
+        /// separator when asked for, then the whole part. Returns the next free index.
+        /// </summary>
+        private static int WriteWideInteger(char[] buffer, int index, int[] b, int scale, char decimalSeparator, bool withSeparator)
+        {
+            decimal integer = new decimal(b[0], b[1], b[2], false, 0);
+            for (int i = 0; i < scale; ++i)
+            {
+                decimal mod = integer % 10;
+                buffer[index--] = (char)('0' + (int)mod);
+                integer = (integer - mod) / 10;
+            }
+            if (withSeparator)
+            {
+                buffer[index--] = decimalSeparator;
+                if (integer == 0)
+                    buffer[index--] = '0';
+            }
+            while (integer != 0)
+            {
+                decimal mod = integer % 10;
+                buffer[index--] = (char)('0' + (int)mod);
+                integer = (integer - mod) / 10;
+            }
+            return index;
         }
     }
 }
