@@ -103,7 +103,7 @@ namespace SelfCheckout.SecurityScale.Helpers
         public void Visit(SecurityScaleReceiptItemAddingEvent @event)
         {
             var sb = new StringBuilder();
-            sb.AppendFormat(GetFormatted(GetResource(@event.GetType().Name),
+            sb.Append(GetFormatted(GetResource(@event.GetType().Name),
                 FormattersHelper.GetAsString(@event.Article, @event.Plu, @event.Quantity, 0)));
            
             AsHumanReadableMessage = sb.ToString();
@@ -112,7 +112,7 @@ namespace SelfCheckout.SecurityScale.Helpers
         public void Visit(SecurityScaleReceiptItemAddedEvent @event)
         {
             var sb = new StringBuilder();
-            sb.AppendFormat(GetFormatted(GetResource(@event.GetType().Name),
+            sb.Append(GetFormatted(GetResource(@event.GetType().Name),
                 FormattersHelper.GetAsString(@event.Article, @event.Plu, @event.Quantity, 0)));
             AsHumanReadableMessage = sb.ToString();
         }
@@ -120,14 +120,14 @@ namespace SelfCheckout.SecurityScale.Helpers
         public void Visit(SecurityScaleAbandonReceiptAddItemEvent @event)
         {
             var sb = new StringBuilder();
-            sb.AppendFormat(GetFormatted(GetResource(@event.GetType().Name), FormattersHelper.GetAsString(@event.Article, @event.Plu, @event.Quantity, 0)));
+            sb.Append(GetFormatted(GetResource(@event.GetType().Name), FormattersHelper.GetAsString(@event.Article, @event.Plu, @event.Quantity, 0)));
             AsHumanReadableMessage = sb.ToString();
         }
 
         public void Visit(SecurityScaleReceiptItemsRemovingEvent @event)
         {
             var sb = new StringBuilder();
-            sb.AppendFormat(GetFormatted(GetResource(@event.GetType().Name),
+            sb.Append(GetFormatted(GetResource(@event.GetType().Name),
                 string.Join("; ",
                             @event.Items.Select(
                                 i => FormattersHelper.GetAsString(i.Article, i.Plu, i.Quantity, 0)))));
@@ -138,7 +138,7 @@ namespace SelfCheckout.SecurityScale.Helpers
         public void Visit(SecurityScaleReceiptItemRemovedEvent @event)
         {
             var sb = new StringBuilder();
-            sb.AppendFormat(GetFormatted(GetResource(@event.GetType().Name), FormattersHelper.GetAsString(@event.Article, @event.Plu, @event.Quantity, 0)));
+            sb.Append(GetFormatted(GetResource(@event.GetType().Name), FormattersHelper.GetAsString(@event.Article, @event.Plu, @event.Quantity, 0)));
             AsHumanReadableMessage = sb.ToString();
         }
 
@@ -185,7 +185,7 @@ namespace SelfCheckout.SecurityScale.Helpers
             var sb = new StringBuilder();
             sb.AppendFormat(GetResource(@event.GetType().Name + ".Line1"));
             sb.AppendLine();
-            sb.AppendFormat(GetFormatted(GetResource(@event.GetType().Name + ".Line2"), @event.Article.ArticleName));
+            sb.Append(GetFormatted(GetResource(@event.GetType().Name + ".Line2"), @event.Article.ArticleName));
            
             AsHumanReadableMessage = sb.ToString();
         }
