@@ -8,7 +8,7 @@ namespace SelfCheckout.SecurityScale.Interactions
     {
         public static string GetAsString(this IEnumerable<OperationError> errors)
         {
-            return string.Format(string.Join("\n", errors.Select(e => e.ErrorText)));
+            return string.Join("\n", errors.Select(e => e.ErrorText));
         }
     }
 }
