@@ -138,7 +138,14 @@ namespace SelfCheckout.SecurityScale.Interactions
                 Log.Debug(String.Format("EFFICIENCY-TEST: created screen {0} after {1} seconds [{2} milliseconds]",
                                         "CustomerSecurityScalePanelViewModel", duration.TotalSeconds, duration.TotalMilliseconds));
 
-                Execute.BeginOnUIThread(() => navigationService.NavigateTo(customerViewModel));
+                var createdViewModel = customerViewModel;
+                Execute.BeginOnUIThread(() =>
+                {
+                    if (customerViewModel == createdViewModel)
+                    {
+                        navigationService.NavigateTo(createdViewModel);
+                    }
+                });
             }
 
             public void CloseMessage()
