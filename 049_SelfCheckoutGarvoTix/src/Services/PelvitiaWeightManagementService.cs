@@ -350,9 +350,8 @@ namespace SelfCheckout.GarvoTix.Services
 
 		public void RequestWeights(string itemCode)
 		{
-			// Resolves to the private loader, so this reads the device directly, bypassing both
-			// the cache and the pending patches, and pushes the result to subscribers.
-			var item = GetSecurityScaleItem(new SecurityScaleItemKey(itemCode));
+			// Reads through the cache with the pending patches applied, and pushes the result to subscribers.
+			var item = GetSecurityScaleItem(itemCode);
 			getWeightsObservers.OnNext(item);
 		}
 

@@ -148,7 +148,7 @@ namespace SelfCheckout.SecurityScale.Pelvitia
 
         public void RequestWeights(string itemCode)
         {
-            var securityScaleItem = GetSecurityScaleItem(new SecurityScaleItemKey(itemCode));
+            var securityScaleItem = GetSecurityScaleItem(itemCode);
             getWeightsObservers.OnNext(securityScaleItem);
         }
 
