@@ -227,11 +227,11 @@ namespace SelfCheckout.SecurityScale
 
                 var itemRemovalMeasurer = new SecurityScaleMeasures.WithdrawnItemPerformanceIndicatorNotifier(eventAggregator);
                 itemRemovalMeasurer.StartMeasure();
-                itemRemovalMeasurer.EndMeasure();
 
                 if (!QualifiersHelper.IsSecurityScaleCheckRequiredOnRemove(transitionTrigger.RemovedPositions))
                 {
                     securityScaleContext.ScoStateRemoveTaskCompletionSignaler?.Dispose();
+                    itemRemovalMeasurer.EndMeasure();
                     return;
                 }
 
@@ -246,6 +246,7 @@ namespace SelfCheckout.SecurityScale
                         ).ToList(),
                     RemovalReason = string.Empty
                 });
+                itemRemovalMeasurer.EndMeasure();
             }
         }
 
