@@ -414,7 +414,13 @@ namespace SelfCheckout.SecurityScale
                         currentState = States.HalfOpen;
                         break;
                     case States.HalfOpen:
-                    securityScaleService.weighingController.GetCurrentWeight();
+                    try
+                    {
+                        securityScaleService.weighingController.GetCurrentWeight();
+                    }
+                    catch (Exception)
+                    {
+                    }
                     currentState = States.Closed;
                         break;
                     case States.Closed:
