@@ -27,7 +27,7 @@ namespace SelfCheckout.SecurityScale.ViewModels.CustomerCommands
             this.customerOwnBagProcessingBehavior = customerOwnBagProcessingBehavior;
 
             customerOwnBagProcessingBehavior
-                .CombineLatest(cashRegisterService.AsObservable(), (behavior, cr) => true)
+                .CombineLatest(cashRegisterService.AsObservable(), (behavior, cr) => new object())
                 .DistinctUntilChanged()
                 .Throttle(TimeSpan.FromMilliseconds(150))
                 .Subscribe(
