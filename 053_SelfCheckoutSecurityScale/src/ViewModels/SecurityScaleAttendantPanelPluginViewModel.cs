@@ -74,7 +74,7 @@ namespace SelfCheckout.SecurityScale.ViewModels
                         .Select((eh, idx) =>
                         {
                             securityScaleEventViewModelFactory.SetNotifyAfterExecutionObserver(() => Host.TryClose());
-                            securityScaleEventViewModelFactory.SetIsLastEventHistory((securityScaleService.EventHistory.Count() - (lastIndexOfReconciled + 1)) == idx + 1);
+                            securityScaleEventViewModelFactory.SetIsLastEventHistory(securityScaleService.EventHistory.Skip(lastIndexOfReconciled + 1).Count(e => !(e is SecurityScaleItemManipulatingEvent)) == idx + 1);
                             securityScaleEventViewModelFactory.SetReceiptPositionsViewModel(Host.ReceiptDto?.Positions);
                             eh.Accept(securityScaleEventViewModelFactory);
 
