@@ -255,6 +255,13 @@ namespace SelfCheckout.SecurityScale.ViewModels
             {
                 eventService.UnregisterTemporaryEventHandler(learningModeBarcodeEnteredEventHandler);
                 subscriptionWeights.Dispose();
+
+                var subscr = subscription;
+                subscription = null;
+                if (subscr != null)
+                {
+                    subscr.Dispose();
+                }
             }
         }
 
