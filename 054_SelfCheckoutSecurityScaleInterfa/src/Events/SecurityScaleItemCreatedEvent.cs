@@ -14,7 +14,7 @@ namespace SelfCheckout.SecurityScale.Interfaces.Events
         {
             Quantity = quantity;
             Weight = weight;
-            Tolerance = tolerance <= 0 ? (int?)tolerance : null;
+            Tolerance = tolerance > 0 ? (int?)tolerance : null;
             IsLightItem = isLightItem;
         }
 
