@@ -74,7 +74,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.Services
 
             client.ClearHandlers();
 
-            client.Timeout = Int32.MaxValue;
+            client.Timeout = 0; // 0 leaves the library's default request timeout in place
 
             client.AddHandler("application/json", new JsonDeserializer());
 
