@@ -75,7 +75,9 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
             Task.WaitAll(tasks.ToArray());
 
             promiseAdd?.Dispose();
+            promiseAdd = null;
             promise?.Dispose();
+            promise = null;
             addingEventSubscription?.Dispose();
             eventSubscription?.Dispose();
         }
