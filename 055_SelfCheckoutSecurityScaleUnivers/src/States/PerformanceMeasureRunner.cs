@@ -51,6 +51,7 @@ internal class PerformanceMeasureRunner
             this.promise.Cancel();
             Task.WaitAll(new[] { this.future });
             this.promise.Dispose();
+            this.promise = null;
         }
 
         if (this.performanceNotifier != null && this.performanceNotifier.IsMeasureStarted())
