@@ -47,7 +47,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
 		public override void ConfirmScalesWeight()
 		{
-			var weightDif = Math.Abs(LastWeightChangedEventArgs.CurrentWeight - Basket.Weight);
+			var weightDif = LastWeightChangedEventArgs.CurrentWeight - Basket.Weight;
 			Basket.AddUnrelatedWeight(weightDif);
 		}
 
