@@ -33,9 +33,15 @@ namespace SelfCheckout.Tools.Hardware
 		{
 			try
 			{
-				foreach (var mo in searcher.Get())
+				using (var results = searcher.Get())
 				{
-					return mo[attributeName].ToString();
+					foreach (var mo in results)
+					{
+						using (mo)
+						{
+							return mo[attributeName].ToString();
+						}
+					}
 				}
 				return string.Empty;
 			}
