@@ -20,7 +20,7 @@ namespace SelfCheckout.Tools
         {
             return sequence
                 .Select(item => item.GetHashCode())
-                .Aggregate((total, nextCode) => total ^ nextCode);
+                .Aggregate(0, (total, nextCode) => total ^ nextCode);
         }
     }
 }
