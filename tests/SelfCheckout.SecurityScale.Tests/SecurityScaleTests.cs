@@ -194,6 +194,24 @@ namespace SelfCheckout.SecurityScale.Tests
             }
         }
 
+        [Fact]
+        public void TheAttendantPanelDescribesAPendingItemWhoseNameHasABrace()
+        {
+            using (var kiosk = new Kiosk())
+            {
+                Engine.Localization.TranslationSource.ResManager.AddString("Adding the item: {0}.", "SecurityScale.EventDescription.SecurityScaleReceiptItemAddingEvent", Engine.Localization.TranslationSource.Instance.CurrentCulture);
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                var beans = new Article(1, "Beans {bio}", ProductTypeCode.Food, "pcs", false, "", 0, 0, 0, false, false, 0, false, 199, string.Empty, false, false, 199);
+                kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(new List<ReceiptPosition> { Receipt.Position(Beans, 1000, beans) }, PluInputMode.Scanner));
+
+                Fake session;
+                var panel = new Engine.ViewModels.AttendantPanelViewModel(Fake.Of<Engine.Interfaces.AttendantServices.IAttendantSession>(out session),
+                    new[] { kiosk.Container.Resolve<ViewModels.SecurityScaleAttendantPanelPluginViewModel>() }, kiosk.Container.Resolve<CashRegister.LorleRelRegisterService>());
+                var scale = panel.Items.OfType<ViewModels.SecurityScaleAttendantPanelPluginViewModel>().Single();
+                Assert.StartsWith("Adding the item: Beans {bio} (PLU = " + Beans, scale.EventHistory.First().ErrorMessage);
+            }
+        }
+
         internal static void Learn(Kiosk kiosk, string plu, int weight)
         {
             new System.Net.WebClient().UploadString(kiosk.Learning.Url + "v1/weight/commit/" + plu + "/" + weight + "/1", "PUT", string.Empty);
