@@ -212,6 +212,25 @@ namespace SelfCheckout.SecurityScale.Tests
             }
         }
 
+        [Fact]
+        public void AfterTheAttendantClearsAnItemsWeightsThePanelStillOffersTheNewestEventsCommands()
+        {
+            using (var kiosk = new Kiosk(garvoTix: true))
+            {
+                new System.Net.WebClient().DownloadString(kiosk.Scoaad.Url + "StoreWeight/" + Beans + "/410/1");
+                kiosk.Container.Resolve<ViewModels.Commands.ClearAllWeightsCommand>().Execute(Beans);
+                kiosk.Strategy.OnTransactionOpened(Guard(), new GenericScoStateTransitionTrigger(ScoStateTransitionTriggerType.TransactionOpened));
+                kiosk.Strategy.OnAddArticle(Guard(), new TransactionArticleAddedScoStateTransitionTrigger(new List<ReceiptPosition> { Receipt.Position(Beans, 1000, Food()) }, PluInputMode.Scanner));
+
+                Fake session;
+                var panel = new Engine.ViewModels.AttendantPanelViewModel(Fake.Of<Engine.Interfaces.AttendantServices.IAttendantSession>(out session),
+                    new[] { kiosk.Container.Resolve<ViewModels.SecurityScaleAttendantPanelPluginViewModel>() }, kiosk.Container.Resolve<CashRegister.LorleRelRegisterService>());
+                var newest = panel.Items.OfType<ViewModels.SecurityScaleAttendantPanelPluginViewModel>().Single().EventHistory.First();
+                Assert.IsType<SecurityScaleReceiptItemAddingEvent>(newest.Event);
+                Assert.NotEmpty(newest.AvailableCommands);
+            }
+        }
+
         internal static void Learn(Kiosk kiosk, string plu, int weight)
         {
             new System.Net.WebClient().UploadString(kiosk.Learning.Url + "v1/weight/commit/" + plu + "/" + weight + "/1", "PUT", string.Empty);
