@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using CashRegister.Base.Interfaces;
+using SelfCheckout.CashRegister;
 using SelfCheckout.CashRegister.Entities;
 using SelfCheckout.Devices.Interfaces.Scales;
+using SelfCheckout.Engine.Services.Interfaces;
+using SelfCheckout.Engine.ViewModels.Tools;
 using SelfCheckout.SecurityScale.Interfaces;
 using SelfCheckout.SecurityScale.Interfaces.Controllers.Entities;
 using SelfCheckout.SecurityScale.Interfaces.Events;
@@ -120,6 +124,28 @@ namespace SelfCheckout.SecurityScale.Tests
 
                 lane.Scale.SetErrorCode(ScaleErrorCode.GeneralError);
                 Assert.True(SpinWait.SpinUntil(() => { try { controller.GetCurrentWeight(); return false; } catch (SecurityScaleDeviceError e) { return e.Errors.Single().ErrorCode == (int)ScaleErrorCode.GeneralError; } }, 5000));
+            }
+        }
+
+        [Fact]
+        public void AScaleThatStaysFaultyCallsTheAttendantOnTheThirdFailedRead()
+        {
+            using (var lane = new Lane())
+            {
+                var service = new SecurityScaleService(new WeighingController(Fake.Of<ISecurityScaleStateMachine>(out _), lane.Monitor), lane.Context,
+                    Fake.Of<LorleRelRegisterService>(out _), Fake.Of<IEventService>(out _), new TaskExecutor());
+                var read = new BlockingCollection<ScaleErrorCode>();
+                using (lane.Monitor.Subscribe(e => read.Add(e.Error)))
+                {
+                    lane.Scale.SetErrorCode(ScaleErrorCode.GeneralError);
+                    Assert.True(Scale.WaitFor(read, e => e == ScaleErrorCode.GeneralError));
+                }
+
+                service.GetCurrentWeight();
+                service.GetCurrentWeight();
+                Assert.Empty(lane.Context.Fired);
+                service.GetCurrentWeight();
+                Assert.Equal(SecurityScaleStateTrigger.AssistanceRequired, lane.Context.Fired.Single().Item1);
             }
         }
 
