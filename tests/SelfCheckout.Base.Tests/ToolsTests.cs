@@ -44,5 +44,11 @@ namespace SelfCheckout.Base.Tests
 
             Assert.Equal(new[] { "no scale", "2 x no scale", "timeout" }, lines);
         }
+
+        [Fact]
+        public void AnEmptyListHashesToZero()
+        {
+            Assert.Equal(0, new List<string>().GetListHashCode());
+        }
     }
 }
