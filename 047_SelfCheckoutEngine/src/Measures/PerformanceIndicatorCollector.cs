@@ -6,6 +6,7 @@
  * timer callback reads it.
  */
 using System.Collections.Generic;
+using System.Linq;
 using System.Timers;
 using log4net;
 using SelfCheckout.Engine.Interfaces;
@@ -54,20 +55,23 @@ namespace SelfCheckout.Engine.Measures
             PerformanceIndicator existing;
             // An existing entry with the same name is replaced by the sum, e.g. stored (10 s, 2)
             // plus incoming (5 s, 1) becomes (15 s, 3); a new name is stored as given.
-            if (collected.TryGetValue(pi.Name, out existing))
+            lock (collected)
             {
-                collected[pi.Name] = existing + pi;
-                return;
-            }
+                if (collected.TryGetValue(pi.Name, out existing))
+                {
+                    collected[pi.Name] = existing + pi;
+                    return;
+                }
 
-            collected[pi.Name] = pi;
+                collected[pi.Name] = pi;
+            }
         }
 
         public IEnumerable<PerformanceIndicator> GetAll()
         {
-            // Returns the live value collection, not a copy; enumerating it while Put changes the
-            // dictionary throws InvalidOperationException.
-            return collected.Values;
+            // Returns a copy, so that the timer and other readers can enumerate it while Put runs.
+            lock (collected)
+                return collected.Values.ToList();
         }
 
         private void OnElapsedTime(object source, ElapsedEventArgs e)
