@@ -10,7 +10,7 @@ namespace SelfCheckout.SecurityScale.Alerts
     {
         private readonly IObservable<SecurityScaleEvent> eventsStream;
 
-        public string AlertId => "SecurityWeightUnexpectedChange";
+        public string AlertId => SecurityScaleAlertRepository.SecurityWeightUnexpectedChange;
 
         public IAlertRevoker Create(Alert alert, IRevokedAlertDisposer revokedAlertDisposer)
         {

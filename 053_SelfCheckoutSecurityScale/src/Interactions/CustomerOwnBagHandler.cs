@@ -35,7 +35,7 @@ namespace SelfCheckout.SecurityScale.Interactions
             {
                 if (@event.IsMaxBagWeightExceeded)
                 {
-                    var alert = SecurityScaleAlertRepository.CreateAlertFrom("CustomerOwnBagTooHeavy", @event);
+                    var alert = SecurityScaleAlertRepository.CreateAlertFrom(SecurityScaleAlertRepository.CustomerOwnBagTooHeavy, @event);
                     alertService.Invoke(alert);
                     eventAggregator.PublishCustomerEvent("SecurityScaleMessage.CustomerOwnBagConfirmationState.TooHeavy");
                 }

@@ -20,7 +20,7 @@ namespace SelfCheckout.SecurityScale.Interactions
                     return;
                 }
 
-                var alert = SecurityScaleAlertRepository.CreateAlertFrom("SecurityWeightMismatch", data);
+                var alert = SecurityScaleAlertRepository.CreateAlertFrom(SecurityScaleAlertRepository.SecurityWeightMismatch, data);
                 alertService.Invoke(alert);
             });
         }

@@ -24,7 +24,7 @@ namespace SelfCheckout.SecurityScale.Interactions
                     }
                     if (!customerOwnBagProcessingBehavior.IsProcessing)
                     {
-                        var alert = SecurityScaleAlertRepository.CreateAlertFrom("SecurityWeightUnexpectedChange", data);
+                        var alert = SecurityScaleAlertRepository.CreateAlertFrom(SecurityScaleAlertRepository.SecurityWeightUnexpectedChange, data);
                         alertService.Invoke(alert);
                         SelfCheckout.SecurityScale.Interfaces.Interactions.EventsHelper.PublishCustomerEvent(eventAggregator, data);
                     }
