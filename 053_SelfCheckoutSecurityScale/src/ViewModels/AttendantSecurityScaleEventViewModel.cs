@@ -14,7 +14,7 @@ using SelfCheckout.SecurityScale.ViewModels.Commands;
 
 namespace SelfCheckout.SecurityScale.ViewModels
 {
-    [NavigationTarget("AttendantSecurityScale")]
+    [NavigationTarget(SecurityScaleNavigationTargets.AttendantSecurityScale)]
     internal class AttendantSecurityScaleEventViewModel : Conductor<IScreen>.Collection.AllActive
     {
         public class CommandEndingWithScreenCloseViewModel : ICommand

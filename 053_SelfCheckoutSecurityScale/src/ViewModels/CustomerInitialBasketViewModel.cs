@@ -4,7 +4,7 @@ using System;
 
 namespace SelfCheckout.SecurityScale.ViewModels
 {
-    [NavigationTarget("CustomerInitialBasket")]
+    [NavigationTarget(SecurityScaleNavigationTargets.CustomerInitialBasket)]
     internal class CustomerInitialBasketViewModel : Screen
     {
         public delegate CustomerInitialBasketViewModel Factory(Action onConfirm, Action onCancel, CustomerInitialBasketProcessingBehavior customerInitialBasketProcessingBehavior);

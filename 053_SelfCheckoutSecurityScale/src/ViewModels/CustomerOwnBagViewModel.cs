@@ -6,7 +6,7 @@ using SelfCheckout.Engine.ViewModels.Tools;
 
 namespace SelfCheckout.SecurityScale.ViewModels
 {
-    [NavigationTarget("CustomerOwnBag")]
+    [NavigationTarget(SecurityScaleNavigationTargets.CustomerOwnBag)]
     internal class CustomerOwnBagViewModel : Screen
     {
         public delegate CustomerOwnBagViewModel Factory(Action onConfirm, Action onCancel, CustomerOwnBagProcessingBehavior customerOwnBagProcessingBehavior, CustomerOwnBagProcessingBehavior.ProcessingType executionReason);

@@ -6,7 +6,7 @@ using SelfCheckout.Engine.Localization;
 
 namespace SelfCheckout.SecurityScale.ViewModels
 {
-    [NavigationTarget("CustomerSecurityScale")]
+    [NavigationTarget(SecurityScaleNavigationTargets.CustomerSecurityScale)]
     internal class CustomerSecurityScalePanelViewModel : Conductor<IScreen>.Collection.AllActive
     {
         private DisplayMessage displayMessage;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace SelfCheckout.SecurityScale.ViewModels
 {
-    [NavigationTarget("WeightManagementManualCodeEntry")]
+    [NavigationTarget(SecurityScaleNavigationTargets.WeightManagementManualCodeEntry)]
     internal class WeightManagementManualCodeEntryViewModel : Screen
     {
         private const int MaxCodeLength = 40;
