@@ -154,13 +154,13 @@ namespace SelfCheckout.SecurityScale.UniversalController.Services
             // we wait for the result, but we will wait a maximum amount of time. see IsWeightAcceptableResponseTimeoutInMilliseconds
             var isWeightAcceptableQueue = new BlockingQueue<IsWeightAcceptableResult>();
 
-            var result = pendingRequest.Item4.Task.ToObservable().Amb(Observable.Timer(TimeSpan.FromMilliseconds(IsWeightAcceptableResponseTimeoutInMilliseconds)).Select(a => new IsWeightAcceptableResult(false, 0))).Subscribe(a => { isWeightAcceptableQueue.Put(a); });
+            var subscription = pendingRequest.Item4.Task.ToObservable().Amb(Observable.Timer(TimeSpan.FromMilliseconds(IsWeightAcceptableResponseTimeoutInMilliseconds)).Select(a => new IsWeightAcceptableResult(false, 0))).Subscribe(a => { isWeightAcceptableQueue.Put(a); });
 
-            var result2 = isWeightAcceptableQueue.Get();
+            var result = isWeightAcceptableQueue.Get();
 
-            result.Dispose();
+            subscription.Dispose();
 
-            return result2;
+            return result;
 
         }
 
