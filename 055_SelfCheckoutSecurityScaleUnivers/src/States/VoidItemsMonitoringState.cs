@@ -179,7 +179,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
 
         private void AssureReceiptItemRemovedEventSelected(ISecurityScaleContext context)
         {
-            var falisifiedReceiptItemsRemovedEventIndex = context.Transaction
+            var receiptItemsRemovingEventInfo = context.Transaction
                 .GetHistory()
                 .Select(
                     (eh, idx) => new
@@ -189,7 +189,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                     }
              ).Last(a => a.eh is SecurityScaleReceiptItemsRemovingEvent);
 
-            itemsRemovingEvent = (SecurityScaleReceiptItemsRemovingEvent)falisifiedReceiptItemsRemovedEventIndex.eh;
+            itemsRemovingEvent = (SecurityScaleReceiptItemsRemovingEvent)receiptItemsRemovingEventInfo.eh;
         }
 
         private void PrepareVarietyOfExpectedWeightChanges(ISecurityScaleContext context)
