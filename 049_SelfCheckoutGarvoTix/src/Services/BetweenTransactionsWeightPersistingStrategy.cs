@@ -10,19 +10,19 @@ namespace SelfCheckout.GarvoTix.Services
     {
         private readonly List<Request> requests = new List<Request>();
 
-        private CancellationTokenSource tcs;
+        private CancellationTokenSource storeCancellation;
 
         public BetweenTransactionsWeightPersistingStrategy(IObservable<ScoStateChange> scoStateService)
         {
             scoStateService.Subscribe(async (ScoStateChange change) =>
             {
-                if (change is ScoStateActivation && change.TransitionTrigger.IsTransactionClosedTrigger() && tcs == null)
+                if (change is ScoStateActivation && change.TransitionTrigger.IsTransactionClosedTrigger() && storeCancellation == null)
                 {
-                    tcs = new CancellationTokenSource();
-                    var t = Task.Run(() => InternalStore(tcs.Token));
+                    storeCancellation = new CancellationTokenSource();
+                    var t = Task.Run(() => InternalStore(storeCancellation.Token));
                     try
                     {
-                        using (tcs)
+                        using (storeCancellation)
                         {
                             await t;
                         }
@@ -32,12 +32,12 @@ namespace SelfCheckout.GarvoTix.Services
                         /* continue */
                     }
 
-                    tcs = null;
+                    storeCancellation = null;
                 }
 
                 if (change is ScoStateActivation && change.TransitionTrigger.IsTransactionOpenedTrigger())
                 {
-                    tcs?.Cancel();
+                    storeCancellation?.Cancel();
                 }
             });
         }
