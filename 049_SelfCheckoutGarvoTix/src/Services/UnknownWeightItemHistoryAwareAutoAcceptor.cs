@@ -58,8 +58,8 @@ namespace SelfCheckout.GarvoTix.Services
 
         private bool IsUnknownWeightInNeighbourhoodOfCentralWeight(int unknownWeight, decimal averageWeight)
         {
-            return (decimal) unknownWeight >= averageWeight - (decimal) config.WeightTolerance &&
-                   (decimal) unknownWeight <= averageWeight + (decimal) config.WeightTolerance;
+            return unknownWeight >= averageWeight - config.WeightTolerance &&
+                   unknownWeight <= averageWeight + config.WeightTolerance;
         }
 
         private int CalculateMedian(IEnumerable<decimal> data)
