@@ -70,10 +70,10 @@ namespace SelfCheckout.SecurityScale.UniversalController
                 {
                     try
                     {
-                        var num = scale?.GetWeight();
-                        if (num.HasValue)
+                        var weight = scale?.GetWeight();
+                        if (weight.HasValue)
                         {
-                            ProcessNewWeight(num.Value);
+                            ProcessNewWeight(weight.Value);
                         }
                     }
                     catch (ScaleException ex)
