@@ -71,7 +71,7 @@ namespace SelfCheckout.SecurityScale.UniversalController
 
         private void MoveToNoActivityState([NotNull] ISecurityScaleContext context)
         {
-            Fire(context, SecurityScaleStateTrigger.NoActivity, (SecurityScaleEvent)null);
+            Fire(context, SecurityScaleStateTrigger.NoActivity, null);
         }
 
         private void Fire([NotNull] ISecurityScaleContext context, SecurityScaleStateTrigger trigger, SecurityScaleEvent @event = null)
