@@ -95,16 +95,16 @@ namespace SelfCheckout.GarvoTix.States
 
         private UnexpectedWeightChangeClearedResult CheckForUnexpectedWeightChangeCleared()
         {
-            var device = SecurityScaleDevice.CheckForUnexpectedWeightChangeCleared();
+            var operationResult = SecurityScaleDevice.CheckForUnexpectedWeightChangeCleared();
             return new UnexpectedWeightChangeClearedResult
                        {
-                           OperationState = (OperationResult.OperationStateType)device.OperationState,
-                           Errors = SelfCheckout.GarvoTix.Helpers.Converters.Convert(device.Errors),
-                           Status = (OperationResult.OperationStatusType)device.Status,
-                           OverloadStatus = (OperationResult.ScalesOverloadStatus)device.OverloadStatus,
-                           StayToOverload = device.StayToOverload,
-                           Weight = device.Weight,
-                           OriginalWeight = device.OriginalWeight
+                           OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
+                           Errors = SelfCheckout.GarvoTix.Helpers.Converters.Convert(operationResult.Errors),
+                           Status = (OperationResult.OperationStatusType)operationResult.Status,
+                           OverloadStatus = (OperationResult.ScalesOverloadStatus)operationResult.OverloadStatus,
+                           StayToOverload = operationResult.StayToOverload,
+                           Weight = operationResult.Weight,
+                           OriginalWeight = operationResult.OriginalWeight
                        };
         }
 
@@ -155,14 +155,14 @@ namespace SelfCheckout.GarvoTix.States
         {
             ReadWeightResult result;
 
-            var device = SecurityScaleDevice.GetCurrentBagScaleWeight();
+            var operationResult = SecurityScaleDevice.GetCurrentBagScaleWeight();
             result = new ReadWeightResult
                          {
-                             OperationState = (OperationResult.OperationStateType)device.OperationState,
-                             Errors = Converters.Convert(device.Errors),
-                             OverloadStatus = (OperationResult.ScalesOverloadStatus)device.OverloadStatus,
-                             StayToOverload = device.StayToOverload,
-                             Weight = device.Weight
+                             OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
+                             Errors = Converters.Convert(operationResult.Errors),
+                             OverloadStatus = (OperationResult.ScalesOverloadStatus)operationResult.OverloadStatus,
+                             StayToOverload = operationResult.StayToOverload,
+                             Weight = operationResult.Weight
                          };
 
             return result;

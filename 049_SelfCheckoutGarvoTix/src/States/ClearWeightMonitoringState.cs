@@ -102,12 +102,12 @@ namespace SelfCheckout.GarvoTix.States
 
         private ZeroWeightResult CheckForZeroWeight()
         {
-            var device = SecurityScaleDevice.IsZero();
+            var operationResult = SecurityScaleDevice.IsZero();
             return new ZeroWeightResult
                        {
-                           OperationState = (OperationResult.OperationStateType)device.OperationState,
-                           Errors = SelfCheckout.GarvoTix.Helpers.Converters.Convert(device.Errors),
-                           Status = (OperationResult.OperationStatusType)device.Status
+                           OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
+                           Errors = SelfCheckout.GarvoTix.Helpers.Converters.Convert(operationResult.Errors),
+                           Status = (OperationResult.OperationStatusType)operationResult.Status
                        };
         }
 

@@ -80,12 +80,12 @@ namespace SelfCheckout.GarvoTix.States
 
         private ZeroWeightResult CheckForZeroWeight()
         {
-            var device = SecurityScaleDevice.IsZero();
+            var operationResult = SecurityScaleDevice.IsZero();
             return new ZeroWeightResult
                        {
-                           OperationState = (OperationResult.OperationStateType)device.OperationState,
-                           Errors = Converters.Convert(device.Errors),
-                           Status = (OperationResult.OperationStatusType)device.Status
+                           OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
+                           Errors = Converters.Convert(operationResult.Errors),
+                           Status = (OperationResult.OperationStatusType)operationResult.Status
                        };
         }
     }
