@@ -153,10 +153,8 @@ namespace SelfCheckout.GarvoTix.States
 
         private ReadWeightResult GetCurrentBagScaleWeight()
         {
-            ReadWeightResult result;
-
             var operationResult = SecurityScaleDevice.GetCurrentBagScaleWeight();
-            result = new ReadWeightResult
+            return new ReadWeightResult
                          {
                              OperationState = (OperationResult.OperationStateType)operationResult.OperationState,
                              Errors = Converters.Convert(operationResult.Errors),
@@ -164,8 +162,6 @@ namespace SelfCheckout.GarvoTix.States
                              StayToOverload = operationResult.StayToOverload,
                              Weight = operationResult.Weight
                          };
-
-            return result;
         }
 
         private PerformanceIndicatorNotifier CreateUnexpectedIncreasePerformanceIndicatorNotifier()
