@@ -377,7 +377,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
             client.ClearHandlers();
             client.Timeout = int.MaxValue;
             client.AddHandler("application/json", new JsonDeserializer());
-            var rouds = this.configuration.RestServiceConnectionTries;
+            var connectionTries = this.configuration.RestServiceConnectionTries;
 
             var counter = 0;
             while (true)
@@ -390,7 +390,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
                     var end = DateTime.Now;
                     var message = string.Concat(
                         $"\nREQUEST: {client.BuildUri(response.Request)}\nRESPONSE: {response.Content}\nEXECUTION TIME: ",
-                        $"{end - start} TRY: {counter + 1} / {rouds}");
+                        $"{end - start} TRY: {counter + 1} / {connectionTries}");
                     this.logger.Debug(message);
 
                     TranslateErrorsIfRequired(response.Data);
@@ -398,11 +398,11 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
                 catch (Exception e)
                 {
                     var message =
-                        $"\nREQUEST: {client.BuildUri(request)}\nERROR: {e.Message}  TRY: {counter + 1} / {rouds}";
+                        $"\nREQUEST: {client.BuildUri(request)}\nERROR: {e.Message}  TRY: {counter + 1} / {connectionTries}";
                     this.logger.Debug(message);
                     this.restErrorSink.Execute($"Rest error: {e.Message}");
 
-                    if (counter >= rouds)
+                    if (counter >= connectionTries)
                     {
                         throw;
                     }
@@ -420,7 +420,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
                 {
                     var address = $"{this.configuration.RestServiceUrl}/{client.BuildUri(request)}";
                     this.restErrorSink.Execute($"Rest error for address: '{address}' because {response.ErrorException.Message}");
-                    if (counter >= rouds)
+                    if (counter >= connectionTries)
                     {
                         throw response.ErrorException;
                     }
@@ -432,7 +432,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
                 if (response.StatusCode == HttpStatusCode.InternalServerError)
                 {
                     InternalExceptionData errorResponse = new JsonDeserializer().Deserialize<InternalExceptionData>(response);
-                    if (counter >= rouds)
+                    if (counter >= connectionTries)
                     {
                         throw new Exception(errorResponse.Message);
                     }
@@ -441,7 +441,7 @@ namespace SelfCheckout.GarvoTix.Devices.SecurityScale
                     continue;
                 }
 
-                if (counter >= rouds)
+                if (counter >= connectionTries)
                 {
                     throw new Exception($"Status code {response.StatusCode} is not supported");
                 }
