@@ -110,7 +110,7 @@ namespace SelfCheckout.SecurityScale.UniversalController.States
                     }
 
                     result.MostFrequentWeight = (int)((Core.Types.Decimal3)((decimal)Core.Types.Decimal3.FromDBStorageType(
-                                                               (long)isWeightAcceptableResult.MostFrequentWeight) *
+                                                               isWeightAcceptableResult.MostFrequentWeight) *
                                                            (decimal)PendingRequest.AddRequest.Quantity))
                         .ToDBStorageType();
                 }

@@ -61,7 +61,7 @@ internal class ClearUnexpectedWeightChangeMonitoringState : SecurityScaleState
     public override void ConfirmWeight(ISecurityScaleContext context)
     {
         ISecurityScaleBasket basket = context.Transaction.Basket;
-        var unrelatedWeight = (int)this.LastScaleStateChangedEvent.Value.LastKnownWeight - basket.Weight;
+        var unrelatedWeight = this.LastScaleStateChangedEvent.Value.LastKnownWeight - basket.Weight;
         basket.AddUnrelatedWeight(unrelatedWeight);
 
         base.ConfirmWeight(context);
