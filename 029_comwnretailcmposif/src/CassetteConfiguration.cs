@@ -51,22 +51,15 @@ namespace com.wn.retail.cm.posif
 		})]
 		public CassetteConfiguration(CassetteType cassetteType, Denomination[] denominations, bool removable, bool optional, bool external, bool depositTarget, bool dispenseSource, bool collectSource, bool collectTarget, int macc)
 		{
-			int num = (int)(removable ? 1 : 0);
-			int num2 = (int)(optional ? 1 : 0);
-			int num3 = (int)(external ? 1 : 0);
-			int num4 = (int)(depositTarget ? 1 : 0);
-			int num5 = (int)(dispenseSource ? 1 : 0);
-			int num6 = (int)(collectSource ? 1 : 0);
-			int num7 = (int)(collectTarget ? 1 : 0);
 			this.cassetteType = cassetteType;
 			this.denominations = denominations;
-			this.removable = (num != 0);
-			this.optional = (num2 != 0);
-			this.external = (num3 != 0);
-			this.depositTarget = (num4 != 0);
-			this.dispenseSource = (num5 != 0);
-			this.collectSource = (num6 != 0);
-			this.collectTarget = (num7 != 0);
+			this.removable = removable;
+			this.optional = optional;
+			this.external = external;
+			this.depositTarget = depositTarget;
+			this.dispenseSource = dispenseSource;
+			this.collectSource = collectSource;
+			this.collectTarget = collectTarget;
 			this.macc = macc;
 		}
 
@@ -145,8 +138,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setRemovable(bool removable)
 		{
-            int num = (int)(removable ? 1 : 0);
-			this.removable = (num != 0);
+			this.removable = removable;
 		}
 
 		public bool isOptional()
@@ -156,8 +148,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setOptional(bool optional)
 		{
-            int num = (int)(optional ? 1 : 0);
-			this.optional = (num != 0);
+			this.optional = optional;
 		}
 
 		public bool isExternal()
@@ -167,8 +158,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setExternal(bool external)
 		{
-            int num = (int)(external ? 1 : 0);
-			this.external = (num != 0);
+			this.external = external;
 		}
 
 		public bool isDepositTarget()
@@ -178,8 +168,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setDepositTarget(bool depositTarget)
 		{
-            int num = (int)(depositTarget ? 1 : 0);
-			this.depositTarget = (num != 0);
+			this.depositTarget = depositTarget;
 		}
 
 		public bool isDispenseSource()
@@ -189,8 +178,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setDispenseSource(bool dispenseSource)
 		{
-            int num = (int)(dispenseSource ? 1 : 0);
-			this.dispenseSource = (num != 0);
+			this.dispenseSource = dispenseSource;
 		}
 
 		public bool isCollectSource()
@@ -200,8 +188,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setCollectSource(bool collectSource)
 		{
-            int num = (int)(collectSource ? 1 : 0);
-			this.collectSource = (num != 0);
+			this.collectSource = collectSource;
 		}
 
 		public bool isCollectTarget()
@@ -211,8 +198,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setCollectTarget(bool collectTarget)
 		{
-            int num = (int)(collectTarget ? 1 : 0);
-			this.collectTarget = (num != 0);
+			this.collectTarget = collectTarget;
 		}
 
 		public int getMacc()

@@ -27,10 +27,9 @@ namespace com.wn.retail.cm.posif
 		})]
 		public DepositInfo(OperationStatus operationStatus, AmountDetail amountDetail, bool uncommitted, int rejectCount, bool[] noteCategories):base()
 		{
-			int uncommittedInt = (uncommitted)?1:0;
 			this.operationStatus = operationStatus;
 			this.amountDetail = amountDetail;
-			this.uncommitted = (uncommittedInt != 0);
+			this.uncommitted = uncommitted;
 			this.rejectCount = rejectCount;
 			this.noteCategories = noteCategories;
 		}
@@ -90,8 +89,7 @@ namespace com.wn.retail.cm.posif
 		
 		public void  setUncommitted(bool uncommitted)
 		{
-			int uncommittedInt = (uncommitted)?1:0;
-			this.uncommitted = (uncommittedInt != 0);
+			this.uncommitted = uncommitted;
 		}
 		
 		public int getRejectCount()

@@ -33,10 +33,7 @@ namespace com.wn.retail.cm.posif
 
 		public InkingStatus(bool supported, string status, string process, long alarmTimeoutMs, long openSafeTimeoutMs, long offCaseTransportTimeoutMs, long transportTimeoutMs, string transportCase, int batteryChargePercent, Date nextService)
 		{
-			// The flag passes through an int and back unchanged: true becomes 1 and then true
-			// again.
-			int b = supported ? 1 : 0;
-			this.supported = b != 0;
+			this.supported = supported;
 			this.status = status;
 			this.process = process;
 			this.alarmTimeoutMs = alarmTimeoutMs;
@@ -91,8 +88,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setSupported(bool supported)
 		{
-			int b = supported ? 1 : 0;
-			this.supported = b != 0;
+			this.supported = supported;
 		}
 
 		public string getStatus()

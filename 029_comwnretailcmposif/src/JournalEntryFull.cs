@@ -45,13 +45,10 @@ namespace com.wn.retail.cm.posif
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JournalEntryFull(JournalEntryMedium journalEntryMedium, bool @virtual, bool rollback, bool transferToBanking, string processStep, JournalCashUnit[] fullStockBeforeOperation, JournalCashUnit[] fullStockAfterOperation, JournalCashUnit[] fullDelta, JournalCashUnit[] fullStockBeforeAltDelta, JournalCashUnit[] fullStockAfterAltDelta, JournalCashUnit[] fullDeltaAltDelta)
 		{
-			int num = (@virtual ? 1 : 0);
-			int num2 = (rollback ? 1 : 0);
-			int num3 = (transferToBanking ? 1 : 0);
 			this.journalEntryMedium = journalEntryMedium;
-			this.@virtual = num != 0;
-			this.rollback = num2 != 0;
-			this.transferToBanking = num3 != 0;
+			this.@virtual = @virtual;
+			this.rollback = rollback;
+			this.transferToBanking = transferToBanking;
 			this.processStep = processStep;
 			this.fullStockBeforeOperation = fullStockBeforeOperation;
 			this.fullStockAfterOperation = fullStockAfterOperation;
@@ -114,8 +111,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setVirtual(bool @virtual)
 		{
-			int num = (@virtual ? 1 : 0);
-			this.@virtual = num != 0;
+			this.@virtual = @virtual;
 		}
 
 		public bool isRollback()
@@ -125,8 +121,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setRollback(bool rollback)
 		{
-			int num = (rollback ? 1 : 0);
-			this.rollback = num != 0;
+			this.rollback = rollback;
 		}
 
 		public bool isTransferToBanking()
@@ -136,8 +131,7 @@ namespace com.wn.retail.cm.posif
 
 		public void setTransferToBanking(bool transferToBanking)
 		{
-			int num = (transferToBanking ? 1 : 0);
-			this.transferToBanking = num != 0;
+			this.transferToBanking = transferToBanking;
 		}
 
 		public string getProcessStep()
