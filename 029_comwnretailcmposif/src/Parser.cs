@@ -57,9 +57,7 @@ namespace com.wn.retail.cm.posif
 		{
 			if (_eof)
 			{
-				string input = _input;
-				int position = _inputPosition;
-				throw new java.text.ParseException(input, position);
+				throw new java.text.ParseException(_input, _inputPosition);
 			}
 			_inputPosition++;
 			_eof = _inputPosition >= _input.Length;
@@ -71,10 +69,9 @@ namespace com.wn.retail.cm.posif
 
 		private bool tryChar(char expected)
 		{
-			int num = (int)expected;
 			if (!_eof)
 			{
-				return (int)_char == num;
+				return _char == expected;
 			}
 			return false;
 		}
@@ -95,10 +92,10 @@ namespace com.wn.retail.cm.posif
 		private long parseDecimal(int bits)
 		{
 			skipWhitespace();
-			int negative = 0;
+			bool negative = false;
 			if (tryChar('-'))
 			{
-				negative = 1;
+				negative = true;
 				advance();
 			}
 			// The minus sign must be followed directly by a digit: "- 5" fails here because
@@ -117,7 +114,7 @@ namespace com.wn.retail.cm.posif
 				}
 				// The sign is applied after the range check, so "-70000" is rejected for 16 bits
 				// just like "70000".
-				if (negative != 0)
+				if (negative)
 				{
 					value = -value;
 				}
@@ -130,9 +127,7 @@ namespace com.wn.retail.cm.posif
 				// digits.
 				ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)2);
 			}
-			string input = _input;
-			int inputPosition = _inputPosition;
-			throw new java.text.ParseException(input, inputPosition);
+			throw new java.text.ParseException(_input, _inputPosition);
 		}
 
 		private void skipWhitespace()
@@ -163,9 +158,7 @@ namespace com.wn.retail.cm.posif
 			int start = _inputPosition;
 			if (!tryChar(chars))
 			{
-				string input = _input;
-				int inputPosition = _inputPosition;
-				throw new java.text.ParseException(input, inputPosition);
+				throw new java.text.ParseException(_input, _inputPosition);
 			}
 			do
 			{
@@ -183,13 +176,11 @@ namespace com.wn.retail.cm.posif
 		{
 			if (_eof)
 			{
-				string input = _input;
-				int inputPosition = _inputPosition;
-				throw new java.text.ParseException(input, inputPosition);
+				throw new java.text.ParseException(_input, _inputPosition);
 			}
-			int current = (int)_char;
+			char current = _char;
 			advance();
-			return (char)current;
+			return current;
 		}
 
 		/// <summary>
@@ -198,9 +189,8 @@ namespace com.wn.retail.cm.posif
 		/// </summary>
 		public virtual void parseChar(char c)
 		{
-			int num = (int)c;
 			skipWhitespace();
-			scanChar((char)num);
+			scanChar(c);
 		}
 
 		/// <summary>
@@ -216,11 +206,9 @@ namespace com.wn.retail.cm.posif
 				string name = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
 				if (java.lang.String.instancehelper_equals(name, (object)"null"))
 				{
-					return (ISerialize)null;
+					return null;
 				}
-				string input = _input;
-				int position = inputPosition;
-				throw new java.text.ParseException(input, position);
+				throw new java.text.ParseException(_input, inputPosition);
 			}
 			try
 			{
@@ -239,9 +227,7 @@ namespace com.wn.retail.cm.posif
 					throw;
 				}
 			}
-			string input1 = _input;
-			int position1 = _inputPosition;
-			throw new java.text.ParseException(input1, position1);
+			throw new java.text.ParseException(_input, _inputPosition);
 		}
 
 		/// <summary>
@@ -259,9 +245,7 @@ namespace com.wn.retail.cm.posif
 			{
 				return false;
 			}
-			string input = _input;
-			int inputPosition = _inputPosition;
-			throw new java.text.ParseException(input, inputPosition);
+			throw new java.text.ParseException(_input, _inputPosition);
 		}
 
 		/// <summary>
@@ -279,15 +263,14 @@ namespace com.wn.retail.cm.posif
 			// Recorded before parseName skips whitespace, so an unknown constant is reported at
 			// the start of that whitespace.
 			int inputPosition = _inputPosition;
-			string input = parseName();
-			if (java.lang.String.instancehelper_equals(input, (object)"null"))
+			string name = parseName();
+			if (java.lang.String.instancehelper_equals(name, (object)"null"))
 			{
-				return (java.lang.Enum)null;
+				return null;
 			}
 			try
 			{
-				java.lang.Enum obj1 = java.lang.Enum.valueOf(enumClass, input);
-				return obj1;
+				return java.lang.Enum.valueOf(enumClass, name);
 			}
 			catch (Exception ex)
 			{
@@ -296,22 +279,17 @@ namespace com.wn.retail.cm.posif
 					throw;
 				}
 			}
-			string input1 = _input;
-			int inputPosition1 = inputPosition;
-			throw new java.text.ParseException(input1, inputPosition1);
+			throw new java.text.ParseException(_input, inputPosition);
 		}
 
 		private char scanChar(char expected)
 		{
-			int num = (int)expected;
-			if (!tryChar((char)num))
+			if (!tryChar(expected))
 			{
-				string input = _input;
-				int inputPosition = _inputPosition;
-				throw new java.text.ParseException(input, inputPosition);
+				throw new java.text.ParseException(_input, _inputPosition);
 			}
 			advance();
-			return (char)num;
+			return expected;
 		}
 
 		/// <summary>
@@ -330,7 +308,7 @@ namespace com.wn.retail.cm.posif
 
 		public virtual short parseShort()
 		{
-			return (short)(int)parseDecimal(16);
+			return (short)parseDecimal(16);
 		}
 
 		public virtual int parseInt()
@@ -354,27 +332,25 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('"'))
 			{
-				string input1 = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
-				if (java.lang.String.instancehelper_equals(input1, (object)"null"))
+				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
-					return (string)null;
+					return null;
 				}
-				string input2 = _input;
-				int inputPosition1 = inputPosition;
-				throw new java.text.ParseException(input2, inputPosition1);
+				throw new java.text.ParseException(_input, inputPosition);
 			}
 			advance();
 			while (true)
 			{
 				// At the end of input, before a closing quote, scanChar throws.
-				int num = scanChar();
-				if (num != 34)
+				char c = scanChar();
+				if (c != '"')
 				{
-					if (num == 92)
+					if (c == '\\')
 					{
-						num = scanChar();
+						c = scanChar();
 					}
-					stringBuffer.append((char)num);
+					stringBuffer.append(c);
 				}
 				else
 				{
@@ -391,14 +367,12 @@ namespace com.wn.retail.cm.posif
 		{
 			skipWhitespace();
 			int inputPosition = _inputPosition;
-			string input1 = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
-			if (java.lang.String.instancehelper_equals(input1, (object)"null"))
+			string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+			if (java.lang.String.instancehelper_equals(word, (object)"null"))
 			{
-				return (Date)null;
+				return null;
 			}
-			string input2 = _input;
-			int inputPosition1 = inputPosition;
-			throw new java.text.ParseException(input2, inputPosition1);
+			throw new java.text.ParseException(_input, inputPosition);
 		}
 
 		/// <summary>
@@ -411,14 +385,12 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('['))
 			{
-				string input1 = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
-				if (java.lang.String.instancehelper_equals(input1, (object)"null"))
+				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
-					return (ISerialize[])null;
+					return null;
 				}
-				string input2 = _input;
-				int inputPosition1 = inputPosition;
-				throw new java.text.ParseException(input2, inputPosition1);
+				throw new java.text.ParseException(_input, inputPosition);
 			}
 			advance();
 			ArrayList arrayList = new ArrayList();
@@ -461,14 +433,12 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('['))
 			{
-				string input1 = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
-				if (java.lang.String.instancehelper_equals(input1, (object)"null"))
+				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
-					return (bool[])null;
+					return null;
 				}
-				string input2 = _input;
-				int inputPosition1 = inputPosition;
-				throw new java.text.ParseException(input2, inputPosition1);
+				throw new java.text.ParseException(_input, inputPosition);
 			}
 			advance();
 			ArrayList arrayList = new ArrayList();
@@ -507,14 +477,12 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('['))
 			{
-				string input1 = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
-				if (java.lang.String.instancehelper_equals(input1, (object)"null"))
+				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
-					return (EnumSet)null;
+					return null;
 				}
-				string input2 = _input;
-				int inputPosition1 = inputPosition;
-				throw new java.text.ParseException(input2, inputPosition1);
+				throw new java.text.ParseException(_input, inputPosition);
 			}
 			advance();
 			EnumSet data = EnumSet.noneOf(enumClass);
@@ -534,9 +502,7 @@ namespace com.wn.retail.cm.posif
 					// The element null is rejected at its start, because a set cannot hold it.
 					if (enumVal == null)
 					{
-						string input = _input;
-						int inputPosition2 = inputPosition;
-						throw new java.text.ParseException(input, inputPosition2);
+						throw new java.text.ParseException(_input, inputPosition);
 					}
 					((AbstractCollection)data).add((object)enumVal);
 				}
@@ -546,7 +512,7 @@ namespace com.wn.retail.cm.posif
 				}
 			}
 			advance();
-			return (EnumSet)data;
+			return data;
 		}
 
 		/// <summary>
@@ -565,9 +531,7 @@ namespace com.wn.retail.cm.posif
 			skipWhitespace();
 			if (!_eof)
 			{
-				string input = _input;
-				int inputPosition = _inputPosition;
-				throw new java.text.ParseException(input, inputPosition);
+				throw new java.text.ParseException(_input, _inputPosition);
 			}
 		}
 
