@@ -100,7 +100,7 @@ namespace com.wn.retail.cm.posif
 			}
 			// The minus sign must be followed directly by a digit: "- 5" fails here because
 			// scanCharSequence needs at least one matching character.
-			string digits = scanCharSequence("0123456789");
+			string digits = scanCharSequence(DIGITS);
 			try
 			{
 				long value = long.Parse(digits);
@@ -125,14 +125,14 @@ namespace com.wn.retail.cm.posif
 				// The result is ignored, so any failure, including long.Parse overflowing on too
 				// many digits, ends in the ParseException below at the position just after the
 				// digits.
-				ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)2);
+				ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping);
 			}
 			throw new java.text.ParseException(_input, _inputPosition);
 		}
 
 		private void skipWhitespace()
 		{
-			while (tryChar(" \t\n\r"))
+			while (tryChar(WHITESPACE))
 			{
 				try
 				{
@@ -140,7 +140,7 @@ namespace com.wn.retail.cm.posif
 				}
 				catch (Exception ex)
 				{
-					if (ByteCodeHelper.MapException<java.lang.Exception>(ex, (ByteCodeHelper.MapFlags)2) == null)
+					if (ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping) == null)
 					{
 						throw;
 					}
@@ -203,7 +203,7 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('{'))
 			{
-				string name = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				string name = scanCharSequence(LETTERS);
 				if (java.lang.String.instancehelper_equals(name, (object)"null"))
 				{
 					return null;
@@ -222,7 +222,7 @@ namespace com.wn.retail.cm.posif
 			{
 				// Exceptions from creating or filling the object that map to a Java exception
 				// become a ParseException at the position reached. Others are rethrown.
-				if (ByteCodeHelper.MapException<java.lang.Exception>(ex, (ByteCodeHelper.MapFlags)2) == null)
+				if (ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping) == null)
 				{
 					throw;
 				}
@@ -236,7 +236,7 @@ namespace com.wn.retail.cm.posif
 		public virtual bool parseBoolean()
 		{
 			skipWhitespace();
-			string str = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+			string str = scanCharSequence(LETTERS);
 			if (java.lang.String.instancehelper_equalsIgnoreCase(str, "true"))
 			{
 				return true;
@@ -274,7 +274,7 @@ namespace com.wn.retail.cm.posif
 			}
 			catch (Exception ex)
 			{
-				if (ByteCodeHelper.MapException<java.lang.Exception>(ex, (ByteCodeHelper.MapFlags)2) == null)
+				if (ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping) == null)
 				{
 					throw;
 				}
@@ -332,7 +332,7 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('"'))
 			{
-				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				string word = scanCharSequence(LETTERS);
 				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
 					return null;
@@ -367,7 +367,7 @@ namespace com.wn.retail.cm.posif
 		{
 			skipWhitespace();
 			int inputPosition = _inputPosition;
-			string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+			string word = scanCharSequence(LETTERS);
 			if (java.lang.String.instancehelper_equals(word, (object)"null"))
 			{
 				return null;
@@ -385,7 +385,7 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('['))
 			{
-				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				string word = scanCharSequence(LETTERS);
 				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
 					return null;
@@ -433,7 +433,7 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('['))
 			{
-				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				string word = scanCharSequence(LETTERS);
 				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
 					return null;
@@ -477,7 +477,7 @@ namespace com.wn.retail.cm.posif
 			int inputPosition = _inputPosition;
 			if (!tryChar('['))
 			{
-				string word = scanCharSequence("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+				string word = scanCharSequence(LETTERS);
 				if (java.lang.String.instancehelper_equals(word, (object)"null"))
 				{
 					return null;
@@ -520,7 +520,7 @@ namespace com.wn.retail.cm.posif
 		/// </summary>
 		public virtual void parseWhitespace()
 		{
-			scanCharSequence(" \t\n\r");
+			scanCharSequence(WHITESPACE);
 		}
 
 		/// <summary>
