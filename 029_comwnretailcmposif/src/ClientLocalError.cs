@@ -77,13 +77,9 @@ namespace com.wn.retail.cm.posif
 		[global::IKVM.Attributes.LineNumberTable(1)]
 		public static ClientLocalError[] values()
 		{
-			ClientLocalError[] array = allValues;
-			ClientLocalError[] array2 = array;
-			int num = 0;
-			int num2 = array2.Length;
-			ClientLocalError[] array3 = new ClientLocalError[num2];
-			Array.Copy(array, num, array3, 0, num2);
-			return (ClientLocalError[])array3;
+			ClientLocalError[] copy = new ClientLocalError[allValues.Length];
+			Array.Copy(allValues, 0, copy, 0, allValues.Length);
+			return copy;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -59,13 +59,9 @@ namespace com.wn.retail.cm.posif
 		[global::IKVM.Attributes.LineNumberTable(1)]
 		public static ClientStatus[] values()
 		{
-			ClientStatus[] array = allValues;
-			ClientStatus[] array2 = array;
-			int num = 0;
-			int num2 = array2.Length;
-			ClientStatus[] array3 = new ClientStatus[num2];
-			Array.Copy(array, num, array3, 0, num2);
-			return (ClientStatus[])array3;
+			ClientStatus[] copy = new ClientStatus[allValues.Length];
+			Array.Copy(allValues, 0, copy, 0, allValues.Length);
+			return copy;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -110,13 +110,9 @@ namespace com.wn.retail.cm.posif
 		[global::IKVM.Attributes.LineNumberTable(1)]
 		public static ClientTransactionType[] values()
 		{
-			ClientTransactionType[] array = allValues;
-			ClientTransactionType[] array2 = array;
-			int num = 0;
-			int num2 = array2.Length;
-			ClientTransactionType[] array3 = new ClientTransactionType[num2];
-			Array.Copy(array, num, array3, 0, num2);
-			return (ClientTransactionType[])array3;
+			ClientTransactionType[] copy = new ClientTransactionType[allValues.Length];
+			Array.Copy(allValues, 0, copy, 0, allValues.Length);
+			return copy;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -63,10 +63,9 @@ public sealed class CollectOption:java.lang.Enum
 	[global::IKVM.Attributes.LineNumberTable(1)]
 	public static CollectOption[] values()
 	{
-		CollectOption[] boxedRetVal = CollectOption.valuesArray;
-		CollectOption[] retRef = new CollectOption[((CollectOption[]) boxedRetVal).Length];
-		System.Array.Copy((System.Array) boxedRetVal, 0, (System.Array) retRef, 0, ((CollectOption[]) boxedRetVal).Length);
-		return retRef;
+		CollectOption[] copy = new CollectOption[CollectOption.valuesArray.Length];
+		System.Array.Copy(CollectOption.valuesArray, 0, copy, 0, CollectOption.valuesArray.Length);
+		return copy;
 	}
 	
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -47,10 +47,9 @@ namespace com.wn.retail.cm.posif
 		[global::IKVM.Attributes.LineNumberTable(1)]
 		public static DepositOption[] values()
 		{
-			DepositOption[] boxedRetVal = DepositOption.valuesArray;
-			DepositOption[] retRef = new DepositOption[((DepositOption[]) boxedRetVal).Length];
-			System.Array.Copy((System.Array) boxedRetVal, 0, (System.Array) retRef, 0, ((DepositOption[]) boxedRetVal).Length);
-			return retRef;
+			DepositOption[] copy = new DepositOption[DepositOption.valuesArray.Length];
+			System.Array.Copy(DepositOption.valuesArray, 0, copy, 0, DepositOption.valuesArray.Length);
+			return copy;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
