@@ -49,7 +49,7 @@ public sealed class CollectOption:java.lang.Enum
 	
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	[global::IKVM.Attributes.LineNumberTable(4)]	
-	private CollectOption(string b, int c):base(b, c)
+	private CollectOption(string name, int ordinal):base(name, ordinal)
 	{global::System.GC.KeepAlive(this);}
 	
 	[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 148, 112, 240, 61 })]

@@ -33,8 +33,8 @@ namespace com.wn.retail.cm.posif
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(4)]	
-		private DepositOption(string b, int c)
-			: base(b, c)
+		private DepositOption(string name, int ordinal)
+			: base(name, ordinal)
 		{global::System.GC.KeepAlive(this);}
 		
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 148, 16 })]

@@ -88,7 +88,7 @@ namespace com.wn.retail.cm.posif
 			};
 		}
 
-		private NoteCategory(string text1, int num) : base(text1, num)
+		private NoteCategory(string name, int ordinal) : base(name, ordinal)
 		{
 			GC.KeepAlive(this);
 		}

@@ -80,7 +80,7 @@ namespace com.wn.retail.cm.posif
 			};
 		}
 
-		private OperationStatus(string text1, int num) : base(text1, num)
+		private OperationStatus(string name, int ordinal) : base(name, ordinal)
 		{
 			GC.KeepAlive(this);
 		}

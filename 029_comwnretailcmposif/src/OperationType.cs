@@ -144,7 +144,7 @@ namespace com.wn.retail.cm.posif
 			};
 		}
 
-		private OperationType(string text1, int num) : base(text1, num)
+		private OperationType(string name, int ordinal) : base(name, ordinal)
 		{
 			GC.KeepAlive(this);
 		}

@@ -57,7 +57,7 @@ namespace com.wn.retail.cm.posif
 			};
 		}
 
-		private OutputTrayStatus(string text1, int num) : base(text1, num)
+		private OutputTrayStatus(string name, int ordinal) : base(name, ordinal)
 		{
 			GC.KeepAlive(this);
 		}
