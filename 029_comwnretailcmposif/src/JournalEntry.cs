@@ -180,22 +180,22 @@ namespace com.wn.retail.cm.posif
 		{
 			global::java.lang.StringBuffer b = new global::java.lang.StringBuffer("{");
 			b.append((object)transactionContext);
-			global::java.lang.StringBuffer b2 = b.append(", ");
-			b2.append(journalEntryId);
-			b2 = b.append(", ");
-			b2.append(Formatter.format(startDate));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])stockBeforeOperation));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])stockAfterOperation));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])delta));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])stockBeforeAltDelta));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])stockAfterAltDelta));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])deltaAltDelta));
+			b.append(", ");
+			b.append(journalEntryId);
+			b.append(", ");
+			b.append(Formatter.format(startDate));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])stockBeforeOperation));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])stockAfterOperation));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])delta));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])stockBeforeAltDelta));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])stockAfterAltDelta));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])deltaAltDelta));
 			return b.append("}").toString();
 		}
 

@@ -75,8 +75,8 @@ namespace com.wn.retail.cm.posif
 		{
 			global::java.lang.StringBuffer b = new global::java.lang.StringBuffer("{");
 			b.append(Formatter.quote(name));
-			global::java.lang.StringBuffer b2 = b.append(", ");
-			b2.append(Formatter.quote(value));
+			b.append(", ");
+			b.append(Formatter.quote(value));
 			return b.append("}").toString();
 		}
 

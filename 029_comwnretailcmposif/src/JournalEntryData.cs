@@ -105,12 +105,12 @@ namespace com.wn.retail.cm.posif
 		{
 			global::java.lang.StringBuffer b = new global::java.lang.StringBuffer("{");
 			b.append((object)systemInfo);
-			global::java.lang.StringBuffer b2 = b.append(", ");
-			b2.append((object)data);
-			b2 = b.append(", ");
-			b2.append((object)mediumData);
-			b2 = b.append(", ");
-			b2.append((object)fullData);
+			b.append(", ");
+			b.append((object)data);
+			b.append(", ");
+			b.append((object)mediumData);
+			b.append(", ");
+			b.append((object)fullData);
 			return b.append("}").toString();
 		}
 

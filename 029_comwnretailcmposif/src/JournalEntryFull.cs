@@ -210,26 +210,26 @@ namespace com.wn.retail.cm.posif
 		{
 			global::java.lang.StringBuffer b = new global::java.lang.StringBuffer("{");
 			b.append((object)journalEntryMedium);
-			global::java.lang.StringBuffer b2 = b.append(", ");
-			b2.append(@virtual);
-			b2 = b.append(", ");
-			b2.append(rollback);
-			b2 = b.append(", ");
-			b2.append(transferToBanking);
-			b2 = b.append(", ");
-			b2.append(Formatter.quote(processStep));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])fullStockBeforeOperation));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])fullStockAfterOperation));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])fullDelta));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])fullStockBeforeAltDelta));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])fullStockAfterAltDelta));
-			b2 = b.append(", ");
-			b2.append(global::java.util.Arrays.toString((object[])fullDeltaAltDelta));
+			b.append(", ");
+			b.append(@virtual);
+			b.append(", ");
+			b.append(rollback);
+			b.append(", ");
+			b.append(transferToBanking);
+			b.append(", ");
+			b.append(Formatter.quote(processStep));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])fullStockBeforeOperation));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])fullStockAfterOperation));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])fullDelta));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])fullStockBeforeAltDelta));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])fullStockAfterAltDelta));
+			b.append(", ");
+			b.append(global::java.util.Arrays.toString((object[])fullDeltaAltDelta));
 			return b.append("}").toString();
 		}
 

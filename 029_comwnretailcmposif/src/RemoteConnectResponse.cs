@@ -90,15 +90,15 @@ namespace com.wn.retail.cm.posif
 		public override string toString()
 		{
 			StringBuffer stringBuffer = new StringBuffer();
-			StringBuffer stringBuffer2 = stringBuffer.append("{");
-			stringBuffer2.append(this.eventPort);
-			stringBuffer2.append(", ");
-			stringBuffer2.append(this.watchdogPort);
-			stringBuffer2.append(", ");
-			stringBuffer2.append(this.watchdogPeriodSeconds);
-			stringBuffer2.append(", ");
-			stringBuffer2.append(this.watchdogTimeoutSeconds);
-			return stringBuffer2.append("}").toString();
+			stringBuffer.append("{");
+			stringBuffer.append(this.eventPort);
+			stringBuffer.append(", ");
+			stringBuffer.append(this.watchdogPort);
+			stringBuffer.append(", ");
+			stringBuffer.append(this.watchdogPeriodSeconds);
+			stringBuffer.append(", ");
+			stringBuffer.append(this.watchdogTimeoutSeconds);
+			return stringBuffer.append("}").toString();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
