@@ -73,15 +73,15 @@ namespace com.wn.retail.cm.posif
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void get(IChannel ch)
 		{
-			transactionContext = (TransactionContext)(object)ch.getObject(global::ikvm.@internal.ClassLiteral<TransactionContext>.Value);
+			transactionContext = (TransactionContext)ch.getObject(global::ikvm.@internal.ClassLiteral<TransactionContext>.Value);
 			journalEntryId = ch.getLong();
 			startDate = ch.getDate();
-			stockBeforeOperation = (JournalCurrencyAmount[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
-			stockAfterOperation = (JournalCurrencyAmount[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
-			delta = (JournalCurrencyAmount[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
-			stockBeforeAltDelta = (JournalCurrencyAmount[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
-			stockAfterAltDelta = (JournalCurrencyAmount[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
-			deltaAltDelta = (JournalCurrencyAmount[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockBeforeOperation = (JournalCurrencyAmount[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockAfterOperation = (JournalCurrencyAmount[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			delta = (JournalCurrencyAmount[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockBeforeAltDelta = (JournalCurrencyAmount[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockAfterAltDelta = (JournalCurrencyAmount[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			deltaAltDelta = (JournalCurrencyAmount[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 		}
 
 		public TransactionContext getTransactionContext()
@@ -205,23 +205,23 @@ namespace com.wn.retail.cm.posif
 		public void parse(IParser p)
 		{
 			p.parseChar('{');
-			transactionContext = (TransactionContext)(object)p.parseObject(global::ikvm.@internal.ClassLiteral<TransactionContext>.Value);
+			transactionContext = (TransactionContext)p.parseObject(global::ikvm.@internal.ClassLiteral<TransactionContext>.Value);
 			p.parseChar(',');
 			journalEntryId = p.parseLong();
 			p.parseChar(',');
 			startDate = p.parseDate();
 			p.parseChar(',');
-			stockBeforeOperation = (JournalCurrencyAmount[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockBeforeOperation = (JournalCurrencyAmount[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 			p.parseChar(',');
-			stockAfterOperation = (JournalCurrencyAmount[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockAfterOperation = (JournalCurrencyAmount[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 			p.parseChar(',');
-			delta = (JournalCurrencyAmount[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			delta = (JournalCurrencyAmount[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 			p.parseChar(',');
-			stockBeforeAltDelta = (JournalCurrencyAmount[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockBeforeAltDelta = (JournalCurrencyAmount[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 			p.parseChar(',');
-			stockAfterAltDelta = (JournalCurrencyAmount[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			stockAfterAltDelta = (JournalCurrencyAmount[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 			p.parseChar(',');
-			deltaAltDelta = (JournalCurrencyAmount[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
+			deltaAltDelta = (JournalCurrencyAmount[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCurrencyAmount>.Value);
 			p.parseChar('}');
 		}
 	}

@@ -53,10 +53,10 @@ namespace com.wn.retail.cm.posif
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void get(IChannel ch)
 		{
-			systemInfo = (SystemInfo)(object)ch.getObject(global::ikvm.@internal.ClassLiteral<SystemInfo>.Value);
-			data = (JournalEntry)(object)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntry>.Value);
-			mediumData = (JournalEntryMedium)(object)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
-			fullData = (JournalEntryFull)(object)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntryFull>.Value);
+			systemInfo = (SystemInfo)ch.getObject(global::ikvm.@internal.ClassLiteral<SystemInfo>.Value);
+			data = (JournalEntry)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntry>.Value);
+			mediumData = (JournalEntryMedium)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
+			fullData = (JournalEntryFull)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntryFull>.Value);
 		}
 
 		public SystemInfo getSystemInfo()
@@ -120,13 +120,13 @@ namespace com.wn.retail.cm.posif
 		public void parse(IParser p)
 		{
 			p.parseChar('{');
-			systemInfo = (SystemInfo)(object)p.parseObject(global::ikvm.@internal.ClassLiteral<SystemInfo>.Value);
+			systemInfo = (SystemInfo)p.parseObject(global::ikvm.@internal.ClassLiteral<SystemInfo>.Value);
 			p.parseChar(',');
-			data = (JournalEntry)(object)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntry>.Value);
+			data = (JournalEntry)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntry>.Value);
 			p.parseChar(',');
-			mediumData = (JournalEntryMedium)(object)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
+			mediumData = (JournalEntryMedium)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
 			p.parseChar(',');
-			fullData = (JournalEntryFull)(object)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntryFull>.Value);
+			fullData = (JournalEntryFull)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntryFull>.Value);
 			p.parseChar('}');
 		}
 	}

@@ -81,17 +81,17 @@ namespace com.wn.retail.cm.posif
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void get(IChannel ch)
 		{
-			journalEntryMedium = (JournalEntryMedium)(object)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
+			journalEntryMedium = (JournalEntryMedium)ch.getObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
 			@virtual = ch.getBoolean();
 			rollback = ch.getBoolean();
 			transferToBanking = ch.getBoolean();
 			processStep = ch.getString();
-			fullStockBeforeOperation = (JournalCashUnit[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
-			fullStockAfterOperation = (JournalCashUnit[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
-			fullDelta = (JournalCashUnit[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
-			fullStockBeforeAltDelta = (JournalCashUnit[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
-			fullStockAfterAltDelta = (JournalCashUnit[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
-			fullDeltaAltDelta = (JournalCashUnit[])(object)ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockBeforeOperation = (JournalCashUnit[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockAfterOperation = (JournalCashUnit[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullDelta = (JournalCashUnit[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockBeforeAltDelta = (JournalCashUnit[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockAfterAltDelta = (JournalCashUnit[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullDeltaAltDelta = (JournalCashUnit[])ch.getArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 		}
 
 		public JournalEntryMedium getJournalEntryMedium()
@@ -239,7 +239,7 @@ namespace com.wn.retail.cm.posif
 		public void parse(IParser p)
 		{
 			p.parseChar('{');
-			journalEntryMedium = (JournalEntryMedium)(object)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
+			journalEntryMedium = (JournalEntryMedium)p.parseObject(global::ikvm.@internal.ClassLiteral<JournalEntryMedium>.Value);
 			p.parseChar(',');
 			@virtual = p.parseBoolean();
 			p.parseChar(',');
@@ -249,17 +249,17 @@ namespace com.wn.retail.cm.posif
 			p.parseChar(',');
 			processStep = p.parseString();
 			p.parseChar(',');
-			fullStockBeforeOperation = (JournalCashUnit[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockBeforeOperation = (JournalCashUnit[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 			p.parseChar(',');
-			fullStockAfterOperation = (JournalCashUnit[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockAfterOperation = (JournalCashUnit[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 			p.parseChar(',');
-			fullDelta = (JournalCashUnit[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullDelta = (JournalCashUnit[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 			p.parseChar(',');
-			fullStockBeforeAltDelta = (JournalCashUnit[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockBeforeAltDelta = (JournalCashUnit[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 			p.parseChar(',');
-			fullStockAfterAltDelta = (JournalCashUnit[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullStockAfterAltDelta = (JournalCashUnit[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 			p.parseChar(',');
-			fullDeltaAltDelta = (JournalCashUnit[])(object)p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
+			fullDeltaAltDelta = (JournalCashUnit[])p.parseArray(global::ikvm.@internal.ClassLiteral<JournalCashUnit>.Value);
 			p.parseChar('}');
 		}
 	}

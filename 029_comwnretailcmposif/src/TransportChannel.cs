@@ -302,7 +302,7 @@ namespace com.wn.retail.cm.posif {
                                 className});
                     // newInstance needs a no-argument constructor that can be reached with this
                     // class's caller ID. If it fails, the catch below closes the channel.
-                    ISerialize obj = (ISerialize)(object)clazz.newInstance(getCallerID());
+                    ISerialize obj = (ISerialize)clazz.newInstance(getCallerID());
                     obj.@get(this);
                     log("}%d getObject", new object[]{
                                 java.lang.Integer.valueOf(key)});
@@ -690,7 +690,7 @@ namespace com.wn.retail.cm.posif {
                     // Array.newInstance creates an array whose runtime type is elementClass's
                     // array type, so callers can cast the result to the concrete element array
                     // type.
-                    ISerialize[] elements = (ISerialize[])(object)java.lang.reflect.Array.newInstance(elementClass, received.size());
+                    ISerialize[] elements = (ISerialize[])java.lang.reflect.Array.newInstance(elementClass, received.size());
                     for (int index = 0; index < elements.Length; index++) {
                         elements[index] = (ISerialize)received.@get(index);
                     }
