@@ -17,67 +17,67 @@ namespace com.wn.retail.cm.posif
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void baseLevelChanged(SystemInfo arg0, int arg1, int arg2, int arg3) 
+		public virtual void baseLevelChanged(SystemInfo systemInfo, int device, int item, int baseLevel) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void collectDone(SystemInfo arg0, CollectInfo arg1) 
+		public virtual void collectDone(SystemInfo systemInfo, CollectInfo collectInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void delayedDispense(SystemInfo arg0, DispenseInfo arg1) 
+		public virtual void delayedDispense(SystemInfo systemInfo, DispenseInfo dispenseInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void depositDone(SystemInfo arg0, DepositInfo arg1) 
+		public virtual void depositDone(SystemInfo systemInfo, DepositInfo depositInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void depositProgress(SystemInfo arg0, DepositInfo arg1) 
+		public virtual void depositProgress(SystemInfo systemInfo, DepositInfo depositInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void deviceStatusChanged(SystemInfo arg0, int arg1) 
+		public virtual void deviceStatusChanged(SystemInfo systemInfo, int status) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void deviceStockChanged(SystemInfo arg0, int arg1, AmountDetail arg2) 
+		public virtual void deviceStockChanged(SystemInfo systemInfo, int device, AmountDetail stock) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void dispenseDone(SystemInfo arg0, DispenseInfo arg1) 
+		public virtual void dispenseDone(SystemInfo systemInfo, DispenseInfo dispenseInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void newJournalEntry(SystemInfo arg0) 
+		public virtual void newJournalEntry(SystemInfo systemInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void otherSessionStatusChanged(SystemInfo arg0, SessionInfo arg1) 
+		public virtual void otherSessionStatusChanged(SystemInfo systemInfo, SessionInfo sessionInfo) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void removableCassetteStatusChanged(SystemInfo arg0, int arg1, int arg2, RemovableCassetteStatus arg3) 
+		public virtual void removableCassetteStatusChanged(SystemInfo systemInfo, int device, int cassette, RemovableCassetteStatus status) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void sensorStatusChanged(SystemInfo arg0, int arg1, string arg2, bool arg3) 
+		public virtual void sensorStatusChanged(SystemInfo systemInfo, int sensor, string name, bool state) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void thresholdsChanged(SystemInfo arg0, int arg1, int arg2, Thresholds arg3) 
+		public virtual void thresholdsChanged(SystemInfo systemInfo, int device, int item, Thresholds thresholds) 
 		{
 		}
 		
@@ -86,17 +86,17 @@ namespace com.wn.retail.cm.posif
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void broadcastReceived(SystemInfo arg0, KeyValuePair[] arg1) 
+		public virtual void broadcastReceived(SystemInfo systemInfo, KeyValuePair[] values) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void transactionFinished(SystemInfo arg0, ClientId arg1) 
+		public virtual void transactionFinished(SystemInfo systemInfo, ClientId clientId) 
 		{
 		}
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		public virtual void transactionStarted(SystemInfo arg0, ClientId arg1) 
+		public virtual void transactionStarted(SystemInfo systemInfo, ClientId clientId) 
 		{
 		}
 	}

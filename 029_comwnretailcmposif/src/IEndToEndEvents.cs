@@ -7,51 +7,51 @@ namespace com.wn.retail.cm.posif
 	public interface IEndToEndEvents
 	{
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void baseLevelChanged(SystemInfo p0, int p1, int p2, int p3);
+		void baseLevelChanged(SystemInfo systemInfo, int device, int item, int baseLevel);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void broadcastReceived(SystemInfo p0, KeyValuePair[] p1);
+		void broadcastReceived(SystemInfo systemInfo, KeyValuePair[] values);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void collectDone(SystemInfo p0, CollectInfo p1);
+		void collectDone(SystemInfo systemInfo, CollectInfo collectInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void delayedDispense(SystemInfo p0, DispenseInfo p1);
+		void delayedDispense(SystemInfo systemInfo, DispenseInfo dispenseInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void depositDone(SystemInfo p0, DepositInfo p1);
+		void depositDone(SystemInfo systemInfo, DepositInfo depositInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void depositProgress(SystemInfo p0, DepositInfo p1);
+		void depositProgress(SystemInfo systemInfo, DepositInfo depositInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void deviceStatusChanged(SystemInfo p0, int p1);
+		void deviceStatusChanged(SystemInfo systemInfo, int status);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void deviceStockChanged(SystemInfo p0, int p1, AmountDetail p2);
+		void deviceStockChanged(SystemInfo systemInfo, int device, AmountDetail stock);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void dispenseDone(SystemInfo p0, DispenseInfo p1);
+		void dispenseDone(SystemInfo systemInfo, DispenseInfo dispenseInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void newJournalEntry(SystemInfo p0);
+		void newJournalEntry(SystemInfo systemInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void otherSessionStatusChanged(SystemInfo p0, SessionInfo p1);
+		void otherSessionStatusChanged(SystemInfo systemInfo, SessionInfo sessionInfo);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void removableCassetteStatusChanged(SystemInfo p0, int p1, int p2, RemovableCassetteStatus p3);
+		void removableCassetteStatusChanged(SystemInfo systemInfo, int device, int cassette, RemovableCassetteStatus status);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void sensorStatusChanged(SystemInfo p0, int p1, string p2, bool p3);
+		void sensorStatusChanged(SystemInfo systemInfo, int sensor, string name, bool state);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void thresholdsChanged(SystemInfo p0, int p1, int p2, Thresholds p3);
+		void thresholdsChanged(SystemInfo systemInfo, int device, int item, Thresholds thresholds);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void transactionFinished(SystemInfo p0, ClientId p1);
+		void transactionFinished(SystemInfo systemInfo, ClientId clientId);
 		
 		[Throws(new[] { "com.wn.retail.cm.posif.EventException" })]
-		void transactionStarted(SystemInfo p0, ClientId p1);
+		void transactionStarted(SystemInfo systemInfo, ClientId clientId);
 	}
 }

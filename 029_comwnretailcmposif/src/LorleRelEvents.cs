@@ -9,52 +9,52 @@ namespace com.wn.retail.cm.posif
 		: IStandardEvents, IEndToEndEvents, ILocalEvents
 	{
 		[HideFromReflection]
-		void baseLevelChanged(SystemInfo p0, int p1, int p2, int p3);
+		void baseLevelChanged(SystemInfo systemInfo, int device, int item, int baseLevel);
 		
 		[HideFromReflection]
-		void broadcastReceived(SystemInfo p0, KeyValuePair[] p1);
+		void broadcastReceived(SystemInfo systemInfo, KeyValuePair[] values);
 		
 		[HideFromReflection]
-		void collectDone(SystemInfo p0, CollectInfo p1);
+		void collectDone(SystemInfo systemInfo, CollectInfo collectInfo);
 		
 		[HideFromReflection]
-		void delayedDispense(SystemInfo p0, DispenseInfo p1);
+		void delayedDispense(SystemInfo systemInfo, DispenseInfo dispenseInfo);
 		
 		[HideFromReflection]
-		void depositDone(SystemInfo p0, DepositInfo p1);
+		void depositDone(SystemInfo systemInfo, DepositInfo depositInfo);
 		
 		[HideFromReflection]
-		void depositProgress(SystemInfo p0, DepositInfo p1);
+		void depositProgress(SystemInfo systemInfo, DepositInfo depositInfo);
 		
 		[HideFromReflection]
-		void deviceStatusChanged(SystemInfo p0, int p1);
+		void deviceStatusChanged(SystemInfo systemInfo, int status);
 		
 		[HideFromReflection]
-		void deviceStockChanged(SystemInfo p0, int p1, AmountDetail p2);
+		void deviceStockChanged(SystemInfo systemInfo, int device, AmountDetail stock);
 		
 		[HideFromReflection]
-		void dispenseDone(SystemInfo p0, DispenseInfo p1);
+		void dispenseDone(SystemInfo systemInfo, DispenseInfo dispenseInfo);
 		
 		[HideFromReflection]
-		void newJournalEntry(SystemInfo p0);
+		void newJournalEntry(SystemInfo systemInfo);
 		
 		[HideFromReflection]
-		void otherSessionStatusChanged(SystemInfo p0, SessionInfo p1);
+		void otherSessionStatusChanged(SystemInfo systemInfo, SessionInfo sessionInfo);
 		
 		[HideFromReflection]
-		void removableCassetteStatusChanged(SystemInfo p0, int p1, int p2, RemovableCassetteStatus p3);
+		void removableCassetteStatusChanged(SystemInfo systemInfo, int device, int cassette, RemovableCassetteStatus status);
 		
 		[HideFromReflection]
-		void sensorStatusChanged(SystemInfo p0, int p1, string p2, bool p3);
+		void sensorStatusChanged(SystemInfo systemInfo, int sensor, string name, bool state);
 		
 		[HideFromReflection]
-		void thresholdsChanged(SystemInfo p0, int p1, int p2, Thresholds p3);
+		void thresholdsChanged(SystemInfo systemInfo, int device, int item, Thresholds thresholds);
 		
 		[HideFromReflection]
-		void transactionFinished(SystemInfo p0, ClientId p1);
+		void transactionFinished(SystemInfo systemInfo, ClientId clientId);
 		
 		[HideFromReflection]
-		void transactionStarted(SystemInfo p0, ClientId p1);
+		void transactionStarted(SystemInfo systemInfo, ClientId clientId);
 		
 		[HideFromReflection]
 		new void disconnected();

@@ -9,10 +9,10 @@ namespace com.wn.retail.cm.posif
 		: IStandardMethods, IEndToEndMethods, ILocalMethods
 	{
 		[HideFromReflection]
-		void broadcast(KeyValuePair[] p0);
+		void broadcast(KeyValuePair[] values);
 		
 		[HideFromReflection]
-		SystemInfo endTransaction(TransactionContext p0, bool p1);
+		SystemInfo endTransaction(TransactionContext context, bool commit);
 		
 		[HideFromReflection]
 		string getInterfaceVersion();
@@ -21,67 +21,67 @@ namespace com.wn.retail.cm.posif
 		string getLibraryRevision();
 		
 		[HideFromReflection]
-		JournalCurrencyAmount[] getTotalTransactionVolume(string p0);
+		JournalCurrencyAmount[] getTotalTransactionVolume(string transactionId);
 		
 		[HideFromReflection]
-		SystemInfo setBaseLevel(int p0, int p1, int p2);
+		SystemInfo setBaseLevel(int deviceId, int cassetteId, int baseLevel);
 		
 		[HideFromReflection]
-		SystemInfo setThresholds(int p0, int p1, Thresholds p2);
+		SystemInfo setThresholds(int deviceId, int cassetteId, Thresholds thresholds);
 		
 		[HideFromReflection]
-		SystemInfo startDeposit(int p0, CurrencyAmount[] p1, java.util.EnumSet p2, string p3, DenominationCount[] p4);
+		SystemInfo startDeposit(int deviceId, CurrencyAmount[] amounts, java.util.EnumSet options, string reference, DenominationCount[] denominations);
 		
 		[HideFromReflection]
-		SystemInfo startDepositEx(int p0, int p1, CurrencyAmount[] p2, java.util.EnumSet p3, string p4, DenominationCount[] p5);
+		SystemInfo startDepositEx(int deviceId, int cassetteId, CurrencyAmount[] amounts, java.util.EnumSet options, string reference, DenominationCount[] denominations);
 		
 		[HideFromReflection]
-		SystemInfo startDispense(int p0, CurrencyAmount[] p1, DenominationCount[] p2, java.util.EnumSet p3, string p4);
+		SystemInfo startDispense(int deviceId, CurrencyAmount[] amounts, DenominationCount[] denominations, java.util.EnumSet options, string reference);
 		
 		[HideFromReflection]
-		SystemInfo startDispenseEx(int p0, int p1, CurrencyAmount[] p2, DenominationCount[] p3, java.util.EnumSet p4, string p5);
+		SystemInfo startDispenseEx(int deviceId, int cassetteId, CurrencyAmount[] amounts, DenominationCount[] denominations, java.util.EnumSet options, string reference);
 		
 		[HideFromReflection]
-		SystemInfo startCollect(int p0, CurrencyAmount[] p1, DenominationCount[] p2, java.util.EnumSet p3, string p4);
+		SystemInfo startCollect(int deviceId, CurrencyAmount[] amounts, DenominationCount[] denominations, java.util.EnumSet options, string reference);
 		
 		[HideFromReflection]
-		SystemInfo startCollectEx(int p0, int p1, int p2, CurrencyAmount[] p3, DenominationCount[] p4, java.util.EnumSet p5, string p6);
+		SystemInfo startCollectEx(int deviceId, int cassetteId, int targetCassetteId, CurrencyAmount[] amounts, DenominationCount[] denominations, java.util.EnumSet options, string reference);
 		
 		[HideFromReflection]
-		SystemInfo clearRemovableCassetteCounters(int p0, int p1);
+		SystemInfo clearRemovableCassetteCounters(int deviceId, int cassetteId);
 		
 		[HideFromReflection]
-		SystemInfo unlockRemovableCassette(int p0, int p1);
+		SystemInfo unlockRemovableCassette(int deviceId, int cassetteId);
 		
 		[HideFromReflection]
-		SystemInfo confirmStockChanged(int p0);
+		SystemInfo confirmStockChanged(int deviceId);
 		
 		[HideFromReflection]
-		SystemInfo lockDevice(int p0, bool p1);
+		SystemInfo lockDevice(int deviceId, bool locked);
 		
 		[HideFromReflection]
-		SystemInfo resetDevice(int p0);
+		SystemInfo resetDevice(int deviceId);
 		
 		[HideFromReflection]
 		SystemInfo accountingCutoff();
 		
 		[HideFromReflection]
-		SystemInfo silentAlarm(int p0);
+		SystemInfo silentAlarm(int deviceId);
 		
 		[HideFromReflection]
-		new SystemInfo signOn(string p0, string p1);
+		new SystemInfo signOn(string userId, string password);
 		
 		[HideFromReflection]
 		void disconnect();
 		
 		[HideFromReflection]
-		SystemInfo connect(string p0, int p1, ClientId p2);
+		SystemInfo connect(string host, int port, ClientId clientId);
 		
 		[HideFromReflection]
 		new SystemInfo signOff();
 		
 		[HideFromReflection]
-		string beginTransaction(TransactionContext p0);
+		string beginTransaction(TransactionContext context);
 		
 		[HideFromReflection]
 		SessionInfoData getOtherSessionInfo();
@@ -90,7 +90,7 @@ namespace com.wn.retail.cm.posif
 		SystemConfigurationData getSystemConfiguration();
 		
 		[HideFromReflection]
-		DeviceConfigurationData getDeviceConfiguration(int p0);
+		DeviceConfigurationData getDeviceConfiguration(int deviceId);
 		
 		[HideFromReflection]
 		SystemInfo getSystemInfo();
@@ -99,10 +99,10 @@ namespace com.wn.retail.cm.posif
 		ExtendedSystemInfoData getExtendedSystemInfo();
 		
 		[HideFromReflection]
-		ExtendedDeviceInfoData getExtendedDeviceInfo(int p0);
+		ExtendedDeviceInfoData getExtendedDeviceInfo(int deviceId);
 		
 		[HideFromReflection]
-		AmountDetail getCassetteContentsByCategory(int p0, int p1, NoteCategory p2);
+		AmountDetail getCassetteContentsByCategory(int deviceId, int cassetteId, NoteCategory category);
 		
 		[HideFromReflection]
 		SystemInfo stopDeposit();
@@ -111,7 +111,7 @@ namespace com.wn.retail.cm.posif
 		DepositInfoData getDepositInfo();
 		
 		[HideFromReflection]
-		bool isDispensable(int p0, CurrencyAmount[] p1, DenominationCount[] p2);
+		bool isDispensable(int deviceId, CurrencyAmount[] amounts, DenominationCount[] denominations);
 		
 		[HideFromReflection]
 		SystemInfo cancelDelayedDispense();
@@ -123,25 +123,25 @@ namespace com.wn.retail.cm.posif
 		CollectInfoData getCollectInfo();
 		
 		[HideFromReflection]
-		bool getSensorStatus(int p0, string p1);
+		bool getSensorStatus(int deviceId, string sensorName);
 		
 		[HideFromReflection]
-		JournalEntryData getJournalEntry(long p0);
+		JournalEntryData getJournalEntry(long entryId);
 		
 		[HideFromReflection]
-		JournalEntryData getJournalEntryMedium(long p0);
+		JournalEntryData getJournalEntryMedium(long entryId);
 		
 		[HideFromReflection]
-		JournalEntryData getJournalEntryFull(long p0);
+		JournalEntryData getJournalEntryFull(long entryId);
 		
 		[HideFromReflection]
-		long getNextJournalEntryId(long p0);
+		long getNextJournalEntryId(long entryId);
 		
 		[HideFromReflection]
-		long getPrevJournalEntryId(long p0);
+		long getPrevJournalEntryId(long entryId);
 		
 		[HideFromReflection]
-		InkingStatus getInkingStatus(int p0, int p1);
+		InkingStatus getInkingStatus(int deviceId, int cassetteId);
 		
 		[HideFromReflection]
 		ClientId getActiveClientId();
