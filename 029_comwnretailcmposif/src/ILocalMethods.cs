@@ -1,7 +1,6 @@
 using System;
 
-using j = IKVM.Attributes.ThrowsAttribute;
-using s = IKVM.Attributes.SignatureAttribute;
+using IKVM.Attributes;
 
 namespace com.wn.retail.cm.posif
 {
@@ -11,10 +10,10 @@ namespace com.wn.retail.cm.posif
 
         System.String getLibraryRevision();
 
-        [j(new string[] { "com.wn.retail.cm.posif.MethodException" })]
+        [Throws(new string[] { "com.wn.retail.cm.posif.MethodException" })]
         com.wn.retail.cm.posif.SystemInfo connect(System.String host, System.Int32 port, com.wn.retail.cm.posif.ClientId clientId);
 
-        [j(new string[] { "com.wn.retail.cm.posif.MethodException" })]
+        [Throws(new string[] { "com.wn.retail.cm.posif.MethodException" })]
         void disconnect();
 
         com.wn.retail.cm.posif.ClientStatus getClientStatus();

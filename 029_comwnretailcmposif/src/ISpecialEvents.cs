@@ -1,11 +1,10 @@
-using j = IKVM.Attributes.ThrowsAttribute;
-using s = IKVM.Attributes.SignatureAttribute;
+using IKVM.Attributes;
 
 namespace com.wn.retail.cm.posif
 {
     public interface ISpecialEvents
     {
-        [j(new string[] { "com.wn.retail.cm.posif.EventException" })]
+        [Throws(new string[] { "com.wn.retail.cm.posif.EventException" })]
         void remoteConnected(com.wn.retail.cm.posif.SystemInfo systemInfo);
     }
 }

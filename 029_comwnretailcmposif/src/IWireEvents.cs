@@ -1,8 +1,8 @@
-using p0 = IKVM.Attributes.ImplementsAttribute;
+using IKVM.Attributes;
 
 namespace com.wn.retail.cm.posif
 {
-    [p0(new string[] {
+    [Implements(new string[] {
     "com.wn.retail.cm.posif.IStandardEvents", 
     "com.wn.retail.cm.posif.ISpecialEvents"})]
     public interface IWireEvents : 

@@ -1,9 +1,8 @@
-using p0 = IKVM.Attributes.ImplementsAttribute;
-using h = IKVM.Attributes.HideFromReflectionAttribute;
+using IKVM.Attributes;
 
 namespace com.wn.retail.cm.posif
 {
-    [p0(new string[] {
+    [Implements(new string[] {
     "com.wn.retail.cm.posif.IStandardMethods", 
     "com.wn.retail.cm.posif.ISpecialMethods"})]
     public interface IWireMethods : 
