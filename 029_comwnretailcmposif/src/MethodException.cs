@@ -1,10 +1,7 @@
 using System;
 using IKVM.Runtime;
 using ikvm.@internal;
-using j = java;
-using ji = java.io;
 using java.io;
-using w = com.wn.retail.cm.posif;
 
 
 namespace com.wn.retail.cm.posif
@@ -30,18 +27,18 @@ namespace com.wn.retail.cm.posif
 				/// <summary>
 				/// The local error that occurred.
 				/// </summary>
-		private w.ClientLocalError _localError;
+		private ClientLocalError _localError;
 
 				/// <summary>
 				/// The remote error that occurred.
 				/// </summary>
-		private w.MethodError _remoteError;
+		private MethodError _remoteError;
 		
 				/// <summary>
 				/// Constructs a local exception.
 				/// </summary>
 				/// @param localError the local error
-		internal MethodException(w.ClientLocalError localError) : base()
+		internal MethodException(ClientLocalError localError) : base()
 		{
 			this._isLocal = true;
 			this._localError = localError;
@@ -57,13 +54,13 @@ namespace com.wn.retail.cm.posif
 			ChannelException.Error error = exc.getError();
 			if (error == ChannelException.Error.SERIALIZATION_ERROR)
 			{
-				this._localError = w.ClientLocalError.NETWORK_ERROR;
+				this._localError = ClientLocalError.NETWORK_ERROR;
 			}
 			else if (error == ChannelException.Error.WATCHDOG_ERROR
 				|| error == ChannelException.Error.NETWORK_ERROR
 				|| error == ChannelException.Error.OUT_OF_RESOURCES)
 			{
-				this._localError = w.ClientLocalError.NETWORK_ERROR;
+				this._localError = ClientLocalError.NETWORK_ERROR;
 			}
 		}
 		
@@ -75,12 +72,12 @@ namespace com.wn.retail.cm.posif
 		{
 			string result;
 			if (this._isLocal)
-				result = j.lang.String.format("local error: %s", new object[]
+				result = java.lang.String.format("local error: %s", new object[]
 				{
 					this._localError.toString()
 				});
 			else
-				result = j.lang.String.format("remote error: %s, \"%s\"", new object[]
+				result = java.lang.String.format("remote error: %s, \"%s\"", new object[]
 				{
 					this._remoteError.toString(),
 					base.getMessage()
@@ -102,7 +99,7 @@ namespace com.wn.retail.cm.posif
 				/// </summary>
 				/// @param error the error (cannot be null)
 				/// @param message the error message
-		public MethodException(w.MethodError error, string message) : base(message)
+		public MethodException(MethodError error, string message) : base(message)
 		{
 			this._remoteError = error;
 		}
@@ -139,7 +136,7 @@ namespace com.wn.retail.cm.posif
 				/// </summary>
 				/// <returns>
 				///             the local error, undefined otherwise </returns>
-		public w.ClientLocalError getLocalError()
+		public ClientLocalError getLocalError()
 		{
 			return this._localError;
 		}
@@ -149,7 +146,7 @@ namespace com.wn.retail.cm.posif
 				/// </summary>
 				/// <returns>
 				///             the remote error, undefined otherwise </returns>
-		public w.MethodError getRemoteError()
+		public MethodError getRemoteError()
 		{
 			return this._remoteError;
 		}

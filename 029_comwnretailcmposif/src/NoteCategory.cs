@@ -1,10 +1,7 @@
 using System;
 using IKVM.Runtime;
 using ikvm.@internal;
-using j = java;
-using ji = java.io;
 using java.io;
-using w = com.wn.retail.cm.posif;
 
 
 namespace com.wn.retail.cm.posif
@@ -13,7 +10,7 @@ namespace com.wn.retail.cm.posif
 		/// The category of note classifications a device is capable of.
 		/// </summary>
 		[Serializable]
-		public sealed class NoteCategory : j.lang.Enum
+		public sealed class NoteCategory : java.lang.Enum
 	{
 			[Serializable]
 			public enum __Enum
@@ -66,7 +63,7 @@ namespace com.wn.retail.cm.posif
 
 		public static NoteCategory valueOf(string str)
 		{
-			return (NoteCategory)j.lang.Enum.valueOf(ClassLiteral<NoteCategory>.Value, str);
+			return (NoteCategory)java.lang.Enum.valueOf(ClassLiteral<NoteCategory>.Value, str);
 		}
 
 		static NoteCategory()
@@ -77,7 +74,7 @@ namespace com.wn.retail.cm.posif
 			NoteCategory.GOOD = new NoteCategory("GOOD", 3);
 			NoteCategory.UNFIT = new NoteCategory("UNFIT", 4);
 			NoteCategory.MACULATED = new NoteCategory("MACULATED", 5);
-			NoteCategory.__enumConstants = new w.NoteCategory[]
+			NoteCategory.__enumConstants = new NoteCategory[]
 			{
 				NoteCategory.NO_MONEY,
 				NoteCategory.COUNTERFEIT,

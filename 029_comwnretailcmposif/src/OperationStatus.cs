@@ -1,10 +1,7 @@
 using System;
 using IKVM.Runtime;
 using ikvm.@internal;
-using j = java;
-using ji = java.io;
 using java.io;
-using w = com.wn.retail.cm.posif;
 
 
 namespace com.wn.retail.cm.posif
@@ -13,7 +10,7 @@ namespace com.wn.retail.cm.posif
 		/// The status of an operation.
 		/// </summary>
 		[Serializable]
-		public sealed class OperationStatus : j.lang.Enum
+		public sealed class OperationStatus : java.lang.Enum
 	{
 			[Serializable]
 			public enum __Enum
@@ -60,7 +57,7 @@ namespace com.wn.retail.cm.posif
 
 		public static OperationStatus valueOf(string str)
 		{
-			return (OperationStatus)j.lang.Enum.valueOf(ClassLiteral<OperationStatus>.Value, str);
+			return (OperationStatus)java.lang.Enum.valueOf(ClassLiteral<OperationStatus>.Value, str);
 		}
 
 		static OperationStatus()
@@ -70,7 +67,7 @@ namespace com.wn.retail.cm.posif
 			OperationStatus.CANCELLED = new OperationStatus("CANCELLED", 2);
 			OperationStatus.SUCCESS = new OperationStatus("SUCCESS", 3);
 			OperationStatus.ERROR = new OperationStatus("ERROR", 4);
-			OperationStatus.__enumConstants = new w.OperationStatus[]
+			OperationStatus.__enumConstants = new OperationStatus[]
 			{
 				OperationStatus.NONE,
 				OperationStatus.IN_PROGRESS,

@@ -1,10 +1,7 @@
 using System;
 using IKVM.Runtime;
 using ikvm.@internal;
-using j = java;
-using ji = java.io;
 using java.io;
-using w = com.wn.retail.cm.posif;
 
 
 namespace com.wn.retail.cm.posif
@@ -13,7 +10,7 @@ namespace com.wn.retail.cm.posif
 		/// The type of an operation.
 		/// </summary>
 		[Serializable]
-		public sealed class OperationType : j.lang.Enum
+		public sealed class OperationType : java.lang.Enum
 	{
 			[Serializable]
 			public enum __Enum
@@ -108,7 +105,7 @@ namespace com.wn.retail.cm.posif
 
 		public static OperationType valueOf(string str)
 		{
-			return (OperationType)j.lang.Enum.valueOf(ClassLiteral<OperationType>.Value, str);
+			return (OperationType)java.lang.Enum.valueOf(ClassLiteral<OperationType>.Value, str);
 		}
 
 		static OperationType()
@@ -126,7 +123,7 @@ namespace com.wn.retail.cm.posif
 			OperationType.CASHUNIT_CHANGED_AFTER_REBOOT = new OperationType("CASHUNIT_CHANGED_AFTER_REBOOT", 10);
 			OperationType.CASHUNIT_EXCHANGE = new OperationType("CASHUNIT_EXCHANGE", 11);
 			OperationType.GET_COUNTER = new OperationType("GET_COUNTER", 12);
-			OperationType.__enumConstants = new w.OperationType[]
+			OperationType.__enumConstants = new OperationType[]
 			{
 				OperationType.DEPOSIT,
 				OperationType.DISPENSE,

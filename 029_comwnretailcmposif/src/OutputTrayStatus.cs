@@ -1,16 +1,13 @@
 using System;
 using IKVM.Runtime;
 using ikvm.@internal;
-using j = java;
-using ji = java.io;
 using java.io;
-using w = com.wn.retail.cm.posif;
 
 
 namespace com.wn.retail.cm.posif
 {
 		[Serializable]
-		public sealed class OutputTrayStatus : j.lang.Enum
+		public sealed class OutputTrayStatus : java.lang.Enum
 	{
 			[Serializable]
 			public enum __Enum
@@ -39,7 +36,7 @@ namespace com.wn.retail.cm.posif
 
 		public static OutputTrayStatus valueOf(string str)
 		{
-			return (OutputTrayStatus)j.lang.Enum.valueOf(ClassLiteral<OutputTrayStatus>.Value, str);
+			return (OutputTrayStatus)java.lang.Enum.valueOf(ClassLiteral<OutputTrayStatus>.Value, str);
 		}
 
 		static OutputTrayStatus()
@@ -48,7 +45,7 @@ namespace com.wn.retail.cm.posif
 			OutputTrayStatus.NOT_EMPTY = new OutputTrayStatus("NOT_EMPTY", 1);
 			OutputTrayStatus.FULL = new OutputTrayStatus("FULL", 2);
 			OutputTrayStatus.MISSING = new OutputTrayStatus("MISSING", 3);
-			OutputTrayStatus.__enumConstants = new w.OutputTrayStatus[]
+			OutputTrayStatus.__enumConstants = new OutputTrayStatus[]
 			{
 				OutputTrayStatus.EMPTY,
 				OutputTrayStatus.NOT_EMPTY,
