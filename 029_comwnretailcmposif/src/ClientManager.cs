@@ -77,10 +77,10 @@ namespace com.wn.retail.cm.posif
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-		private void setStatus(Status b)
+		private void setStatus(Status status)
 		{
-			_status = b;
-			log(ILog.LogLevel.INFO, "status:=%s", b);
+			_status = status;
+			log(ILog.LogLevel.INFO, "status:=%s", status);
 		}
 
 		private Socket socketConnect(string hostname, int port)
@@ -99,7 +99,7 @@ namespace com.wn.retail.cm.posif
 			}
 		}
 
-		private void shutdown(ClientLocalError b)
+		private void shutdown(ClientLocalError error)
 		{
 			log(ILog.LogLevel.INFO, "client-shutdown ...");
 

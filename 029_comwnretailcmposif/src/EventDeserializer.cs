@@ -21,32 +21,32 @@ namespace com.wn.retail.cm.posif
 	/// </summary>
 	internal sealed class EventDeserializer : java.lang.Object, IDeserialize
 	{
-		internal EventDeserializer(IChannel b, IWireEvents c)
+		internal EventDeserializer(IChannel channel, IWireEvents stub)
 		{
 			// The map must exist before populateFunctionMap fills it.
 			this.fmap = new HashMap();
-			this.ch = b;
-			this.stub = c;
+			this.ch = channel;
+			this.stub = stub;
 			this.populateFunctionMap();
 		}
 
 		private void populateFunctionMap()
 		{
-			Method[] array;
+			Method[] methods;
 			try
 			{
 				// getDeclaredMethods returns methods declared on this class, private ones
 				// included, and takes the shared caller ID in its IKVM form.
-				array = java.lang.Object.instancehelper_getClass(this).getDeclaredMethods(GetCallerId());
+				methods = java.lang.Object.instancehelper_getClass(this).getDeclaredMethods(GetCallerId());
 			}
 			catch (SecurityException)
 			{
 				throw new RuntimeException("ClientSession: cannot obtain declared events");
 			}
 			int length = HANDLER_PREFIX.Length;
-			for (int num = 0; num < array.Length; num++)
+			for (int i = 0; i < methods.Length; i++)
 			{
-				Method method = array[num];
+				Method method = methods[i];
 				string name = method.getName();
 				// Ordinal comparison keeps matching independent of culture; for example
 				// "event__depositDone" loses its 7 prefix characters and is stored under
@@ -60,13 +60,13 @@ namespace com.wn.retail.cm.posif
 			}
 		}
 
-		public void deserialize(string b)
+		public void deserialize(string eventName)
 		{
 			// Lookup is by exact, case-sensitive name; a name with no handler falls through to the
 			// protocol error at the end.
-			if (this.fmap.containsKey(b))
+			if (this.fmap.containsKey(eventName))
 			{
-				Method method = (Method)this.fmap.get(b);
+				Method method = (Method)this.fmap.get(eventName);
 				try
 				{
 					// Handlers take no arguments, so the argument array is empty; each handler
@@ -365,11 +365,11 @@ namespace com.wn.retail.cm.posif
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
 			// The array is read with its element class so the channel can build a typed
 			// KeyValuePair array.
-			KeyValuePair[] array = (KeyValuePair[])this.ch.getArray(ClassLiteral<KeyValuePair>.Value);
+			KeyValuePair[] values = (KeyValuePair[])this.ch.getArray(ClassLiteral<KeyValuePair>.Value);
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.broadcastReceived(systemInfo, array);
+				this.stub.broadcastReceived(systemInfo, values);
 			}
 			catch (EventException e)
 			{
