@@ -148,16 +148,7 @@ namespace com.wn.retail.cm.posif
 		
 		public bool isRemoteError()
 		{
-			int num;
-			if (this._isLocal)
-			{
-				num = 0;
-			}
-			else
-			{
-				num = 1;
-			}
-			return num != 0;
+			return !this._isLocal;
 		}
 		
 		public ServerLocalError getLocalError()

@@ -123,12 +123,7 @@ namespace com.wn.retail.cm.posif
 				///             <tt>true</tt> if this instance represents a remote error, <tt>false</tt> if it represents a local error </returns>
 		public bool isRemoteError()
 		{
-			bool result;
-			if (!this._isLocal)
-				result = true;
-			else
-				result = false;
-			return result;
+			return !this._isLocal;
 		}
 		
 				/// <summary>
