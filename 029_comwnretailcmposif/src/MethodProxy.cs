@@ -433,15 +433,15 @@ namespace com.wn.retail.cm.posif
             {
                 // Whatever string the implementation returns, including null, is both logged and
                 // returned.
-                string text = this.standard.beginTransaction(context);
+                string result = this.standard.beginTransaction(context);
                 if (this.debug)
                 {
                     this.log("...() = %s", new object[]
                     {
-                        text
+                        result
                     });
                 }
-                return text;
+                return result;
             }
             catch (MethodException ex)
             {
@@ -556,17 +556,17 @@ namespace com.wn.retail.cm.posif
             try
             {
                 // The same array reference goes back to the caller; it is not copied here.
-                JournalCurrencyAmount[] array = this.standard.getTotalTransactionVolume(finContextId);
+                JournalCurrencyAmount[] volume = this.standard.getTotalTransactionVolume(finContextId);
                 if (this.debug)
                 {
                     // Arrays.toString writes "null" for a null array and "[]" for an empty one, so
                     // both cases show up distinctly in the log.
                     this.log("...() = %s", new object[]
                     {
-                        java.util.Arrays.toString(array)
+                        java.util.Arrays.toString(volume)
                     });
                 }
-                return array;
+                return volume;
             }
             catch (MethodException ex)
             {
@@ -1444,17 +1444,17 @@ namespace com.wn.retail.cm.posif
             }
             try
             {
-                bool flag = this.standard.isDispensable(targetCashUnit, amount, noteNumberList);
+                bool dispensable = this.standard.isDispensable(targetCashUnit, amount, noteNumberList);
                 if (this.debug)
                 {
                     // java.lang.Boolean.valueOf hands the logger a Java Boolean rather than a .NET
                     // boxed bool, so it renders as true or false.
                     this.log("...() = %s", new object[]
                     {
-                        java.lang.Boolean.valueOf(flag)
+                        java.lang.Boolean.valueOf(dispensable)
                     });
                 }
-                return flag;
+                return dispensable;
             }
             catch (MethodException ex)
             {
@@ -2268,15 +2268,15 @@ namespace com.wn.retail.cm.posif
             try
             {
                 // The two arguments are forwarded in the order they were logged.
-                bool flag = this.standard.getSensorStatus(unitNo, sensorType);
+                bool sensorStatus = this.standard.getSensorStatus(unitNo, sensorType);
                 if (this.debug)
                 {
                     this.log("...() = %s", new object[]
                     {
-                        java.lang.Boolean.valueOf(flag)
+                        java.lang.Boolean.valueOf(sensorStatus)
                     });
                 }
-                return flag;
+                return sensorStatus;
             }
             catch (MethodException ex)
             {
@@ -2567,17 +2567,17 @@ namespace com.wn.retail.cm.posif
             }
             try
             {
-                long num = this.standard.getNextJournalEntryId(elaUid);
+                long nextId = this.standard.getNextJournalEntryId(elaUid);
                 if (this.debug)
                 {
                     // java.lang.Long.valueOf gives the logger a Java Long object to format with
                     // %s.
                     this.log("...() = %s", new object[]
                     {
-                        java.lang.Long.valueOf(num)
+                        java.lang.Long.valueOf(nextId)
                     });
                 }
-                return num;
+                return nextId;
             }
             catch (MethodException ex)
             {
@@ -2629,15 +2629,15 @@ namespace com.wn.retail.cm.posif
             try
             {
                 // The id returned by the implementation is handed back unchanged.
-                long num = this.standard.getPrevJournalEntryId(elaUid);
+                long prevId = this.standard.getPrevJournalEntryId(elaUid);
                 if (this.debug)
                 {
                     this.log("...() = %s", new object[]
                     {
-                        java.lang.Long.valueOf(num)
+                        java.lang.Long.valueOf(prevId)
                     });
                 }
-                return num;
+                return prevId;
             }
             catch (MethodException ex)
             {
