@@ -90,9 +90,9 @@ namespace com.wn.retail.cm.posif
 				ch.putObject(context);
 				ch.switchDirection();
 				this.handleRemoteException();
-				string @string = ch.getString();
+				string result = ch.getString();
 				ch.endCall();
-				return @string;
+				return result;
 			}
 			catch (ChannelException e)
 			{
@@ -750,9 +750,9 @@ namespace com.wn.retail.cm.posif
 				ch.putLong(entryId);
 				ch.switchDirection();
 				this.handleRemoteException();
-				long @long = ch.getLong();
+				long result = ch.getLong();
 				ch.endCall();
-				return @long;
+				return result;
 			}
 			catch (ChannelException e)
 			{
@@ -768,9 +768,9 @@ namespace com.wn.retail.cm.posif
 				ch.putLong(entryId);
 				ch.switchDirection();
 				this.handleRemoteException();
-				long @long = ch.getLong();
+				long result = ch.getLong();
 				ch.endCall();
-				return @long;
+				return result;
 			}
 			catch (ChannelException e)
 			{
