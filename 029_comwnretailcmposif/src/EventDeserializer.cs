@@ -138,13 +138,13 @@ namespace com.wn.retail.cm.posif
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
 			// The two integers are read in wire order and passed to the listener in that same
 			// order.
-			int @int = this.ch.getInt();
-			int int2 = this.ch.getInt();
+			int device = this.ch.getInt();
+			int item = this.ch.getInt();
 			Thresholds thresholds = (Thresholds)this.ch.getObject(ClassLiteral<Thresholds>.Value);
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.thresholdsChanged(systemInfo, @int, int2, thresholds);
+				this.stub.thresholdsChanged(systemInfo, device, item, thresholds);
 			}
 			catch (EventException e)
 			{
@@ -156,13 +156,13 @@ namespace com.wn.retail.cm.posif
 		{
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
 			// Three integers follow the system info, each passed on in the order read.
-			int @int = this.ch.getInt();
-			int int2 = this.ch.getInt();
-			int int3 = this.ch.getInt();
+			int device = this.ch.getInt();
+			int item = this.ch.getInt();
+			int baseLevel = this.ch.getInt();
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.baseLevelChanged(systemInfo, @int, int2, int3);
+				this.stub.baseLevelChanged(systemInfo, device, item, baseLevel);
 			}
 			catch (EventException e)
 			{
@@ -249,11 +249,11 @@ namespace com.wn.retail.cm.posif
 		{
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
 			// One integer follows the system info before the direction switch.
-			int @int = this.ch.getInt();
+			int status = this.ch.getInt();
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.deviceStatusChanged(systemInfo, @int);
+				this.stub.deviceStatusChanged(systemInfo, status);
 			}
 			catch (EventException e)
 			{
@@ -264,12 +264,12 @@ namespace com.wn.retail.cm.posif
 		private void event__deviceStockChanged()
 		{
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
-			int @int = this.ch.getInt();
+			int device = this.ch.getInt();
 			AmountDetail amountDetail = (AmountDetail)this.ch.getObject(ClassLiteral<AmountDetail>.Value);
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.deviceStockChanged(systemInfo, @int, amountDetail);
+				this.stub.deviceStockChanged(systemInfo, device, amountDetail);
 			}
 			catch (EventException e)
 			{
@@ -280,15 +280,15 @@ namespace com.wn.retail.cm.posif
 		private void event__sensorStatusChanged()
 		{
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
-			int @int = this.ch.getInt();
+			int sensor = this.ch.getInt();
 			// The string and boolean are read after the integer, matching the listener's parameter
 			// order.
-			string @string = this.ch.getString();
+			string name = this.ch.getString();
 			bool status = this.ch.getBoolean();
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.sensorStatusChanged(systemInfo, @int, @string, status);
+				this.stub.sensorStatusChanged(systemInfo, sensor, name, status);
 			}
 			catch (EventException e)
 			{
@@ -299,15 +299,15 @@ namespace com.wn.retail.cm.posif
 		private void event__removableCassetteStatusChanged()
 		{
 			SystemInfo systemInfo = (SystemInfo)this.ch.getObject(ClassLiteral<SystemInfo>.Value);
-			int @int = this.ch.getInt();
-			int int2 = this.ch.getInt();
+			int device = this.ch.getInt();
+			int cassette = this.ch.getInt();
 			// The cassette status arrives as an enum value and is read with getEnum rather than
 			// getObject.
 			RemovableCassetteStatus removableCassetteStatus = (RemovableCassetteStatus)this.ch.getEnum(ClassLiteral<RemovableCassetteStatus>.Value);
 			this.ch.switchDirection();
 			try
 			{
-				this.stub.removableCassetteStatusChanged(systemInfo, @int, int2, removableCassetteStatus);
+				this.stub.removableCassetteStatusChanged(systemInfo, device, cassette, removableCassetteStatus);
 			}
 			catch (EventException e)
 			{
