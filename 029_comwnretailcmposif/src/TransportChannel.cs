@@ -167,8 +167,7 @@ namespace com.wn.retail.cm.posif {
                 // socket is not closed and the monitor is not told.
                 log("flushOutput (size=%d) failed", new object[]{
                             java.lang.Integer.valueOf(size)});
-                ChannelException.Error error = ChannelException.Error.SERIALIZATION_ERROR;
-                throw new ChannelException(error);
+                throw new ChannelException(ChannelException.Error.SERIALIZATION_ERROR);
             }
             // Reached only after a successful send, because the empty case returned early and the
             // failure case threw.
@@ -406,8 +405,7 @@ namespace com.wn.retail.cm.posif {
                 }
                 
                 // Fails with error NETWORK_ERROR without notifying the monitor, unlike errorOccurred.
-                ChannelException.Error error = ChannelException.Error.NETWORK_ERROR;
-                throw new ChannelException(error);
+                throw new ChannelException(ChannelException.Error.NETWORK_ERROR);
             }
         }
         
