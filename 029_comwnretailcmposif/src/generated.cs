@@ -30,8 +30,8 @@ namespace com.wn.retail.cm.posif {
             "com.wn.retail.cm.posif.ChannelException"})]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 169, 118, 118})]
         public void get(IChannel ch) {
-            systemInfo = (SystemInfo) ch.getObject((java.lang.Class) ikvm.@internal.ClassLiteral<SystemInfo>.Value);
-            data = (SystemConfiguration) ch.getObject((java.lang.Class) ikvm.@internal.ClassLiteral<SystemConfiguration>.Value);
+            systemInfo = (SystemInfo) ch.getObject(ikvm.@internal.ClassLiteral<SystemInfo>.Value);
+            data = (SystemConfiguration) ch.getObject(ikvm.@internal.ClassLiteral<SystemConfiguration>.Value);
         }
         
         public SystemInfo getSystemInfo() {
@@ -66,9 +66,9 @@ namespace com.wn.retail.cm.posif {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {12, 104, 118, 104, 118, 106})]
         public void parse(IParser p) {
             p.parseChar('{');
-            systemInfo = (SystemInfo) p.parseObject((java.lang.Class) ikvm.@internal.ClassLiteral<SystemInfo>.Value);
+            systemInfo = (SystemInfo) p.parseObject(ikvm.@internal.ClassLiteral<SystemInfo>.Value);
             p.parseChar(',');
-            data = (SystemConfiguration) p.parseObject((java.lang.Class) ikvm.@internal.ClassLiteral<SystemConfiguration>.Value);
+            data = (SystemConfiguration) p.parseObject(ikvm.@internal.ClassLiteral<SystemConfiguration>.Value);
             p.parseChar('}');
         }
     }
@@ -109,9 +109,9 @@ namespace com.wn.retail.cm.posif {
             "com.wn.retail.cm.posif.ChannelException"})]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 172, 118, 108, 118})]
         public void get(IChannel ch) {
-            clientStatus = (ClientStatus) ch.getEnum((java.lang.Class) ikvm.@internal.ClassLiteral<ClientStatus>.Value);
+            clientStatus = (ClientStatus) ch.getEnum(ikvm.@internal.ClassLiteral<ClientStatus>.Value);
             lastJournalKey = ch.getLong();
-            deviceInfo = (DeviceInfo[]) ch.getArray((java.lang.Class) ikvm.@internal.ClassLiteral<DeviceInfo>.Value);
+            deviceInfo = (DeviceInfo[]) ch.getArray(ikvm.@internal.ClassLiteral<DeviceInfo>.Value);
         }
         
         public ClientStatus getClientStatus() {
@@ -156,11 +156,11 @@ namespace com.wn.retail.cm.posif {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {28, 104, 118, 104, 108, 104, 118, 106})]
         public void parse(IParser p) {
             p.parseChar('{');
-            clientStatus = (ClientStatus) p.parseEnum((java.lang.Class) ikvm.@internal.ClassLiteral<ClientStatus>.Value);
+            clientStatus = (ClientStatus) p.parseEnum(ikvm.@internal.ClassLiteral<ClientStatus>.Value);
             p.parseChar(',');
             lastJournalKey = p.parseLong();
             p.parseChar(',');
-            deviceInfo = (DeviceInfo[]) p.parseArray((java.lang.Class) ikvm.@internal.ClassLiteral<DeviceInfo>.Value);
+            deviceInfo = (DeviceInfo[]) p.parseArray(ikvm.@internal.ClassLiteral<DeviceInfo>.Value);
             p.parseChar('}');
         }
     }
@@ -220,7 +220,7 @@ namespace com.wn.retail.cm.posif {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(1)]
         public static ThresholdStatus valueOf(string str) {
-            return (ThresholdStatus) java.lang.Enum.valueOf((java.lang.Class) ikvm.@internal.ClassLiteral<ThresholdStatus>.Value, str);
+            return (ThresholdStatus) java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<ThresholdStatus>.Value, str);
         }
         
         [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Final | IKVM.Attributes.Modifiers.Enum)]
@@ -421,7 +421,7 @@ namespace com.wn.retail.cm.posif {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(1)]
         public static TrafficLight valueOf(string str) {
-            return (TrafficLight) java.lang.Enum.valueOf((java.lang.Class) ikvm.@internal.ClassLiteral<TrafficLight>.Value, str);
+            return (TrafficLight) java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral<TrafficLight>.Value, str);
         }
         
         [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Final | IKVM.Attributes.Modifiers.Enum)]
