@@ -188,7 +188,7 @@ namespace CashRegister.Application
 				if (sessionIstniala) // obsluga tej sesji nas nie interesuje
 				{
 					// musimy wykonac notyfikacje ze sesja pozostaje w tle
-					var stan = (State) session.StateStack.Peek();
+					var stan = session.StateStack.Peek();
 					// A resumed session keeps its own stack; its top state is notified again
 					// instead of starting fresh.
 					NotifyStateActivationAfterSwitchSession(stan);
@@ -277,7 +277,7 @@ namespace CashRegister.Application
 
 		protected override State GetCurrentState()
 		{
-			return (State)session.StateStack.Peek();
+			return session.StateStack.Peek();
 		}
 
 		protected override void ReturnFromState()
@@ -286,13 +286,13 @@ namespace CashRegister.Application
 
             // The state is popped before it loses focus and is deinitialized, so the state below
             // becomes the top.
-            var endingState = (State)session.StateStack.Pop();
+            var endingState = session.StateStack.Pop();
 			InternalNotifyStateLoosesFocusIfNecessary(endingState);
 			base.DeinitializeState(endingState);
 
 			if (session.StateStack.Count > 0)
 			{
-				var state = (State) session.StateStack.Peek();
+				var state = session.StateStack.Peek();
 				NotifyClosingChildModalState(state);
 			}
 
@@ -398,14 +398,14 @@ namespace CashRegister.Application
 				if (ActiveState == null)
 				{
 					if (session.StateStack.Count > 0)
-						SetActiveState((State) session.StateStack.Peek());
+						SetActiveState(session.StateStack.Peek());
 				}
 				else
 				{
 					if (session.StateStack.Count > 0)
 					{
 						if (ActiveState != session.StateStack.Peek())
-							SetActiveState((State) session.StateStack.Peek());
+							SetActiveState(session.StateStack.Peek());
 					}
 					else
 					{
@@ -439,13 +439,13 @@ namespace CashRegister.Application
 					{
 						// The stack is read again because handlers may have pushed or popped
 						// states.
-						var state = (State) session.StateStack.Peek();
+						var state = session.StateStack.Peek();
 						handled = DispatchEvent(state, e);
 					}
 
 					if (!handled)
 					{
-						var state = (State) session.StateStack.Peek();
+						var state = session.StateStack.Peek();
 						if (!NotifyUnhandledEvent(state, e))
 							UnmatchedEventsDispatcher.Instance.DispatchEvent(e);
 					}
@@ -486,7 +486,7 @@ namespace CashRegister.Application
 				nextState = null;
 				if (session.StateStack.Count > 0)
 				{
-					var endingState = (State)session.StateStack.Peek();
+					var endingState = session.StateStack.Peek();
 
 					// The old state is popped even when deinitialization throws, so the stack
 					// stays consistent.
@@ -566,7 +566,7 @@ namespace CashRegister.Application
 					IStateProxy stateProxy = null;
 
 					if (session.StateStack.Count > 0)
-						stateProxy = new StateProxy((State)session.StateStack.Peek());
+						stateProxy = new StateProxy(session.StateStack.Peek());
 
 					// Handler should handle exception.
 					// It should catch normal exceptions (like error code) in proper for it way.
@@ -637,7 +637,7 @@ namespace CashRegister.Application
 	    [CanBeNull]
 		private State GetTopActiveStateOrNull()
 		{
- 		    return session.StateStack.Count > 0 ? (State)session.StateStack.Peek() : null;
+ 		    return session.StateStack.Count > 0 ? session.StateStack.Peek() : null;
 		}
 
 		[CanBeNull] private State _lastStateReceivingFocus;
