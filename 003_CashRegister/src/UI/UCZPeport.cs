@@ -29,7 +29,7 @@ namespace CashRegister.UI
 		/// must have run before the button is used.
 		/// </summary>
 		private DFSZReport _Rep;
-		private IContainer components = (IContainer)null;
+		private IContainer components = null;
 		private Panel pnlCheckInfo;
 		private TextBox tbCheckDate;
 		private Label label3;
@@ -93,89 +93,89 @@ namespace CashRegister.UI
 				{
 					// Add with one value fills only the Name column; Sum stays null, so heading
 					// rows show no amount.
-					table.Rows.Add((object)"Сума продаж за сплатами");
+					table.Rows.Add("Сума продаж за сплатами");
 					if (rep.ZFormPay.ZFormRealiz != null)
 					{
 						foreach (DFSZRealiz realiz in rep.ZFormPay.ZFormRealiz)
-							table.Rows.Add((object)("   " + realiz.FormPayReal), (object)UCZPeport.Fmt(realiz.SumPayReal));
+							table.Rows.Add("   " + realiz.FormPayReal, UCZPeport.Fmt(realiz.SumPayReal));
 					}
-					table.Rows.Add((object)"Всього", (object)UCZPeport.Fmt(rep.ZFormPay.SumReal));
-					table.Rows.Add((object)"");
+					table.Rows.Add("Всього", UCZPeport.Fmt(rep.ZFormPay.SumReal));
+					table.Rows.Add("");
 				}
 				// The same local is reused for the return total.
 				sumReal = rep.ZFormPay.SumRet;
 				if (sumReal.GetValueOrDefault() != 0M)
 				{
-					table.Rows.Add((object)"Сума повернень за сплатами");
+					table.Rows.Add("Сума повернень за сплатами");
 					if (rep.ZFormPay.ZFormReturn != null)
 					{
 						foreach (DFSZRet dfszRet in rep.ZFormPay.ZFormReturn)
-							table.Rows.Add((object)("   " + dfszRet.FormPayRet), (object)UCZPeport.Fmt(dfszRet.SumPayRet));
+							table.Rows.Add("   " + dfszRet.FormPayRet, UCZPeport.Fmt(dfszRet.SumPayRet));
 					}
-					table.Rows.Add((object)"Всього", (object)UCZPeport.Fmt(rep.ZFormPay.SumRet));
-					table.Rows.Add((object)"");
+					table.Rows.Add("Всього", UCZPeport.Fmt(rep.ZFormPay.SumRet));
+					table.Rows.Add("");
 				}
 			}
 			// The section appears if any of total, tax or fee is non-zero, e.g. total 0, tax 0 and
 			// fee 1.50 still shows it.
 			if (rep.ZFormSumReal != null && (rep.ZFormSumReal.TotalSumReal != 0M || rep.ZFormSumReal.TaxSumReal != 0M || rep.ZFormSumReal.FeeSumReal != 0M))
 			{
-				table.Rows.Add((object)"Сума продаж за податками");
+				table.Rows.Add("Сума продаж за податками");
 				if (rep.ZFormSumReal.ZFormTurnOver != null && rep.ZFormSumReal.ZFormTurnOver.Count != 0)
 				{
-					table.Rows.Add((object)"   Обіг");
+					table.Rows.Add("   Обіг");
 					foreach (DFSZTurnover zformTurnOver in rep.ZFormSumReal.ZFormTurnOver)
-						table.Rows.Add((object)("      " + zformTurnOver.TurnOverName), (object)UCZPeport.Fmt(zformTurnOver.TurnOverTotal));
+						table.Rows.Add("      " + zformTurnOver.TurnOverName, UCZPeport.Fmt(zformTurnOver.TurnOverTotal));
 				}
 				if (rep.ZFormSumReal.ZFormTax != null && rep.ZFormSumReal.ZFormTax.Count != 0)
 				{
-					table.Rows.Add((object)"   Податок");
+					table.Rows.Add("   Податок");
 					foreach (DFSZTax zformTax in rep.ZFormSumReal.ZFormTax)
-						table.Rows.Add((object)("      " + zformTax.TaxName), (object)UCZPeport.Fmt(zformTax.TaxTotal));
+						table.Rows.Add("      " + zformTax.TaxName, UCZPeport.Fmt(zformTax.TaxTotal));
 				}
 				// These totals are shown even when the turnover and tax lists are null or empty.
-				table.Rows.Add((object)"   Всього", (object)UCZPeport.Fmt(rep.ZFormSumReal.TotalSumReal));
-				table.Rows.Add((object)"      ПДВ", (object)UCZPeport.Fmt(rep.ZFormSumReal.TaxSumReal));
-				table.Rows.Add((object)"      Збір", (object)UCZPeport.Fmt(rep.ZFormSumReal.FeeSumReal));
-				table.Rows.Add((object)"");
+				table.Rows.Add("   Всього", UCZPeport.Fmt(rep.ZFormSumReal.TotalSumReal));
+				table.Rows.Add("      ПДВ", UCZPeport.Fmt(rep.ZFormSumReal.TaxSumReal));
+				table.Rows.Add("      Збір", UCZPeport.Fmt(rep.ZFormSumReal.FeeSumReal));
+				table.Rows.Add("");
 			}
 			if (rep.ZFormSumRetunrn != null && (rep.ZFormSumRetunrn.TotalSumRet != 0M || rep.ZFormSumRetunrn.TaxSumRet != 0M || rep.ZFormSumRetunrn.FeeSumRet != 0M))
 			{
-				table.Rows.Add((object)"Сума повернень за податками");
+				table.Rows.Add("Сума повернень за податками");
 				if (rep.ZFormSumRetunrn.ZFormTurnOverRet != null && rep.ZFormSumRetunrn.ZFormTurnOverRet.Count != 0)
 				{
-					table.Rows.Add((object)"   Обіг");
+					table.Rows.Add("   Обіг");
 					foreach (DFSZTurnoverret zformTurnOverRet in rep.ZFormSumRetunrn.ZFormTurnOverRet)
-						table.Rows.Add((object)("      " + zformTurnOverRet.TurnOverNameRet), (object)UCZPeport.Fmt(zformTurnOverRet.TurnOverTotalRet));
+						table.Rows.Add("      " + zformTurnOverRet.TurnOverNameRet, UCZPeport.Fmt(zformTurnOverRet.TurnOverTotalRet));
 				}
 				if (rep.ZFormSumRetunrn.ZFormTaxRet != null && rep.ZFormSumRetunrn.ZFormTaxRet.Count != 0)
 				{
-					table.Rows.Add((object)"   Податок");
+					table.Rows.Add("   Податок");
 					foreach (DFSZTaxret dfsztaxret in rep.ZFormSumRetunrn.ZFormTaxRet)
-						table.Rows.Add((object)("      " + dfsztaxret.TaxNameRet), (object)UCZPeport.Fmt(dfsztaxret.TaxTotalRet));
+						table.Rows.Add("      " + dfsztaxret.TaxNameRet, UCZPeport.Fmt(dfsztaxret.TaxTotalRet));
 				}
-				table.Rows.Add((object)"   Всього", (object)UCZPeport.Fmt(rep.ZFormSumRetunrn.TotalSumRet));
-				table.Rows.Add((object)"      ПДВ", (object)UCZPeport.Fmt(rep.ZFormSumRetunrn.TaxSumRet));
-				table.Rows.Add((object)"      Збір", (object)UCZPeport.Fmt(rep.ZFormSumRetunrn.FeeSumRet));
-				table.Rows.Add((object)"");
+				table.Rows.Add("   Всього", UCZPeport.Fmt(rep.ZFormSumRetunrn.TotalSumRet));
+				table.Rows.Add("      ПДВ", UCZPeport.Fmt(rep.ZFormSumRetunrn.TaxSumRet));
+				table.Rows.Add("      Збір", UCZPeport.Fmt(rep.ZFormSumRetunrn.FeeSumRet));
+				table.Rows.Add("");
 			}
 			// Service cash-in and cash-out rows are added unconditionally, even when zero.
-			table.Rows.Add((object)"Cлужбове внесення", (object)UCZPeport.Fmt(rep.ServiceInput));
-			table.Rows.Add((object)"Службова видача", (object)UCZPeport.Fmt(rep.ServiceOutput));
-			table.Rows.Add((object)"");
+			table.Rows.Add("Cлужбове внесення", UCZPeport.Fmt(rep.ServiceInput));
+			table.Rows.Add("Службова видача", UCZPeport.Fmt(rep.ServiceOutput));
+			table.Rows.Add("");
 			// Counts are added as raw objects, not through Fmt, so they get no two-decimal
 			// formatting.
-			table.Rows.Add((object)"Кількість чеків", (object)rep.OrderCount);
-			table.Rows.Add((object)"Кількість видаткових чеків", (object)rep.OrderExpCount);
-			table.Rows.Add((object)"Останній чек", (object)rep.OrderLast);
+			table.Rows.Add("Кількість чеків", rep.OrderCount);
+			table.Rows.Add("Кількість видаткових чеків", rep.OrderExpCount);
+			table.Rows.Add("Останній чек", rep.OrderLast);
 			// Each box drops its old binding before rebinding, because adding a second Text
 			// binding to the same control throws.
 			this.tbCheckNum.DataBindings.Clear();
-			this.tbCheckNum.DataBindings.Add(new Binding("Text", (object)this._Rep, "OrderNum"));
+			this.tbCheckNum.DataBindings.Add(new Binding("Text", this._Rep, "OrderNum"));
 			this.tbCheckFNum.DataBindings.Clear();
-			this.tbCheckFNum.DataBindings.Add(new Binding("Text", (object)this._Rep, "OrderTaxNum"));
+			this.tbCheckFNum.DataBindings.Add(new Binding("Text", this._Rep, "OrderTaxNum"));
 			this.tbCheckDate.DataBindings.Clear();
-			this.tbCheckDate.DataBindings.Add(new Binding("Text", (object)this._Rep, "OrderDate"));
+			this.tbCheckDate.DataBindings.Add(new Binding("Text", this._Rep, "OrderDate"));
 		}
 
 		private void btAddGoods_Click(object sender, EventArgs e)
@@ -217,12 +217,12 @@ namespace CashRegister.UI
 			this.panel2.SuspendLayout();
 			this.SuspendLayout();
 			this.pnlCheckInfo.BackColor = SystemColors.ButtonFace;
-			this.pnlCheckInfo.Controls.Add((Control)this.tbCheckDate);
-			this.pnlCheckInfo.Controls.Add((Control)this.label3);
-			this.pnlCheckInfo.Controls.Add((Control)this.tbCheckFNum);
-			this.pnlCheckInfo.Controls.Add((Control)this.label2);
-			this.pnlCheckInfo.Controls.Add((Control)this.label1);
-			this.pnlCheckInfo.Controls.Add((Control)this.tbCheckNum);
+			this.pnlCheckInfo.Controls.Add(this.tbCheckDate);
+			this.pnlCheckInfo.Controls.Add(this.label3);
+			this.pnlCheckInfo.Controls.Add(this.tbCheckFNum);
+			this.pnlCheckInfo.Controls.Add(this.label2);
+			this.pnlCheckInfo.Controls.Add(this.label1);
+			this.pnlCheckInfo.Controls.Add(this.tbCheckNum);
 			this.pnlCheckInfo.Dock = DockStyle.Top;
 			this.pnlCheckInfo.Location = new Point(0, 0);
 			this.pnlCheckInfo.Name = "pnlCheckInfo";
@@ -281,9 +281,9 @@ namespace CashRegister.UI
 			this.cGridView1.AutoGenerateColumns = false;
 			this.cGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
 			this.cGridView1.ColumnHeadersVisible = false;
-			this.cGridView1.Columns.AddRange((DataGridViewColumn)this.nameDataGridViewTextBoxColumn, (DataGridViewColumn)this.sumDataGridViewTextBoxColumn);
+			this.cGridView1.Columns.AddRange(this.nameDataGridViewTextBoxColumn, this.sumDataGridViewTextBoxColumn);
 			this.cGridView1.DataMember = "Table1";
-			this.cGridView1.DataSource = (object)this.dataSet1;
+			this.cGridView1.DataSource = this.dataSet1;
 			this.cGridView1.Dock = DockStyle.Fill;
 			this.cGridView1.Location = new Point(0, 40);
 			this.cGridView1.MultiSelect = false;
@@ -295,7 +295,7 @@ namespace CashRegister.UI
 			this.cGridView1.Size = new Size(711, 364);
 			this.cGridView1.StandardTab = true;
 			this.cGridView1.TabIndex = 7;
-			this.panel2.Controls.Add((Control)this.btAddGoods);
+			this.panel2.Controls.Add(this.btAddGoods);
 			this.panel2.Dock = DockStyle.Bottom;
 			this.panel2.Location = new Point(0, 404);
 			this.panel2.Name = "panel2";
@@ -321,7 +321,7 @@ namespace CashRegister.UI
 			this.sumDataGridViewTextBoxColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 			this.sumDataGridViewTextBoxColumn.DataPropertyName = "Sum";
 			gridViewCellStyle2.Alignment = DataGridViewContentAlignment.MiddleRight;
-			gridViewCellStyle2.NullValue = (object)null;
+			gridViewCellStyle2.NullValue = null;
 			gridViewCellStyle2.Padding = new Padding(16, 0, 0, 0);
 			this.sumDataGridViewTextBoxColumn.DefaultCellStyle = gridViewCellStyle2;
 			this.sumDataGridViewTextBoxColumn.HeaderText = "Sum";
@@ -330,9 +330,9 @@ namespace CashRegister.UI
 			this.sumDataGridViewTextBoxColumn.Width = 5;
 			this.AutoScaleDimensions = new SizeF(6f, 13f);
 			this.AutoScaleMode = AutoScaleMode.Font;
-			this.Controls.Add((Control)this.cGridView1);
-			this.Controls.Add((Control)this.panel2);
-			this.Controls.Add((Control)this.pnlCheckInfo);
+			this.Controls.Add(this.cGridView1);
+			this.Controls.Add(this.panel2);
+			this.Controls.Add(this.pnlCheckInfo);
 			this.Name = "UCZPeport";
 			this.Size = new Size(711, 452);
 			this.pnlCheckInfo.ResumeLayout(false);
