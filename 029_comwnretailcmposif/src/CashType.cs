@@ -54,10 +54,9 @@ namespace com.wn.retail.cm.posif
 		[LineNumberTable(1)]
 		public static CashType[] values()
 		{
-			CashType[] array = CashType.__VALUES;
-			CashType[] result;
-			ByteCodeHelper.arraycopy_fast(array, 0, result = new CashType[array.Length], 0, array.Length);
-			return result;
+			CashType[] copy = new CashType[CashType.__VALUES.Length];
+			ByteCodeHelper.arraycopy_fast(CashType.__VALUES, 0, copy, 0, copy.Length);
+			return copy;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
