@@ -31,8 +31,8 @@ namespace SelfCheckout.SecurityCamera.Interactions
 
         private readonly Subject<SecurityCameraBeamEvent> securityCameraBeamEventStream = new Subject<SecurityCameraBeamEvent>();
 
-        private IDisposable subscription1;
-        private IDisposable subscription2;
+        private IDisposable outOfSightSubscription;
+        private IDisposable inSightSubscription;
         private IAlertRevoker alertRevoker;
 
         public CustomerOutOfSightWhilePaymentHandler(
@@ -82,9 +82,9 @@ namespace SelfCheckout.SecurityCamera.Interactions
 
         private void StartMonitoring()
         {
-            if (subscription1 == null)
+            if (outOfSightSubscription == null)
             {
-                subscription1 = securityCameraServiceAggregator
+                outOfSightSubscription = securityCameraServiceAggregator
                     .DistinctUntilChanged(new OnlyEventTypeSecurityCameraEventComparer())
                     .Where(@event => @event is SecurityCameraCustomerOutOfSightEvent)
                     .Subscribe(data =>
@@ -115,9 +115,9 @@ namespace SelfCheckout.SecurityCamera.Interactions
                     });
             }
 
-            if (subscription2 == null)
+            if (inSightSubscription == null)
             {
-                subscription2 = securityCameraServiceAggregator
+                inSightSubscription = securityCameraServiceAggregator
                     .DistinctUntilChanged(new OnlyEventTypeSecurityCameraEventComparer())
                     .Where(@event => @event is SecurityCameraCustomerInSightEvent)
                     .Subscribe(@event =>
@@ -149,10 +149,10 @@ namespace SelfCheckout.SecurityCamera.Interactions
                 alertRevoker = null;
             }
 
-            subscription1?.Dispose();
-            subscription1 = null;
-            subscription2?.Dispose();
-            subscription2 = null;
+            outOfSightSubscription?.Dispose();
+            outOfSightSubscription = null;
+            inSightSubscription?.Dispose();
+            inSightSubscription = null;
         }
     }
 }
