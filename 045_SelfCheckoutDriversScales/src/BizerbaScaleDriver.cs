@@ -171,9 +171,9 @@ namespace SelfCheckout.Drivers.Scales
                     // The price message is sent with the constant price Decimal2.Const_100 and no
                     // name, so the name field keeps the spaces written by Init.
                     msgSetPrice.SetData(new ScaleInputData { Price = Decimal2.Const_100 });
-                    int c = msgSetPrice.Talk(port);
+                    int lastByte = msgSetPrice.Talk(port);
 
-                    if (c == 0x15)
+                    if (lastByte == 0x15)
                     {
                         msgStatus.Talk(port);
                         communicationError = msgStatus.GetError();
@@ -187,7 +187,7 @@ namespace SelfCheckout.Drivers.Scales
                     // A reply ending in 0x03 gets no weighing. If byte 4 is 0x32, the checksum
                     // seeds are taken from bytes 5 and 6. Then one more checksum round and data
                     // request are sent, and the attempt ends either way.
-                    if (c == 0x03)
+                    if (lastByte == 0x03)
                     {
                         if (msgSetPrice[4] == 0x32)
                         {
@@ -209,7 +209,7 @@ namespace SelfCheckout.Drivers.Scales
 
                     // Only a reply ending in 0x06 leads to weighing. Any other value, including -1
                     // for no reply, falls through to the next attempt.
-                    if (c == 0x06)
+                    if (lastByte == 0x06)
                     {
                         return DoWeighing();
                     }
@@ -308,8 +308,8 @@ namespace SelfCheckout.Drivers.Scales
             // example -1 on timeout) simply leads to the next poll.
             for (int i = 0; i < 50; i++)
             {
-                int c = msgReqData.Talk(port);
-                if (c == 0x15)
+                int lastByte = msgReqData.Talk(port);
+                if (lastByte == 0x15)
                 {
                     msgStatus.Talk(port);
                     communicationError = msgStatus.GetError();
@@ -322,7 +322,7 @@ namespace SelfCheckout.Drivers.Scales
                 // A reply ending in 0x03 whose byte 4 is not 0x32 carries the weight in bytes 6 to
                 // 10. With the defaults 40 and 15000, a reading of 30 gives BelowMinValue, 15001
                 // gives ExceededMaxValue, and 1250 returns true.
-                if (c == 0x03 && msgReqData[4] != 0x32)
+                if (lastByte == 0x03 && msgReqData[4] != 0x32)
                 {
                     // Uzyskanie prawidłowego wyniku
                     savedWeight = msgReqData.GetWeight();
@@ -343,7 +343,7 @@ namespace SelfCheckout.Drivers.Scales
                 }
                 // Byte 4 equal to 0x32 asks for a fresh checksum round seeded from bytes 5 and 6.
                 // After it is sent, polling continues.
-                if (c == 0x03 && msgReqData[4] == 0x32)
+                if (lastByte == 0x03 && msgReqData[4] == 0x32)
                 {
                     msgSums.SetChecksums(msgReqData[5], msgReqData[6]);
                     msgSums.Talk(port);
@@ -570,7 +570,7 @@ namespace SelfCheckout.Drivers.Scales
             /// <summary>
             /// Ustawienie obliczonych wartości sum kontrolnych do wysyłania ich do wagi
             /// </summary>
-            /// <param name="valueZ">
+            /// <param name="seed">
             /// Znak odczytany z wiadomości zwrotnej podczas kalibracji wyliczący wartość sumy kontrolnej
             /// </param>
             /// <param name="pattern">
@@ -584,19 +584,19 @@ namespace SelfCheckout.Drivers.Scales
             /// Wartość która informuje czy podana znak i pattern ma byc potraktowana jako wartość sumy kontrolnej
             /// czy wartość do korekty wartości sumy kontrolnej
             /// </param>
-            private void PlaceChecksum(byte valueZ, ushort pattern, int offset, bool isCorrectionValue)
+            private void PlaceChecksum(byte seed, ushort pattern, int offset, bool isCorrectionValue)
             {
                 // A seed character outside '0' to '9' and 'A' to 'Z' leaves the rotation at 0, so
                 // the pattern is sent unrotated.
                 int bitsToRotate = 0;
-                if ((valueZ >= 0x30) && (valueZ <= 0x39))
+                if ((seed >= 0x30) && (seed <= 0x39))
                 {
-                    bitsToRotate = valueZ - 0x30;
+                    bitsToRotate = seed - 0x30;
                 }
 
-                if ((valueZ >= 0x41) && (valueZ <= 0x5a))
+                if ((seed >= 0x41) && (seed <= 0x5a))
                 {
-                    bitsToRotate = valueZ - 0x37;
+                    bitsToRotate = seed - 0x37;
                 }
 
                 ushort checksum;
@@ -625,12 +625,12 @@ namespace SelfCheckout.Drivers.Scales
             /// <summary>
             /// Metoda do ustawiania wartości sum kontrolnych w buforze
             /// </summary>
-            public void SetChecksums(byte char1, byte char2)
+            public void SetChecksums(byte checksumSeed, byte correctionSeed)
             {
                 // The first seed rotates the checksum pattern into bytes 5 to 8. The second seed
                 // rotates the correction pattern the opposite way into bytes 9 to 12.
-                PlaceChecksum(char1, StartCheksum, 5, false);
-                PlaceChecksum(char2, StartCorrectionValue, 9, true);
+                PlaceChecksum(checksumSeed, StartCheksum, 5, false);
+                PlaceChecksum(correctionSeed, StartCorrectionValue, 9, true);
             
 
             }
@@ -664,26 +664,26 @@ namespace SelfCheckout.Drivers.Scales
                 // Reads bytes 6 to 10 as five ASCII digits, least significant at byte 10. The
                 // digits "01250" give 1250. Non-digit bytes give meaningless values, and a reply
                 // shorter than 11 bytes throws.
-                int tmp = 1;
+                int placeValue = 1;
                 int result = 0;
                 for (int i = 10; i >= 6; i--)
                 {
-                    result += (inputBuffer[i] - 0x30) * tmp;
-                    tmp *= 10;
+                    result += (inputBuffer[i] - 0x30) * placeValue;
+                    placeValue *= 10;
                 }
                 return result;
             }
 
             public int GetValue()
             {
-                int tmp = 1;
+                int placeValue = 1;
                 int result = 0;
                 // Same digit reading as GetWeight over bytes 19 to 24, so the reply must be at
                 // least 25 bytes long.
                 for (int i = FirstDigit; i >= LastDigit; i--)
                 {
-                    result += (inputBuffer[i] - 0x30) * tmp;
-                    tmp *= 10;
+                    result += (inputBuffer[i] - 0x30) * placeValue;
+                    placeValue *= 10;
                 }
                 return result;
             }
