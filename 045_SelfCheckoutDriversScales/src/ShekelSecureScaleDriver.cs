@@ -124,18 +124,18 @@ namespace SelfCheckout.Drivers.Scales
         public void GetWeight()
         {
             ReadWeightResult res = ReadWeight();
-            string weightres = "";
+            string weightText = "";
             if (res.Weight != null)
             {
-                weightres = string.Format("{0}", res.Weight);
+                weightText = string.Format("{0}", res.Weight);
             }
 
             foreach (var error in res.Errors)
             {
-                weightres = weightres + error.ErrorText + " ";
+                weightText = weightText + error.ErrorText + " ";
             }
 
-            strBroadcaster.OnNext(weightres);
+            strBroadcaster.OnNext(weightText);
         }
 
         public void Tare()
@@ -566,10 +566,10 @@ namespace SelfCheckout.Drivers.Scales
                     var isWeightReadingCanBeContinued = false;
 
                     string respData = System.Text.Encoding.Default.GetString(commandResponse.Data);
-                    WeightPlateStatus isCalibrationMode = GetStatus(respData);
-                    log.Info($"Plate buffer data: {respData}. Secure scale status: {isCalibrationMode}");
+                    WeightPlateStatus plateStatus = GetStatus(respData);
+                    log.Info($"Plate buffer data: {respData}. Secure scale status: {plateStatus}");
 
-                    if (isCalibrationMode == WeightPlateStatus.Undefined)
+                    if (plateStatus == WeightPlateStatus.Undefined)
                     {
                         Match match = Regex.Match(respData, WeightPattern);
                         if (match.Success)
@@ -584,22 +584,22 @@ namespace SelfCheckout.Drivers.Scales
                             log.Warn("Scales returned undetermined or empty result");
                         }
                     }
-                    else if (isCalibrationMode.HasFlag(WeightPlateStatus.OverCapacity) &&
-                        !isCalibrationMode.HasFlag(WeightPlateStatus.TransmissionInMotion))
+                    else if (plateStatus.HasFlag(WeightPlateStatus.OverCapacity) &&
+                        !plateStatus.HasFlag(WeightPlateStatus.TransmissionInMotion))
                     {
-                        log.Warn($"Secure scale plate is hardware overloaded. Status: {isCalibrationMode}");
+                        log.Warn($"Secure scale plate is hardware overloaded. Status: {plateStatus}");
                         ret.OperationSuccess = false;
                         ret.Errors.Add(new OperationResult.Error(errorText: "Scales error, plate is overloaded"));
                     }
-                    else if (isCalibrationMode.HasFlag(WeightPlateStatus.UnderZero) && !isCalibrationMode.HasFlag(WeightPlateStatus.TransmissionInMotion))
+                    else if (plateStatus.HasFlag(WeightPlateStatus.UnderZero) && !plateStatus.HasFlag(WeightPlateStatus.TransmissionInMotion))
                     {
-                        log.Warn($"Secure scale returned a negative weight. Status: {isCalibrationMode}");
+                        log.Warn($"Secure scale returned a negative weight. Status: {plateStatus}");
                         ret.OperationSuccess = false;
                         ret.Errors.Add(new OperationResult.Error(errorText: "Scales returned a negative weight. Please call SoftZero method."));
                     }
-                    else if (isCalibrationMode.HasFlag(WeightPlateStatus.CenterOfZero) && !isCalibrationMode.HasFlag(WeightPlateStatus.TransmissionInMotion))
+                    else if (plateStatus.HasFlag(WeightPlateStatus.CenterOfZero) && !plateStatus.HasFlag(WeightPlateStatus.TransmissionInMotion))
                     {
-                        log.Warn($"Secure scale in a center of zero state. Status: {isCalibrationMode}");
+                        log.Warn($"Secure scale in a center of zero state. Status: {plateStatus}");
                         ret.OperationSuccess = false;
                         ret.Errors.Add(new OperationResult.Error(errorText: "Scales returned a center of zero status. Please call SoftZero method."));
                     }
@@ -718,10 +718,10 @@ namespace SelfCheckout.Drivers.Scales
             CommunicationResponse response = Command(StateRequest);
             if (response.Status == CommunicationStatus.Successful)
             {
-                WeightPlateStatus isCalibrationMode = GetStatus(System.Text.Encoding.Default.GetString(response.Data));
+                WeightPlateStatus plateStatus = GetStatus(System.Text.Encoding.Default.GetString(response.Data));
 
-                log.Info($"Secure scale status: {isCalibrationMode}");
-                if (isCalibrationMode != WeightPlateStatus.CenterOfZero)
+                log.Info($"Secure scale status: {plateStatus}");
+                if (plateStatus != WeightPlateStatus.CenterOfZero)
                 {
                     if (softZeroAttemptNumber < Settings.MaxAttemptsCount)
                     {
@@ -739,7 +739,7 @@ namespace SelfCheckout.Drivers.Scales
                     }
                     else
                     {
-                        var errorDescription = $"SoftZero operation finished unsuccessfully. Status: {isCalibrationMode}";
+                        var errorDescription = $"SoftZero operation finished unsuccessfully. Status: {plateStatus}";
                         result.OperationSuccess = false;
                         result.Errors.Add(new OperationResult.Error(errorText: "Scales error, can't read weight", errorDetails: errorDescription));
                         log.Warn(errorDescription);
