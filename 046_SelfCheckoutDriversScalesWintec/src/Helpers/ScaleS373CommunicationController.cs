@@ -52,9 +52,9 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers {
         public int Tare() {
             var realWeight = GetWeight(wr => wr.NetWeight + wr.TareWeight);
 
-            var e = ExecuteCommand(() => commandProcessor.Tare(realWeight));
-            if (!e.Success) {
-                throw new ScaleException(e.ErrorCode);
+            var result = ExecuteCommand(() => commandProcessor.Tare(realWeight));
+            if (!result.Success) {
+                throw new ScaleException(result.ErrorCode);
             }
 
             return GetWeight(wr => wr.TareWeight);
@@ -65,9 +65,9 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers {
         }
 
         public void UpdateSettings([NotNull]ScaleSettings inSettings) {
-            var e = ExecuteCommand(() => commandProcessor.WriteScaleSettings(inSettings));
-            if (!e.Success) {
-                throw new ScaleException(e.ErrorCode);
+            var result = ExecuteCommand(() => commandProcessor.WriteScaleSettings(inSettings));
+            if (!result.Success) {
+                throw new ScaleException(result.ErrorCode);
             }
         }
 
@@ -89,12 +89,12 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers {
                 .Select(wr => new GetWeightResult((int)Decimal3.ConvertWithRoundingDown(weightProvider(wr) * settings.WeightConversionRatio).ToDBStorageType()));
 
             var over = obs.Where(sr => sr is OverloadRead).Select(wr => new GetWeightResult(ScaleErrorCode.Overload));
-            var unknow = obs.Where(sr => sr is UnknownRead).Select(wr => new GetWeightResult(ScaleErrorCode.ScaleMalfunction));
+            var unknown = obs.Where(sr => sr is UnknownRead).Select(wr => new GetWeightResult(ScaleErrorCode.ScaleMalfunction));
             var unstable = obs.Where(sr => sr is WeightRead && !((WeightRead) sr).IsReadStable).Select(wr => new GetWeightResult(ScaleErrorCode.TimeoutStableRead));
 
             var cancel = Observable.Return(new GetWeightResult(ScaleErrorCode.WeightReadCancelled));
 
-            var subscription = Observable.Amb(weight, unstable.Merge(unknow).Merge(over).Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout), concurrencyProvider.ShortPeriodOperationsScheduler), cancel.Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout * 1.1), concurrencyProvider.ShortPeriodOperationsScheduler)).Subscribe(gwr => resultAwaiter.Put(gwr), e => resultAwaiter.Put(new GetWeightResult(ScaleErrorCode.DeviceCommunicationFailure)));
+            var subscription = Observable.Amb(weight, unstable.Merge(unknown).Merge(over).Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout), concurrencyProvider.ShortPeriodOperationsScheduler), cancel.Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout * 1.1), concurrencyProvider.ShortPeriodOperationsScheduler)).Subscribe(gwr => resultAwaiter.Put(gwr), e => resultAwaiter.Put(new GetWeightResult(ScaleErrorCode.DeviceCommunicationFailure)));
             var res = resultAwaiter.Get();
             subscription.Dispose();
 
@@ -144,12 +144,12 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Helpers {
         
             var obs = broadcaster.DistinctUntilChanged(rp => rp.ToString()).Select(Transform);
         
-            var of = obs.Where(sr => sr is CommandResponseRead).Cast<CommandResponseRead>().Select(crr => crr.IsSuccess? new CommandExecutionResult() : new CommandExecutionResult(ScaleErrorCode.DeviceCommunicationFailure));
-            var unknow = obs.Where(sr => sr is UnknownRead).Select(wr => new CommandExecutionResult(ScaleErrorCode.ScaleMalfunction));
+            var commandResults = obs.Where(sr => sr is CommandResponseRead).Cast<CommandResponseRead>().Select(crr => crr.IsSuccess? new CommandExecutionResult() : new CommandExecutionResult(ScaleErrorCode.DeviceCommunicationFailure));
+            var unknown = obs.Where(sr => sr is UnknownRead).Select(wr => new CommandExecutionResult(ScaleErrorCode.ScaleMalfunction));
             
             var cancel = Observable.Return(new CommandExecutionResult(ScaleErrorCode.WeightReadCancelled));
         
-            var subscription = Observable.Amb(of, unknow.Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout), concurrencyProvider.ShortPeriodOperationsScheduler), cancel.Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout * 1.1), concurrencyProvider.ShortPeriodOperationsScheduler)).Subscribe(tr => resultAwaiter.Put(tr), e => resultAwaiter.Put(new CommandExecutionResult(ScaleErrorCode.DeviceCommunicationFailure)));
+            var subscription = Observable.Amb(commandResults, unknown.Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout), concurrencyProvider.ShortPeriodOperationsScheduler), cancel.Sample(TimeSpan.FromMilliseconds(settings.ReadTimeout * 1.1), concurrencyProvider.ShortPeriodOperationsScheduler)).Subscribe(tr => resultAwaiter.Put(tr), e => resultAwaiter.Put(new CommandExecutionResult(ScaleErrorCode.DeviceCommunicationFailure)));
             executor();
             var res = resultAwaiter.Get();
             subscription.Dispose();
