@@ -286,15 +286,15 @@ namespace SelfCheckout.Drivers.Beams
                 // The enum value is looked up by name so its Description text can be logged.
                 // Example: ERR_NOEXIST (-1) logs the USB detection message, while a code with no
                 // named member, such as -9, finds no field and is logged as its number.
-                var fi = result.GetType().GetField(result.ToString());
-                if (fi == null)
+                var field = result.GetType().GetField(result.ToString());
+                if (field == null)
                 {
                     message = result.ToString();
                 }
                 else
                 {
-                    var attributes = fi.GetCustomAttribute(typeof(DescriptionAttribute)) as DescriptionAttribute;
-                    message = attributes == null ? result.ToString() : attributes.Description;
+                    var descriptionAttribute = field.GetCustomAttribute(typeof(DescriptionAttribute)) as DescriptionAttribute;
+                    message = descriptionAttribute == null ? result.ToString() : descriptionAttribute.Description;
                 }
 
                 this.log?.Error(message);
