@@ -38,13 +38,13 @@ namespace SelfCheckout.RemoteManagement
 
         public void RegisterUpdater(IObservable<Action<ScoStatusBuilder>> updater)
         {
-            var s = updater.Subscribe(update =>
+            var subscription = updater.Subscribe(update =>
               {
                   update.Invoke(scoStatusBuilder);
                   PublishStatus();
               });
 
-            observers.Add(s);
+            observers.Add(subscription);
         }
 
         private CashRegisterIdentity TransactionalServiceIdentity
