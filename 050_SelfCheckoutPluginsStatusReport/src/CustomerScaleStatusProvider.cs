@@ -35,14 +35,14 @@ namespace SelfCheckout.Plugins.StatusReport
                     communicationGuard.Success();
                     switch (scaleRead)
                     {
-                        case WeightRead c:
-                            UpdateWeight(c);
+                        case WeightRead weightRead:
+                            UpdateWeight(weightRead);
                             break;
-                        case TimeoutRead c:
-                            UpdateWeight(c);
+                        case TimeoutRead timeoutRead:
+                            UpdateWeight(timeoutRead);
                             break;
-                        case WeightOverloadRead c:
-                            UpdateWeight(c);
+                        case WeightOverloadRead overloadRead:
+                            UpdateWeight(overloadRead);
                             break;
                     }
                 }
@@ -65,12 +65,12 @@ namespace SelfCheckout.Plugins.StatusReport
             scaleState.Value = new CustomerScaleState {NetWeight = scaleRead.NetWeight, TareWeight = scaleRead.TareWeight, WeighingStatus = scaleRead.Status};
         }
 
-        private void UpdateWeight(TimeoutRead c)
+        private void UpdateWeight(TimeoutRead timeoutRead)
         {
             scaleState.Value = new CustomerScaleState {NetWeight = 0, TareWeight = 0, WeighingStatus = WeightRead.WeighingStatus.Idle};
         }
 
-        private void UpdateWeight(WeightOverloadRead c)
+        private void UpdateWeight(WeightOverloadRead overloadRead)
         {
             scaleState.Value = new CustomerScaleState {Error = ScaleErrorCode.WeightExceeded};
         }
