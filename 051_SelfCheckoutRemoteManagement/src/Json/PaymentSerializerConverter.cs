@@ -26,7 +26,7 @@ namespace SelfCheckout.RemoteManagement.Json
             {
                 // A missing payment becomes a JSON null, so an absent native payment still yields
                 // a valid property value.
-                serializer.Serialize(writer, (object)null);
+                serializer.Serialize(writer, null);
                 return;
             }
 

@@ -27,7 +27,7 @@ namespace SelfCheckout.RemoteManagement.Json
             {
                 // A null entry is written as a JSON null, which keeps the surrounding array or
                 // property well formed.
-                serializer.Serialize(writer, (object)null);
+                serializer.Serialize(writer, null);
                 return;
             }
 

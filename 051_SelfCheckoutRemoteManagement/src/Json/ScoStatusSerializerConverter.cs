@@ -33,7 +33,7 @@ namespace SelfCheckout.RemoteManagement.Json
             if(value == null)
             {
                 // A null status yields a JSON null instead of an empty object.
-                serializer.Serialize(writer, (object)null);
+                serializer.Serialize(writer, null);
                 return;
             }
 
