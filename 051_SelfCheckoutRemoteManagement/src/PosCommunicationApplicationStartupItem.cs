@@ -17,8 +17,7 @@ namespace SelfCheckout.RemoteManagement {
                 Message = TranslationSource.Instance["RemoteManagement.Initialization"]
             });
 
-            ListenerConfiguration c = Singleton<ApplicationConfiguration>.Instance.MessageServer;
-            scoRemoteManagementService.Start(c);
+            scoRemoteManagementService.Start(Singleton<ApplicationConfiguration>.Instance.MessageServer);
         }
 
         public void AfterMainWindow(ApplicationStartupContext context) { }
