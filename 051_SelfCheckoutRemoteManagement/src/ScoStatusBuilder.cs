@@ -115,8 +115,8 @@ namespace SelfCheckout.RemoteManagement {
         }
 
         private SerializableCommand CreateSerializableCommand(IRemotelyExecutableAttendantCommandCreator commandProvider) {
-            var ScoUrl = new Uri(string.Format("http://{0}:{1}", this.GetLocalMachineIpAddress(), configuration.Port));
-            var baseUri = new Uri(ScoUrl, RemoteManagementConfiguration.Instance.UriPath);
+            var scoUrl = new Uri(string.Format("http://{0}:{1}", this.GetLocalMachineIpAddress(), configuration.Port));
+            var baseUri = new Uri(scoUrl, RemoteManagementConfiguration.Instance.UriPath);
             var relativeUri = new Uri("commands/command/" + commandProvider.CommandId, UriKind.Relative);
             var commandUri = new Uri(baseUri, relativeUri);
 
