@@ -103,7 +103,7 @@ namespace SelfCheckout.Devices
 		public void IncrementWeight(int deltaWeight)
 		{
 			weight = new WeightRead(
-				weight.NetWeight + (decimal)Decimal3.FromDBStorageType((long)deltaWeight),
+				weight.NetWeight + (decimal)Decimal3.FromDBStorageType(deltaWeight),
 				0M,
 				WeightRead.WeighingStatus.None,
 				WeightRead.UnitOfWeight.Unknown);
