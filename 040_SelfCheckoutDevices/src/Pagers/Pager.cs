@@ -63,11 +63,11 @@ namespace SelfCheckout.Devices.Pagers
         private void InitializePager()
         {
             var signals = new Dictionary<string, Signal>();
-            foreach (var singalSettings in Signals)
+            foreach (var signalSettings in Signals)
             {
                 try
                 {
-                    var signal = CreateSignal(singalSettings);
+                    var signal = CreateSignal(signalSettings);
                     signals.Add(signal.Name, signal);
                 }
                 catch (Exception ex)
