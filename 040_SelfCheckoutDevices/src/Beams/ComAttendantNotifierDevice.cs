@@ -213,8 +213,8 @@ namespace SelfCheckout.Devices.Beams
 
         void One(int number, String rgb)
         {
-            var line1 = string.Format("L{0}={1}", number.ToString(System.Globalization.CultureInfo.InvariantCulture).PadLeft(2, '0'), rgb);
-            Write(line1);
+            var command = string.Format("L{0}={1}", number.ToString(System.Globalization.CultureInfo.InvariantCulture).PadLeft(2, '0'), rgb);
+            Write(command);
         }
 
         void Write(String text)
