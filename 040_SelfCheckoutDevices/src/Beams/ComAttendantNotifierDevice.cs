@@ -254,8 +254,7 @@ namespace SelfCheckout.Devices.Beams
 
         String CreateFour(String color)
         {
-            var result = Enumerable.Range(1, 4).Select(_ => color).Aggregate((a, b) => a + b);
-            return result;
+            return Enumerable.Range(1, 4).Select(_ => color).Aggregate((a, b) => a + b);
         }
 
         void ApplyPattern(int start, string pattern)
