@@ -87,7 +87,7 @@ namespace SelfCheckout.Drivers.Scales
 
         /// <summary>
         /// When true, a reading is accepted only if it equals the previous valid reading of the
-        /// same call; tempWeight starts at 0, so normally at least two requests are needed.
+        /// same call; previousWeight starts at 0, so normally at least two requests are needed.
         /// </summary>
         public bool StabilityCheck { get; set; }
 
@@ -95,7 +95,7 @@ namespace SelfCheckout.Drivers.Scales
         {
             port.DiscardOutBuffer();
             port.DiscardInBuffer();
-            var tempWeight = 0;
+            var previousWeight = 0;
             DateTime start = DateTime.Now;
             // One ReadTimeout period bounds the whole weighing, including retries and the 500 ms
             // pauses; the second loop condition also stops the loop if the clock moves backwards.
@@ -175,7 +175,7 @@ namespace SelfCheckout.Drivers.Scales
                 {
                     communicationError = ScaleErrorCode.WeightAboveMaximum;
                 }
-                else if (!StabilityCheck || tempWeight == currWeight)
+                else if (!StabilityCheck || previousWeight == currWeight)
                 {
                     savedWeight = currWeight;
                     communicationError = ScaleErrorCode.NoFailure;
@@ -185,7 +185,7 @@ namespace SelfCheckout.Drivers.Scales
                 {
                     // This reading becomes the reference for the next try; invalid readings in
                     // between do not reset it.
-                    tempWeight = currWeight;
+                    previousWeight = currWeight;
                 }
             }
 
@@ -204,7 +204,7 @@ namespace SelfCheckout.Drivers.Scales
 
         private bool GetWeightFromMessage(byte[] incomingMsg, ref int value, int offset)
         {
-            var multiply = 1;
+            var placeValue = 1;
             // Place value grows from frame index 1, so index 1 is the ones digit: bytes
             // '5','2','1' then a space give 5 + 20 + 100 = 125, and the space ends the number
             // early; any other non-digit rejects the frame.
@@ -218,8 +218,8 @@ namespace SelfCheckout.Drivers.Scales
                     }
                     return false;
                 }
-                value += (incomingMsg[i] - 0x30) * multiply;
-                multiply *= 10;
+                value += (incomingMsg[i] - 0x30) * placeValue;
+                placeValue *= 10;
             }
             // handle the decimal point
             for (var i = DecimalPoint; i < incomingMsg[DecimalPointInfo + offset]; i++)
