@@ -10,9 +10,9 @@ namespace SelfCheckout.Drivers.Scales.Wintec.Commands {
         private readonly ILog logger = LogManager.GetLogger(typeof(ScaleCommand));
         public void Execute(SerialPort serialPort, string command) {
             try {
-                var test = $"{command}\r\n";
-                LoggingHelper.GetLogger().Info("Request packet: "+test.Replace("\r", "<CR>").Replace("\n", "<LF>"));
-                var message = Encoding.ASCII.GetBytes(test);
+                var request = $"{command}\r\n";
+                LoggingHelper.GetLogger().Info("Request packet: "+request.Replace("\r", "<CR>").Replace("\n", "<LF>"));
+                var message = Encoding.ASCII.GetBytes(request);
                 serialPort.Write(message, 0, message.Length);
 
             }
