@@ -99,8 +99,8 @@ namespace SelfCheckout.DeveloperConsole.ViewModels {
           });
 
       // Every notification replaces the list with a snapshot of the currently active alerts.
-      alertService.Subscribe(c => {
-        CurrentAlerts = new ObservableCollection<Alert>(c.ActiveAlerts.ToList());
+      alertService.Subscribe(change => {
+        CurrentAlerts = new ObservableCollection<Alert>(change.ActiveAlerts.ToList());
         NotifyOfPropertyChange(() => CurrentAlerts);
       });
 
