@@ -54,14 +54,14 @@ namespace SelfCheckout.SecurityCamera
 			}
 
 			log.Info($"Inicjacja {name}");
-			var type = factories.FirstOrDefault(f => f.ServiceId == name);
-			if (type == null)
+			var factory = factories.FirstOrDefault(f => f.ServiceId == name);
+			if (factory == null)
 			{
 				log.Info($"Źródło {name} nie jest zaimplementowane");
 				return null;
 			}
 
-			return type.Create(source);
+			return factory.Create(source);
 		}
 	}
 }
