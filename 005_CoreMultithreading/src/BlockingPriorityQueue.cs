@@ -139,7 +139,7 @@ namespace Core.Multithreading
       try
       {
         T item = default(T);
-        while ((object) item == null)
+        while (item == null)
         {
           lock (_syncRoot)
           {
@@ -185,7 +185,7 @@ namespace Core.Multithreading
               _mre.Reset();
           }
 
-          if ((object) item == null)
+          if (item == null)
           {
             // WaitAny returns the lowest signalled index, so a pending item wakeup wins over
             // abandonment when both are set.
@@ -195,11 +195,11 @@ namespace Core.Multithreading
 
         return item;
       }
-      catch (ThreadInterruptedException e0)
+      catch (ThreadInterruptedException e)
       {
         // Interrupt, which ThreadManager uses on threads it cannot abort, is reported to callers
         // the same way as abandonment.
-        throw new AbandonedBlockingPriorityQueueException(e0.Message);
+        throw new AbandonedBlockingPriorityQueueException(e.Message);
       }
     }
 

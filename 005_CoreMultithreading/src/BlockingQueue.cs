@@ -170,29 +170,29 @@ namespace Core.Multithreading
 
     private T Get(int timeout)
     {
-      bool res = false;
+      bool taken = false;
       try
       {
         T job = default(T);
-        while (!res)
+        while (!taken)
         {
           lock (_syncRoot)
           {
             if (_queue.Count > 0)
             {
               job = _queue.Dequeue();
-              res = true;
+              taken = true;
             }
             else
               _mre.Reset();
           }
 
-          if (!res)
+          if (!taken)
           {
             // The timeout restarts on every loop pass, so a Get that keeps waking to an empty
             // queue can wait longer than timeout overall.
             int h = WaitHandle.WaitAny(_handles, timeout, true);
-            if (h == (int)WaitHandle.WaitTimeout)
+            if (h == WaitHandle.WaitTimeout)
               throw new TimeoutException();
 
             // Checked only after a wait, so items already queued are still returned after Abandon.
@@ -203,9 +203,9 @@ namespace Core.Multithreading
 
         return job;
       }
-      catch (ThreadInterruptedException e0)
+      catch (ThreadInterruptedException e)
       {
-        throw new AbandonedBlockingQueueException(e0.Message);
+        throw new AbandonedBlockingQueueException(e.Message);
       }
     }
   }

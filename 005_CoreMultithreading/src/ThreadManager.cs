@@ -246,17 +246,17 @@ namespace Core.Multithreading
           if (threadStoppingEvent != null)
             threadStoppingEvent(thd.Name, thd);
 
-          int qq = timeout;
+          int joinTimeout = timeout;
           if (threadInfo.JoinTimeout.HasValue)
-            qq = threadInfo.JoinTimeout.Value;
+            joinTimeout = threadInfo.JoinTimeout.Value;
 
-          if (!thd.Join(qq))
+          if (!thd.Join(joinTimeout))
           {
             if (threadAbortedEvent != null)
               threadAbortedEvent(thd.Name, thd);
 
-            // Abort runs on a separate thread so a blocked abort cannot hang shutdown. With qq =
-            // 2000, the stopper gets 6000 ms before the interrupt fallback.
+            // Abort runs on a separate thread so a blocked abort cannot hang shutdown. With
+            // joinTimeout = 2000, the stopper gets 6000 ms before the interrupt fallback.
             Thread stopper = new Thread(() =>
             {
               Thread.CurrentThread.IsBackground = true;
@@ -264,7 +264,7 @@ namespace Core.Multithreading
             });
 
             stopper.Start();
-            if (!stopper.Join(3 * qq))
+            if (!stopper.Join(3 * joinTimeout))
             {
               Log.Instance.LogDebug("ThreadManager: Cannot abort thread. Name: {0}", thd.Name);
               // An interrupt makes a thread blocked in a wait throw ThreadInterruptedException,

@@ -36,11 +36,11 @@ namespace Core.Multithreading
       {
         throw;
       }
-      catch (Exception e0)
+      catch (Exception e)
       {
         // If the policy returns true, the thread ends normally; otherwise the exception stays
         // unhandled.
-        if (!_policy.Handle(e0)) throw;
+        if (!_policy.Handle(e)) throw;
       }
     }
   }
