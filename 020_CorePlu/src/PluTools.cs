@@ -78,18 +78,18 @@ namespace Core.Plu
 	    	for (int j = input.Length-1; j >= 0; j--)
 			{
 				// Non-digit characters are not rejected and give a wrong result.
-				int num = input[j]-(int)'0';
+				int digit = input[j]-'0';
 				if (isLastDigit)
 				{
-					sum += num * 3;
+					sum += digit * 3;
 				}
 				else
 				{
-					sum += num;
+					sum += digit;
 				}
 				isLastDigit = !isLastDigit;
 			}
-			return (char)((10-sum%10)%10+(int)'0');
+			return (char)((10-sum%10)%10+'0');
         }
 	}
 }

@@ -15,15 +15,15 @@ namespace Core.Plu.GS1
         /// </summary>
         public static readonly char SplitChar = '\u001D';
 
-        private readonly ConfigData rd;
+        private readonly ConfigData configData;
 
         private Config()
         {
-            rd = new ConfigData();
+            configData = new ConfigData();
 
             // Plain prefixes only skip a fixed number of characters without storing anything;
             // known identifiers are always looked up before them.
-            new RootRegisterer(rd)
+            new RootRegisterer(configData)
                 .PrefixFixedLength("00", 18)
                 .PrefixFixedLength("03", 14)
                 .PrefixFixedLength("04", 16)
@@ -73,12 +73,12 @@ namespace Core.Plu.GS1
 
         public ConfigData ConfigData
         {
-            get { return rd; }
+            get { return configData; }
         }
 
         private void Validate(Func<CodeContext, bool> validate)
         {
-            rd.AddValidator(validate);
+            configData.AddValidator(validate);
         }
 
     }

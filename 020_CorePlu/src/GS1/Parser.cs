@@ -9,7 +9,7 @@ namespace Core.Plu.GS1
     /// </summary>
     internal class Parser
     {
-        private readonly ConfigData rd = Config.Instance.ConfigData;
+        private readonly ConfigData configData = Config.Instance.ConfigData;
 
         public CodeContext Parse(string plu)
         {
@@ -53,7 +53,7 @@ namespace Core.Plu.GS1
                     CheckPrefixes(tail, (prefix) =>
                     {
                         ISectionHandler sectionHandler;
-                        if (rd.TryGetKnownAiHandler(prefix, out sectionHandler))
+                        if (configData.TryGetKnownAiHandler(prefix, out sectionHandler))
                         {
                             sectionHandler.OnParseTail(codeTailTmp, result, out sectionLength);
                             return true;
@@ -69,7 +69,7 @@ namespace Core.Plu.GS1
                         CheckPrefixes(tail, prefix =>
                         {
                             int length;
-                            if (rd.TryGetFixedLengthPrefix(prefix, out length))
+                            if (configData.TryGetFixedLengthPrefix(prefix, out length))
                             {
                                 sectionLength = prefix.Length + length;
                                 // throw an exception if the code is too short for this prefix.
@@ -107,7 +107,7 @@ namespace Core.Plu.GS1
 
 
                 // The validators run only after the whole string has parsed.
-                result.IsGs1Compilant = rd.Validate(result);
+                result.IsGs1Compilant = configData.Validate(result);
             }
             catch (InvalidGs1PluException)
             {
@@ -134,7 +134,7 @@ namespace Core.Plu.GS1
         /// </summary>
         private void CheckPrefixes(string currentTail, Func<string, bool> checkPrefix)
         {
-            for (int i = 2; i <= rd.MaxRegisteredPrefixLength; i++)
+            for (int i = 2; i <= configData.MaxRegisteredPrefixLength; i++)
                 if (currentTail.Length >= i)
                 {
                     var prefix = currentTail.Substring(0, i);
