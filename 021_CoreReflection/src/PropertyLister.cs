@@ -53,13 +53,13 @@ namespace Core.Reflection
 		/// Recursion stops at a type already on the current path, so a property whose type leads back
 		/// to one already visited is listed but not expanded. Properties on built-in types such as string are included too.
 		/// </summary>
-		void ListProperties(string start, Type type2)
+		void ListProperties(string start, Type currentType)
 		{
-			if (!visiting.Add(type2))
+			if (!visiting.Add(currentType))
 			{
 				return;
 			}
-			foreach (var pi in type2.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+			foreach (var pi in currentType.GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{
 				string s = GetAccessNamePrefix(start) + pi.Name;
 
@@ -69,7 +69,7 @@ namespace Core.Reflection
 
 				ListProperties(s, pi.PropertyType);
 			}
-			visiting.Remove(type2);
+			visiting.Remove(currentType);
 		}
 
 		void ListProperties()

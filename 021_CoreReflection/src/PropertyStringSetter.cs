@@ -15,7 +15,7 @@ namespace Core.Reflection
 		public PropertyStringSetterException(string text) : base(text) { }
 	}
 	
-#region dnDataGridControl
+#region PropertyStringSetter
 
 	/// <summary>
 	/// Thin front for the setter cache. Each Set looks up the compiled setter in
@@ -28,17 +28,17 @@ namespace Core.Reflection
 		Type objectType;
 		string propertyName;
 
-		public PropertyStringSetter(Type objecttType, string propertyName)
+		public PropertyStringSetter(Type objectType, string propertyName)
 		{
 			// GetProperty throws AmbiguousMatchException if the name matches more than one
 			// property, such as a hidden base property.
-			if (objecttType.GetProperty(propertyName) == null)
+			if (objectType.GetProperty(propertyName) == null)
 			{
-				throw new PropertyStringSetterException(string.Format("Property \"{0}\" does not exist for type {1}.", propertyName, objecttType));
+				throw new PropertyStringSetterException(string.Format("Property \"{0}\" does not exist for type {1}.", propertyName, objectType));
 			}
 			else
 			{
-				Init(objecttType, propertyName);
+				Init(objectType, propertyName);
 			}
 		}
 		
@@ -77,7 +77,7 @@ namespace Core.Reflection
 		#endregion Implementation
 	}
 
-	#endregion dnDataGridControl
+	#endregion PropertyStringSetter
 
 	public static class PropertyStringSettersGenerator
 	{
@@ -92,26 +92,26 @@ namespace Core.Reflection
 				throw new Exception(string.Format("PropertyStringSettersGenerator::GetSetters: The specified type '{0}' is not a public type!", entityType.Name));
 			}
 			var retVal = new Dictionary<string, IPropertyStringSetter>();
-			var setterMaganer = PropertyStringSettersManager.Instance;
+			var settersManager = PropertyStringSettersManager.Instance;
 			var propertiesInfos = entityType.GetProperties();
 			foreach (var info in propertiesInfos)
 			{
 				// True means the property is in the omit list. That only silences the warning. A
 				// supported property is still added even when listed.
-				bool properyNameValid = false;
+				bool omitted = false;
 				foreach (var propertyNameToOmit in propertyNamesToOmit)
 				{
 					if (propertyNameToOmit == info.Name)
 					{
-						properyNameValid = true;
+						omitted = true;
 					}
 				}
 
-				if (setterMaganer.HasSetterForType(info.PropertyType))
+				if (settersManager.HasSetterForType(info.PropertyType))
 				{
-					retVal.Add(info.Name.ToLower(), setterMaganer.GetSetter(entityType, info.Name));
+					retVal.Add(info.Name.ToLower(), settersManager.GetSetter(entityType, info.Name));
 				}
-				else if (!properyNameValid)
+				else if (!omitted)
 				{
 					Core.Tools.Log.Instance.LogWarning(
 						"PropertyStringSettersGenerator: Do not know how to handle a property type '{0}' in '{1}'!",
