@@ -301,7 +301,7 @@ namespace Core.Ixbetor.SiteManagement.Integration
 				// size is taken as megabytes and converted to bytes, e.g. 500 gives 524288000.
 				var capacity = string.IsNullOrEmpty(drive.Value["size1024*1024"].Trim())
 				             	? string.Empty
-				             	: (decimal.Parse(drive.Value["size1024*1024"])*(long)1024*(long)1024).ToString("G0");
+				             	: (decimal.Parse(drive.Value["size1024*1024"])*1024*1024).ToString("G0");
 				var logicalDiskTokens = new Dictionary<string, string>
 				             {
 				             	{"LogicalDisks",logicalDisks},
