@@ -13,8 +13,8 @@ namespace Core.Import {
 		public INodeHandler GetCommandHandler( [NotNull] string commandName ) {
 			lock ( _syncRoot ) {
 				INodeHandlerCreator commandHandlerCreator;
-				var usingTransactions = _commandHandlers.TryGetValue( commandName.ToLower(), out commandHandlerCreator );
-				if ( usingTransactions ) {
+				var found = _commandHandlers.TryGetValue( commandName.ToLower(), out commandHandlerCreator );
+				if ( found ) {
 					return commandHandlerCreator.Create();
 				}
 				return null;

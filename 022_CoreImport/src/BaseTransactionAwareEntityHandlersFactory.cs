@@ -17,8 +17,8 @@ namespace Core.Import {
 		public ITransactionAwareEntityHandler GetHandler( [NotNull] string name ) {
 			lock ( _syncRoot ) {
 				ITransactionAwareEntityHandlerCreator commandHandlerCreator;
-				var usingTransactions = _transactionAwareHandlers.TryGetValue( name.ToLower(), out commandHandlerCreator );
-				if ( usingTransactions ) {
+				var found = _transactionAwareHandlers.TryGetValue( name.ToLower(), out commandHandlerCreator );
+				if ( found ) {
 					return commandHandlerCreator.Create();
 				}
 				return null;
