@@ -64,13 +64,12 @@ namespace Core.Types
         /// <param name="registration">Allow caller to configure registration.</param>
         public static void Register<T>([NotNull]Func<IComponentContext, T> @delegate, [NotNull]Action<IRegistrationBuilder<T, SimpleActivatorData, SingleRegistrationStyle>> registration)
         {
-            var t = instance;
-            lock (t._synchRoot)
+            lock (instance._synchRoot)
             {
                 // The factory is wrapped in a new lambda instead of being passed as is, so Autofac
                 // sees a Func<IComponentContext, T>. Its register overload then infers T as the
                 // component type. A null delegate fails only at resolve time, not here.
-                var delegateRegistration = t.GetContainerBuilderNotSync().Register(c => @delegate(c));
+                var delegateRegistration = instance.GetContainerBuilderNotSync().Register(c => @delegate(c));
                 // The caller's action runs inside the lock and configures the builder in place,
                 // for example its lifetime or its As<> services. It must not call back into
                 // resolution, because that would build the container partway through a
@@ -87,10 +86,9 @@ namespace Core.Types
         /// <param name="parameters">Optional parameters to pass when registration is constructed and <see cref="RootContainer.Resolve{TService}"/> method is called.</param>
         public static void RegisterType<T>([NotNull]Func<IRegistrationBuilder<T, ConcreteReflectionActivatorData, SingleRegistrationStyle>, IRegistrationBuilder<T, ConcreteReflectionActivatorData, SingleRegistrationStyle>> registration, params Parameter[] parameters)
         {
-            var t = instance;
-            lock (t._synchRoot)
+            lock (instance._synchRoot)
             {
-                var typeRegistration = t.GetContainerBuilderNotSync().RegisterType<T>();
+                var typeRegistration = instance.GetContainerBuilderNotSync().RegisterType<T>();
                 // The result of the configuring function replaces the local variable.
                 // WithParameters is then applied to whatever builder it returns.
                 typeRegistration = registration(typeRegistration);
@@ -110,12 +108,11 @@ namespace Core.Types
         /// <remarks>Please refer to Autofac documentation for more details: http://code.google.com/p/autofac/wiki/GenericRegistration </remarks>
         public static void RegisterGeneric(Type type, [NotNull]Action<IRegistrationBuilder<object, ReflectionActivatorData, DynamicRegistrationStyle>> registration, params Parameter[] parameters)
         {
-            var t = instance;
-            lock (t._synchRoot)
+            lock (instance._synchRoot)
             {
                 // The open generic type is registered without being closed. Autofac closes it for
                 // each requested type argument at resolve time.
-                var genericRegistration = t.GetContainerBuilderNotSync().RegisterGeneric(type);
+                var genericRegistration = instance.GetContainerBuilderNotSync().RegisterGeneric(type);
                 registration(genericRegistration);
                 if (parameters != null && parameters.Length > 0)
                     genericRegistration.WithParameters(parameters);
@@ -413,9 +410,8 @@ namespace Core.Types
         /// <returns>A new nested lifetime scope.</returns>
         public static ILifetimeScope BeginLifetimeScope()
         {
-            var t = instance;
-            lock (t._synchRoot)
-                return t.GetContainerNotSync().BeginLifetimeScope();
+            lock (instance._synchRoot)
+                return instance.GetContainerNotSync().BeginLifetimeScope();
         }
 
         /// <summary>
@@ -427,9 +423,8 @@ namespace Core.Types
         /// <exception cref="DependencyResolutionException"/>
         public static TService Resolve<TService>(params Parameter[] parameters)
         {
-            var t = instance;
-            lock (t._synchRoot)
-                return t.GetContainerNotSync().Resolve<TService>(parameters);
+            lock (instance._synchRoot)
+                return instance.GetContainerNotSync().Resolve<TService>(parameters);
         }
 
         /// <summary>
@@ -442,9 +437,8 @@ namespace Core.Types
         /// <exception cref="DependencyResolutionException"/>
         public static TService ResolveNamed<TService>(string serviceName, params Parameter[] parameters)
         {
-            var t = instance;
-            lock (t._synchRoot)
-                return t.GetContainerNotSync().ResolveNamed<TService>(serviceName, parameters);
+            lock (instance._synchRoot)
+                return instance.GetContainerNotSync().ResolveNamed<TService>(serviceName, parameters);
         }
 
         /// <summary>
@@ -456,9 +450,8 @@ namespace Core.Types
         /// <exception cref="DependencyResolutionException"/>
         public static bool TryResolve<TService>(out TService result)
         {
-            var t = instance;
-            lock (t._synchRoot)
-                return t.GetContainerNotSync().TryResolve(out result);
+            lock (instance._synchRoot)
+                return instance.GetContainerNotSync().TryResolve(out result);
         }
 
         /// <summary>
@@ -468,9 +461,8 @@ namespace Core.Types
         /// <returns><c>true</c> if instance is contained <c>false</c> otherwise.</returns>
         public static bool IsRegistered<TService>()
         {
-            var t = instance;
-            lock (t._synchRoot)
-                return t.GetContainerNotSync().IsRegistered<TService>();
+            lock (instance._synchRoot)
+                return instance.GetContainerNotSync().IsRegistered<TService>();
         }
 
         /// <summary>
@@ -481,9 +473,8 @@ namespace Core.Types
         /// <returns><c>true</c> if instance is contained <c>false</c> otherwise.</returns>
         public static bool IsRegisteredWithName<TService>(string serviceName)
         {
-            var _this = instance;
-            lock (_this._synchRoot)
-                return _this.GetContainerNotSync().IsRegisteredWithName<TService>(serviceName);
+            lock (instance._synchRoot)
+                return instance.GetContainerNotSync().IsRegisteredWithName<TService>(serviceName);
         }
 
         #endregion
