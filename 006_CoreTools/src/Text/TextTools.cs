@@ -296,7 +296,6 @@ namespace Core.Tools.Text
                 // first, so "{$" is never read as literal text.
                 if (StartsWith(template, i, "{$"))
                 {
-                    var n = i;
                     // Search starts after "{$"; FindClosingBraceIndex skips a '}' that sits inside
                     // double quotes.
                     var end = FindClosingBraceIndex(template, i + 2);
@@ -312,7 +311,7 @@ namespace Core.Tools.Text
                     {
                         // Combined with |= so that a parameter which appends nothing does not
                         // clear a flag set earlier in the same section.
-                        blockDeclarationFound |= AppendNamedParameter(template, n, end - n + 1, namedParameters, result, resolveObserver);
+                        blockDeclarationFound |= AppendNamedParameter(template, i, end - i + 1, namedParameters, result, resolveObserver);
                     }
                     catch (Exception ex)
                     {
