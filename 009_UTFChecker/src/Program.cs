@@ -16,11 +16,11 @@ namespace UTFChecker
                 // throwOnInvalidBytes makes GetString raise DecoderFallbackException on malformed
                 // sequences instead of substituting U+FFFD, which is what turns decoding into a
                 // validity test.
-                Encoding utf8WithoutBOM = new UTF8Encoding(encoderShouldEmitUTF8Identifier: true, throwOnInvalidBytes: true);
+                Encoding strictUtf8 = new UTF8Encoding(encoderShouldEmitUTF8Identifier: true, throwOnInvalidBytes: true);
                 try
                 {
                     // The decoded string is discarded; only whether decoding throws matters.
-                    utf8WithoutBOM.GetString(btr.ReadBytes((int)fs.Length));
+                    strictUtf8.GetString(btr.ReadBytes((int)fs.Length));
                 }
                 catch (DecoderFallbackException)
                 {
