@@ -34,43 +34,43 @@ namespace MSRLib
 
 		public int m_dwCookie;
 
-		public void DataEvent(int a)
+		public void DataEvent(int status)
 		{
 			if (m_DataEventDelegate != null)
 			{
-				m_DataEventDelegate(a);
+				m_DataEventDelegate(status);
 			}
 		}
 
-		public void DirectIOEvent(int a, ref int b, ref string c)
+		public void DirectIOEvent(int eventNumber, ref int data, ref string text)
 		{
 			if (m_DirectIOEventDelegate != null)
 			{
-				m_DirectIOEventDelegate(a, ref b, ref c);
+				m_DirectIOEventDelegate(eventNumber, ref data, ref text);
 			}
 		}
 
-		public void ErrorEvent(int a, int b, int c, ref int d)
+		public void ErrorEvent(int resultCode, int resultCodeExtended, int errorLocus, ref int errorResponse)
 		{
 			if (m_ErrorEventDelegate != null)
 			{
-				m_ErrorEventDelegate(a, b, c, ref d);
+				m_ErrorEventDelegate(resultCode, resultCodeExtended, errorLocus, ref errorResponse);
 			}
 		}
 
-		public void OutputCompleteEvent(int a)
+		public void OutputCompleteEvent(int outputId)
 		{
 			if (m_OutputCompleteEventDelegate != null)
 			{
-				m_OutputCompleteEventDelegate(a);
+				m_OutputCompleteEventDelegate(outputId);
 			}
 		}
 
-		public void StatusUpdateEvent(int a)
+		public void StatusUpdateEvent(int data)
 		{
 			if (m_StatusUpdateEventDelegate != null)
 			{
-				m_StatusUpdateEventDelegate(a);
+				m_StatusUpdateEventDelegate(data);
 			}
 		}
 
