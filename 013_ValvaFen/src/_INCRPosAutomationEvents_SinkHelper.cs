@@ -18,19 +18,19 @@ namespace ValvaFen
 
 		public int m_dwCookie;
 
-		public void OnCommand(string a)
+		public void OnCommand(string command)
 		{
 			if (m_OnCommandDelegate != null)
 			{
-				m_OnCommandDelegate(a);
+				m_OnCommandDelegate(command);
 			}
 		}
 
-		public void ReadyStateChange(int a)
+		public void ReadyStateChange(int readyState)
 		{
 			if (m_ReadyStateChangeDelegate != null)
 			{
-				m_ReadyStateChangeDelegate(a);
+				m_ReadyStateChangeDelegate(readyState);
 			}
 		}
 
