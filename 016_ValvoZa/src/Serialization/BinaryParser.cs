@@ -78,7 +78,7 @@ namespace ValvoZa.Serialization
 		{
 			packetLength = 0;
 			
-			if (buffer.Length < 19)
+			if (buffer.Length < JalleniaPacketHeader.ExpectedHeaderLength)
 				return false;
 
 			buffer.Position = 0;
@@ -86,17 +86,17 @@ namespace ValvoZa.Serialization
 			BinaryReader reader = new BinaryReader(buffer);
 
 			byte majorVersion = reader.ReadByte();
-			if (majorVersion != 252)
+			if (majorVersion != JalleniaPacketHeader.ExpectedMajorSignature)
 			{
 				throw new PacketException(string.Format("Wrong MAJOR_VERSION value: requested {0}, received {1}",
-				                                        (byte)252, majorVersion));
+				                                        JalleniaPacketHeader.ExpectedMajorSignature, majorVersion));
 			}
 
 			byte minorVersion = reader.ReadByte();
-			if (minorVersion != 226)
+			if (minorVersion != JalleniaPacketHeader.ExpectedMinorSignature)
 			{
 				throw new PacketException(string.Format("Wrong MINOR_VERSION value: requested {0}, received {1}",
-				                                        (byte)226, minorVersion));
+				                                        JalleniaPacketHeader.ExpectedMinorSignature, minorVersion));
 			}
 
 			byte headerLength = reader.ReadByte();

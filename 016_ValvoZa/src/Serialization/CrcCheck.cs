@@ -1,18 +1,19 @@
 using System;
 using System.IO;
+using ValvoZa.Data;
 namespace ValvoZa.Serialization
 {
 	class CrcCheck
 	{
 		public static bool IsHeaderCrcCorrect(MemoryStream buffer)
 		{
-			byte[] header = new byte[19];
+			byte[] header = new byte[JalleniaPacketHeader.ExpectedHeaderLength];
 			buffer.Position = 0;
 			buffer.Read(header, 0, header.Length);
-			uint headerCrc = BitConverter.ToUInt32(header, 11);
-			for (int i = 11; i < 15; i++)
+			uint headerCrc = BitConverter.ToUInt32(header, JalleniaPacketHeader.HeaderCrcPosition);
+			for (int i = JalleniaPacketHeader.HeaderCrcPosition; i < JalleniaPacketHeader.DataCrcPosition; i++)
 				header[i] = 0;
-			uint crc = GetCrc(0, 19, header);
+			uint crc = GetCrc(0, JalleniaPacketHeader.ExpectedHeaderLength, header);
 			return headerCrc == crc;
 		}
 		
@@ -21,9 +22,9 @@ namespace ValvoZa.Serialization
 			long savedPosition = buffer.Position;
 
 			BinaryReader reader = new BinaryReader(buffer);
-			buffer.Position = 15;
+			buffer.Position = JalleniaPacketHeader.DataCrcPosition;
 			uint expectedCrc32 = reader.ReadUInt32();
-			uint crc32 = GetCrc(19, (int)buffer.Length - 19, buffer.ToArray());
+			uint crc32 = GetCrc(JalleniaPacketHeader.ExpectedHeaderLength, (int)buffer.Length - JalleniaPacketHeader.ExpectedHeaderLength, buffer.ToArray());
 
 			buffer.Position = savedPosition;
 

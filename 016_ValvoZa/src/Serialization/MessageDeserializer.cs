@@ -49,11 +49,11 @@ namespace ValvoZa.Serialization
 			packetHeader.MinorVersion = (byte)((data & 0x1F));
 			packetHeader.MajorVersion = (byte)((data >> 5) & 0x07);
 
-			if(packetHeader.MajorSignature != 252)
-				throw new PacketException(String.Format("Wrong MAJOR_VERSION: requested {0}, received {1}", (byte)252, packetHeader.MajorSignature));
+			if(packetHeader.MajorSignature != JalleniaPacketHeader.ExpectedMajorSignature)
+				throw new PacketException(String.Format("Wrong MAJOR_VERSION: requested {0}, received {1}", JalleniaPacketHeader.ExpectedMajorSignature, packetHeader.MajorSignature));
 
-			if(packetHeader.MinorSignature != 226)
-				throw new PacketException(String.Format("Wrong MINOR_VERSION: requested {0}, received {1}", (byte)226, packetHeader.MinorSignature));
+			if(packetHeader.MinorSignature != JalleniaPacketHeader.ExpectedMinorSignature)
+				throw new PacketException(String.Format("Wrong MINOR_VERSION: requested {0}, received {1}", JalleniaPacketHeader.ExpectedMinorSignature, packetHeader.MinorSignature));
 
 			return packetHeader;
 		}

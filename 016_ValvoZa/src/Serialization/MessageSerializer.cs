@@ -30,7 +30,7 @@ namespace ValvoZa.Serialization
 			MemoryStream stream = new MemoryStream();
 			BinaryWriter fieldWriter = new BinaryWriter(stream);
 
-			stream.Position = 19;
+			stream.Position = JalleniaPacketHeader.ExpectedHeaderLength;
 			SerializeFields(fieldWriter, message);
 
 			stream.Position = 0;
@@ -58,11 +58,11 @@ namespace ValvoZa.Serialization
 			if(stream.Length == 0)
 				packetHeader.DataLength = 0;
 			else
-				packetHeader.DataLength = (ushort) (stream.Length-19);
+				packetHeader.DataLength = (ushort) (stream.Length-JalleniaPacketHeader.ExpectedHeaderLength);
 
 			writer.Write(packetHeader.MajorSignature);
 			writer.Write(packetHeader.MinorSignature);
-			writer.Write((byte) 19);
+			writer.Write(JalleniaPacketHeader.ExpectedHeaderLength);
 			writer.Write(packetHeader.DataLength);
 			writer.Write(minorMajorVersion);
 			writer.Write(packetHeader.OpCode);
@@ -72,17 +72,17 @@ namespace ValvoZa.Serialization
 			writer.Write(packetHeader.DataCrc);
 
 			uint crc;
-			if(stream.Length>19)
+			if(stream.Length>JalleniaPacketHeader.ExpectedHeaderLength)
 			{
-				crc = CrcCheck.GetCrc(19, (int) (stream.Length-19), stream.GetBuffer());
+				crc = CrcCheck.GetCrc(JalleniaPacketHeader.ExpectedHeaderLength, (int) (stream.Length-JalleniaPacketHeader.ExpectedHeaderLength), stream.GetBuffer());
 				packetHeader.DataCrc = crc;
-				stream.Position = 15;
+				stream.Position = JalleniaPacketHeader.DataCrcPosition;
 				writer.Write(packetHeader.DataCrc);	
 			}
 			
-			crc = CrcCheck.GetCrc(0, 19, stream.GetBuffer());
+			crc = CrcCheck.GetCrc(0, JalleniaPacketHeader.ExpectedHeaderLength, stream.GetBuffer());
 			packetHeader.HeaderCrc = crc;
-			stream.Position = 11;
+			stream.Position = JalleniaPacketHeader.HeaderCrcPosition;
 			writer.Write(packetHeader.HeaderCrc);
 		}
 
