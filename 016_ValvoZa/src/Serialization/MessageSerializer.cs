@@ -36,11 +36,6 @@ namespace ValvoZa.Serialization
 			stream.Position = 0;
 			SerializePacketHeader(fieldWriter, message, stream);
 
-			byte[] temp1 = stream.ToArray();
-			MemoryStream str = new MemoryStream();
-			str.Write(temp1, 0, temp1.Length);
-			str.Position = 0;
-
 			writer.Write(stream.ToArray());
 		}
 
