@@ -85,18 +85,18 @@ namespace ValvoZa.Serialization
 
 			BinaryReader reader = new BinaryReader(buffer);
 
-			byte majorVersion = reader.ReadByte();
-			if (majorVersion != JalleniaPacketHeader.ExpectedMajorSignature)
+			byte majorSignature = reader.ReadByte();
+			if (majorSignature != JalleniaPacketHeader.ExpectedMajorSignature)
 			{
 				throw new PacketException(string.Format("Wrong MAJOR_VERSION value: requested {0}, received {1}",
-				                                        JalleniaPacketHeader.ExpectedMajorSignature, majorVersion));
+				                                        JalleniaPacketHeader.ExpectedMajorSignature, majorSignature));
 			}
 
-			byte minorVersion = reader.ReadByte();
-			if (minorVersion != JalleniaPacketHeader.ExpectedMinorSignature)
+			byte minorSignature = reader.ReadByte();
+			if (minorSignature != JalleniaPacketHeader.ExpectedMinorSignature)
 			{
 				throw new PacketException(string.Format("Wrong MINOR_VERSION value: requested {0}, received {1}",
-				                                        JalleniaPacketHeader.ExpectedMinorSignature, minorVersion));
+				                                        JalleniaPacketHeader.ExpectedMinorSignature, minorSignature));
 			}
 
 			byte headerLength = reader.ReadByte();
