@@ -79,15 +79,15 @@ namespace ValvoZa.Serialization
 		{
 			JalleniaFieldHeader result = new JalleniaFieldHeader();
 			
-			ushort tmp = reader.ReadUInt16();
+			ushort headerWord = reader.ReadUInt16();
 			
-			byte low = (byte)( tmp & 0xff );
+			byte low = (byte)( headerWord & 0xff );
 			
 		  	result.Size = DeserializeFieldSize( reader, (JalleniaFieldSize)((low >> 5) & 0x07) );
 		  	result.IsBinary = ((low >> 4) & 0x01) == 0;
 		  	result.Encryption = ((low >> 3) & 0x01) == 1 ? JalleniaFieldEncryption.TripleDES : JalleniaFieldEncryption.Disabled;
 		  	result.Tag = (JalleniaGroupTag)((low >> 1) & 0x03);
-		  	result.Number = (JalleniaFieldCode)((((tmp >> 8) & 0xff) | ((low & 0x01) << 8)));
+		  	result.Number = (JalleniaFieldCode)((((headerWord >> 8) & 0xff) | ((low & 0x01) << 8)));
 
 			return result;
 		}
@@ -244,9 +244,9 @@ namespace ValvoZa.Serialization
 			    	short length = ReadDataLength( value, encryptLength );
 			    	byte[] result = new byte[length];
 
-					byte[] tmp = new byte[encryptLength];
-			    	Array.Copy(value, 2, tmp, 0, encryptLength);
-					byte[] decrypted = Encryption.DecryptField(key, tmp);
+					byte[] encrypted = new byte[encryptLength];
+			    	Array.Copy(value, 2, encrypted, 0, encryptLength);
+					byte[] decrypted = Encryption.DecryptField(key, encrypted);
 					if (length > decrypted.Length)
 					{
 						throw new PacketException(string.Format("Wrong DATA_LENGTH value: {0}, field size: {1}", length, decrypted.Length));
@@ -297,9 +297,9 @@ namespace ValvoZa.Serialization
 					int encryptLength = fieldHeader.Size - 2;
 					short length = ReadDataLength(value, encryptLength);
 					IJalleniaMaskedData result = JalleniaMaskedDataFactory.Instance.GetJalleniaMaskedData(length);
-					byte[] tmp = new byte[encryptLength];
-					Array.Copy(value, 2, tmp, 0, encryptLength);
-					Encryption.DecryptField(key, tmp, result);
+					byte[] encrypted = new byte[encryptLength];
+					Array.Copy(value, 2, encrypted, 0, encryptLength);
+					Encryption.DecryptField(key, encrypted, result);
 					result.Length = length;
 					return result;
 				}
