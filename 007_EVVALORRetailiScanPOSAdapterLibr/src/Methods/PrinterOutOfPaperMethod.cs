@@ -58,11 +58,11 @@ namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Methods
         /// <param name="input">DataInput from which the parameters must be read.</param>
         public override void ReadReturnFrom(DataInput input)
         {
-            IfcPrinterOutOfPaperReturn println = new IfcPrinterOutOfPaperReturn();
+            IfcPrinterOutOfPaperReturn ret = new IfcPrinterOutOfPaperReturn();
             
-            println.Result = (IfcResult)IfcAbstractObject.ReadIfcObjectFrom( input);
+            ret.Result = (IfcResult)IfcAbstractObject.ReadIfcObjectFrom( input);
             
-            Returned = println;
+            Returned = ret;
         }
 
         /// <summary>

@@ -90,11 +90,11 @@ namespace EVVALOR.Retail.iScan.POSAdapterLibrary.Methods
         /// <param name="input">DataInput from which the parameters must be read.</param>
         public override void ReadReturnFrom(DataInput input)
         {
-            IfcPrinterProblemReturn println = new IfcPrinterProblemReturn();
+            IfcPrinterProblemReturn ret = new IfcPrinterProblemReturn();
             
-            println.Result = (IfcResult)IfcAbstractObject.ReadIfcObjectFrom( input);
+            ret.Result = (IfcResult)IfcAbstractObject.ReadIfcObjectFrom( input);
             
-            Returned = println;
+            Returned = ret;
         }
 
         /// <summary>

@@ -68,11 +68,11 @@ public class HandleAnomalyMethod : BasicMethod
 
     public override void ReadReturnFrom(DataInput input)
     {
-        Results.IfcHandleAnomalyReturn _Value = new Results.IfcHandleAnomalyReturn();
-        _Value.PosStatus = (DataObjects.IfcPOSStatus)ReadIfcObjectFrom(input);
-        _Value.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
-        _Value.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
-        Returned = _Value;
+        Results.IfcHandleAnomalyReturn ret = new Results.IfcHandleAnomalyReturn();
+        ret.PosStatus = (DataObjects.IfcPOSStatus)ReadIfcObjectFrom(input);
+        ret.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
+        ret.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
+        Returned = ret;
     }
 
     public Results.IfcHandleAnomalyReturn HandleAnomalyReturn()
@@ -142,12 +142,12 @@ public class GetItemDetailsMethod : BasicMethod
 
     public override void ReadReturnFrom(DataInput input)
     {
-        Results.IfcGetItemDetailsReturn _Value = new Results.IfcGetItemDetailsReturn();
-        _Value.ItemDetails = (DataObjects.IfcItemDetails)ReadIfcObjectFrom(input);
-        _Value.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
-        _Value.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
-        _Value.PosStatusChanged = ReadBoolFrom(input);
-        Returned = _Value;
+        Results.IfcGetItemDetailsReturn ret = new Results.IfcGetItemDetailsReturn();
+        ret.ItemDetails = (DataObjects.IfcItemDetails)ReadIfcObjectFrom(input);
+        ret.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
+        ret.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
+        ret.PosStatusChanged = ReadBoolFrom(input);
+        Returned = ret;
     }
 
     public Results.IfcGetItemDetailsReturn GetItemDetailsReturn()
@@ -206,11 +206,11 @@ public class GetGlobalPropertiesMethod : BasicMethod
 
     public override void ReadReturnFrom(DataInput input)
     {
-        Results.IfcGetGlobalPropertiesReturn _Value = new Results.IfcGetGlobalPropertiesReturn();
-        _Value.GlobalProperties = (DataObjects.IfcGlobalProperties)ReadIfcObjectFrom(input);
-        _Value.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
-        _Value.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
-        Returned = _Value;
+        Results.IfcGetGlobalPropertiesReturn ret = new Results.IfcGetGlobalPropertiesReturn();
+        ret.GlobalProperties = (DataObjects.IfcGlobalProperties)ReadIfcObjectFrom(input);
+        ret.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
+        ret.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
+        Returned = ret;
     }
 
     public Results.IfcGetGlobalPropertiesReturn GetGlobalPropertiesReturn()
@@ -277,9 +277,9 @@ public class DisconnectMethod : BasicMethod
 
     public override void ReadReturnFrom(DataInput input)
     {
-        Results.IfcDisconnectReturn _Value = new Results.IfcDisconnectReturn();
-        _Value.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
-        Returned = _Value;
+        Results.IfcDisconnectReturn ret = new Results.IfcDisconnectReturn();
+        ret.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
+        Returned = ret;
     }
 
     public Results.IfcDisconnectReturn DisconnectReturn()
@@ -338,11 +338,11 @@ public class CustomerConfirmationRequestMethod : BasicMethod
 
     public override void ReadReturnFrom(DataInput input)
     {
-        Results.IfcCustomerConfirmationRequestReturn _Value = new Results.IfcCustomerConfirmationRequestReturn();
-        _Value.AuthenticationData = (DataObjects.IfcAuthenticationData)ReadIfcObjectFrom(input);
-        _Value.Response = ReadStringFrom(input);
-        _Value.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
-        Returned = _Value;
+        Results.IfcCustomerConfirmationRequestReturn ret = new Results.IfcCustomerConfirmationRequestReturn();
+        ret.AuthenticationData = (DataObjects.IfcAuthenticationData)ReadIfcObjectFrom(input);
+        ret.Response = ReadStringFrom(input);
+        ret.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
+        Returned = ret;
     }
 
     public Results.IfcCustomerConfirmationRequestReturn CustomerConfirmationRequestReturn()
@@ -411,11 +411,11 @@ public class AddParticularDiscountMethod : BasicMethod
 
     public override void ReadReturnFrom(DataInput input)
     {
-        Results.IfcAddParticularDiscountReturn _Value = new Results.IfcAddParticularDiscountReturn();
-        _Value.PosStatus = (DataObjects.IfcPOSStatus)ReadIfcObjectFrom(input);
-        _Value.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
-        _Value.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
-        Returned = _Value;
+        Results.IfcAddParticularDiscountReturn ret = new Results.IfcAddParticularDiscountReturn();
+        ret.PosStatus = (DataObjects.IfcPOSStatus)ReadIfcObjectFrom(input);
+        ret.Result = (DataObjects.IfcResult)ReadIfcObjectFrom(input);
+        ret.FailureReason = (DataObjects.IfcMessage)ReadIfcObjectFrom(input);
+        Returned = ret;
     }
 
     public Results.IfcAddParticularDiscountReturn AddParticularDiscountReturn()
