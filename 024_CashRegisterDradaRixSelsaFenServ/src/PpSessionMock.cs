@@ -10,7 +10,7 @@ namespace CashRegister.DradaRix.SelsaFen.Services
     {
         private delegate void FillResponse(Receipt receipt, ref PaymentResponse response);
 
-        private static List<FillResponse> FillResponseCommands = new List<FillResponse>() { Pay1, Pay2, Pay3 };
+        private static List<FillResponse> FillResponseCommands = new List<FillResponse>() { PaySavedOnCard, PayFailsInternally, PayRefusedCardFull };
 
         public void Dispose()
         {
@@ -27,19 +27,19 @@ namespace CashRegister.DradaRix.SelsaFen.Services
             return result;
         }
 
-        private static void Pay1(Receipt receipt, ref PaymentResponse response)
+        private static void PaySavedOnCard(Receipt receipt, ref PaymentResponse response)
         {
             response.Status = ResponseStatus.Success;
             response.Message = "Paragon zapisany na kartę";
             response.TransactionValue = 123.45M;
         }
 
-        private static void Pay2(Receipt receipt, ref PaymentResponse response)
+        private static void PayFailsInternally(Receipt receipt, ref PaymentResponse response)
         {
             throw new Exception("Jakiś straszny błąd wewnętrzny.\nSkontaktuj się z serwisem.");
         }
 
-        private static void Pay3(Receipt receipt, ref PaymentResponse response)
+        private static void PayRefusedCardFull(Receipt receipt, ref PaymentResponse response)
         {
             response.Status = ResponseStatus.WrongCard;
             response.Message = "Karta pełna.\nZapłać za zakupy i przyjdź ponownie";
