@@ -100,7 +100,7 @@ namespace DradaRix.PythonBinding
         public string Value { get { return this.value; } }
         public List<StackFrame> Traceback { get { return this.traceback; } }
 
-        private static string FormatFrameFrame(StackFrame stackFrame)
+        private static string FormatFrame(StackFrame stackFrame)
         {
             string res = String.Format("   File \"{0}\", line {1}, in {2}\n", stackFrame.FileName, stackFrame.LineNr, stackFrame.FunctionName);
             if (stackFrame.CodeLine != null)
@@ -131,7 +131,7 @@ namespace DradaRix.PythonBinding
             {
               break;
             }
-            res.Append(FormatFrameFrame(sf));
+            res.Append(FormatFrame(sf));
           }
           string str = res.ToString();
           return str;
