@@ -133,8 +133,7 @@ namespace DradaRix.PythonBinding
             }
             res.Append(FormatFrame(sf));
           }
-          string str = res.ToString();
-          return str;
+          return res.ToString();
         }
 
         static readonly Regex LastPythonBindingInternalsLine = new Regex(
