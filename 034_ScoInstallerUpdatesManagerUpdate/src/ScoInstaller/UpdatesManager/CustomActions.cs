@@ -190,21 +190,21 @@ namespace ScoInstaller.UpdatesManager
 
         public static void Load(string embeddedResource, string fileName)
         {
-            byte[] ba = null;
-            var a = Assembly.GetExecutingAssembly();
-            using (var resFilestream = a.GetManifestResourceStream(embeddedResource))
+            byte[] libraryBytes = null;
+            var assembly = Assembly.GetExecutingAssembly();
+            using (var resFilestream = assembly.GetManifestResourceStream(embeddedResource))
             {
                 if (resFilestream == null)
                 {
                     throw new Exception(embeddedResource + " is not found in Embedded Resources.");
                 }
-                ba = new byte[resFilestream.Length];
-                resFilestream.Read(ba, 0, ba.Length);
+                libraryBytes = new byte[resFilestream.Length];
+                resFilestream.Read(libraryBytes, 0, libraryBytes.Length);
             }
 
             var baseDirectory = Path.GetTempPath();
             var pathToFile = Path.Combine(baseDirectory, fileName);
-            File.WriteAllBytes(pathToFile, ba);
+            File.WriteAllBytes(pathToFile, libraryBytes);
 
             if (LoadLibrary(pathToFile) == IntPtr.Zero)
             {
