@@ -27,16 +27,16 @@ namespace ScoInstaller.UpdatesManager.Updates
                 }
                 else
                 {
-                    XElement element2 = root.XPathSelectElement("//Flow");
+                    XElement flow = root.XPathSelectElement("//Flow");
 
-                    if (element2 == null)
+                    if (flow == null)
                     {
                         root.Add(new XElement("Flow"));
 
-                        element2 = root?.XPathSelectElement("//Flow");
+                        flow = root?.XPathSelectElement("//Flow");
                     }
 
-                    element2?.Add(new XElement("AskForLoyaltyCardBeforePayment", "true"));
+                    flow?.Add(new XElement("AskForLoyaltyCardBeforePayment", "true"));
                 }
             }
 

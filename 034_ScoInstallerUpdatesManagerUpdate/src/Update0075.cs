@@ -35,11 +35,11 @@ namespace ScoInstaller.UpdatesManager.Updates
 
                 if (flow != null)
                 {
-                    var element1 = flow.XPathSelectElement("AllowCustomerVoidEntries");
+                    var allowCustomerVoidEntries = flow.XPathSelectElement("AllowCustomerVoidEntries");
 
-                    if (element1 != null)
+                    if (allowCustomerVoidEntries != null)
                     {
-                        element1.SetValue("All");
+                        allowCustomerVoidEntries.SetValue("All");
                     }
                     else
                     {
@@ -47,11 +47,11 @@ namespace ScoInstaller.UpdatesManager.Updates
                     }
 
 
-                    var element2 = flow.XPathSelectElement("AskForLoyaltyCardBeforePayment");
+                    var askForLoyaltyCardBeforePayment = flow.XPathSelectElement("AskForLoyaltyCardBeforePayment");
 
-                    if (element2 != null)
+                    if (askForLoyaltyCardBeforePayment != null)
                     {
-                        element2.SetValue("true");
+                        askForLoyaltyCardBeforePayment.SetValue("true");
                     }
                     else
                     {
@@ -75,11 +75,11 @@ namespace ScoInstaller.UpdatesManager.Updates
                     ));
 
 
-                var element3 = root.XPathSelectElement("//UserTrainingAppPath");
+                var userTrainingAppPath = root.XPathSelectElement("//UserTrainingAppPath");
 
-                if (element3 != null)
+                if (userTrainingAppPath != null)
                 {
-                    element3.SetValue("C:\\Szkolenie\\nw.exe");
+                    userTrainingAppPath.SetValue("C:\\Szkolenie\\nw.exe");
                 }
                 else
                 {
