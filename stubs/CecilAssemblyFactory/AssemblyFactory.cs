@@ -29,7 +29,7 @@ namespace Mono.Cecil
 				return new AssemblyDefinition
 				{
 					Name = new AssemblyNameDefinition { Version = assembly.Name.Version },
-					Runtime = (TargetRuntime)(int)assembly.MainModule.Runtime
+					Runtime = (TargetRuntime)assembly.MainModule.Runtime
 				};
 			}
 		}
