@@ -83,7 +83,7 @@ public class AfterReceiptFinalizationHandler : INotificationHandler
 
         try
         {
-            return ((ValueNode)root["CheckScaleAfterReceiptFinalization"]).GetBool();
+            return root["CheckScaleAfterReceiptFinalization"].GetBool();
         }
         catch (Exception)
         {

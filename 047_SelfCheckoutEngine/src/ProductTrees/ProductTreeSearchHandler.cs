@@ -135,7 +135,7 @@ namespace SelfCheckout.Engine.ProductTrees
             bool emptyQueryAllowed;
 
             return Core.Configuration.Config.Root.HasNode("ProductTreeAllowEmptyQuery") &&
-                   bool.TryParse(((Core.Configuration.ValueNode)Core.Configuration.Config.Root["ProductTreeAllowEmptyQuery"]).GetString(),
+                   bool.TryParse(Core.Configuration.Config.Root["ProductTreeAllowEmptyQuery"].GetString(),
                                  out emptyQueryAllowed) &&
                    emptyQueryAllowed;
         }

@@ -28,7 +28,7 @@ namespace SelfCheckout.Engine.Services
         {
             if (!Config.Root.HasNode("AuditoryInformation") ||
                 (Config.Root.HasNode("EnableAuditoryInformation") &&
-                 (Config.Root["EnableAuditoryInformation"] as ValueNode).GetBool() == false))
+                 Config.Root["EnableAuditoryInformation"].GetBool() == false))
             {
                 return;
             }
@@ -87,22 +87,22 @@ namespace SelfCheckout.Engine.Services
         {
             try
             {
-                string path = (node["Path"] as ValueNode).GetString();
+                string path = node["Path"].GetString();
                 if (File.Exists(path))
                 {
-                    string language = (node["Language"] as ValueNode).GetString();
-                    string informationType = (node["InformationType"] as ValueNode).GetString();
+                    string language = node["Language"].GetString();
+                    string informationType = node["InformationType"].GetString();
                     int? repeatInterval = null;
                     int i;
                     if (node.HasNode("RepeatInterval") &&
-                        int.TryParse((node["RepeatInterval"] as ValueNode).GetString(), out i))
+                        int.TryParse(node["RepeatInterval"].GetString(), out i))
                     {
                         repeatInterval = i;
                     }
 
                     int? playDelay = null;
                     if (node.HasNode("PlayDelay") &&
-                        int.TryParse((node["PlayDelay"] as ValueNode).GetString(), out i))
+                        int.TryParse(node["PlayDelay"].GetString(), out i))
                     {
                         playDelay = i;
                     }

@@ -65,7 +65,7 @@ namespace SelfCheckout.Engine.Utils
                 return false;
             }
 
-            return ((Core.Configuration.ValueNode)node["SkipAttendantConfirmation"]).GetBool();
+            return node["SkipAttendantConfirmation"].GetBool();
         }
 
         public async void Handle(IEvent eventToHandle, Action setBusyAction, Action setIdleAction)

@@ -17,7 +17,7 @@ namespace SelfCheckout.Engine.Utils
         public AttendantBarcodeHandler(INavigationService navigationService)
         {
             this.navigationService = navigationService;
-            this.attendantBarcode = ((Core.Configuration.ValueNode)Core.Configuration.Config.Root["AttendantBarcode"]).GetString();
+            this.attendantBarcode = Core.Configuration.Config.Root["AttendantBarcode"].GetString();
         }
 
         public bool HandleBarcode(BarcodeEnteredEvent barcodeEvent, Action setBusyAction, Action setIdleAction)

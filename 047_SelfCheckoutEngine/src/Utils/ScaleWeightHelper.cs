@@ -41,7 +41,7 @@ namespace SelfCheckout.Engine.Utils
         {
             get
             {
-                return Config.Root.HasNode("WeightScaleIntervalMs") && int.TryParse(((ValueNode)Config.Root["WeightScaleIntervalMs"]).GetString(), out int interval) && (interval > 0);
+                return Config.Root.HasNode("WeightScaleIntervalMs") && int.TryParse(Config.Root["WeightScaleIntervalMs"].GetString(), out int interval) && (interval > 0);
             }
         }
 

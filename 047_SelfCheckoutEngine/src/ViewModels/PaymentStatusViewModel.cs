@@ -83,9 +83,9 @@ namespace SelfCheckout.Engine.ViewModels
             Message = PaymentRequest.TenderType == "mobilepayment" ? "label.awaitingForPaymentMobile" : "label.awaitingForPaymentCard";
 
             if (Config.Root.HasNode("PaymentIdlenessDetector") && Config.Root["PaymentIdlenessDetector"].HasNode("Enabled") &&
-                bool.TryParse(((ValueNode)Config.Root["PaymentIdlenessDetector"]["Enabled"]).GetString(), out detectorEnabled) && detectorEnabled)
+                bool.TryParse(Config.Root["PaymentIdlenessDetector"]["Enabled"].GetString(), out detectorEnabled) && detectorEnabled)
             {
-                maxPaymentIdlenessTime = ((ValueNode)Config.Root["PaymentIdlenessDetector"]["IdleTimeInSeconds"]).GetInt();
+                maxPaymentIdlenessTime = Config.Root["PaymentIdlenessDetector"]["IdleTimeInSeconds"].GetInt();
                 ThreadPool.QueueUserWorkItem(state =>
                 {
                     PaymentIdlenessThread();
@@ -119,7 +119,7 @@ namespace SelfCheckout.Engine.ViewModels
 
                 if (Config.Root.HasNode("PaymentIdlenessDetector") && Config.Root["PaymentIdlenessDetector"].HasNode("MessagesWithSoundAlert"))
                 {
-                    string messages = ((ValueNode)Config.Root["PaymentIdlenessDetector"]["MessagesWithSoundAlert"]).GetString();
+                    string messages = Config.Root["PaymentIdlenessDetector"]["MessagesWithSoundAlert"].GetString();
                     if (!string.IsNullOrWhiteSpace(messages))
                     {
                         messagesWithSoundAlert = messages.Split(';').Select(x => TranslationSource.Instance.Value("label." + x, "pl-PL")).ToList();
@@ -235,7 +235,7 @@ namespace SelfCheckout.Engine.ViewModels
             get
             {
                 bool hidePaymentMessages = false;
-                if (Config.Root.HasNode("HidePaymentMessages") && bool.TryParse(((ValueNode)Config.Root["HidePaymentMessages"]).GetString(), out bool x))
+                if (Config.Root.HasNode("HidePaymentMessages") && bool.TryParse(Config.Root["HidePaymentMessages"].GetString(), out bool x))
                 {
                     hidePaymentMessages = x;
                 }

@@ -44,7 +44,7 @@ namespace SelfCheckout.Engine.ViewModels
                 var hideCommands = false;
                 return Config.Root.HasNode("Flow")
                        && Config.Root["Flow"].HasNode("HideCommands")
-                       && bool.TryParse(((ValueNode)Config.Root["Flow"]["HideCommands"]).GetString(), out hideCommands)
+                       && bool.TryParse(Config.Root["Flow"]["HideCommands"].GetString(), out hideCommands)
                        && hideCommands;
             }
         }

@@ -132,7 +132,7 @@ namespace SelfCheckout.Engine.ViewModels.AbstractClasses
         private void ReadConfig()
         {
             ShowScanItemInvitation invitation;
-            if (Config.Root.HasNode("ShowScanItemInvitation") && Enum.TryParse(((ValueNode)Config.Root["ShowScanItemInvitation"]).GetString(), out invitation))
+            if (Config.Root.HasNode("ShowScanItemInvitation") && Enum.TryParse(Config.Root["ShowScanItemInvitation"].GetString(), out invitation))
             {
                 Invitation = invitation;
             }
@@ -143,14 +143,14 @@ namespace SelfCheckout.Engine.ViewModels.AbstractClasses
 
             RemindLoyaltyCard = false;
             bool remindLoyaltyCard;
-            if (Config.Root.HasNode("RemindLoyaltyCard") && bool.TryParse(((ValueNode)Config.Root["RemindLoyaltyCard"]).GetString(), out remindLoyaltyCard))
+            if (Config.Root.HasNode("RemindLoyaltyCard") && bool.TryParse(Config.Root["RemindLoyaltyCard"].GetString(), out remindLoyaltyCard))
             {
                 RemindLoyaltyCard = remindLoyaltyCard;
             }
 
             DisplayDiscountDetails = false;
             bool displayDiscountDetails;
-            if (Config.Root.HasNode("ShowDiscountDetailsOnCustomerReceipt") && bool.TryParse(((ValueNode)Config.Root["ShowDiscountDetailsOnCustomerReceipt"]).GetString(), out displayDiscountDetails))
+            if (Config.Root.HasNode("ShowDiscountDetailsOnCustomerReceipt") && bool.TryParse(Config.Root["ShowDiscountDetailsOnCustomerReceipt"].GetString(), out displayDiscountDetails))
             {
                 DisplayDiscountDetails = displayDiscountDetails;
             }
