@@ -27,7 +27,7 @@ namespace SelfCheckout.Engine.AttendantNotification
             {
                 foreach (LightPattern lightPattern in Singleton<ApplicationConfiguration>.Instance.Lights.LightPatterns)
                 {
-                    beamPatternsFromConfig.Add((IBeamPattern)new BeamPattern(lightPattern));
+                    beamPatternsFromConfig.Add(new BeamPattern(lightPattern));
                 }
             }
             else

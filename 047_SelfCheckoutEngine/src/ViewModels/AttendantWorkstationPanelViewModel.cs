@@ -215,7 +215,7 @@ namespace SelfCheckout.Engine.ViewModels
         {
             get
             {
-                return (registerFacade as LorleRelRegisterStateProvider).Receipt == null && attendantService.HasRightTo(
+                return registerFacade.Receipt == null && attendantService.HasRightTo(
                            LocalAttendantSessionManager.OriginId,
                            AccessRightIds.ScoShowCashRegisterServiceMenu);
             }
@@ -223,7 +223,7 @@ namespace SelfCheckout.Engine.ViewModels
 
         public void ShowCashRegister()
         {
-            if ((registerFacade as LorleRelRegisterStateProvider).Receipt != null)
+            if (registerFacade.Receipt != null)
             {
                 dialogService.ShowInformation(
                MessageText.Resource("ScoMessage.CanNotShowPosIfReceiptIsOpen"),
