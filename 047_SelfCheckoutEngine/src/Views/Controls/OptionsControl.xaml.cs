@@ -13,7 +13,7 @@ namespace SelfCheckout.Engine.Views.Controls
             InitializeComponent();
         }
 
-        private void Guizk_OnClick(object sender, RoutedEventArgs e)
+        private void OptionsButton_OnClick(object sender, RoutedEventArgs e)
         {
             popup.IsOpen = true;
         }
