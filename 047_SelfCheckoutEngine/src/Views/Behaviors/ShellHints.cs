@@ -53,8 +53,7 @@ namespace SelfCheckout.Engine.Views.Behaviors
         {
             // The cast is valid because the property is registered as double; a null element
             // throws here.
-            var value = (double)element.GetValue(WidthFactorProperty);
-            return value;
+            return (double)element.GetValue(WidthFactorProperty);
         }
 
         public static void SetHeightFactor(DependencyObject element, double value)
@@ -64,8 +63,7 @@ namespace SelfCheckout.Engine.Views.Behaviors
 
         public static double GetHeightFactor(DependencyObject element)
         {
-            var value = (double)element.GetValue(HeightFactorProperty);
-            return value;
+            return (double)element.GetValue(HeightFactorProperty);
         }
 
 
