@@ -1,4 +1,4 @@
-// Stand-in for the old Mono.Cecil 0.6 API that 011_part (NetProfileDetector) calls:
+// Stand-in for the old Mono.Cecil 0.6 API that NetProfileDetector (NetProfileDetector) calls:
 // AssemblyFactory.GetAssembly, AssemblyDefinition.Runtime and Name.Version. No served Mono.Cecil has it;
 // these few members hand on to the served Mono.Cecil 0.11.6, referenced under the extern alias CecilNew.
 extern alias CecilNew;

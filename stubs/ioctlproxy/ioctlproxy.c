@@ -1,7 +1,7 @@
-/* Stand-in for the native helper libioctlproxy64.so that 030_PosixIO (Posix.IO.IODevice) P/Invokes and that
+/* Stand-in for the native helper libioctlproxy64.so that Posix.IO (Posix.IO.IODevice) P/Invokes and that
  * the repo does not hold: each call hands on to the libc call of the same name on the device's descriptor.
  * read_string leaves room for a closing NUL, so the StringBuilder gets a terminated string.
- * Built by 030_PosixIO/Posix.IO.csproj: gcc -shared -fPIC -o libioctlproxy64.so ioctlproxy.c
+ * Built by Posix.IO/Posix.IO.csproj: gcc -shared -fPIC -o libioctlproxy64.so ioctlproxy.c
  */
 #include <fcntl.h>
 #include <sys/ioctl.h>
