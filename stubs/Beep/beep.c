@@ -1,4 +1,4 @@
-/* Stand-in for kernel32.dll's Beep, the Windows PC-speaker call of 047's PcSpeakerDriver. Mono maps
+/* Stand-in for kernel32.dll's Beep, the Windows PC-speaker call of SelfCheckout.Engine's PcSpeakerDriver. Mono maps
  * kernel32.dll here through CashRegister.Devices.dll.config. Sounds the tone for its length (the
  * call takes that long, as on Windows) and writes "Beep <frequency> <duration>" as one line to the
  * file named by BEEP_LOG (stderr when unset).

@@ -1,6 +1,6 @@
 /*
  * STAND-IN for the cash register program (a host outside this repo) that the self-checkout engine calls
- * through 038's ScoRestService at http://{CashRegisterConnection/Address}:{Port}/Sco/v1/<verb>.
+ * through SelfCheckout.CashRegister.Integration's ScoRestService at http://{CashRegisterConnection/Address}:{Port}/Sco/v1/<verb>.
  * It keeps one cash register in memory: the logged-in user (Users.txt: login, password, ID card, rights),
  * the open receipt with positions priced from Items.txt (quantities in thousandths, money in cents),
  * tenders with change, loyalty card, boarding pass and document positions, the receipt kind (invoice,

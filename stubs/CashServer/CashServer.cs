@@ -1,4 +1,4 @@
-// Stand-in for the cash-management server that the POS interface client (029) connects to. It listens
+// Stand-in for the cash-management server that the POS interface client (com.wn.retail.cm.posif) connects to. It listens
 // on 127.0.0.1 for the method, event and watchdog connections and speaks the client's wire format
 // through the client's own TransportChannel: remoteConnect is answered with the event and watchdog
 // ports, the session is confirmed with the remoteConnected event, deposits and dispenses change the

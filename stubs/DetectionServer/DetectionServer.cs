@@ -1,4 +1,4 @@
-// Stand-in for the customer-detection server that 052's CustomerDetectionService polls with
+// Stand-in for the customer-detection server that SelfCheckout.SecurityCamera's CustomerDetectionService polls with
 // POST {ServerUri}/detect {"CashRegisterNumber":"…"}. It listens on 127.0.0.1 and answers {"IsDetected":true|false}
 // from what it was last told: the Detected property, or a line "in" / "out" typed on its console. It records the
 // cash-register number of every request.

@@ -1,5 +1,5 @@
 /*
- * Stand-ins for the scales the 045/046 drivers talk to, each reporting the weight a test or the command line
+ * Stand-ins for the scales the SelfCheckout.Drivers.Scales and .Scales.Wintec drivers talk to, each reporting the weight a test or the command line
  * gives it in its own serial protocol.
  */
 using System;

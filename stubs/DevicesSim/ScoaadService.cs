@@ -1,5 +1,5 @@
 /*
- * Stand-in for the SCOaaD REST service that 040's legacy light pole (BeamPelvitiaRestDevice) and security scale
+ * Stand-in for the SCOaaD REST service that SelfCheckout.Devices's legacy light pole (BeamPelvitiaRestDevice) and security scale
  * (SecurityScalePelvitiaRestDevice) call: listens on http://127.0.0.1:PORT/, records each request path and
  * answers every operation with success, the weight the scale holds, and no errors.
  */

@@ -1,4 +1,4 @@
-"""Stand-in for the Pofp Python module (the fiscal module called by 026's PofpSession and
+"""Stand-in for the Pofp Python module (the fiscal module called by CashRegister.DradaRix.Pofp.Services' PofpSession and
 FiscalSession through DradaRix.PythonBinding). It opens fiscal sessions for a payment, hands out
 the payment's pending transaction (the receipts of the file POFP_RECEIPTS names, by default
 PofpReceipts.txt beside this module, with VAT summaries computed from their items) unless its items

@@ -1,5 +1,5 @@
 """Stand-in for the SelsaFen Python module (the customer-card payment service called by
-024's PpSession through DradaRix.PythonBinding). pay() saves the receipt on the card and returns
+CashRegister.DradaRix.SelsaFen.Services' PpSession through DradaRix.PythonBinding). pay() saves the receipt on the card and returns
 its value (sum of Value - Discount); a receipt already saved (same site, POS and number) is
 refused, a receipt without items raises ValueError."""
 from decimal import Decimal

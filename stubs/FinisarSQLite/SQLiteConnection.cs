@@ -1,5 +1,5 @@
 // Stand-in for the Finisar.SQLite ADO.NET provider (not served by any package registry), as far as the
-// installer updates (034) use it: a connection that opens an SQLite file and creates commands. It hands
+// installer updates (ScoInstaller.UpdatesManager) use it: a connection that opens an SQLite file and creates commands. It hands
 // on to Mono.Data.Sqlite, which ships with Mono and reads the Finisar connection string as it is.
 using System;
 using Mono.Data.Sqlite;

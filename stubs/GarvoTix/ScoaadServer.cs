@@ -1,5 +1,5 @@
 /*
- * Stand-in for the security-scale service and the light-pole service that 049 GarvoTix calls over
+ * Stand-in for the security-scale service and the light-pole service that SelfCheckout.GarvoTix calls over
  * REST (SecurityScalePelvitiaRestDevice, BeamPelvitiaRestDevice), on 127.0.0.1. It keeps what it is
  * told: the weight on the bagging scale (Put, or "put"/"take" in Program), the weight accounted for
  * by the transaction, the item weights stored or set for each code and the lights of each pole.

@@ -1,4 +1,4 @@
-// Stand-in for the iScan self-scanning system at the other end of the iScan adapter library (007).
+// Stand-in for the iScan self-scanning system at the other end of the iScan adapter library (EVVALOR.Retail.iScan.POSAdapterLibrary).
 // It connects to the adapter's four channels, reads the protocol version, calls the POS through the
 // main and cancel channels with the library's own method classes, and answers the POS events
 // (customer status text, cancel of a POS event) from its own display state.

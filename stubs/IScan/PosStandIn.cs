@@ -1,5 +1,5 @@
 // Stand-in for the POS host program that hands its main and cancel groups to the iScan adapter
-// library (007): a small in-memory till with operators, item prices, one open transaction and the
+// library (EVVALOR.Retail.iScan.POSAdapterLibrary): a small in-memory till with operators, item prices, one open transaction and the
 // stored transactions. The calls the jobs use work on that state; the others answer IFC_OK_NOT_EXECUTED.
 using System.Collections;
 using System.Collections.Generic;

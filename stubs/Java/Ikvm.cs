@@ -1,5 +1,5 @@
 // Stand-in for the parts of the IKVM runtime (IKVM.Attributes, IKVM.Runtime, ikvm.internal) that the
-// IKVM-converted cash-management client (029) uses: the metadata attributes (kept, no effect),
+// IKVM-converted cash-management client (com.wn.retail.cm.posif) uses: the metadata attributes (kept, no effect),
 // ByteCodeHelper's exception mapping and array copy, class literals and caller IDs.
 using System;
 

@@ -1,5 +1,5 @@
 // Stand-in for the java.io and java.net classes of the Java class library that the IKVM-converted
-// cash-management client (029) calls: Java's big-endian data streams with modified UTF-8, a byte buffer,
+// cash-management client (com.wn.retail.cm.posif) calls: Java's big-endian data streams with modified UTF-8, a byte buffer,
 // a print stream, and TCP sockets (client and server) over .NET whose failures surface as java.io.IOException.
 using System;
 using System.IO;

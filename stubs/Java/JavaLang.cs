@@ -1,5 +1,5 @@
 // Stand-in for the java.lang, java.lang.reflect and java.text classes of the Java class library that
-// the IKVM-converted cash-management client (029) calls, written over .NET with Java's behaviour:
+// the IKVM-converted cash-management client (com.wn.retail.cm.posif) calls, written over .NET with Java's behaviour:
 // objects, enums, exceptions, boxed values, Java text formatting, threads and reflection.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the java.util and java.util.concurrent classes of the Java class library that the
-// IKVM-converted cash-management client (029) calls: lists, enum sets in declaration order, a hash
+// IKVM-converted cash-management client (com.wn.retail.cm.posif) calls: lists, enum sets in declaration order, a hash
 // map, Arrays.toString, Date with Java's text form, and a semaphore.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 /* Stand-in for USB_PAT_Tower.dll, the Windows driver of the USB signal tower (Patlite) that
- * 042's UsbPatTower calls. Mono maps the DLL here through SelfCheckout.Drivers.Beams.dll.config.
+ * SelfCheckout.Drivers.Beams's UsbPatTower calls. Mono maps the DLL here through SelfCheckout.Drivers.Beams.dll.config.
  * Keeps the open/closed session the real library keeps and writes each call as one line to the file
  * named by LIGHTDLLS_LOG (stderr when unset); light and reset calls on a closed session fail with
  * ERR_CONNECTION (-3) as the device would.

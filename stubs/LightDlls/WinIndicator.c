@@ -1,4 +1,4 @@
-/* Stand-in for WinIndicator.dll, the Windows driver of the Wintec indicator lamp that 040's
+/* Stand-in for WinIndicator.dll, the Windows driver of the Wintec indicator lamp that SelfCheckout.Devices's
  * WintecBeamDevice calls (_SetIndicatorLamp@12, _SetIndicatorBeep@12). Mono maps the DLL and its
  * decorated entry names here through SelfCheckout.Devices.dll.config. Writes each call as one line to
  * the file named by LIGHTDLLS_LOG (stderr when unset).

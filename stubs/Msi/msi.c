@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Windows Installer engine (msi.dll) behind the DTF Session that installer custom
- * actions (034) receive: a property table (MsiGetProperty/MsiSetProperty), message records whose
+ * actions (ScoInstaller.UpdatesManager) receive: a property table (MsiGetProperty/MsiSetProperty), message records whose
  * text MsiProcessMessage writes to standard output as the installer log, and MsiGetMode answering
  * "immediate, not scheduled". MsiDoAction has no actions to run and reports ERROR_FUNCTION_NOT_CALLED.
  * Strings are UTF-16, as the Unicode entry points take them.

@@ -1,5 +1,5 @@
 /*
- * Stand-ins for the serial scanners and scales of 047's device adapters (CashRegister.Devices), each on
+ * Stand-ins for the serial scanners and scales of SelfCheckout.Engine's device adapters (CashRegister.Devices), each on
  * the far end of a socat pty pair as the devices of stubs/DevicesSim (whose CAS scale also stands in for
  * the Medesa Basic SP scale, which speaks the same protocol).
  */

@@ -1,4 +1,4 @@
-// Stand-in for the remote-management host that receives the SCO status snapshots (051's ScoStatusPublisher
+// Stand-in for the remote-management host that receives the SCO status snapshots (SelfCheckout.RemoteManagement's ScoStatusPublisher
 // POSTs them to http://{StatusUploadHost}:{StatusUploadPort}/{UriPath}status). It listens on 127.0.0.1, keeps
 // every body it gets (path and JSON), writes each one to <dir>/status-N.json when a folder is given, and
 // answers GET with the last one it stored.

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the weight-learning server of the universal security-scale controller (055,
+ * Stand-in for the weight-learning server of the universal security-scale controller (SelfCheckout.SecurityScale.UniversalController,
  * WeightManagementRestService). It learns item weights from what it is told and checks new ones
  * against them, over HTTP on 127.0.0.1:
  *   PUT v1/weight/commit/{barcode}/{weight}/{quantity}  stores the per-item weight (quantity times);

@@ -1,4 +1,4 @@
-/* Stand-in for winscard.dll, the Windows smart-card (PC/SC) API that 047's NfcDriver calls, with one
+/* Stand-in for winscard.dll, the Windows smart-card (PC/SC) API that SelfCheckout.Engine's NfcDriver calls, with one
  * contactless reader. Mono maps winscard.dll here through SelfCheckout.Engine.External.dll.config.
  * The reader is named by WINSCARD_READER (default "Stand-in NFC Reader 0"; empty: no reader). A card lies
  * on it while the file named by WINSCARD_CARD exists; its lines "UID=<hex>" and "ATR=<hex>" give the card.

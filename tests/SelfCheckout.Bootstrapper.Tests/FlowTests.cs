@@ -84,7 +84,7 @@ namespace SelfCheckout.Bootstrapper.Tests
             WaitFor(() => Sold(code) > sold, code + " is not sold");
         }
 
-        /// <summary>The attendant cancels the shopping from afar: 051's remote void, then yes to its question.</summary>
+        /// <summary>The attendant cancels the shopping from afar: SelfCheckout.RemoteManagement's remote void, then yes to its question.</summary>
         private void VoidFromAfar()
         {
             const string command = "sco-remote-management/v1/commands/command/{2D9B7A64-51C8-4F0E-8B3A-E7149C6D0A25}";

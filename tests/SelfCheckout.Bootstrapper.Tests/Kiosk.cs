@@ -51,10 +51,10 @@ namespace SelfCheckout.Bootstrapper.Tests
 
         public int ListenerPort { get; } = FreePort();
 
-        /// <summary>Where 051 sends its status snapshots (a stubs/StatusReceiver listens there when a test starts one).</summary>
+        /// <summary>Where SelfCheckout.RemoteManagement sends its status snapshots (a stubs/StatusReceiver listens there when a test starts one).</summary>
         public int StatusPort { get; } = FreePort();
 
-        /// <summary>052's detection server (stubs/DetectionServer): the customer stands at the lane unless a test says otherwise.</summary>
+        /// <summary>SelfCheckout.SecurityCamera's detection server (stubs/DetectionServer): the customer stands at the lane unless a test says otherwise.</summary>
         public Stubs.DetectionServer.DetectionServer Camera { get; }
 
         public string[] Plugins { get; }

@@ -21,7 +21,7 @@ using Xunit;
 namespace SelfCheckout.DeviceAdapters.Tests
 {
     /// <summary>
-    /// The 047 device adapters as the program starts them: Adapters.xml as Devices.xml in the working folder,
+    /// The SelfCheckout.Engine device adapters as the program starts them: Adapters.xml as Devices.xml in the working folder,
     /// DevicesModule installing them, Caliburn's IoC and event aggregator from the container, each serial driver
     /// on a socat pty whose far end a stand-in device holds, the NFC reader and PC speaker on their native stand-ins.
     /// </summary>

@@ -136,7 +136,7 @@ namespace SelfCheckout.Devices.Tests
             }
         }
 
-        /// <summary>Stands in for the 047 Scale device that holds a customer scale driver.</summary>
+        /// <summary>Stands in for the SelfCheckout.Engine Scale device that holds a customer scale driver.</summary>
         public class ScaleSlot
         {
             public IScaleDriver Driver { get; set; }

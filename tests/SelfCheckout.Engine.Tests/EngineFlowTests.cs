@@ -22,7 +22,7 @@ using ScannedPluInputMode = CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.Engine.Tests
 {
-    // The engine's own services, as its modules register them, with 038's client on the stand-in
+    // The engine's own services, as its modules register them, with SelfCheckout.CashRegister.Integration's client on the stand-in
     // cash register; only the screens are replaced (RecordingDialogs, a main window without shell).
     [Collection("cash register")]
     public partial class EngineFlowTests : IDisposable

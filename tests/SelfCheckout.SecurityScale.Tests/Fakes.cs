@@ -36,7 +36,7 @@ namespace SelfCheckout.SecurityScale.Tests
     }
 
     /// <summary>
-    /// The security-scale context as the universal controller's states see it (053's context in the kiosk):
+    /// The security-scale context as the universal controller's states see it (SelfCheckout.SecurityScale's context in the kiosk):
     /// keeps the history and the basket, and records each trigger the states fire.
     /// </summary>
     internal class FakeContext : ISecurityScaleContext, ISecurityScaleTransactionView, ISecurityScaleBasket

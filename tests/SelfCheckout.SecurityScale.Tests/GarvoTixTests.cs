@@ -8,7 +8,7 @@ using PluInputMode = global::CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.SecurityScale.Tests
 {
-    /// <summary>053 on 049 GarvoTix: its states and light pole driven by the security-scale service stand-in.</summary>
+    /// <summary>SelfCheckout.SecurityScale on SelfCheckout.GarvoTix: its states and light pole driven by the security-scale service stand-in.</summary>
     public class GarvoTixTests
     {
         [Fact]

@@ -36,8 +36,8 @@ using WeightLearning;
 namespace SelfCheckout.SecurityScale.Tests
 {
     /// <summary>
-    /// A lane as the kiosk builds it: SecurityScaleKiosk.xml read by PluginManager (053 with 055 and
-    /// 040's scale emulator, or with 049 and the security-scale service stand-in), the engine's alert
+    /// A lane as the kiosk builds it: SecurityScaleKiosk.xml read by PluginManager (SelfCheckout.SecurityScale with SelfCheckout.SecurityScale.UniversalController and
+    /// SelfCheckout.Devices's scale emulator, or with SelfCheckout.GarvoTix and the security-scale service stand-in), the engine's alert
     /// service and beam manager, and doubles for the rest of the engine.
     /// </summary>
     internal class Kiosk : IDisposable, IHandle<WeightReconcileBeginEvent>

@@ -17,7 +17,7 @@ using WeightLearning;
 namespace SelfCheckout.SecurityScale.Tests
 {
     /// <summary>
-    /// The universal controller's parts on one lane: 040's scale emulator read by a ScaleMonitor, the
+    /// The universal controller's parts on one lane: SelfCheckout.Devices's scale emulator read by a ScaleMonitor, the
     /// weight-learning stand-in on 127.0.0.1, the state factory, and a context for the states.
     /// </summary>
     internal class Lane : IDisposable

@@ -13,7 +13,7 @@ using Xunit;
 namespace SelfCheckout.SecurityScale.Tests
 {
     /// <summary>
-    /// 053's own-bag confirmation offered to and run by 051's command service, as its PUT route runs it
+    /// SelfCheckout.SecurityScale's own-bag confirmation offered to and run by SelfCheckout.RemoteManagement's command service, as its PUT route runs it
     /// (Nancy cannot be hosted here: this assembly loads the engine before Nancy's scan is narrowed).
     /// </summary>
     public class RemoteOwnBagTests

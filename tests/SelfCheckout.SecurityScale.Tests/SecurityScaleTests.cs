@@ -11,7 +11,7 @@ using PluInputMode = global::CashRegister.Entities.PluInputMode;
 
 namespace SelfCheckout.SecurityScale.Tests
 {
-    /// <summary>053's service, context and state machine on 055's controller, driven by the engine's packing-zone hooks.</summary>
+    /// <summary>SelfCheckout.SecurityScale's service, context and state machine on SelfCheckout.SecurityScale.UniversalController's controller, driven by the engine's packing-zone hooks.</summary>
     public class SecurityScaleTests
     {
         private const string Beans = "5900000000048";
@@ -100,7 +100,7 @@ namespace SelfCheckout.SecurityScale.Tests
                 Assert.Equal(250, kiosk.Context.Transaction.Basket.Weight);
                 Assert.Empty(kiosk.AlertTypes);
                 Assert.Equal("default", kiosk.Light);
-                // The confirmed weight is learned: asked as 055 asks for the next can, the learning server accepts 250 g.
+                // The confirmed weight is learned: asked as SelfCheckout.SecurityScale.UniversalController asks for the next can, the learning server accepts 250 g.
                 var learning = new UniversalController.Services.WeightManagementRestService(new UniversalController.Configurations.WebServiceConfig { Url = kiosk.Learning.Url });
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => learning.IsWeightAcceptable(Beans, 250).IsAcceptable, 5000));
             }

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace SelfCheckout.SecurityScale.Tests
 {
-    /// <summary>The universal controller's states (055) as the state machine activates and probes them.</summary>
+    /// <summary>The universal controller's states (SelfCheckout.SecurityScale.UniversalController) as the state machine activates and probes them.</summary>
     public class WeighingStatesTests
     {
         [Fact]
