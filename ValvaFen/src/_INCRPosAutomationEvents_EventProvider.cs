@@ -81,8 +81,7 @@ namespace ValvaFen
 				{
 					Init();
 				}
-				_INCRPosAutomationEvents_SinkHelper _INCRPosAutomationEvents_SinkHelper = default(_INCRPosAutomationEvents_SinkHelper);
-				_INCRPosAutomationEvents_SinkHelper = new _INCRPosAutomationEvents_SinkHelper();
+				_INCRPosAutomationEvents_SinkHelper _INCRPosAutomationEvents_SinkHelper = new _INCRPosAutomationEvents_SinkHelper();
 				int pdwCookie = 0;
 				// Every call advises a separate sink and gets its own cookie, so adding the same
 				// delegate twice produces two callbacks per event.
@@ -161,8 +160,7 @@ namespace ValvaFen
 				{
 					Init();
 				}
-				_INCRPosAutomationEvents_SinkHelper _INCRPosAutomationEvents_SinkHelper = default(_INCRPosAutomationEvents_SinkHelper);
-				_INCRPosAutomationEvents_SinkHelper = new _INCRPosAutomationEvents_SinkHelper();
+				_INCRPosAutomationEvents_SinkHelper _INCRPosAutomationEvents_SinkHelper = new _INCRPosAutomationEvents_SinkHelper();
 				int pdwCookie = 0;
 				m_ConnectionPoint.Advise(_INCRPosAutomationEvents_SinkHelper, out pdwCookie);
 				_INCRPosAutomationEvents_SinkHelper.m_dwCookie = pdwCookie;
