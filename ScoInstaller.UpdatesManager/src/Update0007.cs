@@ -14,8 +14,8 @@ namespace ScoInstaller.UpdatesManager.Updates
                 var doc = Singleton<Configuration>.Instance.GetXmlDocument();
                 var auditoryInformationNode = doc["Root"]["AuditoryInformation"];
                 auditoryInformationNode.AppendChild(CreateAuditoryInformationNode(doc, "pl-PL", "PaymentRejected", @"Assets\VoiceMessages\pl-PL\PaymentRejected.wav"));
-                auditoryInformationNode.AppendChild(CreateAuditoryInformationNode(doc, "en-US", "PaymentRejected", @"Assets\VoiceMessages\pl-PL\PaymentRejected.wav"));
-                auditoryInformationNode.AppendChild(CreateAuditoryInformationNode(doc, "de-DE", "PaymentRejected", @"Assets\VoiceMessages\pl-PL\PaymentRejected.wav"));
+                auditoryInformationNode.AppendChild(CreateAuditoryInformationNode(doc, "en-US", "PaymentRejected", @"Assets\VoiceMessages\en-US\PaymentRejected.wav"));
+                auditoryInformationNode.AppendChild(CreateAuditoryInformationNode(doc, "de-DE", "PaymentRejected", @"Assets\VoiceMessages\de-DE\PaymentRejected.wav"));
                 Singleton<Configuration>.Instance.Save(doc);
             }
         }

@@ -73,7 +73,7 @@ namespace ScoInstaller.UpdatesManager.Updates
                 auditory.Add(new XElement("Item",
                     new XElement("Language", lang),
                     new XElement("InformationType", "FollowPinPadCommands"),
-                    new XElement("Path", @"Assets\VoiceMessages\" + lang + @"\AttendantIsComing.wav"),
+                    new XElement("Path", @"Assets\VoiceMessages\" + lang + @"\FollowPinPadCommands.wav"),
                     new XElement("RepeatInterval", @"2000")));
             }
         }

@@ -2,9 +2,13 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Microsoft.Deployment.WindowsInstaller;
 using Mono.Data.Sqlite;
 using ScoInstaller.UpdatesManager;
+using ScoInstaller.UpdatesManager.Entities;
+using ScoInstaller.UpdatesManager.Helpers;
+using ScoInstaller.UpdatesManager.Updates;
 using Xunit;
 
 namespace PosIf.Tests
@@ -67,6 +71,28 @@ namespace PosIf.Tests
             Assert.Equal(ActionResult.Success, CustomActions.InitiliazeUpdateProcess(session));
             Assert.Equal(100L, Query("select count(*) from executedupdates"));
             Assert.Equal(migrated, File.ReadAllText(Path.Combine(dir, "Config.xml")));
+        }
+
+        private class Chain : ChainNameProvider
+        {
+            private readonly string name;
+            public Chain(string name) { this.name = name; }
+            protected override string GetLowerCaseChainName() { return name; }
+        }
+
+        [Fact]
+        public void ChainUpdatesGiveEachLanguageAndMessageItsOwnRecording()
+        {
+            // The installer takes its chain name once per process, so each chain's update runs here by itself.
+            File.WriteAllText(Path.Combine(dir, "Config.xml"), "<Root><AuditoryInformation /></Root>");
+            Singleton<Configuration>.Instance.Init(dir);
+            new Update0007().Execute(new UpdateContext(new Chain("evletro")));
+            new Update0066().Execute(new UpdateContext(new Chain("solvonor")));
+
+            var paths = XDocument.Load(Path.Combine(dir, "Config.xml")).Descendants("Item")
+                .Select(item => item.Element("InformationType").Value + " " + item.Element("Language").Value + " " + item.Element("Path").Value);
+            Assert.Contains(@"PaymentRejected de-DE Assets\VoiceMessages\de-DE\PaymentRejected.wav", paths);
+            Assert.Contains(@"FollowPinPadCommands en-US Assets\VoiceMessages\en-US\FollowPinPadCommands.wav", paths);
         }
 
         [Fact]
