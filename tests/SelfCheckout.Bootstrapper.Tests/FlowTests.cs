@@ -18,6 +18,7 @@ using SelfCheckout.Engine.Interfaces;
 using SelfCheckout.Engine.Interfaces.Alerts;
 using SelfCheckout.Engine.Interfaces.Alerts.Entities;
 using SelfCheckout.Engine.Interfaces.AttendantServices;
+using SelfCheckout.Engine.Localization;
 using SelfCheckout.Engine.Services.Interfaces;
 using SelfCheckout.Engine.ViewModels;
 using SelfCheckout.Engine.ViewModels.AbstractClasses;
@@ -57,6 +58,13 @@ namespace SelfCheckout.Bootstrapper.Tests
             question.No();
             Assert.True(answer.Wait(5000));
             Assert.Equal(ConfirmResult.Canceled, answer.Result);
+            // the closed question no longer follows the language
+            bool refreshed = false;
+            question.PropertyChanged += (sender, args) => refreshed |= args.PropertyName == nameof(MessageViewModel.GeneratedMessageValue);
+            var culture = TranslationSource.Instance.CurrentCulture;
+            TranslationSource.Instance.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            TranslationSource.Instance.CurrentCulture = culture;
+            Assert.False(refreshed);
         }
 
         private static void WaitFor(Func<bool> condition, string what)

@@ -234,6 +234,7 @@ namespace SelfCheckout.Engine.ViewModels
             }
 
             customizableEventHandlers.ForEach(eventService.UnregisterTemporaryEventHandler);
+            TranslationSource.Instance.PropertyChanged -= RefreshGeneratedMessageValueOnLanguageChange;
 
             // Log activity if attendant present...
             if (attendantSession != null)
@@ -244,8 +245,6 @@ namespace SelfCheckout.Engine.ViewModels
 
                 attendantSession.Dispose();
                 attendantSession = null;
-
-                TranslationSource.Instance.PropertyChanged -= RefreshGeneratedMessageValueOnLanguageChange;
 
                 // Restore customer's language if previously changed by attendant
                 if (!string.IsNullOrWhiteSpace(customerLanguage))
