@@ -20,7 +20,7 @@ namespace SelfCheckout.Engine.Localization
                 return string.Empty;
             }
             var text = System.Convert.ToString(values[0]);
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrWhiteSpace(text))
             {
                 return string.Empty;
             }
