@@ -9,7 +9,7 @@ namespace SelfCheckout.SecurityScale.States
         {
             switch (securityLevel)
             {
-                case SecurityLevel.ASSISTED:
+                case SecurityLevel.Assisted:
                     return new AssistedState();
 
                 default:
