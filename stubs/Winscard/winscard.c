@@ -3,6 +3,8 @@
  * The reader is named by WINSCARD_READER (default "Stand-in NFC Reader 0"; empty: no reader). A card lies
  * on it while the file named by WINSCARD_CARD exists; its lines "UID=<hex>" and "ATR=<hex>" give the card.
  * The card answers GET DATA (FF CA 00 00) with its UID and 90 00, any other command with 6A 81.
+ * As in the real API, context and card handles are pointer-sized: the addresses of two objects in this library
+ * (above 4 GB in a 64-bit process), and a call given any other handle answers SCARD_E_INVALID_HANDLE.
  * Built by SelfCheckout.Engine.External.csproj: gcc -shared -fPIC -o libwinscard.so winscard.c
  */
 #include <stdint.h>
@@ -14,6 +16,7 @@
 
 #define SCARD_S_SUCCESS 0x00000000u
 #define SCARD_E_CANCELLED 0x80100002u
+#define SCARD_E_INVALID_HANDLE 0x80100003u
 #define SCARD_E_INSUFFICIENT_BUFFER 0x80100008u
 #define SCARD_E_UNKNOWN_READER 0x80100009u
 #define SCARD_E_TIMEOUT 0x8010000Au
@@ -49,6 +52,11 @@ typedef struct {
 } card;
 
 static volatile int cancelled;
+
+/* Their addresses are the one context and the one card handle that this library issues. */
+static char context_object, card_object;
+#define CONTEXT ((intptr_t)&context_object)
+#define CARD_HANDLE ((intptr_t)&card_object)
 
 static const char *reader_name(void)
 {
@@ -93,27 +101,33 @@ static long long now_ms(void)
 	return ts.tv_sec * 1000LL + ts.tv_nsec / 1000000;
 }
 
-uint32_t SCardEstablishContext(int32_t scope, int32_t reserved1, int32_t reserved2, int32_t *context)
+uint32_t SCardEstablishContext(int32_t scope, int32_t reserved1, int32_t reserved2, intptr_t *context)
 {
-	*context = 1;
+	*context = CONTEXT;
 	return SCARD_S_SUCCESS;
 }
 
-uint32_t SCardReleaseContext(int32_t context)
+uint32_t SCardReleaseContext(intptr_t context)
 {
+	if (context != CONTEXT)
+		return SCARD_E_INVALID_HANDLE;
 	return SCARD_S_SUCCESS;
 }
 
-uint32_t SCardCancel(int32_t context)
+uint32_t SCardCancel(intptr_t context)
 {
+	if (context != CONTEXT)
+		return SCARD_E_INVALID_HANDLE;
 	cancelled = 1;
 	return SCARD_S_SUCCESS;
 }
 
-uint32_t SCardListReadersA(int32_t context, const char *groups, char *readers, int32_t *length)
+uint32_t SCardListReadersA(intptr_t context, const char *groups, char *readers, int32_t *length)
 {
 	const char *name = reader_name();
 	int32_t needed = (int32_t)strlen(name) + 2;
+	if (context != CONTEXT)
+		return SCARD_E_INVALID_HANDLE;
 	if (!*name)
 		return SCARD_E_NO_READERS_AVAILABLE;
 	if (readers) {
@@ -128,9 +142,11 @@ uint32_t SCardListReadersA(int32_t context, const char *groups, char *readers, i
 
 /* Reports the reader's state at once when the caller knows none (current state 0), else waits until
  * the card comes or goes, the timeout runs out or SCardCancel is called. */
-uint32_t SCardGetStatusChange(int32_t context, int32_t timeout, reader_state *states, int32_t count)
+uint32_t SCardGetStatusChange(intptr_t context, int32_t timeout, reader_state *states, int32_t count)
 {
 	long long end = now_ms() + (uint32_t)timeout;
+	if (context != CONTEXT)
+		return SCARD_E_INVALID_HANDLE;
 	cancelled = 0;
 	for (;;) {
 		card c = read_card();
@@ -152,27 +168,33 @@ uint32_t SCardGetStatusChange(int32_t context, int32_t timeout, reader_state *st
 	}
 }
 
-uint32_t SCardConnect(int32_t context, const char *reader, int32_t share_mode, int32_t protocols, int32_t *card_handle, int32_t *active_protocol)
+uint32_t SCardConnect(intptr_t context, const char *reader, int32_t share_mode, int32_t protocols, intptr_t *card_handle, int32_t *active_protocol)
 {
+	if (context != CONTEXT)
+		return SCARD_E_INVALID_HANDLE;
 	if (strcmp(reader, reader_name()))
 		return SCARD_E_UNKNOWN_READER;
 	if (!read_card().present)
 		return SCARD_E_NO_SMARTCARD;
-	*card_handle = 1;
+	*card_handle = CARD_HANDLE;
 	*active_protocol = 2; /* T1 */
 	return SCARD_S_SUCCESS;
 }
 
-uint32_t SCardDisconnect(int32_t card_handle, int32_t disposition)
+uint32_t SCardDisconnect(intptr_t card_handle, int32_t disposition)
 {
+	if (card_handle != CARD_HANDLE)
+		return SCARD_E_INVALID_HANDLE;
 	return SCARD_S_SUCCESS;
 }
 
-uint32_t SCardTransmit(int32_t card_handle, const io_request *send_request, const uint8_t *send, int32_t send_length,
+uint32_t SCardTransmit(intptr_t card_handle, const io_request *send_request, const uint8_t *send, int32_t send_length,
 	io_request *receive_request, uint8_t *receive, int32_t *receive_length)
 {
 	card c = read_card();
 	size_t n = 0;
+	if (card_handle != CARD_HANDLE)
+		return SCARD_E_INVALID_HANDLE;
 	if (!c.present)
 		return SCARD_W_REMOVED_CARD;
 	if (send_length >= 4 && send[0] == 0xFF && send[1] == 0xCA && send[2] == 0x00 && send[3] == 0x00) {

@@ -31,7 +31,7 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
         /// Library context handle set by Init; zero means no context was established, which Dispose
         /// checks.
         /// </summary>
-        private int context;
+        private IntPtr context;
 
         public string GetUid(int timeout)
         {
@@ -104,7 +104,7 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
                 }
                 else
                 {
-                    var connectionHandler = 0;
+                    var connectionHandler = IntPtr.Zero;
                     try
                     {
                         connectionHandler = ConnectCard();
@@ -120,7 +120,7 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
                         // A handle of 0 means ConnectCard threw before returning one, so there is
                         // nothing to disconnect; otherwise the card is disconnected with Leave
                         // even when sending throws.
-                        if (connectionHandler != 0)
+                        if (connectionHandler != IntPtr.Zero)
                         {
                             NfcLibWrapper.Disconnect(connectionHandler, Disposition.Leave);
                         }
@@ -136,7 +136,7 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
             NfcLibWrapper.Cancel(context);
         }
 
-        private static string SendCommandToCard(int cardHandle, ref byte[] sendBuffer)
+        private static string SendCommandToCard(IntPtr cardHandle, ref byte[] sendBuffer)
         {
             // receivedLength goes in as the buffer size, 64, and comes back as the number of bytes
             // received.
@@ -172,9 +172,9 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
             throw new NfcCardReadException("NFC communication error");
         }
 
-        private int ConnectCard()
+        private IntPtr ConnectCard()
         {
-            var cardHandle = 0;
+            var cardHandle = IntPtr.Zero;
             var activeProtocol = Protocol.Undefined;
             // Connects in shared mode, allowing T0 or T1; any error code other than cancellation
             // throws.
@@ -253,7 +253,7 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
 
         public void Dispose()
         {
-            if (context != 0)
+            if (context != IntPtr.Zero)
             {
                 NfcLibWrapper.ReleaseContext(context);
             }

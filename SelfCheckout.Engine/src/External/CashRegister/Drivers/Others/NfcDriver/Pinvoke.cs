@@ -33,16 +33,16 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
     static class NfcLibWrapper
     {
         [DllImport("winscard.dll", EntryPoint = "SCardCancel")]
-        internal static extern uint Cancel(int context);
+        internal static extern uint Cancel(IntPtr context);
 
         [DllImport("winscard.dll", EntryPoint = "SCardEstablishContext")]
-        internal static extern uint EstablishContext(Scope scope, int reserved1, int reserved2, ref int context);
+        internal static extern uint EstablishContext(Scope scope, int reserved1, int reserved2, ref IntPtr context);
 
         [DllImport("winscard.dll", EntryPoint = "SCardReleaseContext")]
-        internal static extern uint ReleaseContext(int context);
+        internal static extern uint ReleaseContext(IntPtr context);
 
         [DllImport("winscard.dll", EntryPoint = "SCardListReadersA", CharSet = CharSet.Ansi)]
-        internal static extern uint ListReaders(int context, byte[] groups, byte[] readersData,
+        internal static extern uint ListReaders(IntPtr context, byte[] groups, byte[] readersData,
             ref int readersDataLength);
 
         /// <summary>
@@ -50,15 +50,15 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
         /// text.
         /// </summary>
         [DllImport("winscard.dll", EntryPoint = "SCardConnect")]
-        internal static extern uint Connect(int context, string readerName, ShareMode shareMode, Protocol prefProtocol,
-            ref int cardHandle, ref Protocol activeProtocol);
+        internal static extern uint Connect(IntPtr context, string readerName, ShareMode shareMode, Protocol prefProtocol,
+            ref IntPtr cardHandle, ref Protocol activeProtocol);
 
         [DllImport("winscard.dll", EntryPoint = "SCardDisconnect")]
-        internal static extern uint Disconnect(int cardHandle, Disposition disposition);
+        internal static extern uint Disconnect(IntPtr cardHandle, Disposition disposition);
 
         [DllImport("winscard.dll", EntryPoint = "SCardGetStatusChange", CharSet = CharSet.Auto)]
         internal static extern uint GetStatusChange(
-          int context, int timeout,
+          IntPtr context, int timeout,
           [In, Out] CardReaderState[] readerStates,
           int readerStatesLength);
 
@@ -68,7 +68,7 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
         /// bytes received.
         /// </summary>
         [DllImport("winscard.dll", EntryPoint = "SCardTransmit")]
-        internal static extern uint Transmit(int cardHandler, ref CardIoRequest pioSendRequest,
+        internal static extern uint Transmit(IntPtr cardHandler, ref CardIoRequest pioSendRequest,
             ref byte sendBuffer, int sendBufferLength, ref CardIoRequest pioRecvRequest, ref byte receiveBuffer,
             ref int receiveBufferLength);
     }
