@@ -113,6 +113,13 @@ namespace SelfCheckout.DeviceAdapters.Tests
 
             File.Delete(Path.Combine(lane.Dir, "card"));
             Assert.Throws<IOException>(() => reader.ReadUid(300));
+
+            // with no card a read waits; AbortRead ends the wait and EndRead reports the abort
+            var read = reader.BeginUidRead(int.MaxValue, null, null);
+            Thread.Sleep(300);
+            reader.AbortRead();
+            Assert.True(read.AsyncWaitHandle.WaitOne(5000), "the aborted read did not end");
+            Assert.Throws<NfcReadAbortException>(() => reader.EndRead(read));
         }
     }
 }

@@ -87,9 +87,14 @@ namespace SelfCheckout.Engine.External.CashRegister.Drivers.Others.NfcDriver
             do
             {
                 // Each call gets the time still left of the caller's timeout; HandleResult throws
-                // IOException on any failure code except a cancellation.
+                // IOException on any failure code except a cancellation, and a cancellation by
+                // CancelOperation ends the read with NfcReadAbortException.
                 var result = NfcLibWrapper.GetStatusChange(context, currentTimeout, rgReaderState, rgReaderState.Length);
                 HandleResult("Get card status change", result);
+                if (result == (uint)CardReaderError.Cancelled)
+                {
+                    throw new NfcReadAbortException();
+                }
 
                 if ((rgReaderState[0].eventState & (uint)CardReaderEvent.Present) != (uint) CardReaderEvent.Present)
                 {
