@@ -247,6 +247,11 @@ namespace SelfCheckout.Drivers.Beams.Wintec
                                 break;
                         }
                         responsePacketBuilder.Append(input[0]);
+                        if (input[0] == (byte) '\n')
+                        {
+                            responseQueue.Put(responsePacketBuilder.Build());
+                            responsePacketBuilder = new GarbageResponsePacketBuilder();
+                        }
                     }
                 }                
             }

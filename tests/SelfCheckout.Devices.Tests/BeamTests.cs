@@ -75,18 +75,16 @@ namespace SelfCheckout.Devices.Tests
         public void LedPoleSwitchesItsDiodesAndPassesDirectCommands()
         {
             IBeam beam = lane.Device<IBeam>("PoleBeam");
-            beam.TurnOn(BeamColor.Red);
-            beam.TurnOff(BeamColor.Red);
-            beam.Blink(BeamColor.Green, 100);
-            Lane.Await(() => lane.Pole.Received, r => r.Count(line => line == "LED03OFF") >= 2);
-            beam.TurnOff(BeamColor.All);
-
             var driver = (IAllowDirectCommunication)beam.GetType().GetProperty("Driver").GetValue(beam);
             Assert.True(Task.Run(() => driver.SendCommand("VER")).Wait(5000), "the direct command got no reply");
 
-            string[] received = Lane.Await(() => lane.Pole.Received, r => r.Contains("VER"));
-            Assert.Equal(new[] { "LED01ON", "LED01OFF", "LED03ON" }, received.Take(3));
-            Assert.Contains("VER", received);
+            beam.TurnOn(BeamColor.Red);
+            beam.TurnOff(BeamColor.Red);
+            beam.Blink(BeamColor.Green, 100);
+            string[] received = Lane.Await(() => lane.Pole.Received, r => r.Count(line => line == "LED03OFF") >= 2);
+            beam.TurnOff(BeamColor.All);
+
+            Assert.Equal(new[] { "VER", "LED01ON", "LED01OFF", "LED03ON" }, received.Take(4));
         }
 
         [Fact]
