@@ -43,7 +43,7 @@ namespace SelfCheckout.Devices
 		{
 			get
 			{
-				return (scannersNotSupporingEnablingAndDisabling.Count == 0 && scannersSupporingEnablingAndDisabling.Count > 1);
+				return (scannersNotSupporingEnablingAndDisabling.Count == 0 && scannersSupporingEnablingAndDisabling.Count > 0);
 			}
 		}
 
@@ -56,7 +56,7 @@ namespace SelfCheckout.Devices
 		{
 			get
 			{
-				return (scannersSupporingEnablingAndDisabling.Count > 1);
+				return (scannersSupporingEnablingAndDisabling.Count > 0);
 			}
 		}
 
