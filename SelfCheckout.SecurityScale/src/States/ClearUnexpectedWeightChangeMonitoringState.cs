@@ -34,7 +34,7 @@ namespace SelfCheckout.SecurityScale.States
                 case OperationResult.OperationStatusType.Timeout:
                     OnTimeout(context);
                     break;
-                case OperationResult.OperationStatusType.Successful:
+                case OperationResult.OperationStatusType.Success:
                     context.SignalWeightReconciled();
                     break;
                 case OperationResult.OperationStatusType.DeviceInactiveState:

@@ -31,7 +31,7 @@ namespace SelfCheckout.SecurityScale.States
             }
             switch (result.Status)
             {
-                case OperationResult.OperationStatusType.Successful:
+                case OperationResult.OperationStatusType.Success:
                     context.EventAggregator.PublishOnUIThread(new WeightReconcileEndEvent());
                     context.Fire(SecurityScaleStateTrigger.NoActivity, new SecurityScaleWeightReconciledEvent());
                     break;

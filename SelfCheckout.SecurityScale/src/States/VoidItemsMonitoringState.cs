@@ -37,7 +37,7 @@ namespace SelfCheckout.SecurityScale.States
             switch (result.Status)
             {
                 case OperationResult.OperationStatusType.Timeout:
-                case OperationResult.OperationStatusType.Successful:
+                case OperationResult.OperationStatusType.Success:
                     var deltaWeight = CalculateDeltaWeight(context, result);
                     ExpectedWeightChange permutation;
                     if (IsExpectedWeightChange(context, deltaWeight, out permutation))
